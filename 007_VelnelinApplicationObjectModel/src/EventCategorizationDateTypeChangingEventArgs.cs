@@ -1,0 +1,6 @@
+using Velnelin.Core;
+
+namespace Velnelin.Application.ObjectModel
+{
+	public delegate void EventCategorizationDateTypeChangingEventHandler(IProviderContentView sender, PointEventDateType newEventDateType);
+}

@@ -1,0 +1,11 @@
+namespace Velnelin.Application.ObjectModel
+{
+    public enum FunctionClicked
+    {
+        Edit,
+        Mail,
+        Web,
+        Compass,
+        Map
+    }
+}

@@ -1,0 +1,7 @@
+namespace Velnelin.Application.ObjectModel
+{
+    public interface ICustomTitledView
+    {
+        string Title { set; }
+    }
+}

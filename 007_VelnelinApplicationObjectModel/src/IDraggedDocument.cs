@@ -1,0 +1,7 @@
+namespace Velnelin.Application.ObjectModel
+{
+    public interface IDraggedDocument
+    {
+        string Location { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Velnelin.Application.ObjectModel
+{
+	/// <summary>
+	/// Selects how mail is presented.
+	/// </summary>
+	public enum MailViewMode
+	{
+		FolderStyle,
+		FreeStyle
+	}
+}

@@ -1,0 +1,16 @@
+namespace Velnelin.Core {
+	/// <summary>
+	/// Indicates a certain account configuration mode.
+	/// </summary>
+	public enum AccountConfigMode {
+		/// <summary>
+		/// Edit an existing account.
+		/// </summary>
+		Edit,
+
+		/// <summary>
+		/// Create a new account.
+		/// </summary>
+		Create
+	}
+}

@@ -1,0 +1,66 @@
+namespace Velnelin.Core {
+	/// <summary>
+	/// Defines well-known types of folders.
+	/// </summary>
+	public enum FolderKind {
+		/// <summary>
+		/// Represents a folder created by the user.
+		/// </summary>
+		UserDefined,
+
+		/// <summary>
+		/// Represents a root folder.
+		/// </summary>
+		Root,
+
+		/// <summary>
+		/// Represents a personal folder.
+		/// </summary>
+		PersonalFolders,
+
+		/// <summary>
+		/// Represents a deleted items folder.
+		/// </summary>
+		DeletedItems,
+
+		/// <summary>
+		/// Represents a drafts folder.
+		/// </summary>
+		Drafts,
+
+		/// <summary>
+		/// Represents an inbox folder.
+		/// </summary>
+		Inbox,
+
+		/// <summary>
+		/// Represents an outbox folder.
+		/// </summary>
+		Outbox,
+
+		/// <summary>
+		/// Represents a sent items folder.
+		/// </summary>
+		SentItems,
+
+		/// <summary>
+		/// Represents a junk items folder.
+		/// </summary>
+		Junk,
+
+		/// <summary>
+		/// Represents a folder used for storing virtual search folders.
+		/// </summary>
+		SearchFolders,
+
+		/// <summary>
+		/// Represents a virtual search folder.
+		/// </summary>
+		VirtualSearchFolder,
+
+		/// <summary>
+		/// Represents a folder used for rss feeds
+		/// </summary>
+		RssFeeds
+	}
+}

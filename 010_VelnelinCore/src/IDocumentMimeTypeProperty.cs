@@ -1,0 +1,10 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// Property that holds a document's mime type.
+    /// </summary>
+    public interface IDocumentMimeTypeProperty : IProperty
+    {
+        string MimeType { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// Property that holds a folder's item count.
+    /// </summary>
+    public interface IFolderItemCountProperty : IProperty
+    {
+        int Count { get; set; }
+    }
+}

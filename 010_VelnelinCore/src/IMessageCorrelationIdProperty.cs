@@ -1,0 +1,10 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// Property that holds a message's correlation id.
+    /// </summary>
+    public interface IMessageCorrelationIdProperty : IProperty
+    {
+        string CorrelationId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// Node naming the property a comparison applies to.
+    /// </summary>
+    public interface IPropertyNode : IExpressionNode
+    {
+        string Property { get; }
+    }
+}

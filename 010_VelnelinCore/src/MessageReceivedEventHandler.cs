@@ -1,0 +1,6 @@
+namespace Velnelin.Core {
+	/// <summary>
+	/// A plain delegate that carries the message directly.
+	/// </summary>
+	public delegate void MessageReceivedEventHandler(object sender, IMessage message);
+}

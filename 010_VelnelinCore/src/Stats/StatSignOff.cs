@@ -1,0 +1,14 @@
+namespace Velnelin.Core.Stats
+{
+    /// <summary>
+    /// Stat registered under the key "signOff".
+    /// </summary>
+    public sealed class StatSignOff : StatBase
+    {
+        public StatSignOff()
+            : base("signOff")
+    {
+    }
+    }
+    
+}

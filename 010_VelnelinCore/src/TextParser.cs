@@ -1,0 +1,514 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using System.Text;
+using System.Diagnostics;
+
+using Velnelin.Core.TextParsing;
+
+namespace Velnelin.Core
+{
+  #region TextParser Class
+  /// <summary>
+  /// Parses text against a set of commands.
+  /// </summary>
+  public sealed class TextParser
+  {
+    #region Constuctor
+    /// <summary>
+    ///   <i>Constructor</i> (Initializes a new instance of the TextParser class.)
+    /// </summary>
+    public TextParser()
+    {
+      logger_ = new TextParserLogger();
+    }
+    #endregion
+
+    #region Logger
+    /// <summary>
+    /// Set the logger used to log errors.
+    /// </summary>
+    public ITextParserLogger Logger
+    {
+      set
+      {
+        Utility.EnsureNotNull(value, "logger");
+        logger_ = value;
+      }
+    }
+    #endregion
+
+    #region Public Methods
+    /// <summary>
+    /// Parses text content agains a set of commands.
+    /// </summary>
+    /// <param name="text">Input text content</param>
+    /// <param name="commands">Parsing commands</param>
+    /// <returns>Parser results</returns>
+    public ITextParseResults Parse(string text, string commands)
+    {
+      Utility.EnsureNotNull(text, "text");
+      Utility.EnsureNotNull(commands, "commands");
+      // reset results
+      results_ = new TextParseResults();
+      commandScanner_ = new TextScanner(commands);
+      parseContext_ = new TextParserContext(new TextScanner(text), new TextStack(), logger_, results_);
+
+      ITextParserCommandFactory factory = TextParserCommandFactory.Instance;
+      List<TokenBase> tokens = new List<TokenBase>();
+      Stack<Tupple<TokenType, IScannerPosition>> brackets = new Stack<Tupple<TokenType, IScannerPosition>>();
+
+      /*
+       *  PARSING PHASE
+       */
+      while (commandScanner_.AtEnd == false)
+      {
+        commandScanner_.SkipWhite();
+        char c = commandScanner_.Peek();
+
+        // Each opening bracket pushes its type and position so closers can be matched and
+        // leftovers reported.
+        Tupple<TokenType, IScannerPosition> bracket = null;
+        switch (c)
+        {
+          // A null char marks the end of the stream; continue lets the loop condition end
+          // tokenizing.
+          case '\0': // end of stream
+            continue;
+          case '\'':
+          case '"':
+          {
+            IScannerPosition strPos = commandScanner_.Position;
+            // parse unescaped string as is
+            string str = ParseQuotedString();
+            if (str == null)
+            {
+              parseContext_.Logger.Log("Unterminated string @ {0}", strPos);
+              return results_;
+            }
+            else
+              tokens.Add(new TextToken(str));
+          }
+          break;
+          case '#':
+          {
+            IScannerPosition commPos = commandScanner_.Position;
+            // parse comment until EOL             
+            string comm = ParseComment();            
+            if (comm == null)
+            {
+              parseContext_.Logger.Log("Unterminated comment @ {0}", commPos);
+              return results_;
+            }
+            else
+              tokens.Add(new CommentToken(comm));
+          }
+          break;
+
+          // '<' opens a comment that runs until the next '>' and may span lines.
+          case '<':
+          {
+            IScannerPosition commPos = commandScanner_.Position;
+            // parse comment until *>
+            string comm = ParseMultiLineComment();
+            if (comm == null)
+            {
+              parseContext_.Logger.Log("Unterminated multi-line comment @ {0}", commPos);
+              return results_;
+            }
+            else
+              tokens.Add(new CommentToken(comm));
+          }
+          break;
+
+          case '{':
+            // loop begin
+            tokens.Add(new LoopStartToken());
+            brackets.Push(new Tupple<TokenType, IScannerPosition>(TokenType.LoopStart, commandScanner_.Position));
+            commandScanner_.Skip();
+            break;
+
+          case '}':
+            // validate loop end
+            bracket = brackets.Peek();
+            if (bracket != null && bracket.First != TokenType.LoopStart)
+            {
+              parseContext_.Logger.Log("Mismatched curly brackets @ {0}, expecting closing curly bracket", bracket.Second);
+              return results_;
+            }
+            brackets.Pop();
+            // add token
+            tokens.Add(new LoopEndToken());
+            commandScanner_.Skip();
+            break;
+
+          case '[':
+            // optional sequence begin
+            tokens.Add(new OptionalSequenceBeginToken());
+            brackets.Push(new Tupple<TokenType, IScannerPosition>(TokenType.OptionalSequenceBegin, commandScanner_.Position));
+            commandScanner_.Skip();
+            break;
+
+          case ']':
+            // validate loop end
+            bracket = brackets.Peek();
+            if (bracket != null && bracket.First != TokenType.OptionalSequenceBegin)
+            {
+              parseContext_.Logger.Log("Mismatched square brackets @ {0}, expecting closing square bracket", bracket.Second);
+              return results_;
+            }
+            brackets.Pop();
+            // add token
+            tokens.Add(new OptionalSequenceEndToken());
+            commandScanner_.Skip();
+            break;
+
+          case '(':
+            // loop begin
+            tokens.Add(new ExhaustiveLoopStartToken());
+            brackets.Push(new Tupple<TokenType, IScannerPosition>(TokenType.ExhaustiveLoopStart, commandScanner_.Position));
+            commandScanner_.Skip();
+            break;
+
+          case ')':
+            // validate loop end
+            bracket = brackets.Peek();
+            if (bracket != null && bracket.First != TokenType.ExhaustiveLoopStart)
+            {
+              parseContext_.Logger.Log("Mismatched braces @ {0}, expecting closing brace", bracket.Second);
+              return results_;
+            }
+            brackets.Pop();
+            // add token
+            tokens.Add(new ExhaustiveLoopEndToken());
+            commandScanner_.Skip();
+            break;
+
+          default:
+          {
+            // Unknown characters are logged and skipped; tokenizing carries on.
+            if (char.IsLetter(c) == false)
+            {
+              parseContext_.Logger.Log("Unrecognized char @ {0}", commandScanner_.Position);
+              commandScanner_.Skip(); // skip char
+              continue;
+            }
+
+            // retrieve command
+            IScannerPosition cmdPosition = commandScanner_.Position;
+            string commandName = ParseCommand();
+            // Command names run over letters, digits and '_' and are resolved through the shared
+            // factory.
+            ITextParserCommand command = factory.CreateCommand(commandName);
+            tokens.Add(new CommandToken(command));
+          }
+          break;
+        }
+      }
+
+      // check for unbalanced brackets
+      if (brackets.Count > 0)
+      {
+        // Each unclosed bracket is listed innermost first, since the stack pops in reverse order.
+        StringBuilder str = new StringBuilder("Unbalanced brackets at positions:\r\n");
+        while (brackets.Count > 0)
+        {
+          Tupple<TokenType, IScannerPosition> bracket = brackets.Pop();
+          str.AppendFormat("\t{0} @ {1}\r\n",
+            bracket.First == TokenType.LoopStart ? "curly bracket" :
+            bracket.First == TokenType.OptionalSequenceBegin ? "square bracket" : "brace",
+            bracket.Second);
+        }
+        parseContext_.Logger.Log(str.ToString());
+      }
+      else // no unbalanced commands ... execute tokens
+      {
+        /*
+         * EXECUTION PHASE
+         */
+
+        // keep track of last if-command value
+        Stack<int> loops = new Stack<int>(); // pushes program counter
+        // Each loop or optional-sequence context stores the index of its matching closer, used as
+        // the jump target when a command fails.
+        Stack<Tupple<TokenType, int>> ifs = new Stack<Tupple<TokenType, int>>(); // pushes ifdone
+        bool lastIf = false;
+
+        // iterate all tokens
+        for (int pc = 0; pc < tokens.Count; )
+        {
+          bool jumped = false;
+          bool looped = false;
+          TokenBase token = tokens[pc];
+          int ifdone = -1; // in case we push an if-context
+
+          switch (token.Type)
+          {
+            case TokenType.Text: // push value on stack
+              parseContext_.Stack.Push(((TextToken)token).Text);
+              break;
+
+            // Scanner position is taken before execution so a failed command can restore it.
+            case TokenType.Command: // execute command
+              IScannerPosition pos = parseContext_.Scanner.Position;
+              CommandToken pc_token = (CommandToken)token;
+              // A failing command outside any loop or optional sequence ends execution at once.
+              if (pc_token.Command.Execute(parseContext_) == false)
+              {
+                lastIf = false;
+
+                // last command failed, if we're in an if-context
+                // we can safely unwind to last end-if in which case we
+                // close the if-context                
+                Tupple<TokenType, int> end_if = ifs.Count > 0 ? ifs.Peek() : null;
+                if (end_if == null)
+                {                  
+                    return results_; // exit with error note self.parseContext_.results_ has error messages logged
+                }
+
+                // rewind
+                pc = end_if.Second;
+                parseContext_.Scanner.Position = pos; // rewind position to re-isue command?
+                jumped = true;
+              }
+              else
+                lastIf = true;
+              break;
+
+            // Scans forward, counting nested loop starts, to find the matching end; nesting depth
+            // 2 needs two extra ends to be skipped.
+            case TokenType.LoopStart:
+              {
+                // we know the closing loop
+                int matches = 0;
+                parseContext_.Logger.Trace("Entering loop");
+                for (ifdone = pc + 1; ifdone < tokens.Count; ifdone++)
+                {
+                  if (tokens[ifdone].Type == TokenType.LoopStart)
+                    matches++;
+                  else if (tokens[ifdone].Type == TokenType.LoopEnd)
+                  {
+                    if (matches == 0)
+                      break;
+                    matches--;
+                  }
+                }
+
+                // handle last if true/false semantics for the loop
+                loops.Push(pc);
+                ifs.Push(new Tupple<TokenType, int>(token.Type, ifdone));
+              }
+              break;
+
+            case TokenType.LoopEnd:
+              {
+                // The loop repeats while the last command succeeded; the re-entry index is stored
+                // so the next LoopEnd returns to the same body start.
+                if (lastIf == true)
+                {
+                  // we're at end of loop with lastIf set true
+                  // check stack and re-loop
+                  // we're at the end of the loop
+                  pc = loops.Pop() + 1;
+                  loops.Push(pc);
+                  parseContext_.Logger.Trace("Re-entering loop");
+                  looped = true;
+                }
+                else
+                {
+                  // we exited the loop
+                  // clear lastIf and discard contexts
+                  parseContext_.Logger.Trace("Exiting loop");
+                  // Both stacks are popped together because each loop pushed one entry onto each.
+                  ifs.Pop();
+                  loops.Pop(); // discard          
+
+                  // exit outer loop.
+                }
+              }
+              break;
+
+            case TokenType.OptionalSequenceBegin:
+              {
+                // we know the closing square bracket
+                int matches = 0;
+                parseContext_.Logger.Trace("Entering optional sequence");
+                // Same nesting count as loops; only the ifs stack gets an entry, since an optional
+                // sequence never repeats.
+                for (ifdone = pc + 1; ifdone < tokens.Count; ifdone++)
+                {
+                  if (tokens[ifdone].Type == TokenType.OptionalSequenceBegin)
+                    matches++;
+                  else if (tokens[ifdone].Type == TokenType.OptionalSequenceEnd)
+                  {
+                    if (matches == 0)
+                      break;
+                    matches--;
+                  }
+                }
+                // push context
+                ifs.Push(new Tupple<TokenType, int>(token.Type, ifdone));
+              }
+              break;
+
+            case TokenType.OptionalSequenceEnd:
+              parseContext_.Logger.Trace("Exiting optional sequence");
+              // A failure inside the sequence jumps here, so the remaining commands are skipped
+              // without ending the parse.
+              ifs.Pop(); // don't pop loop
+              break;
+
+            case TokenType.Comment:
+              break;
+
+            default:
+              {
+                parseContext_.Logger.Log("Unsupported token type {0}", token.Type);
+              }
+              break;
+          }
+
+          // re-position by one after execution if not jumped
+          // or looping back to original command
+          if (jumped == false && looped == false)
+            pc++;
+        }
+      }
+
+      return results_;
+    }
+    #endregion
+
+    #region Private methods
+    /// <summary>
+    /// Only a backslash before the active quote char is unescaped; any other backslash is kept as
+    /// is. Returns null if the input ends first.
+    /// </summary>
+    private string ParseQuotedString()
+    {
+      // opening quote
+      char quote_char = commandScanner_.Read();
+
+      StringBuilder str = new StringBuilder();
+      char c = '\0';
+      while ((c = commandScanner_.Peek()) != quote_char && c != '\0')
+      {
+        if (c == '\\')
+        {
+          // move to next character
+          commandScanner_.Skip();
+          c = commandScanner_.Peek();
+
+          if (c == quote_char) // unescape escaped quotes
+          {
+            str.Append(c);
+            commandScanner_.Skip();
+          }
+          else
+          {
+            // keep escape symbol and let next loop iteration append
+            // the non-quote char
+            str.Append('\\');
+          }
+        }
+        else // regular char
+        {
+          str.Append(c);
+          commandScanner_.Skip();
+        }
+      }
+
+      // we must have a quote char now ...
+      if (c != quote_char)
+        return null;
+
+      commandScanner_.Skip(); // skip closing quote
+      return str.ToString();
+    }
+
+    /// <summary>
+    /// Ends at a newline or a second '#'; a trailing CR is removed so CRLF and LF give the same
+    /// text. Returns null if input ends first.
+    /// </summary>
+    private string ParseComment() 
+    {
+      // DON'T append the # starter
+      StringBuilder str = new StringBuilder();
+      char c = '\0';
+
+      commandScanner_.Skip(); // skip starter # comment char
+
+      // comment until end of line
+      while ((c = commandScanner_.Peek()) != '#' && c != '\n' && c != '\0')
+      {
+        str.Append(c);
+        commandScanner_.Skip();
+      }
+
+      // out not have a newline
+      if (c == 0)
+        return null;
+
+      // strip trailing \r 
+      if (str.Length > 0 && (str[str.Length - 1] == '\r'))
+        --str.Length;
+
+      // read # or \n
+      commandScanner_.Skip();
+      return str.ToString();
+    }
+
+    /// <summary>
+    /// Reads up to the first '&gt;' with no nesting; the opening '&lt;' is skipped and left out of
+    /// the text.
+    /// </summary>
+    private string ParseMultiLineComment() 
+    {
+      // DON'T append the # starter
+      StringBuilder str = new StringBuilder();
+      char c = '\0';
+
+      commandScanner_.Skip(); // skip starter # comment char
+
+      // comment until end of line
+      while ((c = commandScanner_.Peek()) != '>' && c != '\0')
+      {
+        str.Append(c);
+        commandScanner_.Skip();
+      }
+
+      // out not have a closing >
+      if (c == 0)
+        return null;
+
+      // read >
+      commandScanner_.Skip();
+      return str.ToString();
+    }
+
+    /// <summary>
+    /// Stops at the first char that is not a letter, digit or '_'; returns an empty string if none
+    /// match.
+    /// </summary>
+    private string ParseCommand()
+    {
+      StringBuilder str = new StringBuilder();
+      char c = '\0';
+      while (char.IsLetterOrDigit(c = commandScanner_.Peek()) || c == '_')
+      {
+        str.Append(c);
+        commandScanner_.Skip();
+      }
+      return str.ToString();
+    }
+    #endregion
+
+    #region Private Data Members
+    private ITextParserLogger logger_;
+    private TextScanner commandScanner_;
+    private ITextParserContext parseContext_;
+    private ITextParseResults results_;
+    #endregion
+  }
+  #endregion
+}
