@@ -7,7 +7,6 @@ using Classifier.Bayesian;
 
 using Velnelin.Core.Configuration;
 
-using BugTracker;
 
 namespace Velnelin.Core
 {

@@ -1,9 +1,7 @@
 #region Using Directives
 using Classifier.Interop;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Index;
 using Velnelin.Core.Messages;
-using Velnelin.Core.Messages.Search;
 #endregion
 
 namespace Velnelin.Core

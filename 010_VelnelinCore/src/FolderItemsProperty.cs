@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DataItemCore;
-using Velnelin.Core.Common;
+using DataItemCore = Velnelin.Core;
 
 namespace Velnelin.Core {
     /// <summary>

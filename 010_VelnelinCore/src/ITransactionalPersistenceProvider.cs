@@ -6,7 +6,6 @@ namespace Velnelin.Core {
 	using Velnelin.Core.Topics;
 	using Velnelin.Core.Contacts;
 	using Velnelin.Core.Search;
-	using Velnelin.Core.Storage.Providers;
 
 	public interface ITransactionalPersistenceProvider : IPersistenceProvider
 	{

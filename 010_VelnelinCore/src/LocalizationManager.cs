@@ -5,7 +5,6 @@ using System.Reflection;
 using System.IO;
 using System.Xml;
 
-using BugTracker;
 
 namespace Velnelin.Core
 {

@@ -6,9 +6,7 @@
  */
 using System;
 
-using Velnelin.Core.Internal;
 using Velnelin.Core.TextParsing;
-using Velnelin.IO;
 
 namespace Velnelin.Core
 {

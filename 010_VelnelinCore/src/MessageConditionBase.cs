@@ -7,7 +7,6 @@
  * matcher, into every evaluation.
  */
 using System;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Security.Permissions;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

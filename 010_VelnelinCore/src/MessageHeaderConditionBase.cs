@@ -6,7 +6,6 @@
  * given to the constructor becomes the property name looked up on the message.
  */
 using System;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

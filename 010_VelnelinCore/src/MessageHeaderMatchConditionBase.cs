@@ -9,7 +9,6 @@
  */
 using System;
 using System.Text;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

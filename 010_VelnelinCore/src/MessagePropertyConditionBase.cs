@@ -6,7 +6,6 @@
  * name is fixed at construction and cannot be null.
  */
 using System;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

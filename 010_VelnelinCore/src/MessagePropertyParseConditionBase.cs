@@ -8,9 +8,7 @@
  * child properties.
  */
 using System;
-using Velnelin.Core.Internal;
 using Velnelin.Core.TextParsing;
-using Velnelin.IO;
 
 namespace Velnelin.Core
 {

@@ -5,7 +5,6 @@
  */
 using System;
 
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

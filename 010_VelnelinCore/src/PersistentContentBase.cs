@@ -8,7 +8,6 @@ namespace Velnelin.Core
 {
 	using System;
 
-	using Velnelin.Core.Internal;
 
 
 	/// <summary>Represents a kind of content that can be stored persistently.</summary>

@@ -7,7 +7,6 @@
  * constructors only pass the id, name and description up to RulePartBase.
  */
 using System;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

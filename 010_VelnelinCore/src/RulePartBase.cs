@@ -8,7 +8,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

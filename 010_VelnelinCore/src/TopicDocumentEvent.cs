@@ -7,7 +7,6 @@
  */
 using System;
 
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

@@ -9,7 +9,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Velnelin.Core.Internal;
 
 namespace Velnelin.Core
 {

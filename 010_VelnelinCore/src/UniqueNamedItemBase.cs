@@ -9,7 +9,6 @@ namespace Velnelin.Core
 {
 	using System;
 
-	using Velnelin.Core.Internal;
 
 
 	/// <summary>Represents a base for a named item that is to have a unique identifier.</summary>

@@ -16,8 +16,6 @@ using System.Net.NetworkInformation;
 using DevExpress.XtraEditors;
 
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Cryptography;
-using Velnelin.Core.Diagnostics;
 using Velnelin.Core.Contacts;
 
 namespace Velnelin.Core

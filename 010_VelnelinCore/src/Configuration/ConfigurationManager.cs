@@ -11,13 +11,8 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 
-using Velnelin.Core.Configuration.Storage.Default;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Data;
-using Velnelin.Core.Security;
-using Velnelin.Core.Storage;
 using Velnelin.Core.Topics;
-using Velnelin.Core.Transports;
 
 namespace Velnelin.Core.Configuration
 {

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Configuration;
 using System.Security;
 using Logger = log4net.ILog;
-using BugTracker;
 
 namespace Velnelin.Core.Configuration
 {

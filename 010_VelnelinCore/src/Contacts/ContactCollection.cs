@@ -1,4 +1,4 @@
-using DataItemCore;
+using DataItemCore = Velnelin.Core;
 
 namespace Velnelin.Core.Contacts {
     /// <summary>

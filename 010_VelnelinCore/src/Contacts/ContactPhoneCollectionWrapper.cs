@@ -1,4 +1,4 @@
-using DataItemCore;
+using DataItemCore = Velnelin.Core;
 using System.Drawing;
 
 namespace Velnelin.Core.Contacts {

@@ -1,5 +1,5 @@
 using System;
-using DataItemCore;
+using DataItemCore = Velnelin.Core;
 using Velnelin.Core;
 
 namespace Velnelin.Core.Contacts {

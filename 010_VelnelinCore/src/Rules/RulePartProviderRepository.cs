@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Velnelin.Core.Extensions;
 
 namespace Velnelin.Core.Rules
 {
