@@ -1,17 +1,19 @@
-namespace Velnelin.Core {
-	using System;
+using System;
 
-	/// <summary>
-	/// Describes provider of transport account.
-	/// </summary>
-	public interface ITransportAccountDescription : IPropertySerializable {
-		// Unique id of account type
-		Guid AccountTypeId { get; }
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// Describes a kind of transport account a provider can create.
+    /// </summary>
+    public interface ITransportAccountDescription : IPropertySerializable
+    {
+        /// <summary>
+        /// The description this one stands for; a description that wraps another hands back the inner one.
+        /// </summary>
+        ITransportAccountDescription Identity { get; }
 
-		// Description of account type
-		string Description { get; }
+        Guid AccountTypeId { get; }
 
-		// Identity of transport account
-		ITransportAccountDescription Identity { get; }
-	}
+        string Description { get; }
+    }
 }

@@ -1,0 +1,6 @@
+namespace Velnelin.Core
+{
+    public class ContentCollection : TypedCollection<IContent>, IContentCollection
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Velnelin.Core
+{
+    public sealed class ExceptionCollection : TypedCollection<System.Exception>, IExceptionCollection
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Velnelin.Core
+{
+    public interface IAuthenticationDescriptions : IEnumerable<IAuthenticationDescription>
+    {
+    }
+}

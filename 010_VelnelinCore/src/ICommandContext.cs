@@ -1,0 +1,9 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// The context a command runs in; the command processor passes none.
+    /// </summary>
+    public interface ICommandContext
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// A data item that is also content travelling on the content bus.
+    /// </summary>
+    public interface IPersistentContent : IDataItem, IContent
+    {
+    }
+}
