@@ -18,8 +18,8 @@ namespace System.Data.SqlServerCe
         private static readonly Regex trailingSemicolon_ = new Regex(@";\s*$");
 
         /// <summary>
-        /// Returns the SQLite form of one SQL Server Compact statement. Quoted literals, quoted
-        /// names and comments are kept as written; outside them:
+        /// Returns the SQLite form of one SQL Server Compact statement. Quoted literals and
+        /// quoted names are kept as written, comments are dropped; outside them:
         /// DELETE t WHERE ... becomes DELETE FROM t WHERE ...; N'text' becomes 'text';
         /// SELECT [DISTINCT] TOP n ... becomes SELECT ... LIMIT n; in CREATE/ALTER TABLE,
         /// uniqueidentifier columns get the Guid collation and character columns compare
@@ -47,8 +47,9 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>
-        /// Replaces each '...' literal, "..." name and comment with a numbered marker so the
-        /// rewrites above never touch them; an N before a literal is dropped.
+        /// Replaces each '...' literal and "..." name with a numbered marker so the rewrites
+        /// above never touch them, and each comment with a blank; an N before a literal is
+        /// dropped.
         /// </summary>
         private static string HideLiterals(string sql, List<string> literals)
         {
@@ -95,6 +96,13 @@ namespace System.Data.SqlServerCe
                 {
                     code.Append(c);
                     i++;
+                    continue;
+                }
+                if (c == '-' || c == '/')
+                {
+                    // Comments mean nothing to SQLite's run of the statement; they are dropped.
+                    code.Append(' ');
+                    i = end;
                     continue;
                 }
                 code.Append('\u0001').Append(literals.Count).Append('\u0002');
