@@ -263,9 +263,16 @@ namespace System.Data.SqlServerCe
             return SqlCeValues.ParseDate(Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
+        /// <summary>
+        /// A NULL binary value reads as no bytes.
+        /// </summary>
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
         {
-            byte[] data = NotNull(i) as byte[];
+            if (inner_.IsDBNull(i))
+            {
+                return 0;
+            }
+            byte[] data = GetValue(i) as byte[];
             if (data == null)
             {
                 throw new InvalidCastException("The column does not hold binary data.");
