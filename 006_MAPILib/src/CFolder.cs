@@ -16,7 +16,7 @@ namespace MAPILib
     /// <summary>
     /// A mapi folder.
     /// </summary>
-    public unsafe class CFolder : IDisposable
+    public unsafe partial class CFolder : IDisposable
     {
         /// <summary>
         /// Entry ID of this folder; it is disposed only on the explicit Dispose path, and only
@@ -114,11 +114,11 @@ namespace MAPILib
             uint cityTag, int cityIndex, uint stateTag, int stateIndex, uint zipTag, int zipIndex, 
             uint countryTag, int countryIndex)
         {
-            // Each index selects a 16-byte entry in the native property array; for example, index
-            // 3 reads the entry at props plus 48 bytes. A field is written only when that entry's
+            // Each index selects an entry in the native property array; for example, index 3
+            // reads the fourth entry. A field is written only when that entry's
             // tag equals the expected tag, so a missing or differently tagged property leaves the
             // address field unchanged.
-            _SPropValue* streetProp = (_SPropValue*)((int)props + streetIndex * 0x10);
+            _SPropValue* streetProp = props + streetIndex;
             if (streetProp->ulPropTag == streetTag)
             {
                 // The native character string is copied into a new managed string, so the address
@@ -126,25 +126,25 @@ namespace MAPILib
                 address.Street = new string(streetProp->Value.lpszA);
             }
 
-            _SPropValue* cityProp = (_SPropValue*)((int)props + cityIndex * 0x10);
+            _SPropValue* cityProp = props + cityIndex;
             if (cityProp->ulPropTag == cityTag)
             {
                 address.City = new string(cityProp->Value.lpszA);
             }
 
-            _SPropValue* stateProp = (_SPropValue*)((int)props + stateIndex * 0x10);
+            _SPropValue* stateProp = props + stateIndex;
             if (stateProp->ulPropTag == stateTag)
             {
                 address.State = new string(stateProp->Value.lpszA);
             }
 
-            _SPropValue* zipProp = (_SPropValue*)((int)props + zipIndex * 0x10);
+            _SPropValue* zipProp = props + zipIndex;
             if (zipProp->ulPropTag == zipTag)
             {
                 address.Zip = new string(zipProp->Value.lpszA);
             }
 
-            _SPropValue* countryProp = (_SPropValue*)((int)props + countryIndex * 0x10);
+            _SPropValue* countryProp = props + countryIndex;
             if (countryProp->ulPropTag == countryTag)
             {
                 address.Country = new string(countryProp->Value.lpszA);
