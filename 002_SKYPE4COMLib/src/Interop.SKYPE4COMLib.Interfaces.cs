@@ -11,7 +11,7 @@ namespace SKYPE4COMLib
 
     [ComImportAttribute()]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [GuidAttribute("B1878BFE-53D3-402E-8C86-190B19AF70D5")]
+    [GuidAttribute("A83DCF9F-2719-43DE-A07A-22796C2EF76B")]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
     public interface ISkype
     {
@@ -33,7 +33,7 @@ namespace SKYPE4COMLib
     }
 
     [ComImportAttribute()]
-    [GuidAttribute("B1878BFE-53D3-402E-8C86-190B19AF70D5")]
+    [GuidAttribute("A83DCF9F-2719-43DE-A07A-22796C2EF76B")]
     [CoClassAttribute(typeof(SkypeClass))]
     public interface Skype : ISkype, _ISkypeEvents_Event
     {
@@ -1329,7 +1329,7 @@ namespace SKYPE4COMLib
 
     /// Proxy class for COM component 'Skype4COM.dll'
     [ComImportAttribute()]
-    [GuidAttribute("830690FC-BF2F-47A6-AC2D-330BCB402664")]
+    [GuidAttribute("02FFCB08-CEA4-4DBD-8FFF-297C83B12E5B")]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
     [ComSourceInterfaces(typeof(_ISkypeEvents))]
     [TypeLibTypeAttribute(TypeLibTypeFlags.FCanCreate)]
