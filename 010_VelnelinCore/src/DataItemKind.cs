@@ -111,6 +111,11 @@ namespace Velnelin.Core {
 		/// <summary>
 		/// Represents a folder item.
 		/// </summary>
-		Folder
+		Folder,
+
+		/// <summary>
+		/// Represents a user item.
+		/// </summary>
+		User
 	}
 }

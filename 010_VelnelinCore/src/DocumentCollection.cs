@@ -1,5 +1,4 @@
 #region Using Directives
-using Classifier.Interop;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Messages;
 #endregion

@@ -1,9 +1,18 @@
 using System;
+using System.Collections.Generic;
 
 namespace Velnelin.Core
 {
     public interface IFolderCollection : ITypedCollection<IFolder>, IDataItemCollection
     {
+        // Redeclared so that calls through this interface are not ambiguous between the
+        // IFolder and IDataItem views.
+        new int Count { get; }
+        new bool Empty { get; }
+        new IFolder this[int index] { get; set; }
+        new void Clear();
+        new IEnumerator<IFolder> GetEnumerator();
+
         /// <summary>
         /// Searches the folders for a given <see cref="FolderKind"/> and 
         /// </summary>

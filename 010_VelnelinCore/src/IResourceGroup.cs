@@ -12,10 +12,5 @@ namespace Velnelin.Core
 
         string CommandCaption(string partialResourceKey);
         string CommandToolTip(string partialResourceKey);
-        
-        /// <summary>
-        /// Reloads the group's strings.
-        /// </summary>
-        void Update();
     }
 }

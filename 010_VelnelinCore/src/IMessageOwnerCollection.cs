@@ -1,0 +1,9 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// The folders a message is filed in.
+    /// </summary>
+    public interface IMessageOwnerCollection : ITypedCollection<IFolder>
+    {
+    }
+}

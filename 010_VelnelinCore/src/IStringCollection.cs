@@ -1,0 +1,9 @@
+namespace Velnelin.Core
+{
+    /// <summary>
+    /// A typed collection of strings (ids, word lists, property names).
+    /// </summary>
+    public interface IStringCollection : ITypedCollection<string>
+    {
+    }
+}
