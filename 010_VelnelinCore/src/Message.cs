@@ -1,5 +1,6 @@
 using System;
 using System.Security.Permissions;
+using Velnelin.Core.Messages;
 
 namespace Velnelin.Core
 {

@@ -118,10 +118,10 @@ namespace Velnelin.Core
 
 		public QueryDataFilter AddFolder(FolderKind folderKind)
 		{
-			// None is rejected because it cannot name a folder. Other kinds are written as their
-			// integer value without quotes, so the parser reads them as a numeric constant rather
-			// than a literal.
-			if(folderKind == FolderKind.None)
+			// UserDefined is rejected because it names no single folder. Other kinds are written as
+			// their integer value without quotes, so the parser reads them as a numeric constant
+			// rather than a literal.
+			if(folderKind == FolderKind.UserDefined)
 			{
 				throw new InvalidOperationException();
 			}
