@@ -61,6 +61,36 @@ namespace Velnelin.Core {
 		/// <summary>
 		/// Represents a folder used for rss feeds
 		/// </summary>
-		RssFeeds
+		RssFeeds,
+
+		/// <summary>
+		/// Represents a calendar folder
+		/// </summary>
+		Calendar,
+
+		/// <summary>
+		/// Represents a task folder
+		/// </summary>
+		Tasks,
+
+		/// <summary>
+		/// Represents a note folder
+		/// </summary>
+		Notes,
+
+		/// <summary>
+		/// Represents a contact folder
+		/// </summary>
+		Contacts,
+
+		/// <summary>
+		/// Represents a folder holding topics
+		/// </summary>
+		Topics,
+
+		/// <summary>
+		/// Represents a folder for other saved items
+		/// </summary>
+		OtherSaved
 	}
 }

@@ -19,6 +19,14 @@ namespace Velnelin.Core {
 		/// <summary>
 		/// Phish is Spam plus PhishOnly, so a test for Spam also matches phishing mail.
 		/// </summary>
-		Phish = Spam | PhishOnly
+		Phish = Spam | PhishOnly,
+		/// <summary>
+		/// The message is held on a server and not in the local store.
+		/// </summary>
+		Remote = 1 << 12,
+		/// <summary>
+		/// The message is not to be saved yet (saving is done in bulk later).
+		/// </summary>
+		SuppressSaving = 1 << 13
 	}
 }
