@@ -31,7 +31,7 @@ namespace Velnelin.Core {
 
         public IPropertyValues Values {
             get { 
-                return items_;    
+                return (IPropertyValues)Items;    
             }
         }
 
@@ -76,6 +76,7 @@ namespace Velnelin.Core {
 
         void ITypedCollection<IDataItem>.AddRange(IEnumerable<IDataItem> collection) {
             foreach (IDataItem di in collection) {
+                CheckAncestorOrSelf(di);
                 // Each added item is wrapped, so the stored element type is always a FolderItem.
                 Add(new FolderItem(di));
             }
@@ -90,6 +91,7 @@ namespace Velnelin.Core {
         }
 
         void IList<IDataItem>.Insert(int index, IDataItem item) {
+            CheckAncestorOrSelf(item);
             Insert(index, new FolderItem(item));
         }
 
@@ -109,6 +111,7 @@ namespace Velnelin.Core {
     #region ICollection<IDataItem> Members
 
         void ICollection<IDataItem>.Add(IDataItem item) {
+            CheckAncestorOrSelf(item);
        	    Add(new FolderItem(item));
         }
 
@@ -174,6 +177,7 @@ namespace Velnelin.Core {
 
         void ITypedCollection<object>.AddRange(IEnumerable<object> collection) {
             foreach (IDataItem di in collection) {
+                CheckAncestorOrSelf(di);
                 Add(new FolderItem(di));
             }
         }
@@ -189,6 +193,7 @@ namespace Velnelin.Core {
         }
 
         void IList<object>.Insert(int index, object item) {
+            CheckAncestorOrSelf(item);
             Insert(index, new FolderItem(item as IDataItem));
         }
 
@@ -206,6 +211,7 @@ namespace Velnelin.Core {
     #region ICollection<object> Members
 
         void ICollection<object>.Add(object item) {
+            CheckAncestorOrSelf(item);
        	    Add(new FolderItem(item as IDataItem));
         }
 
