@@ -134,6 +134,33 @@ namespace Velnelin.Core
 		{
 			return source;
 		}
+
+		// Data item collections enumerate both their own items and IDataItem, so the generic
+		// overload cannot infer T for them; these name the item type.
+		public static IEnumerable<IMessage> Enumerate(IMessageCollection source)
+		{
+			return source;
+		}
+
+		public static IEnumerable<IFolder> Enumerate(IFolderCollection source)
+		{
+			return source;
+		}
+
+		public static IEnumerable<IDocument> Enumerate(IDocumentCollection source)
+		{
+			return source;
+		}
+
+		public static IEnumerable<IDataLink> Enumerate(IDataLinkCollection source)
+		{
+			return source;
+		}
+
+		public static IEnumerable<IUser> Enumerate(IUserCollection source)
+		{
+			return source;
+		}
 		#endregion
 
 		#region Id creation routines
