@@ -1,4 +1,5 @@
 #region Using Directives
+using Classifier.Interop;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Messages;
 #endregion
