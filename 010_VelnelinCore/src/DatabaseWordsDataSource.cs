@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Classifier.Bayesian;
 using Classifier;
+using Velnelin.Core.Extensions;
 
 namespace Velnelin.Core
 {

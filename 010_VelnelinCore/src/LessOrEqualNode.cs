@@ -2,7 +2,6 @@
  * Query filter node for a "less or equal" comparison of two expressions, labelled LESS_OR_EQU,
  * that dispatches itself to a visitor.
  */
-using Velnelin.Framework.Rdbms.Query;
 
 namespace Velnelin.Core
 {

@@ -3,7 +3,7 @@ namespace Velnelin.Core
 	/// <summary>
 	/// LIKE node.
 	/// </summary>
-	public sealed class LikeNode : BinaryNode, IEqualNode
+	public sealed class LikeNode : BinaryNode, ILikeNode
 	{
 		/// <summary>
 		/// Initializes a new LikeNode.

@@ -8,7 +8,6 @@ using System;
 
 using Velnelin.Core.Internal;
 using Velnelin.Core.TextParsing;
-using Velnelin.IO;
 
 namespace Velnelin.Core
 {

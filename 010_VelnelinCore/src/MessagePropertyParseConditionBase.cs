@@ -10,7 +10,6 @@
 using System;
 using Velnelin.Core.Internal;
 using Velnelin.Core.TextParsing;
-using Velnelin.IO;
 
 namespace Velnelin.Core
 {

@@ -2,7 +2,6 @@
  * Query filter node for a "not equal" comparison of two expressions, labelled NOT_EQUAL, that
  * dispatches itself to a visitor.
  */
-using Velnelin.Framework.Rdbms.Query;
 
 namespace Velnelin.Core
 {

@@ -7,7 +7,6 @@
  */
 using System;
 using Velnelin.Core.Messages;
-using nsoftware.IPWorks;
 
 namespace Velnelin.Core
 {

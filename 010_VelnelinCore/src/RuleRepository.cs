@@ -2,7 +2,6 @@
  * Content repository for rules, built over a content metadata repository. The OnAdded hook is
  * overridden with an empty body, so adding a rule adds no extra step here.
  */
-using Velnelin.Core.SessionHost.Operation;
 
 namespace Velnelin.Core
 {

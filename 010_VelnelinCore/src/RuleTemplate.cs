@@ -6,7 +6,6 @@
  */
 using System;
 
-using Org.XmlActor;
 
 namespace Velnelin.Core
 {

@@ -10,7 +10,6 @@
 using System;
 using System.Drawing;
 
-using Velnelin.Common;
 using Velnelin.Core.Topics;
 
 namespace Velnelin.Core

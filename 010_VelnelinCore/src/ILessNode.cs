@@ -1,0 +1,9 @@
+namespace Velnelin.Core
+{
+	/// <summary>
+	/// A binary query filter node for less than (&lt;).
+	/// </summary>
+	public interface ILessNode : IBinaryNode
+	{
+	}
+}

@@ -1,0 +1,21 @@
+namespace Velnelin.Core
+{
+	/// <summary>
+	/// A triple of values, the three-value kin of <see cref="Tupple{A,B}"/>.
+	/// </summary>
+	public class Tripplet<A, B, C>
+	{
+		public Tripplet(A first, B second, C third)
+		{
+			First = first;
+			Second = second;
+			Third = third;
+		}
+
+		public A First { get; set; }
+
+		public B Second { get; set; }
+
+		public C Third { get; set; }
+	}
+}
