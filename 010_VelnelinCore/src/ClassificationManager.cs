@@ -7,7 +7,7 @@ using Classifier.Bayesian;
 
 using Velnelin.Core.Configuration;
 
-using BugTracker;
+using static Velnelin.Core.BugTracker;
 
 namespace Velnelin.Core
 {

@@ -1,6 +1,7 @@
 /*
- * Rule action with a fixed id and the text "delete it"; its execute step does nothing here, and it
- * holds no state, so saving and loading write and read nothing.
+ * Rule action with a fixed id and the text "delete it": the message is moved to the Deleted Items
+ * folder, from the first folder that owns it. It holds no state, so saving and loading write and
+ * read nothing.
  */
 using System;
 
@@ -20,7 +21,25 @@ namespace Velnelin.Core
 
 		protected override void OnExecute(IContent content,
 			IRuleDrivenContentProcessorContext context)
-		{}
+		{
+			Utility.EnsureConvertible<IMessage>(content, "content");
+			IMessage message = content as IMessage;
+
+			IFolder deletedItems = FolderManager.Instance.GetFolder(FolderKind.DeletedItems);
+			if (deletedItems == null)
+				throw new InvalidOperationException();
+
+			IMessageOwnerCollection owners = message.OwnerFolders;
+			IFolder sourceFolder = null;
+			if (owners.Count > 0)
+			{
+				sourceFolder = owners[0];
+			}
+			// A message already in Deleted Items stays where it is.
+			if (sourceFolder != null && sourceFolder.DataId == deletedItems.DataId)
+				return;
+			FolderManager.Instance.Provider.Move(sourceFolder, deletedItems, message);
+		}
 
 		#region ISupportVelnelinPersist Members
 

@@ -7,6 +7,7 @@
  */
 using System;
 using System.IO;
+using HtmlAgilityPack;
 
 namespace Velnelin.Core.Html
 {

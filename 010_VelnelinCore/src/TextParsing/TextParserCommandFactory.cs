@@ -41,6 +41,7 @@ namespace Velnelin.Core.TextParsing
 			Register(new GetTopValueCommand());
 			Register(new SplitAndJoinCommand());
 			Register(new JoinCommand());
+			Register(new ReadWordCommand());
 		}
 
 		public void Register(ITextParserCommand prototype)
