@@ -70,7 +70,7 @@ namespace Velnelin.Application.UI
                         Image image = messageDescriptor.Image;
 
                         TopicEventDescriptor ed = new TopicEventDescriptor(GetKey(rt,"EventDescriptor"), "",
-                            TopicEventDescriptorType.Message);
+                            TopicEventDescriptorType.PointInTime);
                         ed.Image = image;
                         ed.MessageDescriptor = messageDescriptor;
 

@@ -178,7 +178,7 @@ namespace Velnelin.Application.UI
                         CreateContactAndProcessRssLinks(edited, controller.Topic.Category, edited.LinkedContact);
                         // Inbound processing runs before the rules, so the edited topic's contact
                         // and RSS links are in place when the rules generate events for it.
-                        bus_.ProcessInboundContent(edited, bus_.CreateContext(ContentDirection.Incoming));
+                        bus_.ProcessInboundContent(edited, bus_.CreateContext(ContentDirection.Inbound));
                         if (controller.RulesToRun.Count > 0)
                         {
                             IFolderCollection ruleFolders = new FolderCollection();
@@ -404,7 +404,7 @@ namespace Velnelin.Application.UI
                     // Rules are attached to each topic before inbound processing, so processing
                     // sees the new event descriptors.
                     GenerateTopicRules(topic, newRules, categoryFolder, ref folderCreated);
-                    bus_.ProcessInboundContent(topic, bus_.CreateContext(ContentDirection.Incoming));
+                    bus_.ProcessInboundContent(topic, bus_.CreateContext(ContentDirection.Inbound));
                 }
                 if (folderCreated)
                 {
@@ -481,7 +481,7 @@ namespace Velnelin.Application.UI
 
             // create event descriptor
             //
-            TopicEventDescriptor eventDesc = new TopicEventDescriptor(GetKey(topic, "EventDescriptor"), "", TopicEventDescriptorType.Message);
+            TopicEventDescriptor eventDesc = new TopicEventDescriptor(GetKey(topic, "EventDescriptor"), "", TopicEventDescriptorType.PointInTime);
             eventDesc.Image = eventImage;
             eventDesc.MessageDescriptor = defaultDesc;
 
@@ -490,24 +490,24 @@ namespace Velnelin.Application.UI
             TopicEventItemDescriptor eventItemDesc = new TopicEventItemDescriptor(GetKey(topic, "EventItemDescriptor"));
             eventItemDesc.Image = eventImage;
             TopicEventItemFieldDescriptorCollection fieldDescs = eventItemDesc.FieldDescriptors;
-            // The item fields follow the default descriptor's flags. Note that the Body flag is
+            // The item fields follow the default descriptor's flags. Note that the Sender flag is
             // what adds the From and To fields.
             if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.Subject) != 0) fieldDescs.Add(new TopicEventItemFieldDescriptor("Subject", "E-mail subject"));
-            if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.Body) != 0)
+            if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.Sender) != 0)
             {
                 fieldDescs.Add(new TopicEventItemFieldDescriptor("From", "Sender's e-mail address"));
                 fieldDescs.Add(new TopicEventItemFieldDescriptor("To", "Recipients e-mail addresses"));
             }
-            if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.MessageCreated) != 0) fieldDescs.Add(new TopicEventItemFieldDescriptor("Sent", "Date sent"));
-            if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.MessageModified) != 0) fieldDescs.Add(new TopicEventItemFieldDescriptor("Received", "Date received"));
-            // Snippet is cleared after the field list is built. The shared descriptor passed to
-            // all three actions therefore excludes snippets.
-            defaultDesc.Fields &= ~TopicEventMessageDescriptor.EventFields.Snippet;
+            if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.SentDate) != 0) fieldDescs.Add(new TopicEventItemFieldDescriptor("Sent", "Date sent"));
+            if ((defaultDesc.Fields & TopicEventMessageDescriptor.EventFields.RecvDate) != 0) fieldDescs.Add(new TopicEventItemFieldDescriptor("Received", "Date received"));
+            // The body excerpt is cleared after the field list is built. The shared descriptor passed to
+            // all three actions therefore excludes body excerpts.
+            defaultDesc.Fields &= ~TopicEventMessageDescriptor.EventFields.BodyExcerpt;
 
             string contactName = contact.DisplayName;
-            Rule rule_from = CreateRuleFromTopic(ContentDirection.Incoming, topic, "EventItemDescriptorFromRule", string.Format("Messages from {0}", contactName));
-            Rule rule_sender = CreateRuleFromTopic(ContentDirection.Incoming, topic, "EventItemDescriptorSenderRule", string.Format("Messages sent on behalf of {0}", contactName));
-            Rule rule_to = CreateRuleFromTopic(ContentDirection.Outgoing, topic, "EventItemDescriptorToRule", string.Format("Messages sent to {0}", contactName));
+            Rule rule_from = CreateRuleFromTopic(ContentDirection.Inbound, topic, "EventItemDescriptorFromRule", string.Format("Messages from {0}", contactName));
+            Rule rule_sender = CreateRuleFromTopic(ContentDirection.Inbound, topic, "EventItemDescriptorSenderRule", string.Format("Messages sent on behalf of {0}", contactName));
+            Rule rule_to = CreateRuleFromTopic(ContentDirection.Outbound, topic, "EventItemDescriptorToRule", string.Format("Messages sent to {0}", contactName));
             rule_from.Add(new MessageFromCondition(emails));
             rule_sender.Add(new MessageSenderCondition(emails));
             rule_to.Add(new MessageToCondition(emails));

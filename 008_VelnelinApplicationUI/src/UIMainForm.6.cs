@@ -417,14 +417,14 @@ namespace Velnelin.Application.UI
 
             if (mail.HasDateReceived)
             {
-                var cond = new DateSearchConditionData(date_received_cond, new SearchOptions(MatchType.EqualTo));
+                var cond = new DateSearchConditionData(date_received_cond, new SearchOptions(MatchType.Exact));
                 cond.Date1 = message.DateReceived;
                 new_search.Data[date_received_cond] = cond;
             }
 
             if (mail.HasDateSent)
             {
-                var cond = new DateSearchConditionData(date_sent_cond, new SearchOptions(MatchType.EqualTo));
+                var cond = new DateSearchConditionData(date_sent_cond, new SearchOptions(MatchType.Exact));
                 cond.Date1 = message.DateSent;
                 new_search.Data[date_sent_cond] = cond;
             }
@@ -432,7 +432,7 @@ namespace Velnelin.Application.UI
             if (mail.HasFrom || mail.HasSender)
             {
                 MessageHeader header = !mail.HasFrom ? mail.SenderHeader : mail.FromHeader;
-                var cond = new StringSearchConditionData(from_cond, new SearchOptions(MatchType.EqualTo));
+                var cond = new StringSearchConditionData(from_cond, new SearchOptions(MatchType.Exact));
                 cond.String = header.HeaderValue;
                 new_search.Data[from_cond] = cond;
             }
@@ -475,28 +475,28 @@ namespace Velnelin.Application.UI
                     sb.Length -= 2;
                 }
 
-                var cond = new StringSearchConditionData(recipients_cond, new SearchOptions(MatchType.Like));
+                var cond = new StringSearchConditionData(recipients_cond, new SearchOptions(MatchType.Contains));
                 cond.String = sb.ToString();
                 new_search.Data[recipients_cond] = cond;
             }
 
             if (mail.HasSubject)
             {
-                var cond = new StringSearchConditionData(subject_cond, new SearchOptions(MatchType.Like));
+                var cond = new StringSearchConditionData(subject_cond, new SearchOptions(MatchType.Contains));
                 cond.String = mail.Subject;
                 new_search.Data[subject_cond] = cond;
             }
 
             if (mail.HasAttachments)
             {
-                var cond = new BooleanSearchConditionData(attachments_cond, new SearchOptions(MatchType.EqualTo));
+                var cond = new BooleanSearchConditionData(attachments_cond, new SearchOptions(MatchType.Exact));
                 cond.Boolean = true;
                 new_search.Data[attachments_cond] = cond;
             }
 
             if ((mail.MessageFlags & MessageFlags.Seen) == 0)
             {
-                var cond = new BooleanSearchConditionData(unread_cond, new SearchOptions(MatchType.EqualTo));
+                var cond = new BooleanSearchConditionData(unread_cond, new SearchOptions(MatchType.Exact));
                 cond.Boolean = true;
                 new_search.Data[unread_cond] = cond;
             }

@@ -223,7 +223,7 @@ namespace Velnelin.Application.UI
 					if (generateEvents != null)
 					{
 						TopicEventMessageDescriptor descriptor = generateEvents.EventMessageDescriptor;
-						if ((descriptor.Fields & TopicEventMessageFields.Body) != 0)
+						if ((descriptor.Fields & TopicEventMessageDescriptor.EventFields.BodyExcerpt) != 0)
 						{
 							return true;
 						}
@@ -818,7 +818,7 @@ namespace Velnelin.Application.UI
 			ICategory source_category = tag.First;
 
 			// there's no alternative but to handle this here
-			if ((source_category.CategoryFlags & CategoryFlags.Pseudo) != 0)
+			if ((source_category.CategoryFlags & CategoryFlags.System) != 0)
 			{
 				if (source_category.DataId == Category.CompassId)
 				{
@@ -876,7 +876,7 @@ namespace Velnelin.Application.UI
 
 			ICategory category = tag.First;
 
-			if ((category.CategoryFlags & CategoryFlags.Pseudo) != 0)
+			if ((category.CategoryFlags & CategoryFlags.System) != 0)
 			{
 				XtraMessageBox.Show(this,
 					"System channels cannot be deleted. You can, however, customize\r\n" +

@@ -203,7 +203,7 @@ namespace Velnelin.Application.UI
             var condition = template.Conditions[template.Conditions.Count-2];
             var conditionData = new StringSearchConditionData(
                 condition,
-                new SearchOptions(MatchType.Equals, MatchOptions.NotPresent));
+                new SearchOptions(MatchType.Exact, MatchOptions.NotPresent));
             // The match is on the message id, compared for equality.
             conditionData.String = message.MessageId;
             search.Data[condition] = conditionData;

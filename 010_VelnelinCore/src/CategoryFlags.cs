@@ -13,6 +13,7 @@ namespace Velnelin.Core {
 		/// <summary>
 		/// The category is a system category
 		/// </summary>
-		System	= 0x0001
+		System	= 0x0001,
+		AutoFileEnabled	= 0x0002
 	}
 }

@@ -9,6 +9,8 @@ namespace Velnelin.Core {
 		/// </summary>
 		System = 1 << 0,
 		DocsOnly = 1 << 1,
-		InCompass = 1 << 2
+		InCompass = 1 << 2,
+		ListPinned = 1 << 3,
+		BrandedContent = 1 << 4
 	}
 }

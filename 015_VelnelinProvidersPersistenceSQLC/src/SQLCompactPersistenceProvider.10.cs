@@ -20,7 +20,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 			switch (data.Options.Type)
 			{
-			case MatchType.Equal:
+			case MatchType.Exact:
 				return GetDateBetweenSQL(columnName, StartOfDay(data.Date1), EndOfDay(data.Date1));
 			case MatchType.Less:
 				// Less and Greater compare against Date1 truncated to midnight, while LessOrEqual
@@ -32,12 +32,12 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				return String.Format("{0} > {1}", columnName, DateTimeAsString(data.Date1.Date));
 			case MatchType.GreaterOrEqual:
 				return String.Format("{0} >= {1}", columnName, DateTimeAsString(data.Date1));
-			case MatchType.BetweenInclusive:
+			case MatchType.Between:
 				return GetDateBetweenSQL(columnName, StartOfDay(data.Date1), EndOfDay(data.Date2));
 
-			case MatchType.DateToday:
+			case MatchType.Today:
 				return GetDateBetweenSQL(columnName, StartOfDay(today), EndOfDay(today));
-			case MatchType.DateThisWeek:
+			case MatchType.ThisWeek:
 				{
 					// Weeks start on Sunday: DayOfWeek.Sunday is 0, so on a Sunday the week starts
 					// today, and on a Wednesday (3) it starts three days back.
@@ -50,9 +50,9 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					}
 					return GetDateBetweenSQL(columnName, StartOfDay(thisWeekStart), EndOfDay(today));
 				}
-			case MatchType.DateThisMonth:
+			case MatchType.ThisMonth:
 				return GetDateBetweenSQL(columnName, StartOfMonth(today), EndOfDay(today));
-			case MatchType.DateThisTrimester:
+			case MatchType.ThisQuarter:
 				{
 					// Trimesters are calendar quarters: for August, (8 - 1) / 3 + 1 = 3, giving
 					// months 7 to 9.
@@ -65,18 +65,18 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					// outside the BETWEEN range.
 					return GetDateBetweenSQL(columnName, StartOfMonth(first), EndOfMonth(last));
 				}
-			case MatchType.DateThisYear:
+			case MatchType.ThisYear:
 				{
 					DateTime first = new DateTime(today.Year, 1, 1);
 					DateTime last = new DateTime(today.Year, 12, 31);
 					return GetDateBetweenSQL(columnName, StartOfMonth(first), EndOfMonth(last));
 				}
-			case MatchType.DateYesterday:
+			case MatchType.Yesterday:
 				{
 					DateTime date = today.Subtract(TimeSpan.FromDays(1));
 					return GetDateBetweenSQL(columnName, StartOfDay(date), EndOfDay(date));
 				}
-			case MatchType.DateLastWeek:
+			case MatchType.LastWeek:
 				{
 					DateTime curWeekStart = today;
 					DayOfWeek day = today.DayOfWeek;
@@ -90,7 +90,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					// covers eight days, including this week's Sunday.
 					return GetDateBetweenSQL(columnName, StartOfDay(lastWeekStart), EndOfDay(curWeekStart));
 				}
-			case MatchType.DateLastMonth:
+			case MatchType.LastMonth:
 				{
 					int lastMonth = today.Month - 1;
 					int year = today.Year;
@@ -102,7 +102,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					DateTime d1 = new DateTime(year, lastMonth, 1);
 					return GetDateBetweenSQL(columnName, StartOfMonth(d1), EndOfMonth(d1));
 				}
-			case MatchType.DateLastTrimester:
+			case MatchType.LastQuarter:
 				{
 					// Stepping back three months before working out the quarter also carries
 					// January to March into the previous year's fourth quarter, because the year
@@ -113,7 +113,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					DateTime last = new DateTime(today.Year, 3 * trimester, 28);
 					return GetDateBetweenSQL(columnName, StartOfMonth(first), EndOfMonth(last));
 				}
-			case MatchType.DateLastYear:
+			case MatchType.LastYear:
 				{
 					DateTime first = new DateTime(today.Year - 1, 1, 1);
 					DateTime last = new DateTime(today.Year - 1, 12, 31);
@@ -177,7 +177,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 		private string GetColorSearchSQL(string columnName, ColorSearchConditionData data)
 		{
-			Debug.Assert(data.Options.Type == MatchType.Equal);
+			Debug.Assert(data.Options.Type == MatchType.Exact);
 			return String.Format("{0} = {1}", columnName, data.Color);
 		}
 
@@ -185,7 +185,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 		{
 			switch (data.Options.Type)
 			{
-			case MatchType.Equal:
+			case MatchType.Exact:
 				return String.Format("{0} = {1}", columnName, data.Number1);
 			case MatchType.Less:
 				return String.Format("{0} < {1}", columnName, data.Number1);
@@ -195,7 +195,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				return String.Format("{0} > {1}", columnName, data.Number1);
 			case MatchType.GreaterOrEqual:
 				return String.Format("{0} >= {1}", columnName, data.Number1);
-			case MatchType.BetweenInclusive:
+			case MatchType.Between:
 				return String.Format("({0} >= {1} AND {0} <= {2})", columnName, data.Number1, data.Number2);
 			}
 			throw new UnreachableCodeException();
@@ -208,23 +208,21 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			string escString = S(data.String);
 			switch (data.Options.Type)
 			{
-			case MatchType.Equal:
+			case MatchType.Exact:
 				return String.Format("{0} = '{1}'", columnName, escString);
 
-			case MatchType.BeginningOfString:
+			case MatchType.StartsWith:
 				return String.Format("(CHARINDEX('{1}', {0}) = 1)", columnName, escString);
 
-			case MatchType.EndOfString:
+			case MatchType.EndsWith:
 				// CHARINDEX finds the first occurrence only, so this matches only when that first
 				// occurrence ends at the last character. For a 10-character value and a
 				// 3-character pattern, the first hit must be at position 10 - 3 + 1 = 8.
 				return String.Format("(CHARINDEX('{1}', {0}) = Len({0}) - {2} + 1)", columnName, escString, escString.Length);
 
-			case MatchType.StringMatchCase:
-			// The match-case and no-case options produce the same fragment, so case handling rests
+			// With or without the MatchCase option the fragment is the same, so case handling rests
 			// on the column's collation.
-			case MatchType.StringMatchNoCase:
-			case MatchType.SubstringMatch:
+			case MatchType.Contains:
 				return String.Format("(CHARINDEX('{1}', {0}) <> 0)", columnName, escString);
 			}
 			throw new UnreachableCodeException();

@@ -37,51 +37,51 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
                 Search.ISearchField field   = condition.Field;
                 Search.ISearchConditionData conditionData = null;
 
-                if(field == Search.MessageSearchFields.DateSent && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.DateSent && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     dateSentDate = (Search.DateSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.DateReceived && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.DateReceived && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     dateReceivedDate = (Search.DateSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.AggregateSender && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.AggregateSender && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     senderStr = (Search.StringSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.AggregateRecipients && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.AggregateRecipients && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     toCcBccStr = (Search.StringSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.AggregateText && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.AggregateText && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     contentsStr = (Search.StringSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.InResponseTo && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.InResponseTo && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     inResponseToStr = (Search.StringSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.Color && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.Color && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     colorNum = (Search.ColorSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.Subject && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.Subject && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     subjectStr = (Search.StringSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.HasAttachments && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.HasAttachments && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     hasAttachmentsBit = (Search.BooleanSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.IsUnread && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.IsUnread && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     isUnreadBit = (Search.BooleanSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.AttachmentSize && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.AttachmentSize && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     sizeNum = (Search.NumericSearchConditionData)conditionData;
                     continue;
                 }
-                if(field == Search.MessageSearchFields.Folders && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.None) {
+                if(field == Search.MessageSearchFields.Folders && search.Data.TryGetValue(condition, out conditionData) && conditionData.Options.Type != Search.MatchType.Invalid) {
                     folders = (Search.IdListSearchConditionData)conditionData;
                     continue;
                 }
@@ -89,7 +89,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 
             string opCode                                       = "OR";
 
-            if((search.SearchFlags & Search.MessageSearchFlags.MatchAll) != 0) {
+            if((search.SearchFlags & Search.SearchFlags.MatchAll) != 0) {
                 opCode = "AND";
             }
 

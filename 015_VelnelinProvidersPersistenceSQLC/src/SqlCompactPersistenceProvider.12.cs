@@ -92,7 +92,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				ISearchField field = cond.Field;
 				if (field == TopicEventSearchFields.TimeDomain)
 				{
-					if (data.TryGetValue(cond, out foundData) && foundData.Options.Type != MatchType.None)
+					if (data.TryGetValue(cond, out foundData) && foundData.Options.Type != MatchType.Invalid)
 					{
 						// The cast throws if the data for this field is of another type.
 						timeDomainData = (RelativeDateRangeSearchConditionData)foundData;
@@ -100,7 +100,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				}
 				else if (field == TopicEventSearchFields.Topics)
 				{
-					if (data.TryGetValue(cond, out foundData) && foundData.Options.Type != MatchType.None)
+					if (data.TryGetValue(cond, out foundData) && foundData.Options.Type != MatchType.Invalid)
 					{	// get the selected topics
 						topicsData = (IdListSearchConditionData)foundData;
 					}
@@ -112,7 +112,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			if (topicsData == null)
 			{	// build a topic list and add all topics
 				// Uses the template's second condition as the topics condition.
-				topicsData = new IdListSearchConditionData(conditions[1], new SearchOptions(MatchType.On, MatchOptions.IgnoreCase));
+				topicsData = new IdListSearchConditionData(conditions[1], new SearchOptions(MatchType.Exact, MatchOptions.None));
 			}
 
 			// Add the topics that we are searching for.
@@ -121,7 +121,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			{	// nothing was selected, so add all topics.
 				foreach (ITopic t in contentRepository.Topics)
 				{
-					if ((t.TopicFlags & TopicFlags.Exclude) != 0)
+					if ((t.TopicFlags & TopicFlags.InCompass) != 0)
 					{
 						topicsData.List.Add(Utility.IdToString(t.DataId));
 					}
@@ -282,15 +282,15 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			DateTime now = DateTime.Today;
 			switch (data.Options.Type)
 			{
-				case MatchType.On:
+				case MatchType.Exact:
 					return DateIsBetween(test, StartOfDay(data.Date1), EndOfDay(data.Date1));
-				case MatchType.Before:
+				case MatchType.Less:
 					return (test < data.Date1.Date);
-				case MatchType.OnOrBefore:
+				case MatchType.LessOrEqual:
 					return (test <= data.Date1);
-				case MatchType.After:
+				case MatchType.Greater:
 					return (test > data.Date1.Date);
-				case MatchType.OnOrAfter:
+				case MatchType.GreaterOrEqual:
 					return (test >= data.Date1);
 				case MatchType.Between:
 					return DateIsBetween(test, StartOfDay(data.Date1), EndOfDay(data.Date2));

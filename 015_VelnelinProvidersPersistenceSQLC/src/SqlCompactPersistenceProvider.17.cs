@@ -183,7 +183,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     if (search.Data.TryGetValue(searchCondition, out conditionData))
                     {
                         RelativeDateRangeSearchConditionData relDateRangeSearchData = (RelativeDateRangeSearchConditionData) conditionData;
-                        if (relDateRangeSearchData.Options.Type != MatchType.IgnoreInSearch)
+                        if (relDateRangeSearchData.Options.Type != MatchType.Invalid)
                         {
                             searchData = relDateRangeSearchData;
                         }
@@ -214,7 +214,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             // A topic with document events gets only those, and its topic events are not loaded on
             // this path.
             bool refreshDocumentEvents =
-                (topic.TopicFlags & TopicFlags.HasDocumentEvents) > 0;
+                (topic.TopicFlags & TopicFlags.DocsOnly) > 0;
             if (refreshDocumentEvents)
             {
                 sql = @"
@@ -533,7 +533,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     if (search.Data.TryGetValue(searchCondition, out conditionData))
                     {
                         RelativeDateRangeSearchConditionData relDateRangeSearchData = (RelativeDateRangeSearchConditionData) conditionData;
-                        if (relDateRangeSearchData.Options.Type != MatchType.IgnoreInSearch)
+                        if (relDateRangeSearchData.Options.Type != MatchType.Invalid)
                         {
                             searchData = relDateRangeSearchData;
                         }

@@ -563,7 +563,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			{
 				// Conditions set to NoMatch are not stored, so they come back absent when the
 				// search is loaded.
-				if (conditionData.Options.Type == MatchType.NoMatch)
+				if (conditionData.Options.Type == MatchType.Invalid)
 					continue;
 
 				ISearchCondition condition = conditionData.Condition;

@@ -149,7 +149,7 @@ namespace Velnelin.Application
             
             Rule travelocityFlightReservationRule = new Rule("Travelocity/Flight/Reservation");
             travelocityFlightReservationRule.SupportedContentType = VelnelinContentTypes.Message;
-            travelocityFlightReservationRule.Direction = ContentDirection.Incoming;
+            travelocityFlightReservationRule.Direction = ContentDirection.Inbound;
             travelocityFlightReservationRule.IsUserDefined = false;
             travelocityFlightReservationRule.Add( new MessageFromCondition(
                 new string[]{ "tcy@travelocity.com" } ) );
@@ -265,7 +265,7 @@ namespace Velnelin.Application
 
             Rule travelocityFlightConfirmationRule = new Rule("Travelocity/Flight/Confirmation");
             travelocityFlightConfirmationRule.SupportedContentType = VelnelinContentTypes.Message;
-            travelocityFlightConfirmationRule.Direction = ContentDirection.Incoming;
+            travelocityFlightConfirmationRule.Direction = ContentDirection.Inbound;
             travelocityFlightConfirmationRule.IsUserDefined = false;
             travelocityFlightConfirmationRule.Add( new MessageFromCondition(
                 new string[]{ "tcy@travelocity.com", "memberservices@travelocity.com" } ) );
@@ -324,7 +324,7 @@ trace_off log_off"));
 
             Rule travelocityHotelReservationRule = new Rule("Travelocity/Hotel/Reservation");
             travelocityHotelReservationRule.SupportedContentType = VelnelinContentTypes.Message;
-            travelocityHotelReservationRule.Direction = ContentDirection.Incoming;
+            travelocityHotelReservationRule.Direction = ContentDirection.Inbound;
             travelocityHotelReservationRule.IsUserDefined = false;
             travelocityHotelReservationRule.Add( new MessageFromCondition(
                 new string[]{ "tcy@travelocity.com" } ) );

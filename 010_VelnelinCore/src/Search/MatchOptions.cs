@@ -12,6 +12,9 @@ namespace Velnelin.Core.Search
 		None		= 0x0000,
 
 		/// <summary>Match case</summary>
-		MatchCase	= 0x0001
+		MatchCase	= 0x0001,
+
+		/// <summary>The condition is not shown to the user (set on searches the program builds)</summary>
+		NotPresent	= 0x0002
 	}
 }

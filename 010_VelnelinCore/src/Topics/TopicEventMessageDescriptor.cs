@@ -492,7 +492,9 @@ namespace Velnelin.Core.Topics
             SentDate = 4, 
             RecvDate = 8, 
             BodyExcerpt = 16,
-	        All = 31
+	        All = 31,
+            // Outside All: the rule creation view clears it for descriptors it auto-generates.
+            TopicType = 32
         }
 
         /// <summary>

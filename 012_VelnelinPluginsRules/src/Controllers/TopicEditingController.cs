@@ -331,9 +331,9 @@ namespace Velnelin.Plugins.Rules.Controllers
 			// assignment throws.
 			TopicEventDescriptor														te = tid.EventDescriptor as TopicEventDescriptor;
 			te.MessageDescriptor													= desc;
-			te.DirtyFlags																|= TopicEventDescriptorDirtyFlags.Message;
+			te.DirtyFlags																|= TopicEventDescriptorDirtyFlags.MessageDescriptor;
 
-			topic.RichDirtyFlags													|= RichTopicDirtyFlags.Rules;
+			topic.RichDirtyFlags													|= RichTopicDirtyFlags.EventDescriptors;
 			tid.Dirty																= true;
 
 			Rule																			rule = rule_;

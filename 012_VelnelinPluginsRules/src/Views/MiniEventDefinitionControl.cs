@@ -72,7 +72,7 @@ namespace Velnelin.Plugins.Rules.Views
 			spinLines.Value = desc_.ExcerptLines;
           // The checkbox and spinner both follow the Body flag. Without Body, the spinner still
           // shows ExcerptLines but is disabled.
-          bool enabled = ((desc_.Fields & Velnelin.Core.Topics.TopicEventMessageDescriptor.EventFields.Body) != 0);;
+          bool enabled = ((desc_.Fields & Velnelin.Core.Topics.TopicEventMessageDescriptor.EventFields.BodyExcerpt) != 0);;
 			spinLines.Enabled = enabled;
 			chkExcerpt.Checked = enabled;
 
@@ -91,7 +91,7 @@ namespace Velnelin.Plugins.Rules.Views
 				// descriptor from the controls.
 				if (chkExcerpt.Checked)
 				{
-					desc_.Fields |= TopicEventMessageDescriptor.EventFields.Body;
+					desc_.Fields |= TopicEventMessageDescriptor.EventFields.BodyExcerpt;
 					// The spinner holds whole numbers from 5 to 10, so a spinner value of 7 is
 					// stored as 7 lines.
 					desc_.ExcerptLines = Convert.ToInt32(spinLines.Value);
@@ -100,7 +100,7 @@ namespace Velnelin.Plugins.Rules.Views
 				{
 					// Clears only the Body bit and leaves every other flag as it was. ExcerptLines
 					// keeps its last value while the excerpt is off.
-					desc_.Fields &= ~TopicEventMessageDescriptor.EventFields.Body;
+					desc_.Fields &= ~TopicEventMessageDescriptor.EventFields.BodyExcerpt;
 				}
 				
 				// Each picture still holds its image from Initialize unless a Change button

@@ -665,7 +665,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        lstTopics.Items.Clear();
                 foreach (ITopic topic in category_.Topics)
                 {
-					if ((topic.TopicFlags & TopicFlags.Dependent) != 0)
+					if ((topic.TopicFlags & TopicFlags.System) != 0)
 						continue; // do not show dependent topics
 
 					if (topic.Image == null)
