@@ -44,8 +44,8 @@ namespace Velnelin.Core
         /// <returns>An instance of this type.</returns>
         protected override IRuleCondition CreateConcretePrototype()
         {
-            // The prototype is a plain default instance: the parser commands and results key are
-            // not copied and start as null.
+            // The prototype is a plain default instance: the parser commands are not copied and
+            // start as null, and the results key is the default one.
             return new MessageBodyParseCondition();
         }
 

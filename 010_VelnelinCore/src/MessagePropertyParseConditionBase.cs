@@ -50,6 +50,8 @@ namespace Velnelin.Core
             // The same parser object is reused for every evaluation of this condition; it is not
             // created per message.
             parser_ = new TextParser();
+            // Results go where MessageActionGenerateTopicEvents reads them by default.
+            parseResultsKey_ = ContextStateKeys.ParseKey;
             SetCallback(OnEvaluate, parser_);
         }
 

@@ -302,15 +302,14 @@ namespace Velnelin.Core
 
             case TokenType.LoopEnd:
               {
-                // The loop repeats while the last command succeeded; the re-entry index is stored
-                // so the next LoopEnd returns to the same body start.
+                // The loop repeats while the last command succeeded; every re-entry goes back to the
+                // token after the loop's start, whose index stays on the loops stack.
                 if (lastIf == true)
                 {
                   // we're at end of loop with lastIf set true
                   // check stack and re-loop
                   // we're at the end of the loop
-                  pc = loops.Pop() + 1;
-                  loops.Push(pc);
+                  pc = loops.Peek() + 1;
                   parseContext_.Logger.Trace("Re-entering loop");
                   looped = true;
                 }

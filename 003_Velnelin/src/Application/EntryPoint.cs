@@ -249,7 +249,7 @@ namespace Velnelin.Application
     #delDate - this is tricky, e.g. THURSDAY OCT 07' comment
                           'and should be received by' skip ws '.' read_to 'delDate' assign
     #delRecipient#   'Your tickets will be delivered to:' skip ws read_to_eol 'delRecipient' assign
-    #delAddress#     ws read_to_empty 'delAddress' trim assign
+    #delAddress#     ws read_to_empty trim 'delAddress' assign
 ]
 "));
             travelocityFlightReservationRule.Add( new MessageActionGenerateTopicEvents(
@@ -378,7 +378,7 @@ trace_off log_off"));
     'itineraryFor_' top 'itineraryFor' assign
 
     #hotel#     'Hotel:' skip ws read_to_eol 'hotel' assign
-    #address#   { required_ws read_to_eol 'address' trim append }
+    #address#   { required_ws read_to_eol trim 'address' append }
     #room#      'Room:' skip ws read_to_eol 'room' assign
     #checkin#   'Check-in:' skip ws read_to_eol 'checkin' assign
     #checkout#  'Check-out:' skip ws read_to_eol 'checkout' assign

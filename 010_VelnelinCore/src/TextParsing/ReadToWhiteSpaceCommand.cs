@@ -29,7 +29,7 @@ namespace Velnelin.Core.TextParsing
 			char c = '\0';
 			// Peek is used so the whitespace itself is left unconsumed for the next command. If
 			// the cursor is already on whitespace, an empty string is pushed.
-			while(!char.IsWhiteSpace(c = scanner.Peek()))
+			while(!scanner.AtEnd && !char.IsWhiteSpace(c = scanner.Peek()))
 			{
 				builder.Append(c);
 				scanner.Skip();

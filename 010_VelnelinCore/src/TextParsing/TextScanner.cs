@@ -74,9 +74,11 @@ namespace Velnelin.Core.TextParsing
 		public void Skip(int count)
 		{
 			if (count <= 0) throw new ArgumentOutOfRangeException("count");
-			if (state_.pos_ + count >= state_.text_.Length)
+			if (state_.pos_ + count > state_.text_.Length)
 				throw new InvalidOperationException("End of text reached");
-			state_.pos_ += count;
+			// Read keeps the line and column in step.
+			while (count-- > 0)
+				Read();
 		}
 		
 		/// <summary>
