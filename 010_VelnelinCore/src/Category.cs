@@ -304,7 +304,7 @@ namespace Velnelin.Core
 				? string.Empty : Utility.ImageGifToString(Image));
 			IProperty topics = new Property("topics");
 			// The count goes first so Deserialize knows how many topic entries follow.
-			IProperty count = new Property("count", topics_.Count);
+			IProperty count = new Property("count", topics_.Count.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			topics.Values.Add(count);
 			for (int i = 0; i < topics_.Count; ++i)
 			{

@@ -191,8 +191,7 @@ namespace Velnelin.Core {
             // hold a type name followed by a state property; for two descriptors the block
             // therefore has three children.
             int count =
-                Int32.Parse((string)(eventDescProperty.Values[0]
-                as IProperty).Values[0]);
+                Int32.Parse((string)eventDescProperty.Values[0]);
             for (int i = 0; i < count; i++) {
                 IProperty descriptorProperty =
                     eventDescApProperty.Values[i + 1] as IProperty;
@@ -235,7 +234,7 @@ namespace Velnelin.Core {
             IProperty eventDescApProperty =
                 new Property("event-descriptors");
             IProperty countProperty =
-                new Property("count", eventDescriptors_.Count);
+                new Property("count", eventDescriptors_.Count.ToString(System.Globalization.CultureInfo.InvariantCulture));
             eventDescApProperty.Values.Add(countProperty);
             for (int i = 0; i < eventDescriptors_.Count; i++) {
                 IProperty descriptorProperty =

@@ -246,7 +246,7 @@ namespace Velnelin.Core
 			IProperty itl = new Property("item-descriptors");
 			// The count is written ahead of the items so that Deserialize knows how many item
 			// nodes follow.
-			IProperty itemsCount = new Property("count", itemDescriptors_.Count);
+			IProperty itemsCount = new Property("count", itemDescriptors_.Count.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			itl.Values.Add(itemsCount);
 			for (int i = 0; i < itemDescriptors_.Count; i++)
 			{

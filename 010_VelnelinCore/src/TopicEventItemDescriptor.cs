@@ -220,7 +220,7 @@ namespace Velnelin.Core
 
 			IProperty rootRulesProperty = new Property("rules"); // 5
 			// The count is written as a separate first child, so the entries start at position 1.
-			IProperty countProperty = new Property("count", rules_.Count);
+			IProperty countProperty = new Property("count", rules_.Count.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			rootRulesProperty.Values.Add(countProperty);
             int index;
             for (index = 0; index < rules_.Count; index++)
@@ -238,7 +238,7 @@ namespace Velnelin.Core
 			}
 
 			IProperty rootFieldDescriptorsProperty = new Property("field-descriptors"); // 6
-			IProperty fieldDescriptorsCountProperty = new Property("count", descriptors_.Count);
+			IProperty fieldDescriptorsCountProperty = new Property("count", descriptors_.Count.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			rootFieldDescriptorsProperty.Values.Add(fieldDescriptorsCountProperty);
             for (index = 0; index < descriptors_.Count; index++)
 			{
