@@ -118,7 +118,7 @@ namespace Velnelin.Application.UI {
 
             folderManager_ = FolderManager.Instance;
             contactManager_ = ContactManager.Instance;
-            searchManager_ = SearchManager.Instance;
+            searchManager_ = Velnelin.Core.Search.SearchManager.Instance;
             msgDataProvider_ = configManager_.PluginContext.
                 GetDataProviderFor<IMessageDataProvider>(typeof(IMessage));
             bus_ = configManager_.PluginContext.GetPlugin<IContentBus>();

@@ -1,0 +1,231 @@
+/*
+ * Keeps the user's searches. The saved searches are loaded once from the content data provider;
+ * searches the program needs (Compass, Contacts, Unread Mail, Large Mail) are identified by fixed
+ * ids and made on first use from the template of the search provider for their target type, then
+ * saved with the others. The quick search is the one saved under the quick search's fixed id, if
+ * any. Access adds a search and saves it when it asks to be saved; Remove drops it and deletes the
+ * saved copy.
+ */
+using System;
+using System.Collections.Generic;
+
+using Velnelin.Core.Configuration;
+
+namespace Velnelin.Core.Search
+{
+	public sealed class SearchManager : ISearchManager
+	{
+		public static readonly Guid CompassSearchId = new Guid("{c7f1c37f-405b-42fc-90e4-9610cb1a43f0}");
+		public static readonly Guid ContactsSearchId = new Guid("{b8ac770a-0da6-49d6-b3c4-399d7e4450f2}");
+		public static readonly Guid UnreadMailSearchId = new Guid("{2d3044c7-8621-40f8-a512-7f4ce9e5a89b}");
+		public static readonly Guid LargeMailSearchId = new Guid("{93a3ae61-aabe-4f59-8bb7-b242eebb3334}");
+		/// <summary>The id the quick search box gives its search.</summary>
+		public static readonly Guid QuickSearchId = new Guid("{0d420655-8ed8-4b0b-8acc-bc2e6ffb3bd4}");
+
+		/// <summary>Mail counts as large from this many bytes of attachments.</summary>
+		public const int LargeMailSize = 100 * 1024;
+
+		public SearchManager()
+		{
+		}
+
+		public static ISearchManager Instance
+		{
+			get { return ThreadSafeSingletonImpl<SearchManager>.Instance; }
+		}
+
+
+		public IContentDataProvider Provider
+		{
+			get
+			{
+				if (provider_ == null)
+				{
+					provider_ = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
+				}
+				return provider_;
+			}
+		}
+
+		public ISearchCollection Searches
+		{
+			get
+			{
+				lock (guard_)
+				{
+					if (searches_ == null)
+					{
+						ISearchCollection loaded = Provider.LoadSearches();
+						searches_ = (loaded != null) ? loaded : new SearchCollection();
+					}
+					return searches_;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Adds the search if it is not held yet and saves it when it asks to be saved and has
+		/// changes.
+		/// </summary>
+		public void Access(ISearch search)
+		{
+			Utility.EnsureNotNull(search, "search");
+			lock (guard_)
+			{
+				ISearchCollection searches = Searches;
+				if (Find(search.Id) == null)
+				{
+					searches.Add(search);
+				}
+				if (search.Save && ((search.Flags & DataItemFlags.New) != 0 || search.DirtyFlags != SearchDirtyFlags.None))
+				{
+					Provider.Save(search);
+				}
+			}
+		}
+
+		public void Remove(ISearch search)
+		{
+			Utility.EnsureNotNull(search, "search");
+			lock (guard_)
+			{
+				ISearch held = Find(search.Id);
+				if (held != null)
+				{
+					Searches.Remove(held);
+				}
+				if ((search.Flags & DataItemFlags.New) == 0)
+				{
+					Provider.Delete(search);
+				}
+			}
+		}
+
+		public ISearch QuickSearch
+		{
+			get
+			{
+				lock (guard_)
+				{
+					return Find(QuickSearchId);
+				}
+			}
+		}
+
+		public ISearch CompassSearch
+		{
+			get { return GetSystemSearch(CompassSearchId, "Compass", typeof(ITopicEvent)); }
+		}
+
+		public ISearch ContactsSearch
+		{
+			get { return GetSystemSearch(ContactsSearchId, "Contacts", typeof(Velnelin.Core.Contacts.IContact)); }
+		}
+
+		public ISearch UnreadMailSearch
+		{
+			get { return GetSystemSearch(UnreadMailSearchId, "Unread Mail", typeof(IMessage)); }
+		}
+
+		public ISearch LargeMailSearch
+		{
+			get { return GetSystemSearch(LargeMailSearchId, "Large Mail", typeof(IMessage)); }
+		}
+
+		/// <summary>
+		/// The folder under which searches are shown (Search Filters).
+		/// </summary>
+		public IFolder SearchFolder
+		{
+			get { return FolderManager.Instance.GetFolder(FolderKind.SearchFolders); }
+		}
+
+
+		private ISearch Find(Guid id)
+		{
+			foreach (ISearch search in Utility.Enumerate<ISearch>(Searches))
+			{
+				if (search.Id == id)
+					return search;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The held search with the id, or a new one made from the template for the target type and
+		/// saved; null when no search provider offers such a template.
+		/// </summary>
+		private ISearch GetSystemSearch(Guid id, string displayName, Type targetType)
+		{
+			lock (guard_)
+			{
+				ISearch search = Find(id);
+				if (search != null)
+					return search;
+
+				ISearchTemplate template = GetTemplate(targetType);
+				if (template == null)
+					return null;
+
+				Search created = new Search(id, template, displayName, true);
+				if (id == UnreadMailSearchId)
+				{
+					SetCondition(created, MessageSearchFields.IsUnread, delegate(ISearchCondition condition)
+					{
+						BooleanSearchConditionData data = new BooleanSearchConditionData(condition, new SearchOptions(MatchType.Exact));
+						data.Boolean = true;
+						return data;
+					});
+				}
+				else if (id == LargeMailSearchId)
+				{
+					SetCondition(created, MessageSearchFields.AttachmentSize, delegate(ISearchCondition condition)
+					{
+						NumericSearchConditionData data = new NumericSearchConditionData(condition, new SearchOptions(MatchType.Greater));
+						data.Number1 = LargeMailSize;
+						return data;
+					});
+				}
+				created.Save = true;
+				Access(created);
+				return created;
+			}
+		}
+
+		private delegate ISearchConditionData ConditionDataFactory(ISearchCondition condition);
+
+		private static void SetCondition(Search search, ISearchField field, ConditionDataFactory factory)
+		{
+			ISearchCondition condition = search.Template.Conditions.GetBySearchField(field);
+			if (condition != null)
+			{
+				search.Data[condition] = factory(condition);
+			}
+		}
+
+		/// <summary>
+		/// The template of the first search provider with a target type the given type fits.
+		/// </summary>
+		private static ISearchTemplate GetTemplate(Type targetType)
+		{
+			foreach (ISearchProvider provider in ConfigurationManager.Instance.PluginContext.AllPlugins<ISearchProvider>())
+			{
+				foreach (Type type in provider.SupportedTypes)
+				{
+					if (type.IsAssignableFrom(targetType))
+					{
+						ISearchTemplate template = provider.GetTemplate(type);
+						if (template != null)
+							return template;
+					}
+				}
+			}
+			return null;
+		}
+
+
+		private IContentDataProvider provider_;
+		private ISearchCollection searches_;
+		private readonly object guard_ = new object();
+	}
+}
