@@ -5,7 +5,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Core;
-using Velnelin.Core.Html;
+using HtmlAgilityPack;
 using Velnelin.Core.Mime;
 using Velnelin.Core.Configuration;
 using System.Globalization;

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using DevExpress.XtraEditors;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Core;
-using Velnelin.Core.Html;
+using HtmlAgilityPack;
 using log4net;
 
 namespace Velnelin.Application.UI.Controls
@@ -255,7 +255,7 @@ namespace Velnelin.Application.UI.Controls
 		/// Returns null if no image links were replaced.</returns>
 		private string RemovePictureLinks(string data)
 		{
-			Velnelin.Core.Html.HtmlDocument doc = new Velnelin.Core.Html.HtmlDocument();
+			HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
 			doc.LoadHtml(data);
 			HtmlNodeCollection nodes = doc.DocumentNode.SelectNodes("//*[@background or @lowsrc or @src]");
 			if (nodes == null)

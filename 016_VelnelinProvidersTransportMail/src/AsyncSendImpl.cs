@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Html;
+using HtmlAgilityPack;
 using log4net;
 using nsoftware.IPWorksSSL;
 
