@@ -50,6 +50,7 @@ namespace Velnelin.Core
         /// <exception cref="System.ArgumentNullException"><paramref name="contentType"/> is
         /// null.</exception>
         public ContentType(string contentType, string name, string description)
+            : base(name, description)
         {
             // Rejects null before the field is assigned, so no instance exists with a null type.
             Utility.EnsureNotNull(contentType, "contentType");
