@@ -184,6 +184,12 @@ namespace Velnelin.Core
             commandScanner_.Skip();
             break;
 
+          case '|':
+            // padded block begin or end
+            tokens.Add(new PaddedBlockToken());
+            commandScanner_.Skip();
+            break;
+
           default:
           {
             // Unknown characters are logged and skipped; tokenizing carries on.
@@ -233,6 +239,8 @@ namespace Velnelin.Core
         // the jump target when a command fails.
         Stack<Tupple<TokenType, int>> ifs = new Stack<Tupple<TokenType, int>>(); // pushes ifdone
         bool lastIf = false;
+        // The open padded block, as the indexes of its opening and closing '|'; -1 when none.
+        int paddedStart = -1, paddedEnd = -1;
 
         // iterate all tokens
         for (int pc = 0; pc < tokens.Count; )
@@ -270,6 +278,9 @@ namespace Velnelin.Core
                 pc = end_if.Second;
                 parseContext_.Scanner.Position = pos; // rewind position to re-isue command?
                 jumped = true;
+                // A jump past the block's closing '|' leaves the block unfinished and unpadded.
+                if (paddedStart >= 0 && pc > paddedEnd)
+                  paddedStart = paddedEnd = -1;
               }
               else
                 lastIf = true;
@@ -360,6 +371,23 @@ namespace Velnelin.Core
             case TokenType.Comment:
               break;
 
+            case TokenType.PaddedBlock:
+              if (paddedStart < 0)
+              {
+                paddedStart = pc;
+                for (paddedEnd = pc + 1; paddedEnd < tokens.Count; paddedEnd++)
+                {
+                  if (tokens[paddedEnd].Type == TokenType.PaddedBlock)
+                    break;
+                }
+              }
+              else
+              {
+                PadBlockVariables(tokens, paddedStart, pc);
+                paddedStart = paddedEnd = -1;
+              }
+              break;
+
             default:
               {
                 parseContext_.Logger.Log("Unsupported token type {0}", token.Type);
@@ -379,6 +407,36 @@ namespace Velnelin.Core
     #endregion
 
     #region Private methods
+    /// <summary>
+    /// Gives every variable that an assign or append command of the block (tokens between start
+    /// and end) names an empty value for each value it lacks, up to the number of values the
+    /// event-count variable has; so values of one event keep the same index in every variable.
+    /// </summary>
+    private void PadBlockVariables(List<TokenBase> tokens, int start, int end)
+    {
+      string countName = results_.EventInfo.EventCountVariableName;
+      IList<string> countValues = null;
+      if (countName == null || !results_.VariableValues.TryGetValue(countName, out countValues))
+        return;
+      for (int i = start + 2; i < end; i++)
+      {
+        CommandToken command = tokens[i] as CommandToken;
+        TextToken name = tokens[i - 1] as TextToken;
+        if (command == null || name == null)
+          continue;
+        if (command.Command.CommandName != "assign" && command.Command.CommandName != "append")
+          continue;
+        IList<string> values = null;
+        if (!results_.VariableValues.TryGetValue(name.Text, out values))
+        {
+          values = new List<string>();
+          results_.VariableValues.Add(name.Text, values);
+        }
+        while (values.Count < countValues.Count)
+          values.Add(string.Empty);
+      }
+    }
+
     /// <summary>
     /// Only a backslash before the active quote char is unescaped; any other backslash is kept as
     /// is. Returns null if the input ends first.

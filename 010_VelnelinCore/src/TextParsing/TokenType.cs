@@ -48,6 +48,11 @@ namespace Velnelin.Core.TextParsing
 		/// <summary>
 		/// Denotes an "optional sequence end" token type.
 		/// </summary>
-		OptionalSequenceEnd
+		OptionalSequenceEnd,
+
+		/// <summary>
+		/// Denotes a "padded block" token type ('|', opening and closing the block).
+		/// </summary>
+		PaddedBlock
 	}
 }
