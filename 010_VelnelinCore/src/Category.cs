@@ -201,7 +201,8 @@ namespace Velnelin.Core
 			{
 				keywords_ = value;
 				Dirty = true;
-				DirtyFlags |= CategoryDirtyFlags.Image;
+				// Keywords are saved with the core part of the category.
+				DirtyFlags |= CategoryDirtyFlags.Core;
 			}
 		}
 
