@@ -261,15 +261,15 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			DateTime start = now, end = now;
 			switch (data.UnitKind)
 			{
-				case DateRangeUnitKind.Day:
+				case DateRangeUnitKind.Days:
 					start = now.AddDays(-data.Units);
 					end = now.AddDays(data.Units);
 					break;
-				case DateRangeUnitKind.Week:
+				case DateRangeUnitKind.Weeks:
 					start = now.AddDays(-7 * data.Units);
 					end = now.AddDays(7 * data.Units);
 					break;
-				case DateRangeUnitKind.Month:
+				case DateRangeUnitKind.Months:
 					start = now.AddMonths(-data.Units);
 					end = now.AddMonths(data.Units);
 					break;

@@ -518,7 +518,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			if (search.Dirty == false)
 				return;
 
-			if ((search.DirtyFlags & SearchDirtyFlags.DisplayName) != 0)
+			if ((search.DirtyFlags & SearchDirtyFlags.Core) != 0)
 			{
 				using (IDbCommand cmd = BuildProcedure(txn, "SearchUpdate"))
 				{
@@ -532,7 +532,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				}
 			}
 
-			if ((search.DirtyFlags & SearchDirtyFlags.SearchData) != 0)
+			if ((search.DirtyFlags & SearchDirtyFlags.Data) != 0)
 			{
 				UpdateSearchDataImpl(search,txn);
 			}
@@ -578,7 +578,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						 value1 = ((BooleanSearchConditionData) conditionData).Boolean.ToString(); 
 						 break;
 
-					case SearchFieldType.Date:
+					case SearchFieldType.DateTime:
 					{
 						DateSearchConditionData withDates = (DateSearchConditionData) conditionData;
 						value1 = Utility.DateTimeToString(withDates.Date1);
@@ -590,7 +590,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						value1 = ((IdListSearchConditionData) conditionData).AsString;
 						break;
 						
-					case SearchFieldType.Numeric:
+					case SearchFieldType.Number:
 					{
 						NumericSearchConditionData withNumbers = (NumericSearchConditionData) conditionData;
 						value1 = Utility.NumberToString(withNumbers.Number1);
@@ -612,7 +612,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						value1 = ((StringSearchConditionData) conditionData).String;
 						break;
 						
-					case SearchFieldType.DataItemColor:
+					case SearchFieldType.Color:
 						value1 = Utility.NumberToString(((ColorSearchConditionData) conditionData).Color);
 						break;
 				}
@@ -656,7 +656,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						 value1 = ((BooleanSearchConditionData) conditionData).Boolean.ToString(); 
 						 break;
 
-					case SearchFieldType.Date:
+					case SearchFieldType.DateTime:
 					{
 						DateSearchConditionData withDates = (DateSearchConditionData) conditionData;
 						value1 = Utility.DateTimeToString(withDates.Date1);
@@ -668,7 +668,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						value1 = ((IdListSearchConditionData) conditionData).AsString;
 						break;
 						
-					case SearchFieldType.Numeric:
+					case SearchFieldType.Number:
 					{
 						NumericSearchConditionData withNumbers = (NumericSearchConditionData) conditionData;
 						value1 = Utility.NumberToString(withNumbers.Number1);
@@ -688,7 +688,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						value1 = ((StringSearchConditionData) conditionData).String;
 						break;
 
-					case SearchFieldType.DataItemColor:
+					case SearchFieldType.Color:
 						value1 = Utility.NumberToString(((ColorSearchConditionData) conditionData).Color);
 						break;
 				}

@@ -29,7 +29,10 @@ namespace Velnelin.Core.Search
 		None = 0,
 
 		/// <summary>Search items that matches to all criterias</summary>
-		MatchAll = 1 << 0
+		MatchAll = 1 << 0,
+
+		/// <summary>The search also looks in the Junk folder</summary>
+		IncludeGoAway = 1 << 1
 	}
 
 	/// <summary>
