@@ -29,11 +29,6 @@ namespace Velnelin.Core
 			get { return repository_; }
 		}
 
-		public int Count
-		{
-			get { lock (items_) { return items_.Count; } }
-		}
-
 		public void Add(T item)
 		{
 			Utility.EnsureNotNull(item, "item");

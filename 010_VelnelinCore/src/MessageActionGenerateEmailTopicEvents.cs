@@ -100,19 +100,6 @@ namespace Velnelin.Core
          }
       }
 
-      public HandleAs HandleMessageAs
-      {
-         get
-         {
-            return handleAs_;
-         }
-
-         set
-         {
-            handleAs_ = value;
-         }
-      }
-
       #endregion
 
       /// <summary>

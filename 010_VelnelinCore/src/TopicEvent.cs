@@ -1,7 +1,7 @@
 /*
  * An event of a topic: a named group of topic event items, described by a topic event descriptor
  * and covering a period. The items live in the inherited Contents and are seen through Items.
- * Changes to the name, description, group key, period or source message mark the core part dirty,
+ * Changes to the name, description, descriptor, period or source message mark the core part dirty,
  * a change of message state marks the message state dirty and a change to the items marks the
  * items dirty; any dirty part also raises the base Dirty flag. TransientParent is kept by the
  * owning RichTopic when the event is added to or removed from its events.
@@ -32,11 +32,6 @@ namespace Velnelin.Core
 		public string GroupKey
 		{
 			get { return groupKey_; }
-			set
-			{
-				groupKey_ = value;
-				DirtyFlags |= TopicEventDirtyFlags.Core;
-			}
 		}
 
 		public TopicEventDirtyFlags DirtyFlags

@@ -12,10 +12,10 @@ namespace Velnelin.Core
 			Third = third;
 		}
 
-		public A First { get; set; }
+		public A First { get; }
 
-		public B Second { get; set; }
+		public B Second { get; }
 
-		public C Third { get; set; }
+		public C Third { get; }
 	}
 }

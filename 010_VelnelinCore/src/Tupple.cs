@@ -11,8 +11,8 @@ namespace Velnelin.Core
 			Second = second;
 		}
 
-		public A First { get; set; }
+		public A First { get; }
 
-		public B Second { get; set; }
+		public B Second { get; }
 	}
 }

@@ -116,36 +116,11 @@ namespace Classifier.Bayesian
             get { return wordsDataSource_; }
         }
 
-        public ITokenizer Tokenizer
-        {
-            get { return tokenizer_; }
-        }
-
-        public IStopWordProvider StopWordProvider
-        {
-            get { return stopWordProvider_; }
-        }
-
-        public double MatchCutoff
-        {
-            get { return cutoff_; }
-        }
-
         public void SetMatchCutoff(double cutoff)
         {
             if (cutoff < 0 || cutoff > 1)
                 throw new ArgumentOutOfRangeException("cutoff");
             cutoff_ = cutoff;
-        }
-
-        public void TeachMatch(string input)
-        {
-            TeachMatch(ICategorisedClassifier_Fields.DEFAULT_CATEGORY, input);
-        }
-
-        public void TeachNonMatch(string input)
-        {
-            TeachNonMatch(ICategorisedClassifier_Fields.DEFAULT_CATEGORY, input);
         }
 
         public void TeachMatch(string category, string input)
@@ -158,26 +133,16 @@ namespace Classifier.Bayesian
             Teach(category, input, false);
         }
 
-        public bool IsMatch(string input)
-        {
-            return IsMatch(ICategorisedClassifier_Fields.DEFAULT_CATEGORY, input);
-        }
-
         public bool IsMatch(string category, string input)
         {
             return Classify(category, input) >= cutoff_;
-        }
-
-        public double Classify(string input)
-        {
-            return Classify(ICategorisedClassifier_Fields.DEFAULT_CATEGORY, input);
         }
 
         /// <summary>
         /// The combined probability that the input belongs to the category; NEUTRAL_PROBABILITY when
         /// none of its words is known.
         /// </summary>
-        public double Classify(string category, string input)
+        private double Classify(string category, string input)
         {
             if (category == null)
                 throw new ArgumentNullException("category");

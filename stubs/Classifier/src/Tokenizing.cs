@@ -26,25 +26,17 @@ namespace Classifier
     }
 
     /// <summary>
-    /// Splits text into lower-case words, either at every character that is not a letter or a digit
-    /// (BREAK_ON_WORD_BREAKS) or at whitespace only (BREAK_ON_WHITESPACE).
+    /// Splits text into lower-case words at every character that is not a letter or a digit
+    /// (BREAK_ON_WORD_BREAKS, the one way the core asks for).
     /// </summary>
     public class DefaultTokenizer : ITokenizer
     {
         public const int BREAK_ON_WORD_BREAKS = 1;
-        public const int BREAK_ON_WHITESPACE = 2;
-
-        private readonly int mode_;
-
-        public DefaultTokenizer() : this(BREAK_ON_WORD_BREAKS)
-        {
-        }
 
         public DefaultTokenizer(int tokenizerConfig)
         {
-            if (tokenizerConfig != BREAK_ON_WORD_BREAKS && tokenizerConfig != BREAK_ON_WHITESPACE)
+            if (tokenizerConfig != BREAK_ON_WORD_BREAKS)
                 throw new ArgumentOutOfRangeException("tokenizerConfig");
-            mode_ = tokenizerConfig;
         }
 
         public string[] Tokenize(string input)
@@ -55,8 +47,7 @@ namespace Classifier
             StringBuilder word = new StringBuilder();
             foreach (char c in input)
             {
-                bool partOfWord = (mode_ == BREAK_ON_WHITESPACE) ? !char.IsWhiteSpace(c) : char.IsLetterOrDigit(c);
-                if (partOfWord)
+                if (char.IsLetterOrDigit(c))
                 {
                     word.Append(char.ToLowerInvariant(c));
                 }
