@@ -15,15 +15,15 @@ namespace Velnelin.Core.Search
 {
 	public sealed class SearchManager : ISearchManager
 	{
-		public static readonly Guid CompassSearchId = new Guid("{c7f1c37f-405b-42fc-90e4-9610cb1a43f0}");
-		public static readonly Guid ContactsSearchId = new Guid("{b8ac770a-0da6-49d6-b3c4-399d7e4450f2}");
-		public static readonly Guid UnreadMailSearchId = new Guid("{2d3044c7-8621-40f8-a512-7f4ce9e5a89b}");
-		public static readonly Guid LargeMailSearchId = new Guid("{93a3ae61-aabe-4f59-8bb7-b242eebb3334}");
+		private static readonly Guid CompassSearchId = new Guid("{c7f1c37f-405b-42fc-90e4-9610cb1a43f0}");
+		private static readonly Guid ContactsSearchId = new Guid("{b8ac770a-0da6-49d6-b3c4-399d7e4450f2}");
+		private static readonly Guid UnreadMailSearchId = new Guid("{2d3044c7-8621-40f8-a512-7f4ce9e5a89b}");
+		private static readonly Guid LargeMailSearchId = new Guid("{93a3ae61-aabe-4f59-8bb7-b242eebb3334}");
 		/// <summary>The id the quick search box gives its search.</summary>
-		public static readonly Guid QuickSearchId = new Guid("{0d420655-8ed8-4b0b-8acc-bc2e6ffb3bd4}");
+		private static readonly Guid QuickSearchId = new Guid("{0d420655-8ed8-4b0b-8acc-bc2e6ffb3bd4}");
 
 		/// <summary>Mail counts as large from this many bytes of attachments.</summary>
-		public const int LargeMailSize = 100 * 1024;
+		private const int LargeMailSize = 100 * 1024;
 
 		public SearchManager()
 		{

@@ -11,9 +11,9 @@ namespace Classifier.Bayesian
     public class WordProbability
     {
         /// <summary>The probability given to a word with no counts.</summary>
-        public const double NEUTRAL_PROBABILITY = 0.5;
-        public const double LOWER_BOUND = 0.01;
-        public const double UPPER_BOUND = 0.99;
+        internal const double NEUTRAL_PROBABILITY = 0.5;
+        internal const double LOWER_BOUND = 0.01;
+        internal const double UPPER_BOUND = 0.99;
 
         public WordProbability(string category, string word, long matchingCount, long nonMatchingCount)
         {
