@@ -7,6 +7,7 @@ using Classifier.Bayesian;
 
 using Velnelin.Core.Configuration;
 
+using static Velnelin.Core.BugTracker;
 
 namespace Velnelin.Core
 {

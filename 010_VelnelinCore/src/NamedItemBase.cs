@@ -1,29 +1,37 @@
+/*
+ * Base for items that carry a name and a description but no identifier of their own. Both are
+ * virtual and settable; Description reads back as an empty string when it is null.
+ */
 namespace Velnelin.Core
 {
-    /// <summary>
-    /// Base for items that carry a name and a description.
-    /// </summary>
-    public abstract class NamedItemBase : INamedItem
-    {
-        protected NamedItemBase(string name, string description)
-        {
-            name_ = name;
-            description_ = description;
-        }
+	public abstract class NamedItemBase : INamedItem
+	{
+		protected NamedItemBase()
+			: this(null, null)
+		{
+		}
 
-        public virtual string Name
-        {
-            get { return name_; }
-            set { name_ = value; }
-        }
+		protected NamedItemBase(string name, string description)
+		{
+			Name = name;
+			Description = description;
+		}
 
-        public virtual string Description
-        {
-            get { return description_; }
-            set { description_ = value; }
-        }
 
-        string name_;
-        string description_;
-    }
+		public virtual string Name
+		{
+			get { return name_; }
+			set { name_ = value; }
+		}
+
+		public virtual string Description
+		{
+			get { return (desc_ == null) ? string.Empty : desc_; }
+			set { desc_ = value; }
+		}
+
+
+		string name_;
+		string desc_;
+	}
 }

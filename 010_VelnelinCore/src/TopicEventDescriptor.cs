@@ -210,7 +210,7 @@ namespace Velnelin.Core
 				IProperty tid = item.Values[0] as IProperty;
 				IProperty stid = item.Values[1] as IProperty;
 				string tnam = (string)tid.Values[0];
-				Type typ = Type.GetType(tnam);
+				Type typ = System.Type.GetType(tnam);
 				// Rejects a resolved type that does not implement ITopicEventItemDescriptor before
 				// an instance is created.
 				if (typ != null && !typeof(ITopicEventItemDescriptor).IsAssignableFrom(typ))
@@ -246,7 +246,7 @@ namespace Velnelin.Core
 			IProperty itl = new Property("item-descriptors");
 			// The count is written ahead of the items so that Deserialize knows how many item
 			// nodes follow.
-			IProperty itemsCount = new Property("count", itemDescriptors_.Count);
+			IProperty itemsCount = new Property("count", itemDescriptors_.Count.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			itl.Values.Add(itemsCount);
 			for (int i = 0; i < itemDescriptors_.Count; i++)
 			{

@@ -149,7 +149,7 @@ namespace Velnelin.Application
             
             Rule travelocityFlightReservationRule = new Rule("Travelocity/Flight/Reservation");
             travelocityFlightReservationRule.SupportedContentType = VelnelinContentTypes.Message;
-            travelocityFlightReservationRule.Direction = ContentDirection.Incoming;
+            travelocityFlightReservationRule.Direction = ContentDirection.Inbound;
             travelocityFlightReservationRule.IsUserDefined = false;
             travelocityFlightReservationRule.Add( new MessageFromCondition(
                 new string[]{ "tcy@travelocity.com" } ) );
@@ -249,7 +249,7 @@ namespace Velnelin.Application
     #delDate - this is tricky, e.g. THURSDAY OCT 07' comment
                           'and should be received by' skip ws '.' read_to 'delDate' assign
     #delRecipient#   'Your tickets will be delivered to:' skip ws read_to_eol 'delRecipient' assign
-    #delAddress#     ws read_to_empty 'delAddress' trim assign
+    #delAddress#     ws read_to_empty trim 'delAddress' assign
 ]
 "));
             travelocityFlightReservationRule.Add( new MessageActionGenerateTopicEvents(
@@ -265,7 +265,7 @@ namespace Velnelin.Application
 
             Rule travelocityFlightConfirmationRule = new Rule("Travelocity/Flight/Confirmation");
             travelocityFlightConfirmationRule.SupportedContentType = VelnelinContentTypes.Message;
-            travelocityFlightConfirmationRule.Direction = ContentDirection.Incoming;
+            travelocityFlightConfirmationRule.Direction = ContentDirection.Inbound;
             travelocityFlightConfirmationRule.IsUserDefined = false;
             travelocityFlightConfirmationRule.Add( new MessageFromCondition(
                 new string[]{ "tcy@travelocity.com", "memberservices@travelocity.com" } ) );
@@ -324,7 +324,7 @@ trace_off log_off"));
 
             Rule travelocityHotelReservationRule = new Rule("Travelocity/Hotel/Reservation");
             travelocityHotelReservationRule.SupportedContentType = VelnelinContentTypes.Message;
-            travelocityHotelReservationRule.Direction = ContentDirection.Incoming;
+            travelocityHotelReservationRule.Direction = ContentDirection.Inbound;
             travelocityHotelReservationRule.IsUserDefined = false;
             travelocityHotelReservationRule.Add( new MessageFromCondition(
                 new string[]{ "tcy@travelocity.com" } ) );
@@ -378,7 +378,7 @@ trace_off log_off"));
     'itineraryFor_' top 'itineraryFor' assign
 
     #hotel#     'Hotel:' skip ws read_to_eol 'hotel' assign
-    #address#   { required_ws read_to_eol 'address' trim append }
+    #address#   { required_ws read_to_eol trim 'address' append }
     #room#      'Room:' skip ws read_to_eol 'room' assign
     #checkin#   'Check-in:' skip ws read_to_eol 'checkin' assign
     #checkout#  'Check-out:' skip ws read_to_eol 'checkout' assign
