@@ -43,7 +43,7 @@ namespace Velnelin.Providers.Transport.RSS
 
 		private Velnelin.Core.ITransportResult OnReceive(Velnelin.Core.ITransportAccount account, Velnelin.Core.IAsyncOperationControl control)
 		{
-			PostStatus(Velnelin.Core.TransportStatus.Normal, "Starting");
+			PostStatus(Velnelin.Core.TransportStatus.Start, "Starting");
 
 			Velnelin.Core.TransportResult result = new Velnelin.Core.TransportResult();
 			Velnelin.Core.IRSSTransportAccount account_ = account as Velnelin.Core.IRSSTransportAccount;

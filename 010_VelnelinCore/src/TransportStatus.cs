@@ -8,13 +8,32 @@ namespace Velnelin.Core
     /// </summary>
     public enum TransportStatus
     {
-        Ready,// 0-th in this enum to be easily switchable to
-        Error,// string as well.
-        Connecting,
-        Downloading,
-        Downloaded,
-        EndedDownloading,        
-        RemoteMessageDeleted,
+        /// <summary>
+        /// Status reports progress, unlike Started, Completed and Error.
+        /// </summary>
+        Started = 0,
+        Completed = 1,
+        Error = 2,
+        Status = 3,
+
+        // the names the user interface reads: an operation posts Start once, Notify for its
+        // progress and Stop or Error once at its end
+        Start = Started,
+        Notify = Status,
+        Stop = Completed,
+
+        // the names the transports post
+        Ready = Completed,
+        Connecting = Started,
+        Active = Started,
+        Processing = Status,
+        Downloading = Status,
+        Downloaded = Status,
+        RemoteMessageDeleted = Status,
+        EndedDownloading = Completed,
+        Idle = Completed,
+        Normal = Completed,
+        Failed = Error,
     }//enum TransportStatus
 
     /// <summary>
