@@ -472,7 +472,7 @@ namespace Velnelin.Application.UI {
             if(tabViews.SelectedTabPage != tpMail) {
                 tabViews.SelectedTabPage = tpMail;
             }
-            IFolder rssFolder = FolderManager.GetFolder(FolderKind.RSS);
+            IFolder rssFolder = FolderManager.GetFolder(FolderKind.RssFeeds);
             // If no RSS folder exists, the tab switch still happens but nothing is selected.
             if(rssFolder != null) {
                 Shim.SelectFolder(rssFolder);

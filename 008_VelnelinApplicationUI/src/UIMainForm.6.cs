@@ -494,7 +494,7 @@ namespace Velnelin.Application.UI
                 new_search.Data[attachments_cond] = cond;
             }
 
-            if ((mail.MessageFlags & MessageFlags.Seen) == 0)
+            if ((mail.MessageFlags & MessageFlags.Read) == 0)
             {
                 var cond = new BooleanSearchConditionData(unread_cond, new SearchOptions(MatchType.Exact));
                 cond.Boolean = true;
@@ -574,7 +574,7 @@ namespace Velnelin.Application.UI
 
                 if (newFolder != null)
                 {
-					if (newFolder.Kind == FolderKind.Search)
+					if (newFolder.Kind == FolderKind.VirtualSearchFolder)
                     {
                         ISearch newSearch = newFolder.Tag as ISearch;
                         OnSearchImpl(newSearch, newSearch.Template);
@@ -745,11 +745,11 @@ namespace Velnelin.Application.UI
             }
             else
             {
-                if (popupFolder.Kind == FolderKind.Generic || popupFolder.Kind == FolderKind.Search)
+                if (popupFolder.Kind == FolderKind.UserDefined || popupFolder.Kind == FolderKind.VirtualSearchFolder)
                 {
 					bool isDeletable = true;
 
-					if (popupFolder.Kind == FolderKind.Search)
+					if (popupFolder.Kind == FolderKind.VirtualSearchFolder)
 					{
 						ISearch search = popupFolder.Tag as ISearch;
 						if (search != null)
@@ -771,7 +771,7 @@ namespace Velnelin.Application.UI
                     miRenameFolder.Enabled = isDeletable;
                     miRenameFolder.Caption = string.Format("Rename \"{0}\"...", popupFolder.Name);
 
-                    miNewFolder.Enabled = popupFolder.Kind != FolderKind.Search;
+                    miNewFolder.Enabled = popupFolder.Kind != FolderKind.VirtualSearchFolder;
                 }
                 else
                 {
@@ -785,7 +785,7 @@ namespace Velnelin.Application.UI
                     miRenameFolder.Enabled = false;
                     miRenameFolder.Caption = string.Format("Rename \"{0}\"...", popupFolder.Name);
 
-                    miNewFolder.Enabled = popupFolder.Kind != FolderKind.Trash;
+                    miNewFolder.Enabled = popupFolder.Kind != FolderKind.DeletedItems;
                 }
             }
         }
@@ -815,7 +815,7 @@ namespace Velnelin.Application.UI
         private void uiFolderTree_KeyUp(object sender, KeyEventArgs e)
         {
             IFolder folder = uiFolderTree.SelectedFolder;
-            if (folder == null || folder.Kind != FolderKind.Generic)
+            if (folder == null || folder.Kind != FolderKind.UserDefined)
             {
                 return;
             }

@@ -53,7 +53,7 @@ namespace Velnelin.Application.UI
             }
             else
             {
-                if (folder.Kind == FolderKind.SearchResults)
+                if (folder.Kind == FolderKind.VirtualSearchFolder)
                 {
                     promptText = "Are you sure you want to delete the saved search?";
                 }
@@ -81,7 +81,7 @@ namespace Velnelin.Application.UI
                 }
                 else
                 {
-                    if (folder.Kind == FolderKind.SearchResults)
+                    if (folder.Kind == FolderKind.VirtualSearchFolder)
                     {
                         ISearch search = folder.Tag as ISearch;
                         // A search-results folder without an ISearch tag is left in the tree
@@ -116,7 +116,7 @@ namespace Velnelin.Application.UI
             this.uiFolderTree.RefreshFolder(parentFolder);
             // Only removing a saved search moves the selection to the Inbox, because the folder
             // being shown no longer exists.
-            if (folder.Kind == FolderKind.SearchResults && switchToInboxOnDeletion == true)
+            if (folder.Kind == FolderKind.VirtualSearchFolder && switchToInboxOnDeletion == true)
             {
                 this.uiFolderTree.SelectedFolder = this.folderManager_.GetFolder(FolderKind.Inbox);
             }
@@ -432,7 +432,7 @@ namespace Velnelin.Application.UI
                 this.Invoke(new NullArgsDelegate(delegate()
                 {
                     this.SetStatusText("Mail received ...");
-                    FolderManager.Provider.ReloadFolders();
+                    FolderManager.RefreshFoldersMetaData();
                     uiFolderTree.RefreshAllFolders();
                     this.newMailPopup(result);
                 }));
@@ -450,7 +450,7 @@ namespace Velnelin.Application.UI
                 this.Invoke(new NullArgsDelegate(delegate()
                 {
                     this.SetStatusText("Mail sent ...");
-                    FolderManager.Provider.ReloadFolders();
+                    FolderManager.RefreshFoldersMetaData();
                     IFolder outbox = this.FolderManager.GetFolder(FolderKind.Outbox);
                     this.uiFolderTree.RefreshFolder(outbox);
                 }));
@@ -541,7 +541,7 @@ namespace Velnelin.Application.UI
             // A sent copy is marked as seen and its read flag is cleared. DirtyFlags records that
             // only the flags changed, so Save persists that change.
             msg.MessageFlags &= ~MessageFlags.Read;
-            msg.MessageFlags |= MessageFlags.Seen;
+            msg.MessageFlags |= MessageFlags.Read;
             msg.DirtyFlags |= MessageDirtyFlags.MessageFlags;
 
             this.MessageProvider.Save(msg);

@@ -449,7 +449,7 @@ namespace Velnelin.Application.UI
 
 			// Messages that are submitted or marked outbound are reprocessed as outgoing content.
 			// Everything else is treated as incoming.
-			if (((flags & MessageFlags.Submitted) != 0) || ((flags & MessageFlags.Outbound) != 0))
+			if (((flags & MessageFlags.ReadyToSend) != 0) || ((flags & MessageFlags.Sent) != 0))
 			{
 				IContentProcessorContext context = CreateTopicRulesContext(topic, message.ContentType, repository, filter, modifiedRules, ContentDirection.Outbound);
 				bus_.ProcessOutboundContent(message, context);

@@ -171,7 +171,7 @@ namespace Velnelin.Application.UI
             if (search != null)
             {
                 IFolder folder = null;
-                IFolder root = FolderManager.GetFolder(FolderKind.Searches);
+                IFolder root = FolderManager.GetFolder(FolderKind.SearchFolders);
                 foreach (IDataItem item in root.Items)
                 {
                     IFolder f = item as IFolder;
@@ -798,7 +798,7 @@ namespace Velnelin.Application.UI
                 mess.Contents.Add(new MessageContent("text/plain", sb.ToString()));
                 // The message is marked as read so it does not show as new mail in the saved
                 // folder.
-                mess.MessageFlags |= MessageFlags.Seen;
+                mess.MessageFlags |= MessageFlags.Read;
 
                 IFolder folder = FolderManager.GetFolder(FolderKind.OtherSaved);
                 IFolderDataProvider prov = FolderManager.Provider;

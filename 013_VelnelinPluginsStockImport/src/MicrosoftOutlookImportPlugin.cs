@@ -248,7 +248,7 @@ namespace Velnelin.Plugins.StockImport
 			}
 
 			// bad hardcoded references to folder indicies in old format import files
-			IFolder stickyFolder = FolderManager.GetFolder(FolderKind.Contact);
+			IFolder stickyFolder = FolderManager.GetFolder(FolderKind.Contacts);
 			Debug.Assert(stickyFolder != null);
 
 			if (createRules_)
@@ -360,7 +360,7 @@ namespace Velnelin.Plugins.StockImport
 				switch(folder.Type)
 				{
 					case FolderType.Inbox: outParent = FolderManager.GetFolder(FolderKind.Inbox); break;
-					case FolderType.SentMail: outParent = FolderManager.GetFolder(FolderKind.Sent); break;
+					case FolderType.SentMail: outParent = FolderManager.GetFolder(FolderKind.SentItems); break;
 				}
 
 				// if we don't know what kind of folder this is, we create a folder
@@ -384,7 +384,7 @@ namespace Velnelin.Plugins.StockImport
 
 					if (outParent == null)
 					{
-						outParent = new Folder(folder.Name, FolderKind.Generic);
+						outParent = new Folder(folder.Name, FolderKind.UserDefined);
 						FolderManager.Provider.Move(outParent, parent);
 					}
 				}
@@ -517,7 +517,7 @@ namespace Velnelin.Plugins.StockImport
 			IFolder parent = cookie as IFolder;
 			Debug.Assert(parent != null);
 
-			if (parent.Kind == FolderKind.Sent)
+			if (parent.Kind == FolderKind.SentItems)
 			{
 				message.MessageFlags |= MessageFlags.Sent;
 			}

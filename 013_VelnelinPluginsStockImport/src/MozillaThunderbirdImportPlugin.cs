@@ -348,7 +348,7 @@ namespace Velnelin.Plugins.StockImport {
 					destFolder = FolderManager.GetFolder(FolderKind.Inbox);
 					break;
 				case Velnelin.Plugins.StockImport.Import.Thunderbird.FolderType.Sent:
-					destFolder = FolderManager.GetFolder(FolderKind.Sent);
+					destFolder = FolderManager.GetFolder(FolderKind.SentItems);
 					break;
 			}
 
@@ -371,7 +371,7 @@ namespace Velnelin.Plugins.StockImport {
 				if (destFolder == null) {
 					// No user folder was found with the same name, so create
 					// a new one.
-					destFolder = new Velnelin.Core.Folder(folder.Name, Velnelin.Core.FolderKind.User);
+					destFolder = new Velnelin.Core.Folder(folder.Name, Velnelin.Core.FolderKind.UserDefined);
 					// A new folder is attached under parent before any messages go into it.
 					this.FolderManager.Provider.Move(destFolder, parent);
 				}
@@ -503,13 +503,13 @@ namespace Velnelin.Plugins.StockImport {
 
 			// Only messages going into the Sent kind folder get the Sent flag; a user folder named
 			// "Sent" does not.
-			if(destinationFolder.Kind == FolderKind.Sent) {
+			if(destinationFolder.Kind == FolderKind.SentItems) {
 				// mark as sent
 				message.MessageFlags |= MessageFlags.Sent;
 			}
 
 			// Imported messages are no longer new.
-			message.MessageFlags |= MessageFlags.Old;
+			message.MessageFlags |= MessageFlags.Read;
 
 			// One context is created lazily and reused for every message in every folder, so
 			// appointment state gathered from earlier messages stays visible to later ones.

@@ -26,7 +26,7 @@ namespace Velnelin.Providers.DataProviders
 			Utility.EnsureNotNull(item, "item");
 
 			// The Created flag is read before saving, since the save may change the item's flags.
-			bool created = ((item.Flags & DataItemFlags.Created) != 0);
+			bool created = ((item.Flags & DataItemFlags.New) != 0);
 
 			this.Provider.Save(this.Context.CurrentUser, item);
 
@@ -50,7 +50,7 @@ namespace Velnelin.Providers.DataProviders
 
 			foreach (IContact item in Utility.Enumerate((IEnumerable<IContact>)items))
 			{
-				created[index++] = ((item.Flags & DataItemFlags.Created) != 0);
+				created[index++] = ((item.Flags & DataItemFlags.New) != 0);
 			}
 
 			// The flags for the whole collection are captured before this save, for the same

@@ -273,12 +273,12 @@ namespace Velnelin.Providers.DataProviders
 
 			// Items flagged Created cannot be moved; this applies to both the topic and the target
 			// category.
-			if ((topic.Flags & DataItemFlags.Created) != 0)
+			if ((topic.Flags & DataItemFlags.New) != 0)
 			{
 				throw new InvalidOperationException();
 			}
 
-			if ((targetCategory.Flags & DataItemFlags.Created) != 0)
+			if ((targetCategory.Flags & DataItemFlags.New) != 0)
 			{
 				throw new InvalidOperationException();
 			} 

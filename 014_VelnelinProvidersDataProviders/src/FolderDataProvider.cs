@@ -132,7 +132,7 @@ namespace Velnelin.Providers.DataProviders
             IMessage message = dataItem as IMessage;
             if (null != message)
             {
-                if (message.MessageFlags.Has(MessageFlags.Seen))
+                if (message.MessageFlags.Has(MessageFlags.Read))
                 {
                     readItems = 1;
                 }
@@ -316,7 +316,7 @@ namespace Velnelin.Providers.DataProviders
 
             Provider.PurgeJunkFolder(Context.CurrentUser);
 
-            IFolder folder = FolderManager.Instance.GetFolder(FolderKind.GoAway); 
+            IFolder folder = FolderManager.Instance.GetFolder(FolderKind.Junk); 
             
             using(new FolderMutex.ScopedUpdate(folder.Mutex))
             {

@@ -336,7 +336,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 							// Marked NotDirty after all the header setters have run, so the values
 							// just loaded do not count as unsaved changes.
 							SqlCompactPersistenceProvider.InitializeDataItem(me, msgId);
-							me.Flags |= DataItemFlags.NotDirty;
+							me.Flags &= ~DataItemFlags.Dirty;
 
 							// add to the dictionary allows to use the main query results to
 							// load the other message's details

@@ -187,7 +187,7 @@ ON
 
 						if (noBody)
 						{
-							msg.Flags |= DataItemFlags.NoBody;
+							msg.Flags |= DataItemFlags.Partial;
 						}
 
 						// Columns are matched by name, so their order in sets does not matter, but
@@ -309,11 +309,11 @@ ON
 										msg.ToHeader.HeaderValue = address;
 										break;
 
-									case MessageRecipientKind.CarbonCopy:
+									case MessageRecipientKind.Cc:
 										msg.CcHeader.HeaderValue = address;
 										break;
 
-									case MessageRecipientKind.BlindCarbonCopy:
+									case MessageRecipientKind.Bcc:
 										msg.BccHeader.HeaderValue = address;
 										break;
 								}
@@ -577,11 +577,11 @@ ON
 										msg.ToHeader.HeaderValue = address;
 										break;
 
-									case MessageRecipientKind.CarbonCopy:
+									case MessageRecipientKind.Cc:
 										msg.CcHeader.HeaderValue = address;
 										break;
 
-									case MessageRecipientKind.BlindCarbonCopy:
+									case MessageRecipientKind.Bcc:
 										msg.BccHeader.HeaderValue = address;
 										break;
 								}

@@ -320,7 +320,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         InitializeDataItem(category, categoryId);
                         // Categories are returned without their topics and are marked partially
                         // loaded. A later refresh fills in the topics and clears the mark.
-                        category.Flags |= DataItemFlags.PartiallyLoaded;
+                        category.Flags |= DataItemFlags.Partial;
                         categories.Add(category);
                     }
             }
@@ -427,7 +427,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         InitializeDataItem(topic, topicId);
                         // Topics start partially loaded. Only rich topics get their metadata
                         // loaded here.
-                        topic.Flags |= DataItemFlags.PartiallyLoaded;
+                        topic.Flags |= DataItemFlags.Partial;
                         topic.Image = image;
                         if (contactId != Guid.Empty)
                         {
@@ -447,7 +447,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             // Flags are cleared after all topics are added, so populating the category is not
             // recorded as unsaved changes. The partial-load mark is removed last.
             ClearItemFlags(category);
-            category.Flags &= ~DataItemFlags.PartiallyLoaded;
+            category.Flags &= ~DataItemFlags.Partial;
         }
 
         #endregion  // Topics

@@ -141,7 +141,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 				// than a storage exception.
 				throw new InvalidOperationException();
 			}
-			if ((message.Flags & DataItemFlags.Incomplete) == 0) {
+			if ((message.Flags & DataItemFlags.Partial) == 0) {
 				// An item that is already complete returns at once, so repeated refreshes cost
 				// nothing.
 				return;
@@ -248,7 +248,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 			if ((document.Flags & DataItemFlags.Remote) != 0) {
 				throw new InvalidOperationException();
 			}
-			if ((document.Flags & DataItemFlags.Incomplete) == 0) {
+			if ((document.Flags & DataItemFlags.Partial) == 0) {
 				return;
 			}
 			#endregion PRECONDITIONS
@@ -278,7 +278,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 			if ((folder.Flags & DataItemFlags.Remote) != 0) {
 				throw new InvalidOperationException();
 			}
-			if ((folder.Flags & DataItemFlags.Incomplete) == 0) {
+			if ((folder.Flags & DataItemFlags.Partial) == 0) {
 				return;
 			}
 			#endregion PRECONDITIONS
@@ -312,7 +312,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 			if ((dataLink.Flags & DataItemFlags.Remote) != 0) {
 				throw new InvalidOperationException();
 			}
-			if ((dataLink.Flags & DataItemFlags.Incomplete) == 0) {
+			if ((dataLink.Flags & DataItemFlags.Partial) == 0) {
 				return;
 			}
 			#endregion PRECONDITIONS
@@ -346,7 +346,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 			if ((contact.Flags & DataItemFlags.Remote) != 0) {
 				throw new InvalidOperationException();
 			}
-			if ((contact.Flags & DataItemFlags.Incomplete) == 0) {
+			if ((contact.Flags & DataItemFlags.Partial) == 0) {
 				return;
 			}
 			#endregion PRECONDITIONS
@@ -657,7 +657,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 		public void RefreshTopic(ITopic topic, IDataFilter filter) {
 			Utility.EnsureNotNull(topic, "topic");
 			#region PRECONDITIONS
-			if ((topic.Flags & DataItemFlags.Incomplete) == DataItemFlags.None
+			if ((topic.Flags & DataItemFlags.Partial) == DataItemFlags.None
 				&& topic.Flags != DataItemFlags.None
 				) {
 				return;

@@ -346,11 +346,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			// refreshed.
 			if (propertiesFetched == true)
 			{
-				message.Flags |= DataItemFlags.Contents;
+				message.Flags |= DataItemFlags.Partial;
 			}
 			else
 			{
-				message.Flags &= ~DataItemFlags.Contents;
+				message.Flags &= ~DataItemFlags.Partial;
 			}
 		}
 

@@ -423,7 +423,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                     // If folder is new because the storage counts etc are now
                     // out of sync with whats in the DB.
-                    if ((oFolder.Flags & DataItemFlags.IsNew) != 0)
+                    if ((oFolder.Flags & DataItemFlags.New) != 0)
                     {
                         oFolder.Items.Remove(message);
 
@@ -484,7 +484,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     cmd.ExecuteNonQuery();
                     
                     // Strip returned only composite flags always...
-                    message.DirtyFlags &= ~(MessageDirtyFlags.HasContentFlags | MessageDirtyFlags.ToggledRead);
+                    message.DirtyFlags &= ~(MessageDirtyFlags.MessageFlags | MessageDirtyFlags.ReadFlag);
 
                     // yield every 50 msgs
                     if ((++limiter % 50) == 0)
@@ -504,7 +504,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
         {            
             // Propagate changes as necessary
             if ((message.DirtyFlags
-                & MessageDirtyFlags.MessageProperties) != 0)
+                & MessageDirtyFlags.Core) != 0)
             {
                 using (IDbCommand queryUpdateMessage =
                     BuildProcedure(transaction, "MessageUpdate"))
@@ -543,7 +543,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
             // Flags may be written twice when both the property bit and the content-flag bit are
             // set. Both writes send the same value.
-            if ((message.DirtyFlags & MessageDirtyFlags.HasContentFlags)
+            if ((message.DirtyFlags & MessageDirtyFlags.MessageFlags)
                 != 0)
             {
                 using (IDbCommand queryUpdateMessageFlags =
@@ -759,7 +759,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
             // Topic events are touched only when the read state was toggled and the message is now
             // marked read.
-            if ((message.DirtyFlags & MessageDirtyFlags.ToggledRead)
+            if ((message.DirtyFlags & MessageDirtyFlags.ReadFlag)
                 != 0 &&
                 (message.MessageFlags & MessageFlags.Read) != 0)
             {
@@ -781,7 +781,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 att.Data = null;
             }
 
-            message.Flags &= ~(DataItemFlags.IsNew | DataItemFlags.IsReconstituted);
+            message.Flags &= ~(DataItemFlags.New | DataItemFlags.IsReconstituted);
             message.DirtyFlags = MessageDirtyFlags.None;
         }
 

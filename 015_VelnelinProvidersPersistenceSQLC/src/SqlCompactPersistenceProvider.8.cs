@@ -22,7 +22,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
         {
             // Any folder with a Kind other than None is treated as new and inserted, whatever its
             // flags say; only plain folders without the New flag take the update path.
-            bool isNew = folder.Kind != FolderKind.None || (folder.Flags & DataItemFlags.New) != 0;
+            bool isNew = folder.Kind != FolderKind.UserDefined || (folder.Flags & DataItemFlags.New) != 0;
             if (!isNew)
             {
                 using (IDbCommand cmd = BuildProcedure(transaction, "FoldersUpdate"))

@@ -1289,7 +1289,7 @@ trace_off log_off"));
                 IPropertyCollection propertyCollection = new PropertyCollection();
                 property.Values.Add(propertyCollection);
 
-                if ( (desc.Flags & PropertyFlags.CanDisplay) != 0 )
+                if ( (desc.Flags & PropertyDescriptorFlags.Presentable) != 0 )
                 {
                     int idx = 0;
                     foreach ( string column in columnNames )

@@ -735,7 +735,7 @@ namespace Velnelin.Plugins.Rules.Views
                     tagRecipient.Text = string.Empty;
                 }
 
-		        bool iAmTheSender = ((message_.MessageFlags & MessageFlags.Outbound) != 0);
+		        bool iAmTheSender = ((message_.MessageFlags & MessageFlags.Sent) != 0);
 
                 chkSender.Enabled = (tagSender.Text.Length > 0);
                 chkSender.Checked = chkSender.Enabled && (!iAmTheSender);
@@ -1687,7 +1687,7 @@ namespace Velnelin.Plugins.Rules.Views
             {
                 return;
             }
-            IFolder pop3 = FolderManager.Instance.GetFolder(FolderKind.ImapPop3);
+            IFolder pop3 = FolderManager.Instance.GetFolder(FolderKind.PersonalFolders);
             string[] words = text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
             {
