@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using System.Xml;
+using static Velnelin.Core.BugTracker;
 
 
 namespace Velnelin.Core

@@ -161,6 +161,11 @@ namespace Velnelin.Core
 		{
 			return source;
 		}
+
+		public static IEnumerable<Contacts.IContact> Enumerate(Contacts.IContactCollection source)
+		{
+			return source;
+		}
 		#endregion
 
 		#region Id creation routines

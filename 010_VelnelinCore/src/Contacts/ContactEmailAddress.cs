@@ -53,13 +53,13 @@ namespace Velnelin.Core.Contacts
 		/// Access the email send format of this email address.<br />
 		/// <i>Property url: contact.email-address.send-format</i>
 		/// </summary>
-		public Velnelin.Core.EmailSendFormat SendFormat
+		public Velnelin.Core.Contacts.EmailSendFormat SendFormat
 		{
 			get
 			{
 				// Access creates the field on first use through CreateProperty, so the cast relies
 				// on that method building a SimpleIntContactField for this name.
-				return (Velnelin.Core.EmailSendFormat)((SimpleIntContactField)this.Access( "contact.email-address.send-format" )).Value;
+				return (Velnelin.Core.Contacts.EmailSendFormat)((SimpleIntContactField)this.Access( "contact.email-address.send-format" )).Value;
 			}
 			set
 			{

@@ -16,6 +16,11 @@ namespace Velnelin.Core.Contacts {
 		/// <summary>
 		/// The part with information about other stuff.
 		/// </summary>
-		Other
+		Other,
+
+		/// <summary>
+		/// No part type chosen.
+		/// </summary>
+		None = -1
 	}
 }

@@ -1,3 +1,4 @@
+using DataItemCore = Velnelin.Core;
 using System;
 using System.Text;
 using System.Drawing;

@@ -1,0 +1,6 @@
+namespace Velnelin.Core.Contacts
+{
+	public interface IContactCategoryCollection : ITypedCollection<IContactCategory>
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Velnelin.Core.Contacts;
+
+namespace Velnelin.Core
+{
+    public interface IContactDataProvider : ITypedDataProvider<IContact, IContactCollection>
+    {
+    }
+}
