@@ -89,7 +89,7 @@ namespace DevExpress.XtraBars.Docking
             DockPanel panel = Panel;
             if (panel == null)
                 return;
-            panel.Dock = DockingStyle.Fill;
+            ((Control)panel).Dock = DockStyle.Fill;
             switch (panel.Visibility)
             {
                 case DockVisibility.Hidden:
