@@ -33,7 +33,8 @@ namespace DevExpress.XtraNavBar
 
         public string Caption { get { return caption_; } set { caption_ = value ?? string.Empty; Changed(); } }
         public string Name { get; set; }
-        public int LargeImageIndex { get; set; }
+        int largeImageIndex_ = -1;
+        public int LargeImageIndex { get { return largeImageIndex_; } set { largeImageIndex_ = value; Changed(); } }
         public bool Visible { get { return visible_; } set { visible_ = value; Changed(); } }
         public bool Enabled { get { return enabled_; } set { enabled_ = value; Changed(); } }
         public object Tag { get; set; }
