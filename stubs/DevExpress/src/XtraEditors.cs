@@ -386,7 +386,7 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public void ShowPopup()
+        internal void ShowPopup()
         {
             if (dropDown_ != null || Properties.ShowDropDown == ShowDropDown.Never)
                 return;
@@ -443,7 +443,7 @@ namespace DevExpress.XtraEditors
             popup.SelectNextControl(popup, true, true, true, true);
         }
 
-        public void ClosePopup()
+        internal void ClosePopup()
         {
             if (dropDown_ != null)
                 dropDown_.Close(ToolStripDropDownCloseReason.CloseCalled);

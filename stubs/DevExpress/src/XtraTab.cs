@@ -111,7 +111,7 @@ namespace DevExpress.XtraTab
             return page;
         }
 
-        public XtraTabPage Add(string text)
+        internal XtraTabPage Add(string text)
         {
             XtraTabPage page = new XtraTabPage();
             page.Text = text;
@@ -124,7 +124,7 @@ namespace DevExpress.XtraTab
                 Add(page);
         }
 
-        public void Insert(int index, XtraTabPage page)
+        internal void Insert(int index, XtraTabPage page)
         {
             if (list_.Contains(page))
                 return;
@@ -138,7 +138,7 @@ namespace DevExpress.XtraTab
                 owner_.OnPageRemoved(page);
         }
 
-        public void RemoveAt(int index)
+        internal void RemoveAt(int index)
         {
             Remove(list_[index]);
         }
