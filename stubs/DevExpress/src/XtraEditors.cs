@@ -366,8 +366,64 @@ namespace DevExpress.XtraEditors
 
         public new RepositoryItemPopupContainerEdit Properties { get { return (RepositoryItemPopupContainerEdit)base.Properties; } }
 
+        bool showingNullText_;
+        Color textColor_;
+
         public event CancelEventHandler QueryPopUp;
         public event CancelEventHandler QueryCloseUp;
+
+        /// <summary>An empty editor shows Properties.NullText in grey until it gets the focus.</summary>
+        void ShowNullText()
+        {
+            if (showingNullText_ || Focused || Text.Length > 0 || Properties.NullText.Length == 0)
+                return;
+            showingNullText_ = true;
+            textColor_ = ForeColor;
+            SetDisplayText(Properties.NullText);
+            ForeColor = SystemColors.GrayText;
+        }
+
+        void HideNullText()
+        {
+            if (!showingNullText_)
+                return;
+            showingNullText_ = false;
+            SetDisplayText(string.Empty);
+            ForeColor = textColor_;
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (showingNullText_ && Text != Properties.NullText)
+            {
+                showingNullText_ = false;
+                ForeColor = textColor_;
+            }
+            base.OnTextChanged(e);
+            if (!showingNullText_ && Text.Length == 0 && !Focused)
+                ShowNullText();
+        }
+
+        protected override void OnEnter(EventArgs e)
+        {
+            HideNullText();
+            base.OnEnter(e);
+        }
+
+        protected override void OnLeave(EventArgs e)
+        {
+            base.OnLeave(e);
+            ShowNullText();
+        }
+
+        internal override void OnPropertiesChanged()
+        {
+            base.OnPropertiesChanged();
+            if (showingNullText_)
+                SetDisplayText(Properties.NullText);
+            else
+                ShowNullText();
+        }
         public event QueryResultValueEventHandler QueryResultValue;
         public event QueryDisplayTextEventHandler QueryDisplayText;
 
