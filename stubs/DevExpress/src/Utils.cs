@@ -101,7 +101,17 @@ namespace DevExpress.Utils
         /// <summary>Puts the colours and font that were set onto a control.</summary>
         internal void ApplyTo(Control control)
         {
-            if (!backColor_.IsEmpty) control.BackColor = backColor_;
+            if (!backColor_.IsEmpty)
+            {
+                try
+                {
+                    control.BackColor = backColor_;
+                }
+                catch (ArgumentException)
+                {
+                    // A control that cannot be transparent keeps its colour.
+                }
+            }
             if (!foreColor_.IsEmpty) control.ForeColor = foreColor_;
             if (font_ != null) control.Font = font_;
         }

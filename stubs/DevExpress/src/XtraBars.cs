@@ -233,10 +233,20 @@ namespace DevExpress.XtraBars
         /// <summary>Puts one ToolStrip item per visible link into a strip or drop-down.</summary>
         internal void FillStrip(ToolStripItemCollection target, bool inMenu)
         {
+            FillStrip(target, inMenu, false);
+        }
+
+        internal void FillStrip(ToolStripItemCollection target, bool inMenu, bool menuBar)
+        {
+            ToolStripItem[] old = new ToolStripItem[target.Count];
+            target.CopyTo(old, 0);
+            ToolStrip owner = old.Length > 0 ? old[0].Owner : null;
             target.Clear();
+            DisposeLater(old, owner);
             foreach (BarItemLink link in list_)
             {
-                ToolStripItem visual = link.Item.CreateVisual(link, inMenu);
+                bool itemInMenu = inMenu && !(menuBar && link.Item is BarEditItem);
+                ToolStripItem visual = link.Item.CreateVisual(link, itemInMenu);
                 link.Visual = visual;
                 visual.Tag = link;
                 if (link.BeginGroup && target.Count > 0)
@@ -245,11 +255,32 @@ namespace DevExpress.XtraBars
                     sep.Available = link.Item.IsVisible;
                     target.Add(sep);
                 }
-                if (!inMenu && link.Item.Alignment == BarItemLinkAlignment.Right)
+                if (!itemInMenu && link.Item.Alignment == BarItemLinkAlignment.Right)
                     visual.Alignment = ToolStripItemAlignment.Right;
                 target.Add(visual);
-                link.Item.ApplyVisual(visual, link, inMenu);
+                link.Item.ApplyVisual(visual, link, itemInMenu);
             }
+        }
+
+        /// <summary>
+        /// Strip items replaced by a rebuild are disposed once the current event (possibly a click
+        /// on one of them) has finished; left alone, their finalizers would dispose them later on
+        /// another thread.
+        /// </summary>
+        static void DisposeLater(ToolStripItem[] items, ToolStrip owner)
+        {
+            if (items.Length == 0)
+                return;
+            MethodInvoker dispose = delegate
+            {
+                foreach (ToolStripItem item in items)
+                    if (!item.IsDisposed)
+                        item.Dispose();
+            };
+            if (owner != null && owner.IsHandleCreated && !owner.IsDisposed)
+                owner.BeginInvoke(dispose);
+            else
+                dispose();
         }
     }
 
@@ -403,7 +434,10 @@ namespace DevExpress.XtraBars
             foreach (BarItemLink link in links_.Links)
             {
                 if (link.Visual != null && !link.Visual.IsDisposed)
-                    ApplyVisual(link.Visual, link, !(link.Visual.Owner is CustomBarControl) || ((CustomBarControl)link.Visual.Owner).IsMenuBar);
+                {
+                    CustomBarControl bar = link.Visual.Owner as CustomBarControl;
+                    ApplyVisual(link.Visual, link, bar == null || (bar.IsMenuBar && !(this is BarEditItem)));
+                }
             }
         }
     }
@@ -682,10 +716,16 @@ namespace DevExpress.XtraBars
             visual.Enabled = Enabled;
             visual.Available = IsVisible;
             visual.ToolTipText = Hint.Length > 0 ? Hint : null;
-            visual.Width = link.Width > 0 ? link.Width : width_;
+            int width = link.Width > 0 ? link.Width : width_;
             ToolStripControlHost host = visual as ToolStripControlHost;
             if (host != null)
-                host.Control.Width = visual.Width;
+            {
+                // The minimum size keeps the width where the strip sizes hosts by their preferred size.
+                host.Control.MinimumSize = new Size(width, 0);
+                host.Control.MaximumSize = new Size(width, 0);
+                host.Control.Width = width;
+            }
+            visual.Width = width;
         }
 
         Control CreateEditor()
@@ -1009,7 +1049,7 @@ namespace DevExpress.XtraBars
             control_.IsMenuBar = IsMainMenu;
             control_.GripStyle = IsMainMenu ? ToolStripGripStyle.Hidden : ToolStripGripStyle.Visible;
             control_.SuspendLayout();
-            itemLinks_.FillStrip(control_.Items, IsMainMenu);
+            itemLinks_.FillStrip(control_.Items, IsMainMenu, IsMainMenu);
             control_.ResumeLayout();
             if (control_.Parent != null)
                 control_.Parent.PerformLayout();
@@ -1080,6 +1120,13 @@ namespace DevExpress.XtraBars
                     else
                     {
                         int w = bar.IsMainMenu || bar.OptionsBar.UseWholeRow ? Math.Max(Width, pref.Width) : pref.Width;
+                        if (across > 0 && across + w > Width)
+                        {
+                            // No room left in this row: the bar wraps onto a row of its own.
+                            pos += rowExtent;
+                            across = 0;
+                            rowExtent = 0;
+                        }
                         c.Bounds = new Rectangle(across, pos, w, pref.Height);
                         across += w;
                         rowExtent = Math.Max(rowExtent, pref.Height);
