@@ -357,7 +357,7 @@ namespace DevExpress.XtraEditors
     /// <summary>A button edit whose buttons open a PopupContainerControl below it.</summary>
     public class PopupContainerEdit : ButtonEdit
     {
-        ToolStripDropDown dropDown_;
+        Form popupForm_;
 
         internal override RepositoryItemTextEdit CreateProperties()
         {
@@ -444,7 +444,7 @@ namespace DevExpress.XtraEditors
 
         internal void ShowPopup()
         {
-            if (dropDown_ != null || Properties.ShowDropDown == ShowDropDown.Never)
+            if (popupForm_ != null || Properties.ShowDropDown == ShowDropDown.Never)
                 return;
             CancelEventArgs query = new CancelEventArgs();
             if (QueryPopUp != null)
@@ -452,57 +452,42 @@ namespace DevExpress.XtraEditors
             PopupContainerControl popup = Properties.PopupControl;
             if (query.Cancel || popup == null)
                 return;
-
-            Control oldParent = popup.Parent;
-            Size size = popup.Size;
-            if (popup.AutoSize)
+            PopupForm form = new PopupForm(this, popup);
+            popupForm_ = form;
+            form.FormClosed += delegate
             {
-                Size preferred = popup.GetPreferredSize(Size.Empty);
-                size = new Size(Math.Max(preferred.Width, popup.MinimumSize.Width), Math.Max(preferred.Height, popup.MinimumSize.Height));
-            }
-            PopupHost host = new PopupHost(this);
-            host.Size = size;
-            popup.Location = Point.Empty;
-            host.Controls.Add(popup);
-            popup.Visible = true;
-
-            ToolStripDropDown dd = new ToolStripDropDown();
-            dd.AutoClose = Properties.CloseOnLostFocus || Properties.CloseOnOuterMouseClick;
-            dd.Padding = Padding.Empty;
-            ToolStripControlHost item = new ToolStripControlHost(host);
-            item.Margin = Padding.Empty;
-            item.Padding = Padding.Empty;
-            item.AutoSize = false;
-            item.Size = size;
-            dd.Items.Add(item);
-            dd.Closing += delegate(object sender, ToolStripDropDownClosingEventArgs e)
-            {
-                CancelEventArgs ce = new CancelEventArgs();
-                if (QueryCloseUp != null)
-                    QueryCloseUp(this, ce);
-                if (ce.Cancel)
-                    e.Cancel = true;
-            };
-            dd.Closed += delegate
-            {
-                popup.Visible = false;
-                host.Controls.Remove(popup);
-                if (oldParent != null && !oldParent.IsDisposed)
-                    oldParent.Controls.Add(popup);
-                dropDown_ = null;
+                popupForm_ = null;
                 AcceptPopupValue();
                 if (IsHandleCreated)
-                    BeginInvoke(new MethodInvoker(dd.Dispose));
+                    BeginInvoke(new MethodInvoker(form.Dispose));
+                else
+                    form.Dispose();
             };
-            dropDown_ = dd;
-            dd.Show(this, new Point(0, Height));
+            Form owner = FindForm();
+            Point at = PointToScreen(new Point(0, Height));
+            Rectangle screen = Screen.FromControl(this).WorkingArea;
+            at.X = Math.Max(screen.Left, Math.Min(at.X, screen.Right - form.Width));
+            if (at.Y + form.Height > screen.Bottom)
+                at.Y = Math.Max(screen.Top, PointToScreen(Point.Empty).Y - form.Height);
+            form.Location = at;
+            if (owner != null)
+                form.Show(owner);
+            else
+                form.Show();
+            form.Activate();
             popup.SelectNextControl(popup, true, true, true, true);
         }
 
         internal void ClosePopup()
         {
-            if (dropDown_ != null)
-                dropDown_.Close(ToolStripDropDownCloseReason.CloseCalled);
+            if (popupForm_ != null)
+                popupForm_.Close();
+        }
+
+        internal void RaiseQueryCloseUp(CancelEventArgs e)
+        {
+            if (QueryCloseUp != null)
+                QueryCloseUp(this, e);
         }
 
         /// <summary>Takes the value and text the handlers give when the popup closes.</summary>
@@ -522,22 +507,83 @@ namespace DevExpress.XtraEditors
                 OnEditValueChanged(EventArgs.Empty);
         }
 
-        /// <summary>Holds the popup control in the drop-down and closes it on Escape or the close-up key.</summary>
-        class PopupHost : Panel
+        /// <summary>
+        /// A borderless window owned by the editor's form that shows the popup control below the
+        /// editor. Escape or the close-up key closes it, so does losing the focus when
+        /// CloseOnLostFocus is set; QueryCloseUp can keep it open.
+        /// </summary>
+        class PopupForm : Form
         {
             readonly PopupContainerEdit edit_;
+            readonly PopupContainerControl popup_;
+            readonly Control oldParent_;
 
-            public PopupHost(PopupContainerEdit edit) { edit_ = edit; }
+            public PopupForm(PopupContainerEdit edit, PopupContainerControl popup)
+            {
+                edit_ = edit;
+                popup_ = popup;
+                oldParent_ = popup.Parent;
+                FormBorderStyle = FormBorderStyle.None;
+                ShowInTaskbar = false;
+                StartPosition = FormStartPosition.Manual;
+                ControlBox = false;
+                KeyPreview = true;
+                Padding = new Padding(1);
+                BackColor = SystemColors.ControlDark;
+                Size size = popup.Size;
+                if (popup.AutoSize)
+                {
+                    Size preferred = popup.GetPreferredSize(Size.Empty);
+                    size = new Size(Math.Max(size.Width, Math.Max(preferred.Width, popup.MinimumSize.Width)),
+                        Math.Max(size.Height, Math.Max(preferred.Height, popup.MinimumSize.Height)));
+                }
+                ClientSize = new Size(size.Width + 2, size.Height + 2);
+                popup.Location = new Point(1, 1);
+                Controls.Add(popup);
+                popup.Visible = true;
+            }
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
             {
                 KeyShortcut closeKey = edit_.Properties.CloseUpKey;
                 if (keyData == Keys.Escape || (closeKey != null && closeKey.Key != Keys.None && keyData == closeKey.Key))
                 {
-                    edit_.ClosePopup();
+                    Close();
                     return true;
                 }
                 return base.ProcessCmdKey(ref msg, keyData);
+            }
+
+            protected override void OnDeactivate(EventArgs e)
+            {
+                base.OnDeactivate(e);
+                if (edit_.Properties.CloseOnLostFocus && OwnedForms.Length == 0 && IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(delegate { if (!IsDisposed && Visible) Close(); }));
+            }
+
+            protected override void OnFormClosing(FormClosingEventArgs e)
+            {
+                base.OnFormClosing(e);
+                if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.None)
+                {
+                    CancelEventArgs ce = new CancelEventArgs();
+                    edit_.RaiseQueryCloseUp(ce);
+                    e.Cancel = ce.Cancel;
+                }
+                if (!e.Cancel)
+                {
+                    foreach (Form child in OwnedForms)
+                        child.Close();
+                }
+            }
+
+            protected override void OnFormClosed(FormClosedEventArgs e)
+            {
+                popup_.Visible = false;
+                Controls.Remove(popup_);
+                if (oldParent_ != null && !oldParent_.IsDisposed)
+                    oldParent_.Controls.Add(popup_);
+                base.OnFormClosed(e);
             }
         }
     }
