@@ -154,7 +154,7 @@ namespace DevExpress.XtraEditors
 
         public AppearanceObject Appearance { get { return appearance_; } }
 
-        public new LabelAutoSizeMode AutoSizeMode
+        public LabelAutoSizeMode AutoSizeMode
         {
             get { return autoSizeMode_; }
             set
