@@ -30,10 +30,19 @@ namespace Velnelin.Core.Contacts
 			get { return Utility.GetEmbeddedImage("ContactParts.Phones.png"); }
 		}
 
+		/// <summary>
+		/// Like the e-mail and IM parts: "Home: Ann  (555 1234)", "Home: 555 1234" without a
+		/// display name, and an empty string when both are blank.
+		/// </summary>
 		public override string ToString()
 		{
-			StringBuilder b = new StringBuilder(Number);
-			if (HumanReadableType.Length > 0)
+			string s = null;
+			StringBuilder b = new StringBuilder();
+			if ((s = DisplayName) != null && (s = s.Trim()).Length > 0)
+				b.Append(s);
+			if ((s = Number) != null && (s = s.Trim()).Length > 0)
+				b.AppendFormat("{0}{1}{2}", b.Length > 0 ? "  (" : "", s, b.Length > 0 ? ")" : "");
+			if (b.Length > 0)
 				b.Insert(0, string.Format("{0}: ", HumanReadableType));
 			return b.ToString();
 		}
