@@ -1,8 +1,6 @@
 using System;
 using Velnelin.Core;
 using Velnelin.Core.Topics;
-using Velnelin.Core.RuleActions;
-using Velnelin.Core.RuleConditions;
 
 namespace Velnelin.Application.ObjectModel
 {

@@ -1,6 +1,5 @@
 using System;
 using Velnelin.Core;
-using Velnelin.Core.RuleConditions;
 
 namespace Velnelin.Application.ObjectModel
 {

@@ -1,7 +1,5 @@
 using System;
 using Velnelin.Core;
-using Velnelin.Core.RuleConditions;
-using Velnelin.Core.RuleActions;
 
 namespace Velnelin.Application.ObjectModel
 {
