@@ -12,7 +12,7 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Reflection;
 using System.Diagnostics;
-using Velnelin.Core.BugTracker;
+using static Velnelin.Core.BugTracker;
 
 namespace Velnelin.Application.UI.Controls
 {

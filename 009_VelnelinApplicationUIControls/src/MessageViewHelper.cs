@@ -6,7 +6,6 @@ using DevExpress.XtraTreeList.Nodes;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Core;
 using HtmlAgilityPack;
-using Velnelin.Core.Mime;
 using Velnelin.Core.Configuration;
 using System.Globalization;
 using log4net;
