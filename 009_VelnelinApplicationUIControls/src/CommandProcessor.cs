@@ -239,7 +239,7 @@ namespace Velnelin.Application.UI.Controls {
 							// reach CommandProcessor_ItemClick.
 							cr.Command.UIFlags |= CommandUIFlags.Disabled;
 							item.Enabled = false;
-							if ( ( cr.Command.Flags & CommandFlags.Dispatch ) != 0 ) {
+							if ( ( cr.Command.Flags & CommandFlags.Executable ) != 0 ) {
 								item.ItemClick -= new ItemClickEventHandler( CommandProcessor_ItemClick );
 							}
 						}
@@ -253,7 +253,7 @@ namespace Velnelin.Application.UI.Controls {
 								cr.Command.UIFlags ^= CommandUIFlags.Disabled;
 								// if command was previously disabled, then reconnect the 
 								// event handler
-								if ( ( cr.Command.Flags & CommandFlags.Dispatch ) != 0 ) {
+								if ( ( cr.Command.Flags & CommandFlags.Executable ) != 0 ) {
 									item.ItemClick += new ItemClickEventHandler( CommandProcessor_ItemClick );
 								}
 							}
@@ -266,7 +266,7 @@ namespace Velnelin.Application.UI.Controls {
 							// handler, but it leaves item.Enabled unchanged.
 							item.Visibility = BarItemVisibility.Never;
 							cr.Command.UIFlags |= CommandUIFlags.Disabled;
-							if ( ( cr.Command.Flags & CommandFlags.Dispatch ) != 0 ) {
+							if ( ( cr.Command.Flags & CommandFlags.Executable ) != 0 ) {
 								item.ItemClick -= new ItemClickEventHandler( CommandProcessor_ItemClick );
 							}
 						}
@@ -281,7 +281,7 @@ namespace Velnelin.Application.UI.Controls {
 							if ( ( cr.Command.UIFlags & CommandUIFlags.Disabled ) != 0 ) {
 								cr.Command.UIFlags ^= CommandUIFlags.Disabled;
 							}
-							if ( ( cr.Command.Flags & CommandFlags.Dispatch ) != 0 ) {
+							if ( ( cr.Command.Flags & CommandFlags.Executable ) != 0 ) {
 								item.ItemClick += new ItemClickEventHandler( CommandProcessor_ItemClick );
 							}
 						}
@@ -311,10 +311,10 @@ namespace Velnelin.Application.UI.Controls {
 			private void UpdateCaptionAndHint( ICommand command, BarItem ownerItem ) {
 				// Caption and paint style are rewritten only when the names differ once the first
 				// ampersand is removed and case is ignored. For example, "&Open" against "O&pen"
-				// compares "Open" with "Open", so the old caption stays. TextOnlyInMenus gives
+				// compares "Open" with "Open", so the old caption stays. NoTitle gives
 				// CaptionInMenu; otherwise any image gives Standard, and no image gives Caption.
 				if ( string.Compare( ExtractName( ownerItem.Caption ), ExtractName( command.Name ), true ) != 0 ) {
-					if ( ( command.UIFlags & CommandUIFlags.TextOnlyInMenus ) == 0 ) {
+					if ( ( command.UIFlags & CommandUIFlags.NoTitle ) == 0 ) {
 						if ( command.LargeEnabledImage != null || command.SmallEnabledImage != null ) {
 							ownerItem.PaintStyle = BarItemPaintStyle.Standard;
 						}
@@ -374,7 +374,7 @@ namespace Velnelin.Application.UI.Controls {
 									if ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) {
 										item = l2.Item;
 										AssociateCommandWithItem( cmd, item, false );
-										if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 ) {
+										if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
 											item.ItemClick += new ItemClickEventHandler( CommandProcessor_ItemClick );
 											commandWired = true;
 										}
@@ -385,7 +385,7 @@ namespace Velnelin.Application.UI.Controls {
 					}
 
 					// search existing toolbars and their items for the command
-					if ( ( cmd.Location & CommandLocation.Toolbar ) != 0 ) {
+					if ( ( cmd.Location & CommandLocation.ToolBar ) != 0 ) {
 						// The toolbar search uses the same matching on the bar from EnsureToolbar,
 						// which creates that bar if needed. A handler is not attached here when
 						// the menu search already attached one.
@@ -397,7 +397,7 @@ namespace Velnelin.Application.UI.Controls {
 							if ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) {
 								item = l2.Item;
 								AssociateCommandWithItem( cmd, item, false );
-								if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 && commandWired == false ) {
+								if ( ( cmd.Flags & CommandFlags.Executable ) != 0 && commandWired == false ) {
 									item.ItemClick += new ItemClickEventHandler( CommandProcessor_ItemClick );
 								}
 							}
@@ -411,7 +411,7 @@ namespace Velnelin.Application.UI.Controls {
 
 						item = CreateBarItem( cmd );
 
-						if ( ( cmd.Location & CommandLocation.Toolbar ) != 0 ) {
+						if ( ( cmd.Location & CommandLocation.ToolBar ) != 0 ) {
 							Bar bar = EnsureToolbar( cmd.ToolbarName );
 							bar.ItemLinks.Add( item );
 						}
@@ -439,9 +439,9 @@ namespace Velnelin.Application.UI.Controls {
 									// added to it.
 									if ( childMenu != null ) {
 										BarItemLink addedItem = ( (BarCustomContainerItemLink)childMenu ).Item.ItemLinks.Add( item );
-										// Break sets BeginGroup, which starts a new group above
+										// Group sets BeginGroup, which starts a new group above
 										// this entry.
-										if ( ( cmd.UIFlags & CommandUIFlags.Break ) != 0 ) {
+										if ( ( cmd.UIFlags & CommandUIFlags.Group ) != 0 ) {
 											addedItem.BeginGroup = true;
 										}
 									}
@@ -597,14 +597,14 @@ namespace Velnelin.Application.UI.Controls {
 			/// <returns>The created item.</returns>
 			private BarItem CreateBarItem( ICommand cmd ) {
 				BarItem item = null;
-				// Containers and NoAssociation commands become submenus, Toggle or Radio commands
+				// Containers and Composite commands become submenus, CheckBox or RadioBox commands
 				// become check items, and everything else becomes a large button with its caption
 				// hidden on bars.
-				if ( ( cmd is ICommandContainer ) || ( cmd.Flags & CommandFlags.NoAssociation ) != 0 ) {
+				if ( ( cmd is ICommandContainer ) || ( cmd.Flags & CommandFlags.Composite ) != 0 ) {
 					item = new BarSubItem();
 				}
 				else {
-					if ( ( ( cmd.UIFlags & CommandUIFlags.Toggle ) != 0 ) || ( ( cmd.UIFlags & CommandUIFlags.Radio ) != 0 ) ) {
+					if ( ( ( cmd.UIFlags & CommandUIFlags.CheckBox ) != 0 ) || ( ( cmd.UIFlags & CommandUIFlags.RadioBox ) != 0 ) ) {
 						BarCheckItem newItem = new BarCheckItem();
 
 						int groupIndex = 0;
@@ -619,7 +619,7 @@ namespace Velnelin.Application.UI.Controls {
 						}
 
 						// check item if necessary
-						if ( ( cmd.UIFlags & CommandUIFlags.DefaultItem ) != 0 ) {
+						if ( ( cmd.UIFlags & CommandUIFlags.Checked ) != 0 ) {
 							newItem.Manager = barManager_;
 							newItem.Checked = true;
 
@@ -644,15 +644,15 @@ namespace Velnelin.Application.UI.Controls {
 							}
 						}
 
-						if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 ) {
+						if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
 							newItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler( CommandProcessor_ItemClick );
 						}
 
 						item = newItem;
 					}
 					else {
-						// Plain buttons always get the click handler, even without Dispatch;
-						// CommandProcessor_ItemClick then skips commands that lack Dispatch.
+						// Plain buttons always get the click handler, even without Executable;
+						// CommandProcessor_ItemClick then skips commands that lack Executable.
 						item = new BarLargeButtonItem();
 
 						( (BarLargeButtonItem)item ).ShowCaptionOnBar = false;
@@ -693,9 +693,9 @@ namespace Velnelin.Application.UI.Controls {
 				}
 
 				// The final paint style follows the same rule as UpdateCaptionAndHint:
-				// CaptionInMenu for TextOnlyInMenus, otherwise Standard with any image and Caption
+				// CaptionInMenu for NoTitle, otherwise Standard with any image and Caption
 				// with none.
-				if ( ( cmd.UIFlags & CommandUIFlags.TextOnlyInMenus ) == 0 ) {
+				if ( ( cmd.UIFlags & CommandUIFlags.NoTitle ) == 0 ) {
 					if ( cmd.SmallEnabledImage != null || cmd.LargeEnabledImage != null ) {
 						item.PaintStyle = BarItemPaintStyle.Standard;
 					}
@@ -733,9 +733,9 @@ namespace Velnelin.Application.UI.Controls {
 						tempList.AddRange( actCmds );
 
 						foreach ( ICommand cmd in tempList ) {
-							// A command runs only if it has Dispatch and is not marked Disabled.
+							// A command runs only if it is Executable and is not marked Disabled.
 							// Execute is always passed null.
-							if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 && ( cmd.UIFlags & CommandUIFlags.Disabled ) == 0 ) {
+							if ( ( cmd.Flags & CommandFlags.Executable ) != 0 && ( cmd.UIFlags & CommandUIFlags.Disabled ) == 0 ) {
 								cmd.Execute( null );
 							}
 						}
@@ -759,7 +759,7 @@ namespace Velnelin.Application.UI.Controls {
 
 					if ( actCmds != null ) {
 						foreach ( ICommand cmd in actCmds ) {
-							if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 ) {
+							if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
 								cmd.Execute( null );
 							}
 						}
@@ -800,7 +800,7 @@ namespace Velnelin.Application.UI.Controls {
 						// The first suitable match is adopted and wired, and the search stops.
 						AssociateCommandWithItem( cmd, item, false );
 
-						if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 ) {
+						if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
 							item.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler( CommandProcessor_ItemClick );
 						}
 
@@ -810,7 +810,7 @@ namespace Velnelin.Application.UI.Controls {
 
 				if ( item == null ) {
 					item = CreateBarItem( cmd );
-					if ( ( cmd.Location & CommandLocation.Toolbar ) != 0 ) {
+					if ( ( cmd.Location & CommandLocation.ToolBar ) != 0 ) {
 						Bar bar = EnsureToolbar( cmd.ToolbarName );
 						bar.ItemLinks.Add( rootItem );
 					}
@@ -818,7 +818,7 @@ namespace Velnelin.Application.UI.Controls {
 						// The new item is appended at the end of the submenu, so entries appear in
 						// the order the container lists them.
 						BarItemLink newItem = ( (BarLinkContainerItem)rootItem ).AddItem( item );
-						if ( ( cmd.UIFlags & CommandUIFlags.Break ) != 0 ) {
+						if ( ( cmd.UIFlags & CommandUIFlags.Group ) != 0 ) {
 							newItem.BeginGroup = true;
 						}
 					}
@@ -848,7 +848,7 @@ namespace Velnelin.Application.UI.Controls {
 
 					if ( actCmds != null ) {
 						foreach ( ICommand cmd in actCmds ) {
-							if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 ) {
+							if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
 								cmd.DragOver( null, eventArgs );
 							}
 						}
@@ -869,7 +869,7 @@ namespace Velnelin.Application.UI.Controls {
 
 					if ( actCmds != null ) {
 						foreach ( ICommand cmd in actCmds ) {
-							if ( ( cmd.Flags & CommandFlags.Dispatch ) != 0 ) {
+							if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
 								cmd.DragDrop( null, eventArgs );
 							}
 						}

@@ -156,7 +156,7 @@ namespace Velnelin.Application.UI.Controls
 
             public override string ToString()
             {
-                return Path.GetFileName(path_);
+                return System.IO.Path.GetFileName(path_);
             }
 
             public string Path
