@@ -6,6 +6,8 @@ namespace Velnelin.Application.ObjectModel
         Mail,
         Web,
         Compass,
-        Map
+        Map,
+        Pin,
+        Properties
     }
 }
