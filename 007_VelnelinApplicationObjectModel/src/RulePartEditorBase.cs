@@ -35,7 +35,7 @@ namespace Velnelin.Application.ObjectModel
 			// cannot fail.
 			Utility.EnsureConvertible<PartType>(rulePart, "rulePart");
 
-			IViewRepository viewRepository = null;
+			IViewRepository viewRepository = Velnelin.Core.Configuration.ConfigurationManager.Instance.PluginContext.GetPlugin<IViewRepository>();
 			view_ = viewRepository.CreateView<ViewType>();
 
 			// The view is assigned before OnEdit runs, so overrides can use View.
