@@ -88,7 +88,8 @@ namespace Velnelin.Application.UI.Controls
 
     /// <summary>
     /// HTML view used for message bodies and the licence text. It hosts a WebBrowser; where the
-    /// platform has none, it shows the text of the HTML in a read-only rich text box instead.
+    /// platform has none that renders (Mono), it shows the text of the HTML in a read-only rich
+    /// text box instead.
     /// </summary>
     public class ExWebControl : UserControl
     {
@@ -116,20 +117,24 @@ namespace Velnelin.Application.UI.Controls
 
         public ExWebControl()
         {
-            try
+            // Mono's WebBrowser has no engine to render with, so there the text view is used.
+            if (Type.GetType("Mono.Runtime") == null)
             {
-                browser_ = new WebBrowser();
-                browser_.Dock = DockStyle.Fill;
-                browser_.IsWebBrowserContextMenuEnabled = false;
-                browser_.AllowWebBrowserDrop = false;
-                browser_.Navigating += new WebBrowserNavigatingEventHandler(browser__Navigating);
-                browser_.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser__DocumentCompleted);
-                Controls.Add(browser_);
-            }
-            catch (Exception e)
-            {
-                Velnelin.Core.BugTracker.Logger.Warn("No web browser available, HTML is shown as text", e);
-                browser_ = null;
+                try
+                {
+                    browser_ = new WebBrowser();
+                    browser_.Dock = DockStyle.Fill;
+                    browser_.IsWebBrowserContextMenuEnabled = false;
+                    browser_.AllowWebBrowserDrop = false;
+                    browser_.Navigating += new WebBrowserNavigatingEventHandler(browser__Navigating);
+                    browser_.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser__DocumentCompleted);
+                    Controls.Add(browser_);
+                }
+                catch (Exception e)
+                {
+                    Velnelin.Core.BugTracker.Logger.Warn("No web browser available, HTML is shown as text", e);
+                    browser_ = null;
+                }
             }
             if (browser_ == null)
             {

@@ -135,14 +135,14 @@ namespace Velnelin.Application.UI.Controls
             List<List<ITimeEventGroup>> rows = new List<List<ITimeEventGroup>>();
             foreach (ITimeEventGroup group in groups)
             {
-                DateTime end = band != null ? band.NextDate(TimeHelper.UniformDate(group.EndDate, band.IntervalType, false), 1) : group.EndDate;
+                DateTime end = ColumnEnd(band, group.EndDate);
                 List<ITimeEventGroup> free = null;
                 foreach (List<ITimeEventGroup> row in rows)
                 {
                     bool overlaps = false;
                     foreach (ITimeEventGroup placed in row)
                     {
-                        DateTime placedEnd = band != null ? band.NextDate(TimeHelper.UniformDate(placed.EndDate, band.IntervalType, false), 1) : placed.EndDate;
+                        DateTime placedEnd = ColumnEnd(band, placed.EndDate);
                         if (group.StartDate < placedEnd && placed.StartDate < end)
                         {
                             overlaps = true;
@@ -163,6 +163,18 @@ namespace Velnelin.Application.UI.Controls
                 free.Add(group);
             }
             resolvedItems_ = rows;
+        }
+
+        /// <summary>
+        /// End of the band column holding the date (a day where there is no band).
+        /// </summary>
+        static DateTime ColumnEnd(TimeBand band, DateTime date)
+        {
+            if (band == null)
+            {
+                return date.Date.AddDays(1);
+            }
+            return band.NextDate(TimeHelper.UniformDate(date, band.IntervalType, false), 1);
         }
     }
 }
