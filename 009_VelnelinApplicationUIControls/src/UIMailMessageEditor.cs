@@ -204,6 +204,7 @@ namespace Velnelin.Application.UI.Controls
                 IMessage message = BuildMessage(account, MessageFlags.ReadyToSend);
                 File(message, FolderKind.Outbox);
                 shell_.SendMessage(message);
+                MarkOriginal();
                 Close();
             }
             catch (Exception x)
@@ -262,6 +263,24 @@ namespace Velnelin.Application.UI.Controls
             }
             message.MessageFlags = flags;
             return message;
+        }
+
+        /// <summary>
+        /// The message answered or forwarded is marked so.
+        /// </summary>
+        void MarkOriginal()
+        {
+            if (original_ == null || (context_ != Context.Reply && context_ != Context.Forward))
+            {
+                return;
+            }
+            original_.MessageFlags |= context_ == Context.Reply ? MessageFlags.Replied : MessageFlags.Forwarded;
+            original_.DirtyFlags |= MessageDirtyFlags.MessageFlags;
+            IMessageDataProvider provider = Velnelin.Core.Configuration.ConfigurationManager.Instance.PluginContext.GetPlugin<IMessageDataProvider>();
+            if (provider != null)
+            {
+                provider.Save(original_);
+            }
         }
 
         /// <summary>
