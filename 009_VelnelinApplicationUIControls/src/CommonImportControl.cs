@@ -22,7 +22,6 @@ namespace Velnelin.Application.UI.Controls
         {
             internal readonly TreeNode Node;
             internal readonly IEmailApplicationImportPlugin Plugin;
-            internal bool ExpansionAsked;
 
             internal HierarchyNode(TreeNode node, IEmailApplicationImportPlugin plugin)
             {
@@ -104,7 +103,6 @@ namespace Velnelin.Application.UI.Controls
         private IEmailApplicationImportPlugin current_;
         private bool canceled_ = false;
         private bool executedImport_ = false;
-        private bool updatingChecks_ = false;
 
         public CommonImportControl()
         {
@@ -199,13 +197,14 @@ namespace Velnelin.Application.UI.Controls
         void tree__BeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
             HierarchyNode node = e.Node.Tag as HierarchyNode;
-            if (node == null || node.ExpansionAsked || node.Node.Parent == null)
+            if (node == null || node.Node.Parent == null)
                 return;
-            node.ExpansionAsked = true;
             // The placeholder goes; the plugin appends the real children.
-            if (e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Tag == null)
+            bool placeholder = e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Tag == null;
+            if (placeholder)
                 e.Node.Nodes.Clear();
             NodeExpandEventArgs args = new NodeExpandEventArgs(node);
+            IEmailApplicationImportPlugin previous = current_;
             current_ = node.Plugin;
             try
             {
@@ -213,14 +212,23 @@ namespace Velnelin.Application.UI.Controls
             }
             finally
             {
-                current_ = null;
+                current_ = previous;
             }
-            e.Cancel = !args.CanExpand;
+            if (!args.CanExpand)
+            {
+                e.Cancel = true;
+                // Kept expandable, so the plugin is asked again next time.
+                if (placeholder && e.Node.Nodes.Count == 0)
+                    e.Node.Nodes.Add(new TreeNode(string.Empty));
+            }
         }
 
+        /// <summary>
+        /// Only the user's clicks are checked with the plugin; plugins set Checked themselves.
+        /// </summary>
         void tree__BeforeCheck(object sender, TreeViewCancelEventArgs e)
         {
-            if (updatingChecks_)
+            if (e.Action == TreeViewAction.Unknown)
                 return;
             HierarchyNode node = e.Node.Tag as HierarchyNode;
             if (node == null || node.Node.Parent == null || !node.Plugin.CanToggleNode(node))
@@ -229,20 +237,12 @@ namespace Velnelin.Application.UI.Controls
 
         void tree__AfterCheck(object sender, TreeViewEventArgs e)
         {
-            if (updatingChecks_)
+            if (e.Action == TreeViewAction.Unknown)
                 return;
             HierarchyNode node = e.Node.Tag as HierarchyNode;
             if (node == null)
                 return;
-            updatingChecks_ = true;
-            try
-            {
-                node.Plugin.HandleCheckedNode(node);
-            }
-            finally
-            {
-                updatingChecks_ = false;
-            }
+            node.Plugin.HandleCheckedNode(node);
         }
 
         #region IImportPluginContext
