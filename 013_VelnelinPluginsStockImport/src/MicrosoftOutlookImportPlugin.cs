@@ -34,7 +34,7 @@ namespace Velnelin.Plugins.StockImport
 				"MicrosoftOutlookImportPlugin",
 				"Microsft Outlook Import Plugin",
 				"Microsoft Outlook",
-				SupportedImportProgress.Determinate
+				SupportedImportProgress.Fixed
 			)
 		{
 		}

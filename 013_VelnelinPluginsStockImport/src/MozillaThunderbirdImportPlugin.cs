@@ -18,7 +18,7 @@ namespace Velnelin.Plugins.StockImport {
 		public MozillaThunderbirdImportPlugin() : base(
 			new Guid("6d25df2a-1eab-46ba-8de3-93f6eb33b435"), "MozillaThunderbirdImportPlugin", 
 			"Mozilla Thunderbird Import Plugin", "Mozilla Thunderbird", 
-			SupportedImportProgress.OneLine) {
+			SupportedImportProgress.Marqueue) {
 		}
 
 		/// <summary>
@@ -344,10 +344,10 @@ namespace Velnelin.Plugins.StockImport {
 
 			// Find the destination folder base class.
 			switch (folder.Type) {
-				case Velnelin.Plugins.StockImport.Import.Thunderbird.FolderType.Inbox:
+				case global::Import.Thunderbird.FolderType.Inbox:
 					destFolder = FolderManager.GetFolder(FolderKind.Inbox);
 					break;
-				case Velnelin.Plugins.StockImport.Import.Thunderbird.FolderType.Sent:
+				case global::Import.Thunderbird.FolderType.Sent:
 					destFolder = FolderManager.GetFolder(FolderKind.SentItems);
 					break;
 			}

@@ -58,6 +58,38 @@ namespace Import.Thunderbird
 		}
 
 		/// <summary>
+		/// The local mail stores, by name: each directory under Mail ("Local Folders" and one per
+		/// POP3 server), named as its server is in prefs.js, else after the directory.
+		/// </summary>
+		public IDictionary<string, Store> Stores
+		{
+			get
+			{
+				Dictionary<string, Store> stores = new Dictionary<string, Store>();
+				string mail = System.IO.Path.Combine(path_, "Mail");
+				if (!Directory.Exists(mail))
+					return stores;
+				Dictionary<string, string> prefs = ReadPrefs(System.IO.Path.Combine(path_, "prefs.js"));
+				string[] directories = Directory.GetDirectories(mail);
+				Array.Sort(directories, StringComparer.OrdinalIgnoreCase);
+				foreach (string directory in directories)
+				{
+					string name = System.IO.Path.GetFileName(directory);
+					foreach (KeyValuePair<string, string> pref in prefs)
+					{
+						if (pref.Key.StartsWith("mail.server.") && pref.Key.EndsWith(".directory-rel")
+							&& pref.Value.Replace('\\', '/').TrimEnd('/').EndsWith("Mail/" + name)
+							&& Get(prefs, pref.Key.Substring(0, pref.Key.Length - 13) + "name").Length > 0)
+							name = Get(prefs, pref.Key.Substring(0, pref.Key.Length - 13) + "name");
+					}
+					if (!stores.ContainsKey(name))
+						stores.Add(name, new Store(name, directory));
+				}
+				return stores;
+			}
+		}
+
+		/// <summary>
 		/// The POP3 accounts that prefs.js lists in mail.accountmanager.accounts.
 		/// </summary>
 		public IEnumerable<Import.IAccount> Accounts
