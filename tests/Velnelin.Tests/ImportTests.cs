@@ -356,4 +356,47 @@ namespace Velnelin.Tests
             }
         }
     }
+
+    public class ThunderbirdAddressBookTests
+    {
+        static List<IContact> Read(string mork)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "velnelin-mab-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "abook.mab"), mork);
+                List<IContact> contacts = new List<IContact>();
+                new Import.Thunderbird.Profile("p", dir).Contacts.IterateContacts((c, ab, cookie) => { contacts.Add(c); return true; }, null);
+                return contacts;
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void CardsCutFromTheAddressBookDeletedOrInAnAbortedGroupAreNotImported()
+        {
+            List<IContact> contacts = Read(
+                "// <!-- <mdb:mork:z v=\"1.4\"/> -->\n" +
+                "< <(a=c)> // (f=iso-8859-1)\n" +
+                "  (80=ns:addrbk:db:row:scope:card:all)(83=FirstName)(89=PrimaryEmail)\n" +
+                "  (BF=ns:addrbk:db:table:kind:pab)(C0=ns:addrbk:db:table:kind:deleted)>\n" +
+                "{1:^80 {(k^BF:c)(s=9)}\n" +
+                "  [1(^83=Ann)(^89=ann@example.com)]\n" +
+                "  [2(^83=Ben)(^89=ben@example.com)]\n" +
+                "  [3(^83=Cid)(^89=cid@example.com)]}\n" +
+                "@$${2{@{1:^80 {(k^BF:c)(s=9)u}-2 }{2:^80 {(k^C0:c)(s=9)}\n" +
+                "  [4(^83=Ben)(^89=ben@example.com)]}@$$}2}@\n" +
+                "@$${3{@{1:^80 {(k^BF:c)(s=9)} -[3]}@$$}3}@\n" +
+                "@$${4{@{1:^80 {(k^BF:c)(s=9)} [5(^83=Dee)(^89=dee@example.com)]}@$$}~~}@\n" +
+                "@$${5{@{1:^80 {(k^BF:c)(s=9)} [-1(^83=Anne)]}@$$}5}@\n");
+
+            IContact anne = Assert.Single(contacts);
+            Assert.Equal("Anne", anne.PersonalInfo.FirstName);
+            Assert.Empty(anne.EmailAddresses.Cast<IEmailAddress>());
+        }
+    }
 }

@@ -31,11 +31,13 @@ namespace Import.Thunderbird
 
 	/// <summary>
 	/// Reads a Mork address book file (abook.mab): the column and value dictionaries, the tables
-	/// and the rows. Every row in the card scope becomes a Contact.
+	/// and the rows. Every card-scope row that a table other than the deleted-cards table holds
+	/// becomes a Contact; groups that were aborted are left out.
 	/// </summary>
 	internal class Database : IEnumerable
 	{
 		const string CardScope = "ns:addrbk:db:row:scope:card:all";
+		const string DeletedKind = "ns:addrbk:db:table:kind:deleted";
 
 		AddressBookAccount account_;
 		string path_;
@@ -48,6 +50,9 @@ namespace Import.Thunderbird
 		Dictionary<string, string> atoms_ = new Dictionary<string, string>();
 		Dictionary<string, Dictionary<string, string>> cards_ = new Dictionary<string, Dictionary<string, string>>();
 		List<string> order_ = new List<string>();
+		// the card rows each table holds, and the tables that hold deleted cards
+		Dictionary<string, HashSet<string>> tables_ = new Dictionary<string, HashSet<string>>();
+		HashSet<string> deletedTables_ = new HashSet<string>();
 
 		public Database(AddressBookAccount account, string path)
 		{
@@ -75,9 +80,20 @@ namespace Import.Thunderbird
 			atoms_.Clear();
 			cards_.Clear();
 			order_.Clear();
-			ParseContent(null);
+			tables_.Clear();
+			deletedTables_.Clear();
+			ParseContent(null, null);
 			foreach (string id in order_)
-				rows_.Add(new Contact(cards_[id]));
+			{
+				foreach (KeyValuePair<string, HashSet<string>> table in tables_)
+				{
+					if (!deletedTables_.Contains(table.Key) && table.Value.Contains(id))
+					{
+						rows_.Add(new Contact(cards_[id]));
+						break;
+					}
+				}
+			}
 			text_ = null;
 		}
 
@@ -86,8 +102,13 @@ namespace Import.Thunderbird
 			return rows_.GetEnumerator();
 		}
 
-		void ParseContent(string tableScope)
+		/// <summary>
+		/// Top-level content, or the rows of a table: in a table a row, or the bare id of a row
+		/// written before, adds it to the table; with a '-' before it, cuts it from the table.
+		/// </summary>
+		void ParseContent(string tableScope, HashSet<string> table)
 		{
+			bool cut = false;
 			while (pos_ < text_.Length)
 			{
 				char c = text_[pos_];
@@ -98,7 +119,24 @@ namespace Import.Thunderbird
 				else if (c == '{')
 					ParseTable();
 				else if (c == '[')
-					ParseRow(tableScope);
+				{
+					string id = ParseRow(tableScope);
+					if (table != null && id != null)
+						Member(table, id, cut);
+					cut = false;
+				}
+				else if (c == '-' && table != null)
+				{
+					cut = true;
+					pos_++;
+				}
+				else if (table != null && Uri.IsHexDigit(c))
+				{
+					string oid = ReadId();
+					if ((Scope(oid) ?? tableScope) == CardScope)
+						Member(table, oid.Split(':')[0], cut);
+					cut = false;
+				}
 				else if (c == '@')
 					SkipGroupMark();
 				else if (c == '}' && tableScope != null)
@@ -143,18 +181,51 @@ namespace Import.Thunderbird
 			pos_++; // '>'
 		}
 
+		static void Member(HashSet<string> table, string id, bool cut)
+		{
+			if (cut)
+				table.Remove(id);
+			else
+				table.Add(id);
+		}
+
 		void ParseTable()
 		{
 			pos_++; // '{'
 			string oid = ReadId();
+			bool cut = oid.StartsWith("-");
+			if (cut)
+				oid = oid.Substring(1);
 			string scope = Scope(oid);
+			string key = oid.Split(':')[0] + ":" + scope;
+			HashSet<string> table;
+			if (!tables_.TryGetValue(key, out table) || cut)
+				tables_[key] = table = new HashSet<string>();
 			SkipSpace();
 			if (pos_ < text_.Length && text_[pos_] == '{')
+			{
+				// table meta: the kind (k^id:c) or (k=name)
+				int start = pos_;
 				Skip('{', '}');
-			ParseContent(scope ?? "");
+				string meta = text_.Substring(start, pos_ - start).Replace(" ", "");
+				int k = meta.IndexOf("(k");
+				if (k >= 0)
+				{
+					int end = meta.IndexOf(')', k);
+					string kind = end < 0 ? "" : meta.Substring(k + 3, end - k - 3);
+					if (meta[k + 2] == '^')
+						columns_.TryGetValue(kind.Split(':')[0], out kind);
+					if (kind == DeletedKind)
+						deletedTables_.Add(key);
+				}
+			}
+			ParseContent(scope ?? "", table);
 		}
 
-		void ParseRow(string tableScope)
+		/// <summary>
+		/// Reads a row; returns its id when it is a card, else null.
+		/// </summary>
+		string ParseRow(string tableScope)
 		{
 			pos_++; // '['
 			bool cut = false;
@@ -207,6 +278,7 @@ namespace Import.Thunderbird
 					pos_++;
 			}
 			pos_++; // ']'
+			return cells != null ? id : null;
 		}
 
 		string ReadCellName()
@@ -311,13 +383,30 @@ namespace Import.Thunderbird
 			}
 		}
 
-		/// <summary>Group markers @$${id{@ and @$$}id}@ carry no data.</summary>
+		/// <summary>
+		/// Group markers @$${id{@ and @$$}id}@ carry no data; a group that ends in the abort
+		/// marker @$$}~~}@, or never ends, is skipped whole.
+		/// </summary>
 		void SkipGroupMark()
 		{
 			if (string.CompareOrdinal(text_, pos_, "@$$", 0, 3) != 0)
 			{
 				pos_++;
 				return;
+			}
+			if (string.CompareOrdinal(text_, pos_, "@$${", 0, 4) == 0)
+			{
+				int close = text_.IndexOf("@$$}", pos_ + 4, StringComparison.Ordinal);
+				if (close < 0)
+				{
+					pos_ = text_.Length;
+					return;
+				}
+				if (string.CompareOrdinal(text_, close, "@$$}~~}@", 0, 8) == 0)
+				{
+					pos_ = close + 8;
+					return;
+				}
 			}
 			int end = text_.IndexOf('@', pos_ + 3);
 			pos_ = end < 0 ? text_.Length : end + 1;
