@@ -399,4 +399,57 @@ namespace Velnelin.Tests
             Assert.Empty(anne.EmailAddresses.Cast<IEmailAddress>());
         }
     }
+
+    public class ThunderbirdMboxTests
+    {
+        static List<IMessage> Read(string mbox, int stopAfter)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "velnelin-mbox-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Mail", "Local Folders"));
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "Mail", "Local Folders", "Archive"), mbox);
+                Import.Thunderbird.Folder folder = new Import.Thunderbird.Profile("p", dir).Stores["Local Folders"].Folders["Archive"];
+                List<IMessage> seen = new List<IMessage>();
+                folder.IterateMessages((m, f, cookie) => { seen.Add(m); return seen.Count <= stopAfter; }, null);
+                return seen;
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        const string TwoMessagesNoBlankLineBetween =
+            "From - Mon Jan  1 09:00:00 2024\n" +
+            "From: a@example.com\n" +
+            "Subject: one\n" +
+            "\n" +
+            "first body\n" +
+            "From here on a body line, not a new message\n" +
+            "From - Mon Jan  1 10:00:00 2024\n" +
+            "From: b@example.com\n" +
+            "Subject: two\n" +
+            "\n" +
+            "second body\n";
+
+        [Fact]
+        public void EnvelopeLinesSplitMessagesAndBodyFromLinesDoNot()
+        {
+            List<IMessage> seen = Read(TwoMessagesNoBlankLineBetween, int.MaxValue);
+            Assert.Equal(3, seen.Count);
+            Assert.Null(seen[0]);
+            Assert.Equal("one", seen[1].Subject);
+            Assert.Contains("From here on a body line", seen[1].Contents.GetContentByType("text/plain").Data);
+            Assert.Equal("two", seen[2].Subject);
+            Assert.Equal("b@example.com", seen[2].From.EmailAddress);
+            Assert.Equal(new DateTime(2024, 1, 1, 10, 0, 0), seen[2].DateReceived);
+        }
+
+        [Fact]
+        public void VisitorReturningFalseStopsTheFolder()
+        {
+            Assert.Equal(2, Read(TwoMessagesNoBlankLineBetween, 1).Count);
+        }
+    }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using Velnelin.Core;
 
 namespace Import.Thunderbird
@@ -18,6 +19,8 @@ namespace Import.Thunderbird
 
 		static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
 		static readonly Encoding StrictUtf8 = new UTF8Encoding(false, true);
+		// an mbox envelope line: "From " sender, then a ctime date ("From - Tue Jan  2 10:00:00 2024")
+		static readonly Regex Envelope = new Regex(@"^From \S+ +(Mon|Tue|Wed|Thu|Fri|Sat|Sun) +(Jan|Feb|Mar|Apr|May|Jun|Jul|Aug|Sep|Oct|Nov|Dec) +\d{1,2} +\d{1,2}:\d\d(:\d\d)? ", RegexOptions.Compiled);
 
 		string name_;
 		string path_;
@@ -126,8 +129,9 @@ namespace Import.Thunderbird
 
 		/// <summary>
 		/// Reads the mbox file and hands each message to the visitor, after a first call with a null
-		/// message that marks the start of the folder. Messages deleted in Thunderbird but still in
-		/// the file are left out. Stops when the visitor returns false.
+		/// message that marks the start of the folder. A message starts at a "From " line that
+		/// follows an empty line or carries an envelope date. Messages deleted in Thunderbird but
+		/// still in the file are left out. Stops when the visitor returns false.
 		/// </summary>
 		public void IterateMessages(IterateMessagesDelegate visitor, object cookie)
 		{
@@ -143,7 +147,7 @@ namespace Import.Thunderbird
 				string line;
 				while ((line = reader.ReadLine()) != null)
 				{
-					if (previousEmpty && line.StartsWith("From "))
+					if (line.StartsWith("From ") && (previousEmpty || Envelope.IsMatch(line)))
 					{
 						if (raw != null && !Deliver(visitor, cookie, fromLine, raw))
 							return;
