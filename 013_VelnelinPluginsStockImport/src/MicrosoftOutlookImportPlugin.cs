@@ -248,7 +248,7 @@ namespace Velnelin.Plugins.StockImport
 			}
 
 			// bad hardcoded references to folder indicies in old format import files
-			IFolder stickyFolder = FolderManager.GetFolder(FolderKind.Contacts);
+			IFolder stickyFolder = FolderManager.GetFolder(FolderKind.Root);
 			Debug.Assert(stickyFolder != null);
 
 			if (createRules_)

@@ -228,8 +228,8 @@ namespace Velnelin.Plugins.StockImport {
 					createRules_ = false;
 				}
 
-				// Get the topic folder.
-				IFolder topicFolder = FolderManager.GetFolder(FolderKind.Topics);
+				// Get the folder user folders are kept under (the root; the database has no topics folder).
+				IFolder topicFolder = FolderManager.GetFolder(FolderKind.Root);
 				System.Diagnostics.Debug.Assert(topicFolder != null);
 				
 				// createRules_ is always false once this method is reached, so this block never

@@ -206,7 +206,9 @@ namespace Velnelin.Tests
 
         public TestImportHost()
         {
-            foreach (FolderKind kind in new[] { FolderKind.Inbox, FolderKind.SentItems, FolderKind.Topics, FolderKind.Contacts })
+            // the folders the database is seeded with
+            foreach (FolderKind kind in new[] { FolderKind.Root, FolderKind.Inbox, FolderKind.Outbox, FolderKind.SentItems, FolderKind.Drafts,
+                FolderKind.DeletedItems, FolderKind.Junk, FolderKind.RssFeeds, FolderKind.SearchFolders })
                 Folders[kind] = new Folder(kind.ToString(), kind);
             PluginContext plugins = new PluginContext();
             plugins.AddPlugin(persister_);
@@ -342,7 +344,7 @@ namespace Velnelin.Tests
                 Assert.Same(inbox, messages[1].Value);
                 IFolder sub = messages[2].Value;
                 Assert.Equal("Sub", sub.Name);
-                Assert.Contains(sub, host.Folders[FolderKind.Topics].Items.Cast<IDataItem>());
+                Assert.Contains(sub, host.Folders[FolderKind.Root].Items.Cast<IDataItem>());
 
                 IMessage lunch = (IMessage)messages[0].Key;
                 Assert.Equal("bob@example.net", lunch.From.EmailAddress);
