@@ -454,4 +454,22 @@ namespace Velnelin.Tests
             Assert.Equal(2, Read(TwoMessagesNoBlankLineBetween, 1).Count);
         }
     }
+
+    public class OutlookImportTests
+    {
+        [Fact]
+        public void WithoutOutlookThePageIsEmptyAndImportDoesNothing()
+        {
+            TestImportHost host = new TestImportHost();
+            MicrosoftOutlookImportPlugin plugin = new MicrosoftOutlookImportPlugin();
+            plugin.Initialize(host);
+            plugin.BuildHierarchy(host.Root);
+            Assert.Empty(host.Root.Children);
+            Assert.Empty(Import.Outlook.AccountManager.Accounts);
+
+            plugin.Import();
+            Assert.Empty(host.Received);
+            Assert.Equal("Done.", host.ProgressMessage);
+        }
+    }
 }
