@@ -408,6 +408,22 @@ CREATE TABLE TopicDocumentEvents (
 GO
 CREATE INDEX TopicDocumentEvents_TopicId ON TopicDocumentEvents(TopicId)
 GO
+CREATE TABLE Documents (
+    DocumentId UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    UserId UNIQUEIDENTIFIER NOT NULL,
+    Name NVARCHAR(255) NOT NULL,
+    MimeType NVARCHAR(255) NOT NULL,
+    DateCreated DATETIME NOT NULL
+)
+GO
+CREATE TABLE DataLinks (
+    DataLinkId UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    UserId UNIQUEIDENTIFIER NOT NULL,
+    Name NVARCHAR(255) NOT NULL,
+    Uri NVARCHAR(4000) NOT NULL,
+    DateCreated DATETIME NOT NULL
+)
+GO
 
 -- Seed rows. The empty identity id makes EntryPoint give the database its own id on first start.
 INSERT INTO ApplicationIdentity (VelnelinId, DatabaseVersion) VALUES ('00000000-0000-0000-0000-000000000000', 20070619)

@@ -1206,3 +1206,133 @@ BEGIN
     INSERT INTO TopicDocumentEvents (TopicDocumentEventId, TopicId, Name, Description, FilePath, EventDate, DocumentKind)
     VALUES (@argId, @argTopicId, @argName, COALESCE(@argDesc, N''), COALESCE(@argFilePath, N''), @argEventDate, @argDocKind)
 END
+
+CREATE PROCEDURE [TopicEventsLoadIdsByGroupKey]
+    @argUserId UNIQUEIDENTIFIER,
+    @argGroupKey NVARCHAR(255)
+AS
+BEGIN
+    SELECT TopicEvents.TopicEventId
+    FROM TopicEvents
+    INNER JOIN Topics ON Topics.TopicId = TopicEvents.TopicId
+    INNER JOIN Categories ON Categories.CategoryId = Topics.CategoryId
+    WHERE Categories.UserId = @argUserId AND TopicEvents.GroupKey = @argGroupKey
+END
+
+CREATE PROCEDURE [FolderLoad]
+    @argFolderId UNIQUEIDENTIFIER
+AS
+BEGIN
+    SELECT FolderId, Name, DateCreated, Kind
+    FROM Folders
+    WHERE FolderId = @argFolderId
+END
+
+CREATE PROCEDURE [ContactLoadOwner]
+    @argContactId UNIQUEIDENTIFIER
+AS
+BEGIN
+    SELECT UserId
+    FROM Contacts
+    WHERE ContactId = @argContactId
+END
+
+CREATE PROCEDURE [DocumentInsert]
+    @argId UNIQUEIDENTIFIER,
+    @argUserId UNIQUEIDENTIFIER,
+    @argName NVARCHAR(255),
+    @argMimeType NVARCHAR(255),
+    @argDateCreated DATETIME
+AS
+BEGIN
+    INSERT INTO Documents (DocumentId, UserId, Name, MimeType, DateCreated)
+    VALUES (@argId, @argUserId, COALESCE(@argName, N''), COALESCE(@argMimeType, N''), @argDateCreated)
+END
+
+CREATE PROCEDURE [DocumentUpdate]
+    @argId UNIQUEIDENTIFIER,
+    @argName NVARCHAR(255),
+    @argMimeType NVARCHAR(255),
+    @argDateCreated DATETIME
+AS
+BEGIN
+    UPDATE Documents
+    SET Name = COALESCE(@argName, N''), MimeType = COALESCE(@argMimeType, N''), DateCreated = @argDateCreated
+    WHERE DocumentId = @argId
+END
+
+CREATE PROCEDURE [DocumentDelete]
+    @argId UNIQUEIDENTIFIER
+AS
+BEGIN
+    DELETE FROM Documents
+    WHERE DocumentId = @argId
+END
+
+CREATE PROCEDURE [DocumentsLoad]
+    @argUserId UNIQUEIDENTIFIER
+AS
+BEGIN
+    SELECT DocumentId, Name, MimeType, DateCreated
+    FROM Documents
+    WHERE UserId = @argUserId
+END
+
+CREATE PROCEDURE [DocumentLoad]
+    @argId UNIQUEIDENTIFIER
+AS
+BEGIN
+    SELECT DocumentId, Name, MimeType, DateCreated
+    FROM Documents
+    WHERE DocumentId = @argId
+END
+
+CREATE PROCEDURE [DataLinkInsert]
+    @argId UNIQUEIDENTIFIER,
+    @argUserId UNIQUEIDENTIFIER,
+    @argName NVARCHAR(255),
+    @argUri NVARCHAR(4000),
+    @argDateCreated DATETIME
+AS
+BEGIN
+    INSERT INTO DataLinks (DataLinkId, UserId, Name, Uri, DateCreated)
+    VALUES (@argId, @argUserId, COALESCE(@argName, N''), COALESCE(@argUri, N''), @argDateCreated)
+END
+
+CREATE PROCEDURE [DataLinkUpdate]
+    @argId UNIQUEIDENTIFIER,
+    @argName NVARCHAR(255),
+    @argUri NVARCHAR(4000),
+    @argDateCreated DATETIME
+AS
+BEGIN
+    UPDATE DataLinks
+    SET Name = COALESCE(@argName, N''), Uri = COALESCE(@argUri, N''), DateCreated = @argDateCreated
+    WHERE DataLinkId = @argId
+END
+
+CREATE PROCEDURE [DataLinkDelete]
+    @argId UNIQUEIDENTIFIER
+AS
+BEGIN
+    DELETE FROM DataLinks
+    WHERE DataLinkId = @argId
+END
+
+CREATE PROCEDURE [DataLinksLoad]
+    @argUserId UNIQUEIDENTIFIER
+AS
+BEGIN
+    SELECT DataLinkId, Name, Uri, DateCreated
+    FROM DataLinks
+    WHERE UserId = @argUserId
+END
+
+CREATE PROCEDURE [DataLinkLoad]
+    @argId UNIQUEIDENTIFIER
+AS
+BEGIN
+    SELECT DataLinkId, Name, Uri, DateCreated
+    FROM DataLinks
+    WHERE DataLinkId = @argId
+END

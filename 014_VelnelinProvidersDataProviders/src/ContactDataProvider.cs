@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Velnelin.Core;
-using Velnelin.Core.Filters;
-using Velnelin.Core.Collections;
 using Velnelin.Core.Contacts;
 
 namespace Velnelin.Providers.DataProviders

@@ -261,7 +261,7 @@ namespace Velnelin.Providers.DataProviders
                 {
                     IProperty element = null;
 
-                    if (metadata.TryGetValue(folder.DataId.IdToString(), out element))
+                    if (metadata.TryGetValue(Utility.IdToString(folder.DataId), out element))
                     {
                         // The first stored value is taken to be the boolean written by
                         // SaveMetadata.
@@ -285,7 +285,7 @@ namespace Velnelin.Providers.DataProviders
             PropertyCollection metadata = new PropertyCollection();
             foreach (IFolder folder in flatFolders.Enumerate())
             {
-                Property element = new Property(folder.DataId.IdToString(), folder.Expanded);
+                Property element = new Property(Utility.IdToString(folder.DataId), folder.Expanded);
                 metadata.Add(element);
             }
 
@@ -337,13 +337,13 @@ namespace Velnelin.Providers.DataProviders
             // today.
             switch (settings.UnitKind)
             {
-                case DateRangeUnitKind.Day:
+                case DateRangeUnitKind.Days:
                     settingsDate = currentDate.AddDays(-settings.Units);
                     break;
-                case DateRangeUnitKind.Week:
+                case DateRangeUnitKind.Weeks:
                     settingsDate = currentDate.AddDays(-7 * settings.Units);
                     break;
-                case DateRangeUnitKind.Month:
+                case DateRangeUnitKind.Months:
                     settingsDate = currentDate.AddMonths(-settings.Units);
                     break;
             }

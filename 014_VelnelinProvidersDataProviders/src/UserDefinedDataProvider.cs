@@ -1,8 +1,6 @@
 using System;
 
 using Velnelin.Core;
-using Velnelin.Core.Filters;
-using Velnelin.Core.Collections;
 
 namespace Velnelin.Providers.DataProviders
 {

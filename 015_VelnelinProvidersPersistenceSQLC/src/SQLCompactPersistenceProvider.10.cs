@@ -5,10 +5,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using Velnelin.Core;
-using Velnelin.Core.ErrorManagement;
 using Velnelin.Core.Search;
 
-[assembly: AssemblyStartEntryPoint(typeof(Velnelin.Providers.Persistence.SQLCompact.SqlCompactPersistenceProvider))]
 
 namespace Velnelin.Providers.Persistence.SQLCompact
 {
@@ -335,7 +333,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 							// Marked NotDirty after all the header setters have run, so the values
 							// just loaded do not count as unsaved changes.
-							SqlCompactPersistenceProvider.InitializeDataItem(me, msgId);
+							InitializeDataItem(me, msgId);
 							me.Flags &= ~DataItemFlags.Dirty;
 
 							// add to the dictionary allows to use the main query results to

@@ -9,18 +9,8 @@ using System.Xml.Serialization;
 using System.Text;
 using System.IO.Compression;
 using Velnelin.Core;
-using Velnelin.Core.Bindings;
-using Velnelin.Core.Layout;
-using Velnelin.Core.Mail;
-using Velnelin.Core.Messaging;
 using Velnelin.Core.Messages;
-using Velnelin.Core.Terms;
 using Velnelin.Core.Contacts;
-using CDP;
-using CDP.Core;
-using CDP.Core.Drivers;
-using CDP.Core.Compiler;
-using CDP.Core.Compiler.Syntax;
 using System.Data.SqlServerCe;
 
 namespace Velnelin.Providers.Persistence.SQLCompact

@@ -16,7 +16,6 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 	using Velnelin.Core;
 	using Velnelin.Core.Contacts;
 	using Velnelin.Core.Search;
-	using Velnelin.Providers.Persistence.SQLCompact.Properties;
 
 	public sealed partial class SqlCompactPersistenceProvider : PluginBase, ITransactionalPersistenceProvider, IUpgradeablePersistenceProvider {
 		/// <summary>
@@ -175,21 +174,21 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			ContactPhonesProperty phones = prop as ContactPhonesProperty;
 			if (phones != null) {
 				foreach (IPhone p in phones.Phones) {
-					ClearItemFlags(p);
+					ClearItemFlags((IPropertyContainer)p);
 				}
 			}
 			else {
 				ContactEmailAddressesProperty addresses = prop as ContactEmailAddressesProperty;
 				if (addresses != null) {
 					foreach (IEmailAddress a in addresses.Addresses) {
-						ClearItemFlags(a);
+						ClearItemFlags((IPropertyContainer)a);
 					}
 				}
 				else {
 					ContactWebAddressesProperty webAddresses = prop as ContactWebAddressesProperty;
 					if (webAddresses != null) {
 						foreach (IWebAddress w in webAddresses.Addresses) {
-							ClearItemFlags(w);
+							ClearItemFlags((IPropertyContainer)w);
 						}
 					}
 					else {
@@ -205,7 +204,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 							ContactAddressesProperty physAddresses = prop as ContactAddressesProperty;
 							if (physAddresses != null) {
 								foreach (IAddress pa in physAddresses.Addresses) {
-									ClearItemFlags(pa);
+									ClearItemFlags((IPropertyContainer)pa);
 								}
 							}
 						}

@@ -6,14 +6,9 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Configuration.Items;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Directory;
-using Velnelin.Core.Groups;
-using Velnelin.Core.Instrumentation;
 using Velnelin.Core.Messages;
 using Velnelin.Core.Search;
-using Velnelin.Core.Security;
 
 namespace Velnelin.Providers.Persistence.SQLCompact
 {

@@ -7,11 +7,8 @@ using System.Data.SqlServerCe;
 using System.Diagnostics;
 
 using Velnelin.Core;
-using Velnelin.Core.Threading;
 using Velnelin.Core.Search;
-using Velnelin.Core.Cache;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Journal;
 
 #endregion
 
@@ -32,7 +29,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 		private ITopicCollection MergeTopics(ITopicCollection topics)
 		{
 			Dictionary<string, ITopic> tmap = new Dictionary<string,ITopic>();
-			foreach (ITopic t in topics.Enumerate())
+			foreach (ITopic t in Utility.Enumerate(topics))
 			{
 				ITopic existing = null;
 				bool found = tmap.TryGetValue(t.Name, out existing);

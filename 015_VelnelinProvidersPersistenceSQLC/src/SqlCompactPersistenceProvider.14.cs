@@ -8,12 +8,9 @@ using Data = System.Data;
 using IDbCommand = System.Data.IDbCommand;
 using System.Data.SqlServerCe;
 
-using Velnelin.Controls;
 using Velnelin.Core;
-using Data_Classifier;
 using Velnelin.Core.Topics;
 
-using DirtyFlags = Velnelin.Core.Categories.Contact.DirtyFlags;
 #if FXCOP
 using Velnelin.Categories.Presentation;
 #endif
@@ -606,8 +603,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
         {
             // this is broken into chunks so as not to blow out the log
             List<string> tables = new List<string>();
-            if ((what & TopicStuff.EventItemData) != 0 ||
-                (what & TopicStuff.Topics) != 0 )
+            if ((what & TopicStuff.Data) != 0 ||
+                (what & TopicStuff.MetaData) != 0 )
             {
                 tables.Add("TopicEventItemFieldValues");
                 tables.Add("TopicEventItems");
@@ -615,7 +612,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 tables.Add("TopicDocumentEvents");
             }
 
-            if ((what & TopicStuff.Topics) != 0)
+            if ((what & TopicStuff.MetaData) != 0)
             {
                 tables.Add("TopicEventItemRules");
                 tables.Add("TopicEventItemFieldDescriptors");
@@ -629,7 +626,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             }
 
             if( ( what & TopicStuff.Messages ) != 0 ||
-                ( what & TopicStuff.FavoritesFolder ) != 0)
+                ( what & TopicStuff.Folders ) != 0)
             {
                 tables.Add("MessageContents");
                 tables.Add("MessageAttachments");
@@ -639,7 +636,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 tables.Add("FolderItems");
             }
 
-            if ((what & TopicStuff.FavoritesFolder) != 0)
+            if ((what & TopicStuff.Folders) != 0)
             {
                 tables.Add("UserDefinedPropertyCollections");
                 tables.Add("FolderHierarchy");
@@ -658,7 +655,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 tables.Add( "ContactPersonalInfo" );
                 tables.Add( "Contacts" );
             }
-            if( ( what & TopicStuff.SpamData ) != 0 )
+            if( ( what & TopicStuff.SpamKnowledge ) != 0 )
             {
                 tables.Add( "WordProbabilities" );
                 tables.Add( "PhishingEntries" );

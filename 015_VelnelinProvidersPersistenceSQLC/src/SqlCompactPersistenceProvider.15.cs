@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Xml;
 
 using Velnelin.Core;
+using Rule = Velnelin.Core.Rule;
 
 namespace Velnelin.Providers.Persistence.SQLCompact
 {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Data.SqlServerCe;
 using System.Collections.Generic;
 using Velnelin.Core;
+using Rule = Velnelin.Core.Rule;
 using Velnelin.Core.Topics;
 
 namespace Velnelin.Providers.Persistence.SQLCompact {

@@ -9,18 +9,16 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using Velnelin.Core;
-using Velnelin.Core.Debugging;
+using Rule = Velnelin.Core.Rule;
 using Velnelin.Core.Search;
 
 namespace Velnelin.Providers.Persistence.SQLCompact
 {
-    public sealed class SqlCompactPersistenceProvider :
+    public sealed partial class SqlCompactPersistenceProvider :
         PluginBase,
         ITransactionalPersistenceProvider,
         IUpgradeablePersistenceProvider
     {
-        private IContentMetaDataRepository repository_;
-
         #region Private Methods
 
         /// <summary>

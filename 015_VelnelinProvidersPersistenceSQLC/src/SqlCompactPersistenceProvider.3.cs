@@ -1,6 +1,5 @@
 using System;
 using Velnelin.Core;
-using Velnelin.Core.Data;
 using Velnelin.Core.Contacts;
 
 namespace Velnelin.Providers.Persistence.SQLCompact {

@@ -67,7 +67,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     idListCondData.AsString = val1;
                     condData = idListCondData;
                     break;
-                case SearchFieldType.NumberInt64:
+                case SearchFieldType.Number:
                     NumericSearchConditionData numCondData
                         = new NumericSearchConditionData(cond, options);
                     numCondData.Number1 = Utility.NumberFromString(val1);
@@ -259,7 +259,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                     // These initial values only fix the parameter types. Each branch below
                     // overwrites them before executing.
-                    IDataParameter argKind = AddParam(queryInsertRecips, "argKind", (int)RecipientKind.To);
+                    IDataParameter argKind = AddParam(queryInsertRecips, "argKind", (int)MessageRecipientKind.To);
                     IDataParameter argRecips = AddParam(queryInsertRecips, "argRecipients", string.Empty);
                     
                     #region Insert 'To' Recipients
@@ -271,7 +271,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         // executions.
                         argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
-                        argKind.Value = (int)RecipientKind.To;
+                        argKind.Value = (int)MessageRecipientKind.To;
                         string to = message.ToHeader.HeaderValue;
                         argRecips.Value = to.Substring(0, Math.Min(to.Length, 4000));
 
@@ -286,7 +286,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     {
                         argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
-                        argKind.Value = (int)RecipientKind.Cc;
+                        argKind.Value = (int)MessageRecipientKind.Cc;
                         string cc = message.CcHeader.HeaderValue;
                         argRecips.Value = cc.Substring(0, Math.Min(cc.Length, 4000));
 
@@ -301,7 +301,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     {
                         argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
-                        argKind.Value = (int)RecipientKind.Bcc;
+                        argKind.Value = (int)MessageRecipientKind.Bcc;
                         string bcc = message.BccHeader.HeaderValue;
                         argRecips.Value = bcc.Substring(0, Math.Min(bcc.Length, 4000));
 
@@ -603,7 +603,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         IDataParameter argMsgRecipId = AddNewIdParam(queryInsertRecips, "argMessageRecipientId");
                         AddParam(queryInsertRecips, "argMessageId", message.DataId);
 
-                        IDataParameter argKind = AddParam(queryInsertRecips, "argKind", (int)RecipientKind.To);
+                        IDataParameter argKind = AddParam(queryInsertRecips, "argKind", (int)MessageRecipientKind.To);
                         IDataParameter argRecips = AddParam(queryInsertRecips, "argRecipients", string.Empty);
 
                         #region Insert 'To' Recipients
@@ -612,7 +612,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         {
                             argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
-                            argKind.Value = (int)RecipientKind.To;
+                            argKind.Value = (int)MessageRecipientKind.To;
                             argRecips.Value = message.ToHeader.HeaderValue;
                             queryInsertRecips.ExecuteNonQuery();
                         }
@@ -625,7 +625,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         {
                             argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
-                            argKind.Value = (int)RecipientKind.Cc;
+                            argKind.Value = (int)MessageRecipientKind.Cc;
                             argRecips.Value = message.CcHeader.HeaderValue;
                             queryInsertRecips.ExecuteNonQuery();
                         }
@@ -638,7 +638,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         {
                             argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
-                            argKind.Value = (int)RecipientKind.Bcc;
+                            argKind.Value = (int)MessageRecipientKind.Bcc;
                             argRecips.Value = message.BccHeader.HeaderValue;
                             queryInsertRecips.ExecuteNonQuery();
                         }

@@ -436,7 +436,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             JunkMailSettings settings = ConfigurationManager.Instance.JunkSettings;
             
             // parse the junk folder and all the subfolders for messages to delete
-            string sIdlist = this.BuildList(folderIds, true).ToString();
+            string sIdlist = BuildList(folderIds, true).ToString();
             // The id list and date condition are formatted straight into the SQL text rather than
             // passed as parameters.
             string sql = string.Format(@"
@@ -482,7 +482,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             // perform multi table deletes for the selected messages
 
             // build the message id list
-            string msgIdList = this.BuildList(messageIds, true).ToString();
+            string msgIdList = BuildList(messageIds, true).ToString();
 
             // Dependent message tables are cleared before the Messages table itself.
             this.DeleteMessageTableImpl("MessageAttachments", msgIdList, transaction);

@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using System.Threading;
 using log4net;
 using Velnelin.Core;
-using Velnelin.Core.Security;
 using Velnelin.Core.Search;
 
 namespace Velnelin.Providers.Persistence.SQLCompact

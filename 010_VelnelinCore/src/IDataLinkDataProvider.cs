@@ -1,0 +1,6 @@
+namespace Velnelin.Core
+{
+    public interface IDataLinkDataProvider : ITypedDataProvider<IDataLink, IDataLinkCollection>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Velnelin.Core
+{
+    public interface IDocumentDataProvider : ITypedDataProvider<IDocument, IDocumentCollection>
+    {
+    }
+}
