@@ -99,8 +99,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
             string folderArgs                                   = null;
 
             if(folders != null) {
-                folderArgs                                      = folders.AsString;
-                folderWhere                                     = string.Format("FolderItems.[FolderId] IN {0}\n", folderArgs);
+                folderArgs                                      = BuildList(folders.List, true).ToString();
+                folderWhere                                     = string.Format("FolderItems.[FolderId] IN ({0})\n", folderArgs);
             }
 
             IDataProvider dataProvider                          = Context.GetDataProviderFor<IDataProvider>(typeof(IMessage));
@@ -160,15 +160,9 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 
             StringBuilder sqlWHERE = new StringBuilder();
 
-            // common
-            if(folderWhere != null) {
-                sqlWHERE.Append (folderWhere);
-            }
-
             // attachments
             if(hasAttachmentsBit != null) {
-                sqlWHERE.Append ("(");
-                sqlWHERE.AppendFormat ("{0}\n\t{1}",
+                sqlWHERE.AppendFormat ("{0}\n\t({1}",
                     opCode,
                     GetBoolSearchSQL("Messages.[HasAttachments]", hasAttachmentsBit));
 
@@ -246,8 +240,12 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
                     GetColorSearchSQL("Messages.[Color]", colorNum));
             }
 
+            // The folder condition holds for every message found; the others are joined by opCode.
             if(sqlWHERE.Length > 0) {
-                sqlWHERE.Replace (string.Format("{0}\n", opCode), "WHERE\n", 0, Math.Min(opCode.Length + 1, sqlWHERE.Length));
+                sqlWHERE.Replace (string.Format("{0}\n", opCode), folderWhere == null ? "WHERE\n(" : "WHERE\n" + folderWhere + "AND (", 0, Math.Min(opCode.Length + 1, sqlWHERE.Length));
+                sqlWHERE.Append (")\n");
+            } else if(folderWhere != null) {
+                sqlWHERE.Append ("WHERE\n" + folderWhere);
             }
 
             Dictionary<Guid, Message> msgList                   = new Dictionary<Guid, Message>();

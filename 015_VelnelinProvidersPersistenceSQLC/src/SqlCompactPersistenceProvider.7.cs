@@ -429,7 +429,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                         try
                         {
-                            Save(owner, oFolder, transaction);
+                            Save(owner, oFolder, BeginNestedTransaction(transaction));
                         }
                         finally
                         {

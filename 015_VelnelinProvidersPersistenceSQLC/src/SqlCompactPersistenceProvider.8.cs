@@ -20,9 +20,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
         private void SaveFolderImpl(IUser owner, IFolder folder, IPersistenceTransaction transaction, List<IFolder> parents, int level)
         {
-            // Any folder with a Kind other than None is treated as new and inserted, whatever its
-            // flags say; only plain folders without the New flag take the update path.
-            bool isNew = folder.Kind != FolderKind.UserDefined || (folder.Flags & DataItemFlags.New) != 0;
+            // Only a folder flagged New is inserted; any other folder takes the update path.
+            bool isNew = (folder.Flags & DataItemFlags.New) != 0;
             if (!isNew)
             {
                 using (IDbCommand cmd = BuildProcedure(transaction, "FoldersUpdate"))
