@@ -351,12 +351,19 @@ namespace Velnelin.Core
 		public static Stream GetEmbeddedStream(string fileName)
 		{
 			EnsureNotNull(fileName, "fileName");
-			Assembly assembly = Assembly.GetEntryAssembly();
+			Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
 			string applicationName = assembly.GetName().Name;
 			// The resource is looked up in the entry assembly, not this library, under "<entry
 			// assembly name>.Resources.<fileName>".
 			string fullName = string.Format("{0}.Resources.{1}", applicationName, fileName);
 			Stream stream = assembly.GetManifestResourceStream(fullName);
+			// A host that is not the program (a test runner) gives no entry assembly holding it; then
+			// the first loaded assembly holding "<its name>.Resources.<fileName>" serves.
+			foreach (Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (stream == null && !loaded.IsDynamic)
+					stream = loaded.GetManifestResourceStream(string.Format("{0}.Resources.{1}", loaded.GetName().Name, fileName));
+			}
 			if (stream == null)
 				throw new ArgumentException(string.Format("Embedded resource {0} not found in assembly {1}", fullName, applicationName), "fileName");
 			return stream;
