@@ -14,7 +14,7 @@ namespace Velnelin.Tests
     /// (XDG_DATA_HOME, where Mono puts LocalApplicationData). Reopen closes the shared connection
     /// and loads the plugins again, as a new start of the program does.
     /// </summary>
-    public sealed class PersistenceFixture
+    public sealed class PersistenceFixture : IDisposable
     {
         public readonly string DataFolder;
 
@@ -27,6 +27,12 @@ namespace Velnelin.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", root);
             DataFolder = Path.Combine(Path.Combine(root, "Jalrilix"), "Velnelin");
             Open();
+        }
+
+        public void Dispose()
+        {
+            DbPersistenceTransaction.StaticDispose();
+            Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(DataFolder)), true);
         }
 
         public void Reopen()
