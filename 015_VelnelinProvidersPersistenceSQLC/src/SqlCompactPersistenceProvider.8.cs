@@ -20,9 +20,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
         private void SaveFolderImpl(IUser owner, IFolder folder, IPersistenceTransaction transaction, List<IFolder> parents, int level)
         {
-            // Any folder with a Kind other than None is treated as new and inserted, whatever its
-            // flags say; only plain folders without the New flag take the update path.
-            bool isNew = folder.Kind != FolderKind.UserDefined || (folder.Flags & DataItemFlags.New) != 0;
+            // Only a folder flagged New is inserted; any other folder takes the update path.
+            bool isNew = (folder.Flags & DataItemFlags.New) != 0;
             if (!isNew)
             {
                 using (IDbCommand cmd = BuildProcedure(transaction, "FoldersUpdate"))
@@ -436,7 +435,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             JunkMailSettings settings = ConfigurationManager.Instance.JunkSettings;
             
             // parse the junk folder and all the subfolders for messages to delete
-            string sIdlist = this.BuildList(folderIds, true).ToString();
+            string sIdlist = BuildList(folderIds, true).ToString();
             // The id list and date condition are formatted straight into the SQL text rather than
             // passed as parameters.
             string sql = string.Format(@"
@@ -482,7 +481,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             // perform multi table deletes for the selected messages
 
             // build the message id list
-            string msgIdList = this.BuildList(messageIds, true).ToString();
+            string msgIdList = BuildList(messageIds, true).ToString();
 
             // Dependent message tables are cleared before the Messages table itself.
             this.DeleteMessageTableImpl("MessageAttachments", msgIdList, transaction);
