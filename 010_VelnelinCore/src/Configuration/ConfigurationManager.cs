@@ -193,10 +193,12 @@ namespace Velnelin.Core.Configuration
                 {
                     // These settings are stored under the key "GoAwayFolderSettings", which does
                     // not match the type name. Changing the key would leave previously saved junk
-                    // settings unread. As with VIPSettings, load errors reach the caller.
+                    // settings unread. Until settings are saved the defaults hold; load errors
+                    // reach the caller.
                     IPropertyCollection coll = UserDefinedProvider.Load("GoAwayFolderSettings");
                     JunkMailSettings result = new JunkMailSettings();
-                    result.Deserialize(coll);
+                    if (coll != null && coll.Count > 0)
+                        result.Deserialize(coll);
                     junkSettings_ = result;
                 }
                 return junkSettings_ ;
