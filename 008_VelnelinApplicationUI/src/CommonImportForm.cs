@@ -11,7 +11,7 @@ namespace Velnelin.Application.UI
 
 	public class CommonImportForm : DevExpress.XtraEditors.XtraForm
 	{
-		private CommonImportControl	importCtl;
+		private Velnelin.Application.UI.Controls.CommonImportControl	importCtl;
 		private System.ComponentModel.IContainer components = null;
 
 
@@ -56,7 +56,7 @@ namespace Velnelin.Application.UI
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CommonImportForm));
-			this.importCtl = new Velnelin.Application.UI.CommonImportControl();
+			this.importCtl = new Velnelin.Application.UI.Controls.CommonImportControl();
 			this.SuspendLayout();
 			// 
 			// importCtl

@@ -8,7 +8,6 @@ using Rss = nsoftware.IPWorks.Rss;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.BugTracker;
 
 using Velnelin.Plugins.Rules;
 

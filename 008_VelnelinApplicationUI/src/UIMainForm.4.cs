@@ -19,7 +19,6 @@ using Velnelin.Core.Contacts;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Topics;
 using Velnelin.Application.ObjectModel;
-using Velnelin.Application.ObjectModel.Controllers;
 using Velnelin.Application.UI.Controls;
 using Guid = System.Guid;
 

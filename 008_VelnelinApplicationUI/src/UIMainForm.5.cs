@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
-using System.Data;
 using System.Reflection.Emit;
 using System.Windows.Forms;
 using log4net;
@@ -20,17 +19,12 @@ using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraTab;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI.Controls;
-using Velnelin.Application.UI.Preferences;
-using Velnelin.Comm;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
 using Velnelin.Core.Rules;
 using Velnelin.Core.Topics;
-using Velnelin.Core.Events;
-using Velnelin.Rules;
 
-using VelnelinConfig = Velnelin.Application.Configuration;
 
 namespace Velnelin.Application.UI
 {

@@ -9,19 +9,15 @@ using Velnelin.Core;
 using System.IO;
 using System.ComponentModel;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Providers;
-using Velnelin.Core.Rendering;
 
 #if PLATFORM_OUTLOOK
 using Microsoft.Win32;
 #endif
 
-using Velnelin.Core.Messaging;
 
 using Timer = System.Windows.Forms.Timer;
 
 using Velnelin.Application.UI.Controls;
-using Velnelin.Core.Search.UI;
 
 #region Using Directives
 
@@ -37,12 +33,8 @@ using Velnelin.Application.UI.Controls;
 using Velnelin.Application.UI;
 
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Text;
 
-using Velnelin.Core.Search.UI;
 
-using Velnelin.Core.Messaging;
-using Velnelin.Core.Rendering; 
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
@@ -728,7 +720,6 @@ namespace Velnelin.Application.UI
 
         #region Popup Folders Commands
 
-        private IFolder popupFolder;
 
         private void popFolders_BeforePopup(object sender, EventArgs e)
         {

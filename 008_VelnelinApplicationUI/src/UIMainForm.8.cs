@@ -15,61 +15,16 @@ using DevExpress.XtraTab;
 using Velnelin.Core;
 using Velnelin.Core.Topics;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Decorators;
 
 using Velnelin.UI.Controls;
-using Velnelin.UI.Web;
-using Velnelin.UI.Web.Configuration;
 
-using Velnelin.Application.Core;
-using Velnelin.Application.Core.Configuration;
-using Velnelin.Application.Core.Plugins;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI.Controls;
-using Velnelin.Application.UI.Value;
-using Velnelin.Application.Dialogs;
 
 namespace Velnelin.Application.UI
 {
 	public partial class UIMainForm : DevExpress.XtraEditors.XtraForm, IShell, IShellShim
 	{
-		#region class TopicRuleRunState
-		/// <summary>
-		/// Carries the inputs of one rule re-run to the progress dialog through its Tag. The
-		/// folders, UI, progress and rules arguments must be non-null.
-		/// </summary>
-		private class TopicRuleRunState
-		{
-			public TopicRuleRunState(Velnelin.Core.RichTopic topic, 
-				System.Windows.Forms.Form ui, 
-				Velnelin.Application.UI.Controls.ProgressControl p,
-                Velnelin.Core.IFolderCollection folders,
-				Velnelin.Core.RuleCollection modifiedRules)
-			{
-                if (folders == null)
-                {
-                    throw new ArgumentNullException("folders");
-                }
-
-				Guard.ArgumentNotNull( ui, "ui" );
-				Guard.ArgumentNotNull( p, "p" );
-				Guard.ArgumentNotNull( modifiedRules, "modifiedRules" );
-
-				this.Topic = topic;
-				this.UI = ui;
-                this.Folders = folders;
-				this.ProgressControl = p;
-				this.ModifiedRules = modifiedRules;
-			}
-
-			public Velnelin.Core.RichTopic Topic;
-			public System.Windows.Forms.Form UI;
-            public Velnelin.Core.IFolderCollection Folders;
-			public Velnelin.Application.UI.Controls.ProgressControl ProgressControl;
-			public Velnelin.Core.RuleCollection ModifiedRules;
-		}
-		#endregion
-
 		#region Event handlers
 		private void OnRuleProcessingFormShown(object sender, System.EventArgs eventArgs)
 		{

@@ -14,23 +14,15 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTab;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.IO;
 using Velnelin.Core.Search;
 using Velnelin.Application.UI.Controls;
-using Velnelin.Application.UI.Main;
 using Velnelin.Application.ObjectModel;
 
-using ColumnSet = Velnelin.Core.Tupple<
-    Velnelin.Application.ObjectModel.IColumnHeaderRepository,
-    System.Collections.Generic.IEnumerable<
-        Velnelin.Application.ObjectModel.ColumnHeaderContainer>>;
 using Velnelin.Core.Rules;
-using Icons = Velnelin.Application.ObjectModel.CategoryIconsLight;
 using ThreadingTimer = System.Threading.Timer;
 using NoHookCallback = System.Threading.TimerCallback;
 using NoHookState = System.Object;
 using Message = Velnelin.Core.Message;
-using Velnelin.Core.Tray;
 using DevExpress.Utils.Menu;
 
 namespace Velnelin.Application.UI

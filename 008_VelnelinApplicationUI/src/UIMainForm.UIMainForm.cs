@@ -8,14 +8,9 @@ using System.Resources;
 using System.Threading;
 
 using Velnelin.Core;
-using Velnelin.Core.Categorization;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.DataItems;
-using Velnelin.Core.Message;
 using Velnelin.Core.Search;
-using Velnelin.Core.Shell;
-using Velnelin.Core.Web;
 
 using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI.Controls;

@@ -6,18 +6,10 @@ using System.Threading;
 using System.Runtime.InteropServices;
 
 using Velnelin.Core;
-using Velnelin.Core.Data;
-using Velnelin.Core.Common;
-using Velnelin.Core.Common.Files;
-using Velnelin.Core.Common.Dates;
-using Velnelin.Core.Modules;
 using Velnelin.Core.Messages;
 using Velnelin.Core.Search;
-using Velnelin.Core.SocialNetworks;
-using Velnelin.Core.DocumentTracking;
 
 using Velnelin.Application.UI.Controls;
-using Velnelin.Application.UI.Events;
 using Velnelin.Application.ObjectModel;
 using Velnelin.UI.Controls;
 
