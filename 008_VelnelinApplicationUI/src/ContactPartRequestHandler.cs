@@ -59,7 +59,7 @@ namespace Velnelin.Application.UI
             }
             catch (Exception e)
             {
-                Logger.ErrorFormat("Exception caught: {0}", e.ToString());
+                BugTracker.Logger.ErrorFormat("Exception caught: {0}", e.ToString());
                 XtraMessageBox.Show(
                     window_,
                     "Error occurred while subscribing to RSS feed",
@@ -136,7 +136,7 @@ namespace Velnelin.Application.UI
         {
             IAddress a = eventArgs.Address;
 
-            if (eventArgs.Action != AddressRequestAction.Show)
+            if (eventArgs.Action != AddressRequestAction.GetMap)
             {
                 FeatureNotImplemented("This address-related feature");
                 return;
@@ -162,12 +162,12 @@ namespace Velnelin.Application.UI
             {
                 // Any kind other than Uri is treated as an RSS feed, which decides both this
                 // wording and the branch below.
-                string type = (eventArgs.Link.Kind == WebAddressKind.Uri) ? "open" : "subscribe to";
+                string type = (eventArgs.Link.Kind == WebAddressKind.WebPage) ? "open" : "subscribe to";
                 CannotExecuteRequest(String.Format("{0} the web page", type), "it's URL is missing");
                 return;
             }
 
-            if (wa.Kind == WebAddressKind.Uri)
+            if (wa.Kind == WebAddressKind.WebPage)
             {
                 SharedMessageView.InTimeGrid = false;
                 SharedMessageView.ShowWeb(url, false);
@@ -366,7 +366,7 @@ namespace Velnelin.Application.UI
                 return;
             }
             bool startChat = (action == ImRequestAction.Chat);
-            bool placeCall = (action == ImRequestAction.Call);
+            bool placeCall = (action == ImRequestAction.VoiceCall);
             if (startChat)
             {
                 // A SkypeOut contact can only be called, so a chat request turns into a call

@@ -104,14 +104,14 @@ namespace Velnelin.Application.UI
 
               // If no radio button is checked, the action falls back to moving junk to the Junk
               // folder.
-              JunkMailSettings.JunkMailActions action = JunkMailSettings.JunkMailActions.JunkMove;
+              JunkMailSettings.JunkMailActions action = JunkMailSettings.JunkMailActions.MarkAndMove;
 
               if (chkIgnoreSpam.Checked)
                   action = JunkMailSettings.JunkMailActions.Ignore;
               else if (chkMarkSpam.Checked)
-                  action = JunkMailSettings.JunkMailActions.Mark;
+                  action = JunkMailSettings.JunkMailActions.MarkAndLeave;
               else if (chkMoveSpam.Checked)
-                  action = JunkMailSettings.JunkMailActions.JunkMove;
+                  action = JunkMailSettings.JunkMailActions.MarkAndMove;
 
               // Build a new settings object from the current controls rather than changing the
               // loaded one.
@@ -212,10 +212,10 @@ namespace Velnelin.Application.UI
             case JunkMailSettings.JunkMailActions.Ignore:
                chkIgnoreSpam.Checked = true;
                break;
-            case JunkMailSettings.JunkMailActions.Mark:
+            case JunkMailSettings.JunkMailActions.MarkAndLeave:
                chkMarkSpam.Checked = true;
                break;
-            case JunkMailSettings.JunkMailActions.JunkMove:
+            case JunkMailSettings.JunkMailActions.MarkAndMove:
                chkMoveSpam.Checked = true;
                break;
          }

@@ -398,7 +398,13 @@ namespace Velnelin.Application.UI {
             WindowState = FormWindowState.Normal;
             // Show and setting Normal alone may leave the window behind others, so it is also
             // brought to the foreground.
-            SetForegroundWindow(this.Handle);
+            try {
+                SetForegroundWindow(this.Handle);
+            }
+            catch (DllNotFoundException) {
+                // No user32 (Mono on Linux): Activate brings the window forward instead.
+                Activate();
+            }
         }
 
         private void hideWhenMinimizedToolStripMenuItem_CheckedChanged(object sender, EventArgs e) {
@@ -509,7 +515,7 @@ namespace Velnelin.Application.UI {
                             // The message is saved only when setting Color marked it dirty.
                             // Assigning the colour it already has leaves the flag clear, so no
                             // save happens.
-                            if((message.DirtyFlags & ItemDirtyFlags.Color) != 0) {
+                            if((message.DirtyFlags & MessageDirtyFlags.Color) != 0) {
                                 MessageProvider.Save(message);
                             }
                         }

@@ -34,7 +34,7 @@ namespace Velnelin.Application.UI
             {
                 // show a rule creation dialog
                 Control c = view.UserInterface;
-                Form form = Utility.CreateDialog(c, "Create a new e-mail classification rule", WindowFlags.Fixed);
+                Form form = Utility.CreateDialog(c, "Create a new e-mail classification rule", WindowFlags.None);
                 DialogResult dr = form.ShowDialog(FindForm());
                 if (dr == DialogResult.OK)
                 {
@@ -76,18 +76,18 @@ namespace Velnelin.Application.UI
                         TopicEventItemDescriptor ed2 = new TopicEventItemDescriptor(GetKey(rt,"EventItemDescriptor"));
                         ed2.Image = image;
                         TopicEventItemFieldDescriptorCollection fds = ed2.FieldDescriptors;
-                        if (((messageDescriptor.Fields) & MessageDescriptorFields.Subject) != 0)
+                        if (((messageDescriptor.Fields) & TopicEventMessageDescriptor.EventFields.Subject) != 0)
                             fds.Add(new TopicEventItemFieldDescriptor("Subject", "E-mail subject"));
-                        if (((messageDescriptor.Fields) & MessageDescriptorFields.Sender) != 0)
+                        if (((messageDescriptor.Fields) & TopicEventMessageDescriptor.EventFields.Sender) != 0)
                         {
                             fds.Add(new TopicEventItemFieldDescriptor("From", "Sender's e-mail address"));
                             fds.Add(new TopicEventItemFieldDescriptor("To", "Recipients e-mail addresses"));
                         }
-                        if (((messageDescriptor.Fields) & MessageDescriptorFields.Sent) != 0)
+                        if (((messageDescriptor.Fields) & TopicEventMessageDescriptor.EventFields.SentDate) != 0)
                             fds.Add(new TopicEventItemFieldDescriptor("Sent", "Date sent"));
-                        if (((messageDescriptor.Fields) & MessageDescriptorFields.Received) != 0)
+                        if (((messageDescriptor.Fields) & TopicEventMessageDescriptor.EventFields.RecvDate) != 0)
                             fds.Add(new TopicEventItemFieldDescriptor("Received", "Date received"));
-                        if (((messageDescriptor.Fields) & MessageDescriptorFields.Excerpt) != 0)
+                        if (((messageDescriptor.Fields) & TopicEventMessageDescriptor.EventFields.BodyExcerpt) != 0)
                             fds.Add(new TopicEventItemFieldDescriptor("Excerpt", "E-mail body excerpt"));
 
 
@@ -371,7 +371,7 @@ namespace Velnelin.Application.UI
             foreach (IWebAddress address in contact.WebAddresses)
             {
                 // only process raw rss feed subscriptions
-                if (address == null || address.Kind != WebAddressKind.RSSAddress || !address.IsSubscribed)
+                if (address == null || address.Kind != WebAddressKind.RSS || !address.IsSubscribed)
                 {
                     continue;
                 }

@@ -37,7 +37,7 @@ namespace Velnelin.Application.UI
 
             switch (e.FunctionClicked)
             {
-            case FunctionClicked.New:
+            case FunctionClicked.Mail:
             {
                 IContact contact = topic.LinkedContact;
                 if (contact != null)
@@ -97,7 +97,7 @@ namespace Velnelin.Application.UI
                 {
                     using (ContactPartRequestHandler handler = new ContactPartRequestHandler(null, this))
                     {
-                        handler.OnAddressRequest(null, new Core.Contacts.AddressRequestEventArgs(address, Core.Contacts.AddressRequestAction.Browse));
+                        handler.OnAddressRequest(null, new Core.Contacts.AddressRequestEventArgs(address, Core.Contacts.AddressRequestAction.GetMap));
                     }
                 }
                 else
@@ -364,16 +364,16 @@ namespace Velnelin.Application.UI
                 // Every helper adds the topics it creates or merges to gennedTopics.
                 switch (cass.Kind)
                 {
-                case ContactAssociationKind.TopicForOverwrite:
+                case ContactAssociationKind.CreateNewTopic:
                     CreateNewTopicFromContact(c, category, gennedTopics);
                     break;
-                case ContactAssociationKind.NewTopic:
+                case ContactAssociationKind.MergeOrCreateNewTopic:
                     MergeOrCreateNewTopicFromContact(c, category, gennedTopics);
                     break;
-                case ContactAssociationKind.Ommit:
+                case ContactAssociationKind.MergeOrDontAssociate:
                     MergeContactInTopicOrDontAssociate(c, category, gennedTopics);
                     break;
-                case ContactAssociationKind.TopicForMerge:
+                case ContactAssociationKind.MergeOrReplace:
                     MergeOrReplaceTopicFromContact(c, category, gennedTopics);
                     break;
                 }

@@ -423,7 +423,7 @@ namespace Velnelin.Application.UI
 
             if (mail.HasFrom || mail.HasSender)
             {
-                MessageHeader header = !mail.HasFrom ? mail.SenderHeader : mail.FromHeader;
+                MessageHeader header = !mail.HasFrom ? (MessageHeader)mail.SenderHeader : mail.FromHeader;
                 var cond = new StringSearchConditionData(from_cond, new SearchOptions(MatchType.Exact));
                 cond.String = header.HeaderValue;
                 new_search.Data[from_cond] = cond;
@@ -501,7 +501,7 @@ namespace Velnelin.Application.UI
             search_view.ShowAllCriteria = false;
             search_view.Search = new_search;
 
-            using (var dialog = Utility.CreateDialog(search_view.UserInterface, "Create a saved search filter from e-mail", WindowFlags.Dialog))
+            using (var dialog = Utility.CreateDialog(search_view.UserInterface, "Create a saved search filter from e-mail", WindowFlags.None))
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
@@ -577,7 +577,7 @@ namespace Velnelin.Application.UI
                         SplitGroupPanel sgp = spltMail.Panel2;
                         IMailView mv = currentView_ as IMailView;
                         if (currentView_ != null && mv == null
-                            || (mv != null && mv.Mode != MailViewMode.Outlook))
+                            || (mv != null && mv.Mode != MailViewMode.FolderStyle))
                         {
                             currentView_.HideView();
                             currentView_.Dispose();

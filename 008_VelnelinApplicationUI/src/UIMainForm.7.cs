@@ -256,7 +256,7 @@ namespace Velnelin.Application.UI
 
         private IEnumerable<IMessage> GetFolderMessages(IFolder folder)
         {
-            foreach (IdentifiableDataItem sourceDI in folder.Items)
+            foreach (IDataItem sourceDI in folder.Items)
             {
                 if (sourceDI is IMessage)
                 yield return ((IMessage)sourceDI);
@@ -323,7 +323,7 @@ namespace Velnelin.Application.UI
                                 // The registration template has no fixed account. It is rebound to
                                 // whichever account is being processed, so the last active account
                                 // in the loop ends up owning it.
-                                if (msg.DataId == Message.RegistrationId) // for the message template
+                                if (msg.DataId == Velnelin.Core.Message.RegistrationId) // for the message template
                                     msg.AccountId = account.Id;
 
                                 // Only messages addressed from this account go into its send
@@ -381,7 +381,7 @@ namespace Velnelin.Application.UI
                         {
                             if (this.sending_messages_.Contains(msg.DataId))
                                 continue;
-                            if (msg.DataId == Message.RegistrationId) // for the message template
+                            if (msg.DataId == Velnelin.Core.Message.RegistrationId) // for the message template
                                 msg.AccountId = specified_account.Id;
 
                             if (msg.AccountId == specified_account.Id)
@@ -888,7 +888,7 @@ namespace Velnelin.Application.UI
 
             // Create the progress dialog.
             Form frm = Utility.CreateDialog(pc, pc.Title,
-                                WindowFlags.NoMinimizeAndMaximizeBox | WindowFlags.NoMaximizeBox);
+                                WindowFlags.None);
 
             // Assign state to the dialog as it will be retrieved
             // later in its Shown event.

@@ -111,8 +111,8 @@ namespace Velnelin.Application.UI {
             configManager_ = cfgManager;
             configManager_.PluginContext.Shell = this;
 
-            folderManager_ = FolderManager.Instance;
-            contactManager_ = ContactManager.Instance;
+            folderManager_ = Velnelin.Core.FolderManager.Instance;
+            contactManager_ = Velnelin.Core.ContactManager.Instance;
             searchManager_ = Velnelin.Core.Search.SearchManager.Instance;
             msgDataProvider_ = configManager_.PluginContext.
                 GetDataProviderFor<IMessageDataProvider>(typeof(IMessage));

@@ -1293,7 +1293,16 @@ namespace Velnelin.Core
 			// When the API reports not connected, any interface with status Up counts as online.
 			// Loopback and tunnel interfaces are included in that check, so this fallback can
 			// report true without real connectivity.
-			bool online = NativeMethods.InternetGetConnectedState(out description, 0);
+			bool online;
+			try
+			{
+				online = NativeMethods.InternetGetConnectedState(out description, 0);
+			}
+			catch (DllNotFoundException)
+			{
+				// No wininet (Mono on Linux): the machine counts as connected.
+				return true;
+			}
 
 			// API error? (returns FALSE if Catalyst running etc.)
 			if (!online)
