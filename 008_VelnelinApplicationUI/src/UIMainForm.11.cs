@@ -456,7 +456,8 @@ namespace Velnelin.Application.UI {
         }
 
         /// <summary>
-        /// Tells through the tray icon how many messages a receive brought in and what failed.
+        /// Tells through the tray icon what failed in a receive and, while the window is hidden,
+        /// how many messages it brought in.
         /// </summary>
         private void newMailPopup(ITransportResult result) {
             if (result == null) {
@@ -472,7 +473,8 @@ namespace Velnelin.Application.UI {
             if (!string.IsNullOrEmpty(failure)) {
                 notifyIcon1.ShowBalloonTip(5000, "Velnelin - Receive", failure, ToolTipIcon.Warning);
             }
-            else if (received > 0) {
+            else if (received > 0 && !Visible) {
+                // While the window is hidden in the tray the balloon also gives the count.
                 string text = received == 1 ? "1 new message" : string.Format("{0} new messages", received);
                 notifyIcon1.ShowBalloonTip(5000, "Velnelin", text, ToolTipIcon.Info);
             }
