@@ -9,19 +9,15 @@ using Velnelin.Core;
 using System.IO;
 using System.ComponentModel;
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Providers;
-using Velnelin.Core.Rendering;
 
 #if PLATFORM_OUTLOOK
 using Microsoft.Win32;
 #endif
 
-using Velnelin.Core.Messaging;
 
 using Timer = System.Windows.Forms.Timer;
 
 using Velnelin.Application.UI.Controls;
-using Velnelin.Core.Search.UI;
 
 #region Using Directives
 
@@ -37,12 +33,8 @@ using Velnelin.Application.UI.Controls;
 using Velnelin.Application.UI;
 
 using Velnelin.Core.Configuration;
-using Velnelin.Core.Text;
 
-using Velnelin.Core.Search.UI;
 
-using Velnelin.Core.Messaging;
-using Velnelin.Core.Rendering; 
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
@@ -431,7 +423,7 @@ namespace Velnelin.Application.UI
 
             if (mail.HasFrom || mail.HasSender)
             {
-                MessageHeader header = !mail.HasFrom ? mail.SenderHeader : mail.FromHeader;
+                MessageHeader header = !mail.HasFrom ? (MessageHeader)mail.SenderHeader : mail.FromHeader;
                 var cond = new StringSearchConditionData(from_cond, new SearchOptions(MatchType.Exact));
                 cond.String = header.HeaderValue;
                 new_search.Data[from_cond] = cond;
@@ -509,7 +501,7 @@ namespace Velnelin.Application.UI
             search_view.ShowAllCriteria = false;
             search_view.Search = new_search;
 
-            using (var dialog = Utility.CreateDialog(search_view.UserInterface, "Create a saved search filter from e-mail", WindowFlags.Dialog))
+            using (var dialog = Utility.CreateDialog(search_view.UserInterface, "Create a saved search filter from e-mail", WindowFlags.None))
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
@@ -585,7 +577,7 @@ namespace Velnelin.Application.UI
                         SplitGroupPanel sgp = spltMail.Panel2;
                         IMailView mv = currentView_ as IMailView;
                         if (currentView_ != null && mv == null
-                            || (mv != null && mv.Mode != MailViewMode.Outlook))
+                            || (mv != null && mv.Mode != MailViewMode.FolderStyle))
                         {
                             currentView_.HideView();
                             currentView_.Dispose();
@@ -728,7 +720,6 @@ namespace Velnelin.Application.UI
 
         #region Popup Folders Commands
 
-        private IFolder popupFolder;
 
         private void popFolders_BeforePopup(object sender, EventArgs e)
         {
