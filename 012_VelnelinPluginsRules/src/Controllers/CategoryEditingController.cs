@@ -17,6 +17,8 @@ namespace Velnelin.Plugins.Rules.Controllers {
 		ICategoryCreationController {
 		
 		private Category category_;
+		private string preferedName_;
+		private string preferedDescription_;
 		
 		public virtual void Initialize( ICategory category ) {
 			Utility.EnsureNotNull( category, "category" );
@@ -30,10 +32,12 @@ namespace Velnelin.Plugins.Rules.Controllers {
 		#region ICategoryCreationController Members
 
 		/// <summary>
-		/// Name and description are ignored, so CreatedCategory stays whatever the other Initialize
-		/// set, or null if it was never called.
+		/// Name and description preset the creation dialog; CreatedCategory stays null until
+		/// Execute creates the category.
 		/// </summary>
 		void ICategoryCreationController.Initialize( string name, string description ) {
+			preferedName_ = name;
+			preferedDescription_ = description;
 			return;
 		} // Initialize
 
@@ -42,18 +46,49 @@ namespace Velnelin.Plugins.Rules.Controllers {
 		} // CreatedCategory
 		
 		string ICategoryCreationController.PreferedName {
-			get { return category_.Name; }
+			get { return category_ != null ? category_.Name : preferedName_; }
 		} // PreferedName
 
 		string ICategoryCreationController.PreferedDescription {
-			get { return category_.Description; }
+			get { return category_ != null ? category_.Description : preferedDescription_; }
 		} // PreferedDescription
 
 		Image ICategoryCreationController.PreferedImage {
-			get { return category_.Image; }
+			get { return category_ != null ? category_.Image : null; }
 		} // PreferedImage
 
 		#endregion // ICategoryCreationController Members
+
+		/// <summary>
+		/// Shows the channel dialog: for a category given to Initialize it edits that category,
+		/// otherwise it creates a new one. On OK the category goes through the content bus, which
+		/// stores it and announces it to the shell.
+		/// </summary>
+		public override bool Execute() {
+			IViewRepository vr = Shell.ConfigurationManager.PluginContext.GetPlugin<IViewRepository>();
+			ICategoryCreationView view = vr.CreateView<ICategoryCreationView>();
+			bool creating = category_ == null;
+			view.Initialize( this );
+			view.Mode = creating ? CategoryViewMode.New : CategoryViewMode.Edit;
+			view.SystemCategory = !creating && ( category_.CategoryFlags & CategoryFlags.System ) != CategoryFlags.None;
+			view.CategoryName = creating ? preferedName_ : category_.Name;
+			view.CategoryDescription = creating ? preferedDescription_ : category_.Description;
+			view.Image = creating ? null : category_.Image;
+
+			Form dlg = Utility.CreateDialog( view.UserInterface, creating ? "New channel" : "Edit channel" );
+			if( DialogResult.OK != dlg.ShowDialog( Shell.MainWindow ) )
+				return false;
+
+			if( creating )
+				category_ = new Category( view.CategoryName, view.CategoryDescription );
+			else {
+				category_.Name = view.CategoryName;
+				category_.Description = view.CategoryDescription;
+			}
+			category_.Image = view.Image;
+			Shell.Bus.ProcessInboundContent( category_, Shell.Bus.CreateContext( ContentDirection.Inbound ) );
+			return true;
+		} // Execute
 	} // CategoryEditingController
 	
 }

@@ -126,7 +126,7 @@ namespace Velnelin.Plugins.Rules.Controllers
 			supportContactPartRequests.WebRequest	+= new Velnelin.Core.Contacts.WebRequestEventHandler( OnForwardWebRequest );
 			supportContactPartRequests.AddressRequest+= new Velnelin.Core.Contacts.AddressRequestEventHandler( OnForwardAddressRequest );
 
-			Form form = Velnelin.Core.Utility.CreateDialog( topicView.UserInterface, "Edit topic", WindowFlags.MinimizeButtonEnabled );
+			Form form = Velnelin.Core.Utility.CreateDialog( topicView.UserInterface, "Edit topic", WindowFlags.MinimizeButton );
 			DialogResult result = DialogResult.OK;
 			// Loops until Cancel or a name that is free in the topic's category; a rejected name
 			// reopens the same dialog, so the user's other edits stay in the view.

@@ -2,7 +2,6 @@
  * Internal contract whose only member gives implementers access to a folder manager.
  */
 using Velnelin.Core;
-using Velnelin.Core.Threads;
 using Velnelin.Core.Rules;
 using Velnelin.Application.ObjectModel;
 

@@ -74,7 +74,7 @@ namespace Velnelin.Plugins.Rules.Views
             // value it already held.
             if (emailAddrs.Personal != null && !string.IsNullOrEmpty(emailAddrs.Personal.EmailAddress))
             {
-                currentEmailPart_ = ContactPartType.Personal;
+                currentEmailPart_ = ContactPartType.Home;
             }
             else if (emailAddrs.Business != null && !string.IsNullOrEmpty(emailAddrs.Business.EmailAddress))
             {
@@ -104,7 +104,7 @@ namespace Velnelin.Plugins.Rules.Views
 
             IAddressCollection addrs = contact.Addresses;
             // The Home address fills the Home controls, while the summary address handlers refer
-            // to that same slot as ContactPartType.Personal.
+            // to that same slot as ContactPartType.Home.
             PopulateAddress(addrs.Home, txtHomeAddrStreet, txtHomeAddrCity, txtHomeAddrState, txtHomeAddrZip, cboHomeAddrCountry, 
                 chkHomeAddrMailing, chkHomeAddrShipping, chkHomeAddrBilling, chkHomeAddrPreferred);
             PopulateAddress(addrs.Business, txtBizAddrStreet, txtBizAddrCity, txtBizAddrState, txtBizAddrZip, cboBizAddrCountry, 
@@ -188,7 +188,7 @@ namespace Velnelin.Plugins.Rules.Views
             txtPhoneNumber.Text = phone.Number;
             changingPhone_ = false;
             txtPhoneDisplayName.Text = phone.DisplayName;
-            chkPhoneCell.Checked = (phone.PhoneFlags & PhoneFlags.Cell) != 0;
+            chkPhoneCell.Checked = (phone.PhoneFlags & PhoneFlags.Mobile) != 0;
             chkPhoneFax.Checked = (phone.PhoneFlags & PhoneFlags.Fax) != 0;
             chkPhoneCar.Checked = (phone.PhoneFlags & PhoneFlags.Car) != 0;
             chkPhoneTelex.Checked = (phone.PhoneFlags & PhoneFlags.Telex) != 0;
@@ -206,11 +206,11 @@ namespace Velnelin.Plugins.Rules.Views
             PhoneFlags flags = phone.PhoneFlags;
             if (chkPhoneCell.Checked)
             {
-                flags |= PhoneFlags.Cell;
+                flags |= PhoneFlags.Mobile;
             }
             else
             {
-                flags &= ~PhoneFlags.Cell;
+                flags &= ~PhoneFlags.Mobile;
             }
             if (chkPhoneFax.Checked)
             {
@@ -448,7 +448,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string emailAddress = txtSummaryEmail.Text;
                 switch (currentEmailPart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         txtPersonalEmailAddress.Text = emailAddress;
                         break;
                     case ContactPartType.Business:
@@ -474,7 +474,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string number = txtSummaryPhone.Text;
                 switch (currentPhonePart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         txtPersonalPhoneNumber.Text = number;
                         break;
                     case ContactPartType.Business:
@@ -500,7 +500,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string value = txtSummaryAddrStreet.Text;
                 switch (currentAddressPart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         txtHomeAddrStreet.Text = value;
                         break;
                     case ContactPartType.Business:
@@ -522,7 +522,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string value = txtSummaryAddrCity.Text;
                 switch (currentAddressPart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         txtHomeAddrCity.Text = value;
                         break;
                     case ContactPartType.Business:
@@ -544,7 +544,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string value = txtSummaryAddrState.Text;
                 switch (currentAddressPart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         txtHomeAddrState.Text = value;
                         break;
                     case ContactPartType.Business:
@@ -566,7 +566,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string value = txtSummaryAddrZip.Text;
                 switch (currentAddressPart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         txtHomeAddrZip.Text = value;
                         break;
                     case ContactPartType.Business:
@@ -593,7 +593,7 @@ namespace Velnelin.Plugins.Rules.Views
                 string value = cboSummaryAddrCountry.Text;
                 switch (currentAddressPart_)
                 {
-                    case ContactPartType.Personal:
+                    case ContactPartType.Home:
                         cboHomeAddrCountry.SelectedText = value;
                         if (cboHomeAddrCountry.SelectedText != value)
                         {
@@ -689,7 +689,7 @@ namespace Velnelin.Plugins.Rules.Views
                 else if (!string.IsNullOrEmpty(txtPersonalEmailAddress.Text))
                 {
                     txtSummaryEmail.Text = txtPersonalEmailAddress.Text;
-                    currentEmailPart_ = ContactPartType.Personal;
+                    currentEmailPart_ = ContactPartType.Home;
                 }
                 else if (!string.IsNullOrEmpty(txtBizEmailAddress.Text))
                 {
@@ -714,7 +714,7 @@ namespace Velnelin.Plugins.Rules.Views
 
         private void txtPersonalEmailAddress_EditValueChanged(object sender, EventArgs e)
         {
-            if (!(changingSummaryEmail_ || currentEmailPart_ != ContactPartType.Personal))
+            if (!(changingSummaryEmail_ || currentEmailPart_ != ContactPartType.Home))
             {
                 PopulateSummaryEmail(txtPersonalEmailAddress.Text);
             }
@@ -749,7 +749,7 @@ namespace Velnelin.Plugins.Rules.Views
                 // currentEmailPart_ is set before SelfAssign because the detail address handlers
                 // forward to the summary only for the current slot. changingEmail_, the flag the
                 // summary email handler tests, is held across the call.
-                currentEmailPart_ = ContactPartType.Personal;
+                currentEmailPart_ = ContactPartType.Home;
                 changingEmail_ = true;
                 SelfAssign(txtPersonalEmailAddress);
                 changingEmail_ = false;

@@ -30,7 +30,7 @@ namespace Velnelin.Plugins.Rules.Views
 				else if (!string.IsNullOrEmpty(this.txtPersonalPhoneNumber.Text))
 				{
 					this.txtSummaryPhone.Text = this.txtPersonalPhoneNumber.Text;
-					currentPhonePart_ = ContactPartType.Personal;
+					currentPhonePart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.txtBizPhoneNumber.Text))
 				{
@@ -57,7 +57,7 @@ namespace Velnelin.Plugins.Rules.Views
 		{
 			// Only edits to the entry that currently feeds the summary are copied into it. Edits
 			// to the other entries leave the summary alone.
-			if (!this.changingSummaryPhone_ && this.currentPhonePart_ == ContactPartType.Personal)
+			if (!this.changingSummaryPhone_ && this.currentPhonePart_ == ContactPartType.Home)
 			{
 				PopulateSummaryPhone(this.txtPersonalPhoneNumber.Text);
 			}
@@ -90,7 +90,7 @@ namespace Velnelin.Plugins.Rules.Views
 				this.chkBizPhonePreferred.Checked = this.chkOtherPhonePreferred.Checked = false;
 				// The current part is set before the self-assign so that the matching edit handler
 				// passes its part test and refreshes the summary.
-				currentPhonePart_ = ContactPartType.Personal;
+				currentPhonePart_ = ContactPartType.Home;
 				this.changingPhone_ = true;
 				SelfAssign(this.txtPersonalPhoneNumber);
 				this.changingPhone_ = false;
@@ -140,7 +140,7 @@ namespace Velnelin.Plugins.Rules.Views
 				else if (!string.IsNullOrEmpty(this.txtHomeAddrStreet.Text))
 				{
 					this.txtSummaryAddrStreet.Text = this.txtHomeAddrStreet.Text;
-					currentAddressPart_ = ContactPartType.Personal;
+					currentAddressPart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.txtBizAddrStreet.Text))
 				{
@@ -175,7 +175,7 @@ namespace Velnelin.Plugins.Rules.Views
 				else if (!string.IsNullOrEmpty(this.txtHomeAddrCity.Text))
 				{
 					this.txtSummaryAddrCity.Text = this.txtHomeAddrCity.Text;
-					currentAddressPart_ = ContactPartType.Personal;
+					currentAddressPart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.txtBizAddrCity.Text))
 				{
@@ -210,7 +210,7 @@ namespace Velnelin.Plugins.Rules.Views
 				else if (!string.IsNullOrEmpty(this.txtHomeAddrState.Text))
 				{
 					this.txtSummaryAddrState.Text = this.txtHomeAddrState.Text;
-					currentAddressPart_ = ContactPartType.Personal;
+					currentAddressPart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.txtBizAddrState.Text))
 				{
@@ -245,7 +245,7 @@ namespace Velnelin.Plugins.Rules.Views
 				else if (!string.IsNullOrEmpty(this.txtHomeAddrZip.Text))
 				{
 					this.txtSummaryAddrZip.Text = this.txtHomeAddrZip.Text;
-					currentAddressPart_ = ContactPartType.Personal;
+					currentAddressPart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.txtBizAddrZip.Text))
 				{
@@ -290,7 +290,7 @@ namespace Velnelin.Plugins.Rules.Views
                     {
 						this.cboSummaryAddrCountry.Text = this.cboHomeAddrCountry.Text;
 					}
-					currentAddressPart_ = ContactPartType.Personal;
+					currentAddressPart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.cboBizAddrCountry.Text))
 				{
@@ -325,7 +325,7 @@ namespace Velnelin.Plugins.Rules.Views
 
 		private void txtHomeAddrStreet_EditValueChanged(object sender, System.EventArgs e)
 		{
-			if (!this.changingSummaryAddrStreet_ && this.currentAddressPart_ == ContactPartType.Personal)
+			if (!this.changingSummaryAddrStreet_ && this.currentAddressPart_ == ContactPartType.Home)
 			{
 				PopulateSummaryAddressStreet(this.txtHomeAddrStreet.Text);
 			}
@@ -333,7 +333,7 @@ namespace Velnelin.Plugins.Rules.Views
 
 		private void txtHomeAddrCity_EditValueChanged(object sender, System.EventArgs e)
 		{
-			if (!this.changingSummaryAddrCity_ && this.currentAddressPart_ == ContactPartType.Personal)
+			if (!this.changingSummaryAddrCity_ && this.currentAddressPart_ == ContactPartType.Home)
 			{
 				PopulateSummaryAddressCity(this.txtHomeAddrCity.Text);
 			}
@@ -341,7 +341,7 @@ namespace Velnelin.Plugins.Rules.Views
 
 		private void txtHomeAddrState_EditValueChanged(object sender, System.EventArgs e)
 		{
-			if (!this.changingSummaryAddrState_ && this.currentAddressPart_ == ContactPartType.Personal)
+			if (!this.changingSummaryAddrState_ && this.currentAddressPart_ == ContactPartType.Home)
 			{
 				PopulateSummaryAddressState(this.txtHomeAddrState.Text);
 			}
@@ -349,7 +349,7 @@ namespace Velnelin.Plugins.Rules.Views
 
 		private void txtHomeAddrZip_EditValueChanged(object sender, System.EventArgs e)
 		{
-			if (!this.changingSummaryAddrZip_ && this.currentAddressPart_ == ContactPartType.Personal)
+			if (!this.changingSummaryAddrZip_ && this.currentAddressPart_ == ContactPartType.Home)
 			{
 				PopulateSummaryAddressZip(this.txtHomeAddrZip.Text);
 			}
@@ -357,7 +357,7 @@ namespace Velnelin.Plugins.Rules.Views
 
 		private void cboHomeAddrCountry_TextChanged(object sender, System.EventArgs e)
 		{
-			if (!this.changingSummaryAddrCountry_ && this.currentAddressPart_ == ContactPartType.Personal)
+			if (!this.changingSummaryAddrCountry_ && this.currentAddressPart_ == ContactPartType.Home)
 			{
 				PopulateSummaryAddressCountry(this.cboHomeAddrCountry.Text);
 			}
@@ -373,7 +373,7 @@ namespace Velnelin.Plugins.Rules.Views
 			{
 				this.grpSummaryAddress.Text = "Home Address";
 				this.chkBizAddrPreferred.Checked = this.chkOtherAddrPreferred.Checked = false;
-				currentAddressPart_ = ContactPartType.Personal;
+				currentAddressPart_ = ContactPartType.Home;
 				// Unlike the Populate methods, these flags are not reset in a finally block. An
 				// exception from a self-assign leaves them set.
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = true;
@@ -518,7 +518,7 @@ namespace Velnelin.Plugins.Rules.Views
 				string url = this.txtSummaryWebUrl.Text;
 				switch( this.currentLinkPart_ )
                 {
-					case ContactPartType.Personal:
+					case ContactPartType.Home:
 						this.txtPersonalWebUrl.Text = url;
 						break;
 					case ContactPartType.Business: 
@@ -549,7 +549,7 @@ namespace Velnelin.Plugins.Rules.Views
 				else if (!string.IsNullOrEmpty(this.txtPersonalWebUrl.Text))
 				{
 					this.txtSummaryWebUrl.Text = this.txtPersonalWebUrl.Text;
-					currentLinkPart_ = ContactPartType.Personal;
+					currentLinkPart_ = ContactPartType.Home;
 				}
 				else if (!string.IsNullOrEmpty(this.txtBizWebUrl.Text))
 				{
@@ -575,7 +575,7 @@ namespace Velnelin.Plugins.Rules.Views
 
 		private void txtPersonalWebUrl_EditValueChanged(object sender, System.EventArgs e)
 		{
-			if (!this.changingSummaryLink_ && this.currentLinkPart_ == ContactPartType.Personal)
+			if (!this.changingSummaryLink_ && this.currentLinkPart_ == ContactPartType.Home)
 			{
 				PopulateSummaryLink(this.txtPersonalWebUrl.Text);
 			}
@@ -606,7 +606,7 @@ namespace Velnelin.Plugins.Rules.Views
 			if (this.chkPersonalWebPreferred.Checked)
 			{
 				this.chkBizWebPreferred.Checked = this.chkOtherWebPreferred.Checked = false;
-				currentLinkPart_ = ContactPartType.Personal;
+				currentLinkPart_ = ContactPartType.Home;
 				this.changingLink_ = true;
 				SelfAssign(this.txtPersonalWebUrl);
 				this.changingLink_ = false;
@@ -730,39 +730,39 @@ namespace Velnelin.Plugins.Rules.Views
 		/// </summary>
 		protected virtual void OnEmailRequest(IEmailAddress email)
 		{
-			if (this.OnRequestEmailHandler != null)
+			if (this.emailRequest_ != null)
 			{
-				this.OnRequestEmailHandler(this, new EmailRequestEventArgs(email));
+				this.emailRequest_(this, new EmailRequestEventArgs(email));
 			}
  		}
 		protected virtual void OnPhoneRequest(IPhone phone)
 		{
-			if (this.OnRequestPhoneHandler != null)
+			if (this.phoneRequest_ != null)
 			{
-				this.OnRequestPhoneHandler(this, new PhoneRequestEventArgs(phone));
+				this.phoneRequest_(this, new PhoneRequestEventArgs(phone));
 			}
 		}
 		protected virtual void OnAddressMapRequest(IAddress address)
 		{
-			if (this.OnRequestMapHandler != null)
+			if (this.addressRequest_ != null)
 			{
-				// Map requests always carry the ShowMap action.
-				this.OnRequestMapHandler(this, new AddressRequestEventArgs(address, AddressRequestAction.ShowMap));
+				// Map requests always carry the GetMap action.
+				this.addressRequest_(this, new AddressRequestEventArgs(address, AddressRequestAction.GetMap));
 			}
 		}
 
 		protected virtual void OnImRequest(IImAddress im, ImRequestAction action)
 		{
-			if (this.OnRequestIMHandler != null)
+			if (this.imRequest_ != null)
 			{
-				this.OnRequestIMHandler(this, new ImRequestEventArgs(im, action));
+				this.imRequest_(this, new ImRequestEventArgs(im, action));
 			}
 		}
 		protected virtual void OnWebLinkRequest(IWebAddress link)
 		{
-			if (this.OnRequestWebLinkHandler != null)
+			if (this.webRequest_ != null)
 			{
-				this.OnRequestWebLinkHandler(this, new WebRequestEventArgs(link));
+				this.webRequest_(this, new WebRequestEventArgs(link));
 			}
 		}
 
@@ -775,7 +775,7 @@ namespace Velnelin.Plugins.Rules.Views
 			IEmailAddressCollection em = Scratch.EmailAddresses;
 			switch (this.currentEmailPart_)
 			{
-				case ContactPartType.Personal: 
+				case ContactPartType.Home: 
 					OnEmailRequest(em.Personal);
 					break;
 				case ContactPartType.Business: 

@@ -97,7 +97,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		/// differ only in the requested action.
 		/// </summary>
 		private void btnImSkypeCall_Click(object sender, EventArgs e) {
-			OnImRequest(Scratch.InstantMessengerAddresses.Skype, ImRequestAction.Call);
+			OnImRequest(Scratch.InstantMessengerAddresses.Skype, ImRequestAction.VoiceCall);
 		}
 
 		private void btnImSkypeChat_Click(object sender, EventArgs e) {
@@ -105,7 +105,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		}
 
 		private void btnImIcqCall_Click(object sender, EventArgs e) {
-			OnImRequest(Scratch.InstantMessengerAddresses.ICQ, ImRequestAction.Call);
+			OnImRequest(Scratch.InstantMessengerAddresses.ICQ, ImRequestAction.VoiceCall);
 		}
 
 		private void btnImIcqChat_Click(object sender, EventArgs e) {
@@ -113,7 +113,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		}
 
 		private void btnImMsnCall_Click(object sender, EventArgs e) {
-			OnImRequest(Scratch.InstantMessengerAddresses.Messenger, ImRequestAction.Call);
+			OnImRequest(Scratch.InstantMessengerAddresses.Messenger, ImRequestAction.VoiceCall);
 		}
 
 		private void btnImMsnChat_Click(object sender, EventArgs e) {
@@ -121,7 +121,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		}
 
 		private void btnImYahooCall_Click(object sender, EventArgs e) {
-			OnImRequest(Scratch.InstantMessengerAddresses.Yahoo, ImRequestAction.Call);
+			OnImRequest(Scratch.InstantMessengerAddresses.Yahoo, ImRequestAction.VoiceCall);
 		}
 
 		private void btnImYahooChat_Click(object sender, EventArgs e) {
@@ -129,7 +129,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		}
 
 		private void btnImAolCall_Click(object sender, EventArgs e) {
-			OnImRequest(Scratch.InstantMessengerAddresses.AOL, ImRequestAction.Call);
+			OnImRequest(Scratch.InstantMessengerAddresses.AOL, ImRequestAction.VoiceCall);
 		}
 
 		private void btnImAolChat_Click(object sender, EventArgs e) {
@@ -137,7 +137,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		}
 
 		private void btnImGoogleTalkCall_Click(object sender, EventArgs e) {
-			OnImRequest(Scratch.InstantMessengerAddresses.GTalk, ImRequestAction.Call);
+			OnImRequest(Scratch.InstantMessengerAddresses.GTalk, ImRequestAction.VoiceCall);
 		}
 
 		private void btnImGoogleTalkChat_Click(object sender, EventArgs e) {

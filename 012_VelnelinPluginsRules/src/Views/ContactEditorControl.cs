@@ -14,14 +14,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Velnelin.Core;
-using Velnelin.Core.Controllers;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Database;
-using Velnelin.Core.ImagesUtil;
-using Velnelin.Core.ObjectModel;
-using Velnelin.Core.Utilities;
-using Velnelin.Controls.PaintAccess;
-using Velnelin.Core.Frames;
 using DevExpress.XtraEditors.Controls;
 using log4net;
 

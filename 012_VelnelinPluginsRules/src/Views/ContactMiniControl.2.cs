@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Velnelin.Core;
 using Velnelin.Core.Contacts;
-using Velnelin.UI;
 
 namespace Velnelin.Plugins.Rules.Views {
 	public partial class ContactMiniControl : UserControl, ISupportContactPartRequests {
@@ -81,7 +80,7 @@ namespace Velnelin.Plugins.Rules.Views {
 
 			txtPhoneHome.Text = home.Number;
 			chkPhoneHomePreferred.Checked = home.IsPreferred;
-			phoneHomeCell.Checked = (home.PhoneFlags & PhoneFlags.Cell) != 0;
+			phoneHomeCell.Checked = (home.PhoneFlags & PhoneFlags.Mobile) != 0;
 			phoneHomeCar.Checked = (home.PhoneFlags & PhoneFlags.Car) != 0;
 			phoneHomeFax.Checked = (home.PhoneFlags & PhoneFlags.Fax) != 0;
 			phoneHomeTelex.Checked = (home.PhoneFlags & PhoneFlags.Telex) != 0;
@@ -89,7 +88,7 @@ namespace Velnelin.Plugins.Rules.Views {
 
 			txtPhoneBiz.Text = biz.Number;
 			chkPhoneBizPreferred.Checked = biz.IsPreferred;
-			phoneBizCell.Checked = (biz.PhoneFlags & PhoneFlags.Cell) != 0;
+			phoneBizCell.Checked = (biz.PhoneFlags & PhoneFlags.Mobile) != 0;
 			phoneBizCar.Checked = (biz.PhoneFlags & PhoneFlags.Car) != 0;
 			phoneBizFax.Checked = (biz.PhoneFlags & PhoneFlags.Fax) != 0;
 			phoneBizTelex.Checked = (biz.PhoneFlags & PhoneFlags.Telex) != 0;
@@ -97,7 +96,7 @@ namespace Velnelin.Plugins.Rules.Views {
 
 			txtPhoneOther.Text = oth.Number;
 			chkPhoneOthPreferred.Checked = oth.IsPreferred;
-			phoneOthCell.Checked = (oth.PhoneFlags & PhoneFlags.Cell) != 0;
+			phoneOthCell.Checked = (oth.PhoneFlags & PhoneFlags.Mobile) != 0;
 			phoneOthCar.Checked = (oth.PhoneFlags & PhoneFlags.Car) != 0;
 			phoneOthFax.Checked = (oth.PhoneFlags & PhoneFlags.Fax) != 0;
 			phoneOthTelex.Checked = (oth.PhoneFlags & PhoneFlags.Telex) != 0;
@@ -257,7 +256,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		private void AssociateWebPopup(IWebAddress addr, object speedButton) {
 			webPopup.Tag = addr;
 
-			if (addr.Kind == WebAddressKind.Web)
+			if (addr.Kind == WebAddressKind.WebPage)
 				cboWebKind.SelectedIndex = 0;
 			else
 				cboWebKind.SelectedIndex = 1;
@@ -285,7 +284,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		private void UpdateWebActionButton(SimpleButton btn, IWebAddress webAddress) {
 			btn.Tag = webAddress;
 
-			if (webAddress.Kind == WebAddressKind.Web) {
+			if (webAddress.Kind == WebAddressKind.WebPage) {
 				btn.Text = "View";
 				toolTips.SetToolTip(btn, "Click here to view the web page");
 			}
@@ -316,7 +315,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		/// </summary>
 		private void SetWebSpeedButton(IWebAddress a) {
 			switch (a.Type) {
-				case ContactPartType.Personal:
+				case ContactPartType.Home:
 					SetWebSpeedButton(a, webPersonal);
 					break;
 				case ContactPartType.Business:
@@ -336,9 +335,9 @@ namespace Velnelin.Plugins.Rules.Views {
 			IWebAddress addr = webPopup.Tag as IWebAddress;
 			
 			if (cboWebKind.SelectedIndex == 0)
-				addr.Kind = WebAddressKind.Web;
+				addr.Kind = WebAddressKind.WebPage;
 			else
-				addr.Kind = WebAddressKind.Rss;
+				addr.Kind = WebAddressKind.RSS;
 
 			UpdateWebActionButton(btnWebAction, addr);
 			UpdateWebActionButtons();
@@ -354,7 +353,7 @@ namespace Velnelin.Plugins.Rules.Views {
 			emailPopup.Text = addr.ToString();
 
 			switch (addr.Type) {
-				case ContactPartType.Personal:
+				case ContactPartType.Home:
 					emailHome.Text = emailPopup.Text;
 					break;
 				case ContactPartType.Business:
@@ -544,7 +543,7 @@ namespace Velnelin.Plugins.Rules.Views {
 			addressPopup.Text = s;
 
 			switch (a.Type) {
-				case ContactPartType.Personal:
+				case ContactPartType.Home:
 					adrHome.Text = s;
 					break;
 				case ContactPartType.Business:
@@ -573,19 +572,19 @@ namespace Velnelin.Plugins.Rules.Views {
 				case ImAddressKind.Skype:
 					imSkype.Text = imPopup.Text;
 					break;
-				case ImAddressKind.IcqAim:
+				case ImAddressKind.ICQ:
 					imICQ.Text = imPopup.Text;
 					break;
-				case ImAddressKind.Windows:
+				case ImAddressKind.Messenger:
 					imMSN.Text = imPopup.Text;
 					break;
 				case ImAddressKind.Yahoo:
 					imYahoo.Text = imPopup.Text;
 					break;
-				case ImAddressKind.Aol:
+				case ImAddressKind.AOL:
 					imAOL.Text = imPopup.Text;
 					break;
-				case ImAddressKind.Google:
+				case ImAddressKind.GoogleTalk:
 					imGTalk.Text = imPopup.Text;
 					break;
 			}
@@ -620,8 +619,8 @@ namespace Velnelin.Plugins.Rules.Views {
 		/// beyond closing popups.
 		/// </summary>
 		private void OnImRequest(IImAddress im, ImRequestAction action) {
-			if (ImRequest != null) {
-				ImRequest(this, new ImRequestEventArgs(im, action));
+			if (imRequestHandler_ != null) {
+				imRequestHandler_(this, new ImRequestEventArgs(im, action));
 			}
 		}
 
@@ -647,24 +646,24 @@ namespace Velnelin.Plugins.Rules.Views {
 
 		/// <summary>
 		/// The button Tag must hold the IM address set by AssociateImPopup before the click. A call
-		/// click maps to JoinWebCall.
+		/// click maps to VideoCall.
 		/// </summary>
 		private void ImCallActionClickImpl(object sender, EventArgs e, int popupsToClose) {
 			CloseAllPopups(popupsToClose);
 			SimpleButton button = sender as SimpleButton;
 			IImAddress im = button.Tag as IImAddress;
-			ImRequestAction action = ImRequestAction.JoinWebCall;
+			ImRequestAction action = ImRequestAction.VideoCall;
 			OnImRequest(im, action);
 		}
 
 		/// <summary>
-		/// A chat click maps to ViewProfile.
+		/// A chat click maps to Chat.
 		/// </summary>
 		private void ImChatActionClickImpl(object sender, EventArgs e, int popupsToClose) {
 			CloseAllPopups(popupsToClose);
 			SimpleButton button = sender as SimpleButton;
 			IImAddress im = button.Tag as IImAddress;
-			ImRequestAction action = ImRequestAction.ViewProfile;
+			ImRequestAction action = ImRequestAction.Chat;
 			OnImRequest(im, action);
 		}
 		#endregion

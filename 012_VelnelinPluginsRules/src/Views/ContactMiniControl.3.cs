@@ -50,55 +50,55 @@ namespace Velnelin.Plugins.Rules.Views {
 		public event ImRequestEventHandler ImRequest {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add{ 
-				i += value;
+				imRequestHandler_ += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove{ 
-				i -= value;
+				imRequestHandler_ -= value;
 			}
 		}
 		
 		public event EmailRequestEventHandler EmailRequest {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add{ 
-				j += value;
+				emailRequestHandler_ += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove{ 
-				j -= value;
+				emailRequestHandler_ -= value;
 			}
 		}
 
 		public event PhoneRequestEventHandler PhoneRequest {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add{ 
-				k += value;
+				phoneRequestHandler_ += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove{ 
-				k -= value;
+				phoneRequestHandler_ -= value;
 			}
 		}
 
 		public event WebRequestEventHandler WebRequest {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add{ 
-				l += value;
+				webRequestHandler_ += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove{ 
-				l -= value;
+				webRequestHandler_ -= value;
 			}
 		}
 
 		public event AddressRequestEventHandler AddressRequest {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add{ 
-				m += value;
+				addressRequestHandler_ += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove{ 
-				m -= value;
+				addressRequestHandler_ -= value;
 			}
 		}
 
@@ -320,20 +320,20 @@ namespace Velnelin.Plugins.Rules.Views {
 		private void OnEmailRequest(IEmailAddress email) {
 			// The subscriber list is read once here and again to invoke it. An unsubscribe from
 			// another thread between the two reads is not guarded against.
-			if(null != j) { // raise event only if someone is listening
-				j(this, new EmailRequestEventArgs(email));
+			if(null != emailRequestHandler_) { // raise event only if someone is listening
+				emailRequestHandler_(this, new EmailRequestEventArgs(email));
 			}
 		}
 
 		private void OnPhoneRequest(IPhone phone) {
-			if(null != k) { // raise event only if someone is listening
-				k(this, new PhoneRequestEventArgs(phone));
+			if(null != phoneRequestHandler_) { // raise event only if someone is listening
+				phoneRequestHandler_(this, new PhoneRequestEventArgs(phone));
 			}
 		}
 
 		private void OnWebRequest(IWebAddress link) {
-			if(null != l) { // raise event only if someone is listening
-				l(this, new WebRequestEventArgs(link));
+			if(null != webRequestHandler_) { // raise event only if someone is listening
+				webRequestHandler_(this, new WebRequestEventArgs(link));
 			}
 		}
 
@@ -538,13 +538,13 @@ namespace Velnelin.Plugins.Rules.Views {
 
 			IAddress addr = (btn as Control).Tag as IAddress;
 			// Unlike the e-mail, phone and web paths, this raises the request even when the Tag
-			// holds no IAddress. Handlers can then receive a null address with MapIt.
-			OnAddressMapRequest(addr, AddressRequestAction.MapIt);
+			// holds no IAddress. Handlers can then receive a null address with GetMap.
+			OnAddressMapRequest(addr, AddressRequestAction.GetMap);
 		}
 
 		private void OnAddressMapRequest(IAddress addr, AddressRequestAction action) {
-			if(null != m) { // raise event only if someone is listening
-				m(this, new AddressRequestEventArgs(addr, action));
+			if(null != addressRequestHandler_) { // raise event only if someone is listening
+				addressRequestHandler_(this, new AddressRequestEventArgs(addr, action));
 			}
 		}
 		#endregion map buttons

@@ -8,6 +8,7 @@ using Velnelin.Core.Configuration;
 using Velnelin.Core.Rules;
 using Velnelin.Application.UI.Controls;
 using Velnelin.Application.ObjectModel;
+using Velnelin.Plugins.Rules.Views.WizardPages;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
@@ -37,9 +38,11 @@ namespace Velnelin.Plugins.Rules.Views
         private int ruleDirectionPageIndex_;
 
         private List<IRule> rules_;
+        private RuleCollection hostRules_;
         private IStatefulRulePartControllerRepository rulePartControllerRepository_;
 
         private RuleWizardBuilder wizardBuilder_;
+        private IRule editedRule_;
 
         public RuleManagementView()
             : base()
@@ -95,6 +98,8 @@ namespace Velnelin.Plugins.Rules.Views
                     if (prefix != null)
                         itemCaption = String.Format("{0}{1}", prefix, itemCaption);
                     item.Item.Caption = itemCaption;
+                    if (editedRule_ != null && wizard_ == null)
+                        SaveRule(editedRule_);
                 }
             } else
             {
@@ -140,6 +145,7 @@ namespace Velnelin.Plugins.Rules.Views
                 if (e.Column == this.gcEnabled)
                 {
                     rule.Enabled = (bool)e.Value;
+                    SaveRule(rule);
                 }
             }
         }
@@ -157,12 +163,44 @@ namespace Velnelin.Plugins.Rules.Views
                 this.rules_.Clear();
                 this.rules_.AddRange(value);
                 this.gridView.EndDataUpdate();
+                // New and deleted rules are carried into the collection the host gave.
+                this.hostRules_ = value;
+                OnRuleCountChanged();
             }
         }
 
         private void btnNewRule_ItemClock(object sender, ItemClickEventArgs e)
         {
-            Utility.NotImplemented(this, "Rule Wizard");
+            if (wizard_ != null)
+                return;
+            if (wizardBuilder_ == null)
+            {
+                wizardBuilder_ = new RuleWizardBuilder();
+                ruleDirectionPageIndex_ = wizardBuilder_.Wizard.Pages.IndexOf(wizardBuilder_.RuleDirection);
+                wizardBuilder_.Wizard.TransitionCanceled += this.OnWizardTransitionCanceled;
+            }
+            wizard_ = wizardBuilder_.Wizard;
+            // Each run starts from empty pages and an empty description.
+            this.ClearVerbalizer();
+            this.ruleDirection_ = default(ContentDirection);
+            foreach (IWizardPage page in wizard_.Pages)
+                page.Reset();
+            wizard_.State = new RuleWizardState(ConfigurationManager.Instance.PluginContext.GetPlugin<IRulePartProviderRepository>());
+            wizard_.Context = this;
+            wizard_.Action += this.OnWizardAction;
+
+            // The wizard takes the grid's place until it is finished or cancelled.
+            this.oldSplitContSize_ = this.splitCont.Size;
+            menuBar.Visible = false;
+            Control ui = wizard_.UserInterface;
+            ui.Dock = DockStyle.Fill;
+            splitCont.SuspendLayout();
+            splitCont.Panel1.SuspendLayout();
+            splitCont.Panel1.Controls.Clear();
+            splitCont.Panel1.Controls.Add(ui);
+            splitCont.Panel1.ResumeLayout();
+            splitCont.ResumeLayout();
+            wizard_.Start();
         }
 
         private void OnWizardTransitionCanceled(object sender, WizardTransitionCanceledEventArgs eventArgs)
@@ -201,10 +239,13 @@ namespace Velnelin.Plugins.Rules.Views
                     this.gridView.BeginDataUpdate();
                     try
                     {
-                        Rule rule = new Rule();
-                        rule.Name = "Some rule name";
-                        rule.Description = "Some rule description";
+                        Rule rule = wizard_.TypedState<RuleWizardState>().CreateRule(
+                            Parts<IRuleCondition>(this.conditions_), Parts<IRuleAction>(this.actions_),
+                            Parts<IRuleCondition>(this.exceptions_), this.VerbalizedText());
                         this.rules_.Add(rule);
+                        if (hostRules_ != null)
+                            hostRules_.Add(rule);
+                        SaveRule(rule);
                         // A new rule may be the first one, which enables the rule buttons.
                         OnRuleCountChanged();
                     }
@@ -238,6 +279,47 @@ namespace Velnelin.Plugins.Rules.Views
                 menuBar.Visible = true;
                 wizard_ = null;
             }
+        }
+
+        private static IEnumerable<T> Parts<T>(List<Item> items)
+        {
+            foreach (Item item in items)
+                yield return (T)item.First;
+        }
+
+        /// <summary>
+        /// The rule description as the verbalizer shows it, one line per part.
+        /// </summary>
+        private string VerbalizedText()
+        {
+            List<string> lines = new List<string>();
+            for (int i = 0; i < nbgVerbalizer.ItemLinks.Count; ++i)
+                lines.Add(nbgVerbalizer.ItemLinks[i].Item.Caption.Trim());
+            return String.Join(" ", lines.ToArray());
+        }
+
+        private IRule FocusedRule
+        {
+            get
+            {
+                int index = this.gridView.GetDataSourceRowIndex(this.gridView.FocusedRowHandle);
+                return index >= 0 && index < rules_.Count ? rules_[index] : null;
+            }
+        }
+
+        /// <summary>
+        /// Stores a new or changed rule through the content data provider, where there is one.
+        /// </summary>
+        private void SaveRule(IRule rule)
+        {
+            IContentDataProvider provider = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
+            if (provider == null)
+                return;
+            if ((rule.Flags & DataItemFlags.New) == DataItemFlags.None)
+                rule.Flags |= DataItemFlags.Dirty;
+            RuleCollection rules = new RuleCollection();
+            rules.Add(rule);
+            provider.Save(rules);
         }
 
         private void OnRuleCountChanged()
@@ -412,8 +494,28 @@ namespace Velnelin.Plugins.Rules.Views
         {
         }
 
+        /// <summary>
+        /// Shows the focused rule's parts in the description panel, where a click on a part with
+        /// settings opens its editor.
+        /// </summary>
         private void btnChangeEditRule_ItemClick(object sender, ItemClickEventArgs e)
         {
+            IRule rule = FocusedRule;
+            if (rule == null || wizard_ != null)
+                return;
+            this.ClearVerbalizer();
+            this.ruleDirection_ = rule.Direction;
+            nbgVerbalizer.Caption = rule.Direction == ContentDirection.Inbound
+                ? "Apply this rule after the message arrives"
+                : "Apply this rule after the message is sent";
+            IRuleVerbalizer verbalizer = this;
+            foreach (IRuleCondition condition in rule.Conditions)
+                verbalizer.ToggleCondition(condition);
+            foreach (IRuleAction action in rule.Actions)
+                verbalizer.ToggleAction(action);
+            foreach (IRuleCondition exception in rule.Exceptions)
+                verbalizer.ToggleException(exception);
+            editedRule_ = rule;
         }
 
         private void btnChangeRename_ItemClick(object sender, ItemClickEventArgs e)
@@ -446,14 +548,52 @@ namespace Velnelin.Plugins.Rules.Views
 
         private void btnMoveRuleUp_ItemClick(object sender, ItemClickEventArgs e)
         {
+            MoveFocusedRule(-1);
         }
 
         private void btnMoveRuleDown_ItemClick(object sender, ItemClickEventArgs e)
         {
+            MoveFocusedRule(1);
+        }
+
+        private void MoveFocusedRule(int offset)
+        {
+            IRule rule = FocusedRule;
+            if (rule == null)
+                return;
+            int index = rules_.IndexOf(rule);
+            int target = index + offset;
+            if (target < 0 || target >= rules_.Count)
+                return;
+            this.gridView.BeginDataUpdate();
+            rules_.RemoveAt(index);
+            rules_.Insert(target, rule);
+            this.gridView.EndDataUpdate();
+            this.gridView.FocusedRowHandle = this.gridView.GetRowHandle(target);
         }
 
         private void btnDeleteRule_ItemClick(object sender, ItemClickEventArgs e)
         {
+            IRule rule = FocusedRule;
+            if (rule == null)
+                return;
+            string question = String.Format("Delete the rule '{0}'?", rule.Name);
+            if (XtraMessageBox.Show(this, question, "Velnelin - Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            this.gridView.BeginDataUpdate();
+            rules_.Remove(rule);
+            this.gridView.EndDataUpdate();
+            if (hostRules_ != null)
+                hostRules_.Remove(rule);
+            IContentMetaDataRepository metadata = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetaDataRepository>();
+            if (metadata != null)
+                metadata.Rules.RemoveById(Utility.IdToString(rule.DataId));
+            if (editedRule_ == rule)
+            {
+                this.ClearVerbalizer();
+                editedRule_ = null;
+            }
+            OnRuleCountChanged();
         }
 
         private void navBar_Click(object sender, EventArgs e)

@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 using Velnelin.Plugins.Rules.Shared;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Rss;
 using Velnelin.Core.Topics;
 using Velnelin.Application.UI.Controls;
 using DevExpress.XtraBars;
@@ -710,7 +709,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        runFolders_.Clear();
 
                 message_ = value;
-                Message msg = message_ as Message;
+                Velnelin.Core.Message msg = message_ as Velnelin.Core.Message;
                 if (msg.HasFrom)
                 {
                     tagSender.Text = GetRecipients(new IMessageRecipient[] { message_.From });
@@ -798,7 +797,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        Contact cont = topicUI.Contact as Contact;
 
 		        // populate a contact from this incoming Message
-		        Message msg = message_ as Message;
+		        Velnelin.Core.Message msg = message_ as Velnelin.Core.Message;
 		        IMessageRecipient msgr = null;
 		        if (msg.HasFrom)
 		        {
@@ -1724,7 +1723,7 @@ namespace Velnelin.Plugins.Rules.Views
 			{
 				if (contact.HasEmails)
 				{
-					foreach(EmailAddress email in contact.EmailAddresses)
+					foreach(ContactEmailAddress email in contact.EmailAddresses)
 					{
 						string emailAddress = email.EmailAddress;
 						string displayName = email.DisplayName;

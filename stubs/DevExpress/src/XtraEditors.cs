@@ -707,6 +707,19 @@ namespace DevExpress.XtraEditors
         {
             SizeMode = PictureBoxSizeMode.Zoom;
         }
+
+        public new Image Image
+        {
+            get { return base.Image; }
+            set
+            {
+                base.Image = value;
+                if (EditValueChanged != null)
+                    EditValueChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler EditValueChanged;
     }
 
     public class ProgressBarControl : ProgressBar

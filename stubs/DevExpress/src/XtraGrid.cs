@@ -323,6 +323,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
 
+        /// <summary>Row handles are the grid's row indexes, which follow the list order; -1 when no row is current.</summary>
+        public int FocusedRowHandle
+        {
+            get { return GridControl != null && GridControl.CurrentCell != null ? GridControl.CurrentCell.RowIndex : -1; }
+            set
+            {
+                if (GridControl != null && value >= 0 && value < GridControl.RowCount && GridControl.ColumnCount > 0)
+                    GridControl.CurrentCell = GridControl.Rows[value].Cells[GridControl.CurrentCell != null ? GridControl.CurrentCell.ColumnIndex : 0];
+            }
+        }
+
+        public int GetDataSourceRowIndex(int rowHandle) { return rowHandle; }
+        public int GetRowHandle(int dataSourceIndex) { return dataSourceIndex; }
+
         public void BeginDataUpdate() { updating_++; }
 
         public void EndDataUpdate()
