@@ -925,9 +925,8 @@ namespace Velnelin.Plugins.Rules.Views
 				StringCollection senders = null;
 				if (HasSendersCondition)
 				{
-					senders = new StringCollection();
-					IMessageRecipient recipient = useSenderInsteadOfFrom_ ? message_.Sender : message_.From;
-					senders.Add(GetEmailPart(recipient.EmailAddress)); 
+					// The box starts with the message's sender (or From) and may have been edited.
+					senders = AddressesFromText(tagSender.Text);
 				}
 				return senders;
 			}
@@ -940,11 +939,8 @@ namespace Velnelin.Plugins.Rules.Views
 				StringCollection recipients = null;
 				if (HasRecipientsCondition)
 				{
-					recipients = new StringCollection();
-                    foreach (IMessageRecipient recipient in message_.To)
-                    {
-                        recipients.Add(GetEmailPart(recipient.EmailAddress));
-                    }
+					// The box starts with the message's To list and may have been edited.
+					recipients = AddressesFromText(tagRecipient.Text);
 				}
 				return recipients;
 			}
@@ -1028,6 +1024,37 @@ namespace Velnelin.Plugins.Rules.Views
 		private static string GetRecipients(IEnumerable<IMessageRecipient> recipients)
 		{
 			return MessageParser.StringFromRecipients(recipients);
+		}
+
+		/// <summary>
+		/// The addresses of a comma separated recipient text ("Name &lt;address&gt;" or bare
+		/// addresses), each once.
+		/// </summary>
+		internal static StringCollection AddressesFromText(string text)
+		{
+			StringCollection addresses = new StringCollection();
+			foreach (IMessageRecipient recipient in MessageParser.RecipientsFromString(text))
+			{
+				string address = GetEmailPart(recipient.EmailAddress).Trim();
+				if (address.Length > 0 && !addresses.Contains(address))
+					addresses.Add(address);
+			}
+			return addresses;
+		}
+
+		/// <summary>
+		/// Lets the user edit the addresses of a recipient box one a line.
+		/// </summary>
+		private void EditAddresses(AutoBox box, string title)
+		{
+			WordListView wordListView = new WordListView();
+			wordListView.WordList = AddressesFromText(box.Text);
+			Form form = Utility.CreateDialog(wordListView.UserInterface, title);
+			if (form.ShowDialog(this) == DialogResult.OK)
+			{
+				box.Text = string.Join(", ", new List<string>(wordListView.WordList).ToArray());
+				UpdateState();
+			}
 		}
 
 		private static string GetEmailPart(string s)
@@ -1396,12 +1423,12 @@ namespace Velnelin.Plugins.Rules.Views
 
         private void btnSenders_Click(object sender, System.EventArgs e)
         {
-            NotImplemented("Senders condition user interface");
+            EditAddresses(tagSender, "Sender is one of the following e-mail addresses");
         }
 
         private void btnRecipients_Click(object sender, System.EventArgs e)
         {
-            NotImplemented("Recipients condition user interface");
+            EditAddresses(tagRecipient, "Sent to one of the following e-mail addresses");
         }
 
         private void btnPhrases_Click(object sender, System.EventArgs e)
