@@ -94,6 +94,7 @@ namespace Velnelin.Plugins.Rules.Views
             ((System.ComponentModel.ISupportInitialize)(this.txtName.Properties)).BeginInit();
             this.SuspendLayout();
 
+            this.lblName.AutoSize = true;
             this.lblName.Location = new Point(8, 10);
             this.lblName.Text = "&Name:";
             this.txtName.Location = new Point(90, 8);
@@ -101,6 +102,7 @@ namespace Velnelin.Plugins.Rules.Views
             this.txtName.TabIndex = 0;
             this.txtName.EditValueChanged += new EventHandler(this.txtName_EditValueChanged);
 
+            this.lblDescription.AutoSize = true;
             this.lblDescription.Location = new Point(8, 38);
             this.lblDescription.Text = "&Description:";
             this.txtDescription.Multiline = true;

@@ -288,13 +288,22 @@ namespace Velnelin.Plugins.Rules.Views
         }
 
         /// <summary>
-        /// The rule description as the verbalizer shows it, one line per part.
+        /// The rule description as the verbalizer shows it, with each part's settings filled in.
         /// </summary>
         private string VerbalizedText()
         {
             List<string> lines = new List<string>();
-            for (int i = 0; i < nbgVerbalizer.ItemLinks.Count; ++i)
-                lines.Add(nbgVerbalizer.ItemLinks[i].Item.Caption.Trim());
+            foreach (List<Item> items in new List<Item>[] { this.conditions_, this.actions_, this.exceptions_ })
+            {
+                foreach (Item item in items)
+                {
+                    string caption = item.Second.Item.Caption.Trim();
+                    IStatefulRulePart stateful = item.First as IStatefulRulePart;
+                    if (stateful != null)
+                        caption = caption.Replace(item.First.Description, stateful.GetStatefulDescription(item.First.Description));
+                    lines.Add(caption);
+                }
+            }
             return String.Join(" ", lines.ToArray());
         }
 
@@ -428,6 +437,10 @@ namespace Velnelin.Plugins.Rules.Views
         {
             DevExpress.XtraNavBar.NavBarItemLink link = this.nbgVerbalizer.InsertItem(insertPos);
             string caption = rulePart.Description;
+            // A part that already holds its settings (one of an existing rule) shows them.
+            IStatefulRulePart stateful = rulePart as IStatefulRulePart;
+            if (stateful != null && stateful.ValidateState())
+                caption = stateful.GetStatefulDescription(caption);
             if (isException)
             {
                 // The "except" word goes on before the joiner, giving "\tor except X" rather than

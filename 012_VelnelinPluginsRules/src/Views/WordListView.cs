@@ -63,6 +63,7 @@ namespace Velnelin.Plugins.Rules.Views
             this.btnCancel = new SimpleButton();
             this.SuspendLayout();
 
+            this.lblHint.AutoSize = true;
             this.lblHint.Location = new Point(8, 8);
             this.lblHint.Text = "Type each word, phrase or address on its own line:";
 

@@ -992,6 +992,7 @@ namespace DevExpress.XtraEditors
         readonly SplitGroupPanel panel1_ = new SplitGroupPanel();
         readonly SplitGroupPanel panel2_ = new SplitGroupPanel();
         int splitterPosition_ = -1;
+        bool applying_;
         SplitPanelVisibility panelVisibility_;
 
         public SplitContainerControl()
@@ -1004,7 +1005,9 @@ namespace DevExpress.XtraEditors
             panel2_.Dock = DockStyle.Fill;
             split_.Panel1.Controls.Add(panel1_);
             split_.Panel2.Controls.Add(panel2_);
-            split_.SplitterMoved += delegate { splitterPosition_ = split_.SplitterDistance; };
+            // Only a move by the user changes the wanted position; a position clamped while the
+            // control is still small is not one.
+            split_.SplitterMoved += delegate { if (!applying_) splitterPosition_ = split_.SplitterDistance; };
             Controls.Add(split_);
         }
 
@@ -1054,6 +1057,7 @@ namespace DevExpress.XtraEditors
             int pos = Math.Max(0, Math.Min(splitterPosition_, max));
             try
             {
+                applying_ = true;
                 if (split_.SplitterDistance != pos)
                     split_.SplitterDistance = pos;
             }
@@ -1062,6 +1066,10 @@ namespace DevExpress.XtraEditors
             }
             catch (ArgumentException)
             {
+            }
+            finally
+            {
+                applying_ = false;
             }
         }
     }

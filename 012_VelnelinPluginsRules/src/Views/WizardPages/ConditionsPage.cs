@@ -107,9 +107,11 @@ namespace Velnelin.Plugins.Rules.Views.WizardPages {
 		{
 			culprit = null;
 
-			// All items are validated, checked or not; the first invalid one is returned as the
-			// culprit.
+			// The checked items are validated (they are the parts the verbalizer holds); the first
+			// invalid one is returned as the culprit.
 			foreach( CheckedListBoxItem item in lstConditions.Items ) {
+				if( item.CheckState != CheckState.Checked )
+					continue;
 				IStatefulRulePart rp = item.Value as IStatefulRulePart;
 				if( null != rp && false == rp.ValidateState() ) {
 					culprit = rp;

@@ -75,6 +75,7 @@ namespace Velnelin.Plugins.Rules.Views.WizardPages {
 			// 
 			// lblName
 			// 
+			this.lblName.AutoSize = true;
 			this.lblName.Location = new System.Drawing.Point(3, 8);
 			this.lblName.Name = "lblName";
 			this.lblName.Text = "Specify a name for this rule:";
