@@ -1030,7 +1030,7 @@ namespace Velnelin.Plugins.Rules.Views
 		/// The addresses of a comma separated recipient text ("Name &lt;address&gt;" or bare
 		/// addresses), each once.
 		/// </summary>
-		internal static StringCollection AddressesFromText(string text)
+		public static StringCollection AddressesFromText(string text)
 		{
 			StringCollection addresses = new StringCollection();
 			foreach (IMessageRecipient recipient in MessageParser.RecipientsFromString(text))
