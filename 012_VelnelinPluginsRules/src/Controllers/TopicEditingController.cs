@@ -126,6 +126,10 @@ namespace Velnelin.Plugins.Rules.Controllers
 			supportContactPartRequests.WebRequest	+= new Velnelin.Core.Contacts.WebRequestEventHandler( OnForwardWebRequest );
 			supportContactPartRequests.AddressRequest+= new Velnelin.Core.Contacts.AddressRequestEventHandler( OnForwardAddressRequest );
 
+			// A topic whose events come from a rule offers that rule for editing.
+			if( FindTopicRule() )
+				topicView.EditRuleClick += new EventHandler( OnEditRule );
+
 			Form form = Velnelin.Core.Utility.CreateDialog( topicView.UserInterface, "Edit topic", WindowFlags.MinimizeButton );
 			DialogResult result = DialogResult.OK;
 			// Loops until Cancel or a name that is free in the topic's category; a rejected name
@@ -315,6 +319,48 @@ namespace Velnelin.Plugins.Rules.Controllers
 		#endregion
 
 		#region private service method...............
+
+		/// <summary>
+		/// Picks the first rule of the topic's event item descriptors, with its item descriptor
+		/// and the message descriptor of its event descriptor.
+		/// </summary>
+		private bool FindTopicRule()
+		{
+			RichTopic topic = topic_ as RichTopic;
+			if( null == topic )
+				return false;
+			foreach( ITopicEventDescriptor descriptor in topic.EventDescriptors )
+			{
+				foreach( ITopicEventItemDescriptor item in descriptor.ItemDescriptors )
+				{
+					foreach( IRule rule in item.Rules )
+					{
+						rule_ = rule as Rule;
+						if( null == rule_ )
+							continue;
+						eventItemDescriptor_ = item;
+						desc_ = descriptor.MessageDescriptor != null ? descriptor.MessageDescriptor : TopicEventMessageDescriptor.Default;
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Shows the rule editing view for the topic's rule; OK writes the edit into the rule and
+		/// the topic.
+		/// </summary>
+		private void OnEditRule( object sender, EventArgs e )
+		{
+			IViewRepository viewRepository = Shell.ConfigurationManager.PluginContext.GetPlugin<IViewRepository>();
+			Velnelin.Plugins.Rules.Views.IRuleEditView view = viewRepository.CreateView<Velnelin.Plugins.Rules.Views.IRuleEditView>();
+			view.Initialize( this );
+			Form dlg = Velnelin.Core.Utility.CreateDialog( view.UserInterface, "Edit rule" );
+			Control owner = sender as Control;
+			if( DialogResult.OK == dlg.ShowDialog( owner != null ? owner.FindForm() : null ) )
+				FixItemDescriptorRules( view );
+		}
 
 		/// <summary>
 		/// Step order matters: the original conditions and actions are removed before the new ones

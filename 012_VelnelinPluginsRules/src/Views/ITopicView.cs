@@ -23,5 +23,8 @@ namespace Velnelin.Plugins.Rules.Views
 
         // Part requests info
         ISupportContactPartRequests ContactPartRequests { get; }
+
+        // Asks for the topic's rule to be edited; the view offers it once someone listens
+        event System.EventHandler EditRuleClick;
     }
 }

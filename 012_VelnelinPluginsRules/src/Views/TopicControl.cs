@@ -18,6 +18,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		private System.Windows.Forms.OpenFileDialog dlgSelectImage;
 		private DevExpress.XtraEditors.SimpleButton btnCancel;
 		private DevExpress.XtraEditors.SimpleButton btnOK;
+		private DevExpress.XtraEditors.SimpleButton btnEditRule;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -56,6 +57,7 @@ namespace Velnelin.Plugins.Rules.Views {
 			this.dlgSelectImage = new System.Windows.Forms.OpenFileDialog();
 			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
 			this.btnOK = new DevExpress.XtraEditors.SimpleButton();
+			this.btnEditRule = new DevExpress.XtraEditors.SimpleButton();
 			this.tagContactDetails = new System.Windows.Forms.Label();
 			this.contactEditor = new Velnelin.Plugins.Rules.Views.ContactEditorControl();
 			this.SuspendLayout();
@@ -131,6 +133,17 @@ namespace Velnelin.Plugins.Rules.Views {
 			this.btnOK.Text = "OK";
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			// 
+			// btnEditRule
+			// 
+			this.btnEditRule.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.btnEditRule.Location = new System.Drawing.Point(6, 485);
+			this.btnEditRule.Name = "btnEditRule";
+			this.btnEditRule.Size = new System.Drawing.Size(90, 23);
+			this.btnEditRule.TabIndex = 15;
+			this.btnEditRule.Text = "Edit &Rule...";
+			this.btnEditRule.Visible = false;
+			this.btnEditRule.Click += new System.EventHandler(this.btnEditRule_Click);
+			// 
 			// tagContactDetails
 			// 
 			this.tagContactDetails.AutoSize = true;
@@ -159,6 +172,7 @@ namespace Velnelin.Plugins.Rules.Views {
 			this.Controls.Add(this.contactEditor);
 			this.Controls.Add(this.tagContactDetails);
 			this.Controls.Add(this.btnOK);
+			this.Controls.Add(this.btnEditRule);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.txtDesc);
 			this.Controls.Add(this.tagDesc);
@@ -443,6 +457,14 @@ namespace Velnelin.Plugins.Rules.Views {
 	 		contactEditor.Contact = c;
 		}
 		
+		/// <summary>
+		/// The Edit Rule button is shown only where a rule can be edited.
+		/// </summary>
+		internal bool EditRuleVisible
+		{
+			set { btnEditRule.Visible = value; }
+		}
+
 		private void btnEditRule_Click(object sender, System.EventArgs e)
 		{
 			if( null != EditRuleClick ) {

@@ -65,6 +65,12 @@ namespace Velnelin.Plugins.Rules.Views
             }
         }
 
+	    public event System.EventHandler EditRuleClick
+	    {
+	        add { topicCtl_.EditRuleClick += value; topicCtl_.EditRuleVisible = true; }
+	        remove { topicCtl_.EditRuleClick -= value; }
+	    }
+
 	    public ISupportContactPartRequests ContactPartRequests
 	    {
 	        get { return topicCtl_.ContactPartRequests; }
