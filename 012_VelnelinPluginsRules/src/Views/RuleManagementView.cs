@@ -173,18 +173,13 @@ namespace Velnelin.Plugins.Rules.Views
         {
             if (wizard_ != null)
                 return;
-            if (wizardBuilder_ == null)
-            {
-                wizardBuilder_ = new RuleWizardBuilder();
-                ruleDirectionPageIndex_ = wizardBuilder_.Wizard.Pages.IndexOf(wizardBuilder_.RuleDirection);
-                wizardBuilder_.Wizard.TransitionCanceled += this.OnWizardTransitionCanceled;
-            }
+            // Each run gets a fresh wizard, which starts on its first page with empty pages.
+            wizardBuilder_ = new RuleWizardBuilder();
+            ruleDirectionPageIndex_ = wizardBuilder_.Wizard.Pages.IndexOf(wizardBuilder_.RuleDirection);
+            wizardBuilder_.Wizard.TransitionCanceled += this.OnWizardTransitionCanceled;
             wizard_ = wizardBuilder_.Wizard;
-            // Each run starts from empty pages and an empty description.
             this.ClearVerbalizer();
             this.ruleDirection_ = default(ContentDirection);
-            foreach (IWizardPage page in wizard_.Pages)
-                page.Reset();
             wizard_.State = new RuleWizardState(ConfigurationManager.Instance.PluginContext.GetPlugin<IRulePartProviderRepository>());
             wizard_.Context = this;
             wizard_.Action += this.OnWizardAction;
@@ -192,7 +187,7 @@ namespace Velnelin.Plugins.Rules.Views
             // The wizard takes the grid's place until it is finished or cancelled.
             this.oldSplitContSize_ = this.splitCont.Size;
             menuBar.Visible = false;
-            Control ui = wizard_.UserInterface;
+            Control ui = (Control)wizard_;
             ui.Dock = DockStyle.Fill;
             splitCont.SuspendLayout();
             splitCont.Panel1.SuspendLayout();
@@ -200,7 +195,6 @@ namespace Velnelin.Plugins.Rules.Views
             splitCont.Panel1.Controls.Add(ui);
             splitCont.Panel1.ResumeLayout();
             splitCont.ResumeLayout();
-            wizard_.Start();
         }
 
         private void OnWizardTransitionCanceled(object sender, WizardTransitionCanceledEventArgs eventArgs)
