@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 using Velnelin.Plugins.Rules.Shared;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Rss;
 using Velnelin.Core.Topics;
 using Velnelin.Application.UI.Controls;
 using DevExpress.XtraBars;
@@ -710,7 +709,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        runFolders_.Clear();
 
                 message_ = value;
-                Message msg = message_ as Message;
+                Velnelin.Core.Message msg = message_ as Velnelin.Core.Message;
                 if (msg.HasFrom)
                 {
                     tagSender.Text = GetRecipients(new IMessageRecipient[] { message_.From });
@@ -798,7 +797,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        Contact cont = topicUI.Contact as Contact;
 
 		        // populate a contact from this incoming Message
-		        Message msg = message_ as Message;
+		        Velnelin.Core.Message msg = message_ as Velnelin.Core.Message;
 		        IMessageRecipient msgr = null;
 		        if (msg.HasFrom)
 		        {
@@ -926,9 +925,8 @@ namespace Velnelin.Plugins.Rules.Views
 				StringCollection senders = null;
 				if (HasSendersCondition)
 				{
-					senders = new StringCollection();
-					IMessageRecipient recipient = useSenderInsteadOfFrom_ ? message_.Sender : message_.From;
-					senders.Add(GetEmailPart(recipient.EmailAddress)); 
+					// The box starts with the message's sender (or From) and may have been edited.
+					senders = AddressesFromText(tagSender.Text);
 				}
 				return senders;
 			}
@@ -941,11 +939,8 @@ namespace Velnelin.Plugins.Rules.Views
 				StringCollection recipients = null;
 				if (HasRecipientsCondition)
 				{
-					recipients = new StringCollection();
-                    foreach (IMessageRecipient recipient in message_.To)
-                    {
-                        recipients.Add(GetEmailPart(recipient.EmailAddress));
-                    }
+					// The box starts with the message's To list and may have been edited.
+					recipients = AddressesFromText(tagRecipient.Text);
 				}
 				return recipients;
 			}
@@ -1029,6 +1024,37 @@ namespace Velnelin.Plugins.Rules.Views
 		private static string GetRecipients(IEnumerable<IMessageRecipient> recipients)
 		{
 			return MessageParser.StringFromRecipients(recipients);
+		}
+
+		/// <summary>
+		/// The addresses of a comma separated recipient text ("Name &lt;address&gt;" or bare
+		/// addresses), each once.
+		/// </summary>
+		public static StringCollection AddressesFromText(string text)
+		{
+			StringCollection addresses = new StringCollection();
+			foreach (IMessageRecipient recipient in MessageParser.RecipientsFromString(text))
+			{
+				string address = GetEmailPart(recipient.EmailAddress).Trim();
+				if (address.Length > 0 && !addresses.Contains(address))
+					addresses.Add(address);
+			}
+			return addresses;
+		}
+
+		/// <summary>
+		/// Lets the user edit the addresses of a recipient box one a line.
+		/// </summary>
+		private void EditAddresses(AutoBox box, string title)
+		{
+			WordListView wordListView = new WordListView();
+			wordListView.WordList = AddressesFromText(box.Text);
+			Form form = Utility.CreateDialog(wordListView.UserInterface, title);
+			if (form.ShowDialog(this) == DialogResult.OK)
+			{
+				box.Text = string.Join(", ", new List<string>(wordListView.WordList).ToArray());
+				UpdateState();
+			}
 		}
 
 		private static string GetEmailPart(string s)
@@ -1397,12 +1423,12 @@ namespace Velnelin.Plugins.Rules.Views
 
         private void btnSenders_Click(object sender, System.EventArgs e)
         {
-            NotImplemented("Senders condition user interface");
+            EditAddresses(tagSender, "Sender is one of the following e-mail addresses");
         }
 
         private void btnRecipients_Click(object sender, System.EventArgs e)
         {
-            NotImplemented("Recipients condition user interface");
+            EditAddresses(tagRecipient, "Sent to one of the following e-mail addresses");
         }
 
         private void btnPhrases_Click(object sender, System.EventArgs e)
@@ -1724,7 +1750,7 @@ namespace Velnelin.Plugins.Rules.Views
 			{
 				if (contact.HasEmails)
 				{
-					foreach(EmailAddress email in contact.EmailAddresses)
+					foreach(ContactEmailAddress email in contact.EmailAddresses)
 					{
 						string emailAddress = email.EmailAddress;
 						string displayName = email.DisplayName;
