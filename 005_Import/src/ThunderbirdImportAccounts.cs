@@ -10,7 +10,12 @@ namespace Import
 		UseIncoming,
 		UserPass,
 		IncomingFirst,
-		None
+		None,
+
+		// the names the mail transport reads
+		ReuseOther = UseIncoming,
+		DedicatedUser = UserPass,
+		PopBeforeSmtp = IncomingFirst
 	}
 
 	/// <summary>

@@ -11,6 +11,11 @@ namespace Velnelin.Core {
 		/// <summary>
 		/// Create a new account.
 		/// </summary>
-		Create
+		Create,
+
+		// the names the account dialogs and the account manager use
+		Config = Edit,
+		New = Create,
+		NewAccount = Create
 	}
 }

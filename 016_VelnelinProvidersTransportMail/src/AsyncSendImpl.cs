@@ -103,7 +103,7 @@ namespace Velnelin.Providers.Transport.Mail
 
 			    if (ShouldAbort(control))
 				{
-					ITransportResult canceledResult = new TransportResult();
+					TransportResult canceledResult = new TransportResult();
 					canceledResult.GeneralFailureReason = "Cancelled";
 					PostStatus(TransportStatus.Idle, canceledResult.GeneralFailureReason);
 					return canceledResult;
@@ -116,7 +116,7 @@ namespace Velnelin.Providers.Transport.Mail
 
 			if (!(account is IMailTransportAccount))
 			{
-				ITransportResult errorResult = new TransportResult();
+				TransportResult errorResult = new TransportResult();
 
 				errorResult.GeneralFailureReason = "The provider cannot process this type of transport account";
 				PostStatus(TransportStatus.Idle, errorResult.GeneralFailureReason);
@@ -126,7 +126,7 @@ namespace Velnelin.Providers.Transport.Mail
 			IMailTransportAccount imap4ta = (IMailTransportAccount)account;
 			if (!(imap4ta.OutgoingServer is ISMTPMailServer))
 			{
-				ITransportResult errorResult = new TransportResult();
+				TransportResult errorResult = new TransportResult();
 
 				errorResult.GeneralFailureReason = "The provider works only with SMTP mail servers";
 				PostStatus(TransportStatus.Idle, errorResult.GeneralFailureReason);
@@ -165,7 +165,7 @@ namespace Velnelin.Providers.Transport.Mail
 					{
 						if (ShouldAbort(control))
 						{
-							ITransportResult canceledResult = new TransportResult();
+							TransportResult canceledResult = new TransportResult();
 							canceledResult.GeneralFailureReason = "Cancelled";
 							PostStatus(TransportStatus.Idle, canceledResult.GeneralFailureReason);
 							return canceledResult;
@@ -176,7 +176,7 @@ namespace Velnelin.Providers.Transport.Mail
 					catch (Exception exc1)
 					{
 						BugTracker.Logger.ErrorFormat("Exception caught: {0}", exc1.ToString());
-						ITransportResult errorResult = new TransportResult();
+						TransportResult errorResult = new TransportResult();
 
 						errorResult.GeneralFailureReason = exc1.Message;
 						PostStatus(TransportStatus.Idle, errorResult.GeneralFailureReason);
@@ -247,7 +247,7 @@ namespace Velnelin.Providers.Transport.Mail
 				{
 					if (ShouldAbort(control))
 					{
-						ITransportResult canceledResult = new TransportResult();
+						TransportResult canceledResult = new TransportResult();
 						canceledResult.GeneralFailureReason = "Cancelled";
 						PostStatus(TransportStatus.Idle, canceledResult.GeneralFailureReason);
 						return canceledResult;
@@ -258,7 +258,7 @@ namespace Velnelin.Providers.Transport.Mail
 				catch (Exception exc1)
 				{
 					BugTracker.Logger.ErrorFormat("Exception caught: {0}", exc1.ToString());
-					ITransportResult errorResult = new TransportResult();
+					TransportResult errorResult = new TransportResult();
 
 					errorResult.GeneralFailureReason = exc1.Message;
 					PostStatus(TransportStatus.Idle, errorResult.GeneralFailureReason);
@@ -277,7 +277,7 @@ namespace Velnelin.Providers.Transport.Mail
 				{
 					if (ShouldAbort(control))
 					{
-						ITransportResult canceledResult = new TransportResult();
+						TransportResult canceledResult = new TransportResult();
 						canceledResult.GeneralFailureReason = "Cancelled";
 						PostStatus(TransportStatus.Idle, canceledResult.GeneralFailureReason);
 						return canceledResult;
@@ -401,7 +401,7 @@ namespace Velnelin.Providers.Transport.Mail
 					{
 						if (ShouldAbort(control))
 						{
-							ITransportResult canceledResult = new TransportResult();
+							TransportResult canceledResult = new TransportResult();
 							canceledResult.GeneralFailureReason = "Cancelled";
 							PostStatus(TransportStatus.Idle, canceledResult.GeneralFailureReason);
 							return canceledResult;
@@ -416,7 +416,7 @@ namespace Velnelin.Providers.Transport.Mail
 					catch (Exception exc)
 					{
 						BugTracker.Logger.ErrorFormat("Exception caught: {0}", exc.ToString());
-						ITransportResult errorResult = new TransportResult();
+						TransportResult errorResult = new TransportResult();
 
 						errorResult.GeneralFailureReason = String.Format("Error sending message: {0}", exc.Message);
 						PostStatus(TransportStatus.Idle, errorResult.GeneralFailureReason);
@@ -490,7 +490,7 @@ namespace Velnelin.Providers.Transport.Mail
 			//basically ensures correct text form
 			doc.LoadHtml(html);
 			// Set after LoadHtml but before Save, so it affects only the output written here.
-			doc.OptionOutputLowerCase = true; //first pass to fix code
+			doc.OptionOutputOriginalCase = false; //first pass to fix code: names written lower case
 
 			StringBuilder sb = new StringBuilder(html.Length);
 			StringWriter sw = new StringWriter(sb);

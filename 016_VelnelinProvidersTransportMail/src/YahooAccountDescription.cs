@@ -1,6 +1,5 @@
 using System;
 using Velnelin.Core;
-using Velnelin.Core.Ghost;
 
 namespace Velnelin.Providers.Transport.Mail
 {

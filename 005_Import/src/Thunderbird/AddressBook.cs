@@ -1,10 +1,6 @@
 using System.Text;
-using Velnelin.Encoding;
 using Velnelin.Core;
-using Velnelin.Core.Schedule;
-using Velnelin.Core.Notepad;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.Settings;
 
 using log4net;
 
