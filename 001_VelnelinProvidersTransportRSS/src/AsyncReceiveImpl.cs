@@ -194,7 +194,8 @@ namespace Velnelin.Providers.Transport.RSS
 		/// <param name="index"></param>
 		private void FillMessage(Velnelin.Core.IMessage msg, nsoftware.IPWorks.Rss rss, int index)
 		{
-			msg.DateSent = Velnelin.Core.Rfc822DateTime.FromString(rss.ItemPubDate[index]);
+			// an item without a date is dated when it arrives, instead of failing the whole feed
+			msg.DateSent = rss.ItemPubDate[index].Length > 0 ? Velnelin.Core.Rfc822DateTime.FromString(rss.ItemPubDate[index]) : System.DateTime.Now;
 			msg.DateReceived = System.DateTime.Now;
 			msg.UIDL = rss.ItemGuid[index];
 			msg.Subject = rss.ItemTitle[index];

@@ -251,7 +251,7 @@ namespace Velnelin.Providers.Transport.RSS
 			controller_ = controller;
 			account_ = (IRSSTransportAccount) account.Clone();
 
-			if (mode == AccountConfigMode.New)
+			if (mode == AccountConfigMode.New || mode == AccountConfigMode.Edit)
 			{
 				txtAccountName.Text = account_.Name;
 

@@ -9,7 +9,7 @@ namespace Velnelin.Providers.Transport.RSS
         ITransportResult EndOperation(IAbortableAsyncResult result);
     }
 
-    public class RSSTransportProvider : ConfigurablePluginBase, IIncomingTransportProvider
+    public class RSSTransportProvider : ConfigurablePluginBase, IIncomingTransportProvider, ITransportAccountProvider
     {
         /// <summary>
         /// Delegate to create an account
