@@ -253,6 +253,16 @@ namespace Velnelin.Application.ObjectModel
 			return null;
 		}
         
+        public ITransportAccount CreateAccount(ITransportAccountDescription accountDescription, IPropertyCollection data)
+        {
+            IPredefinedTransportAccountDescription predefined = accountDescription.Identity as IPredefinedTransportAccountDescription;
+
+            if (predefined != null)
+                return CreateAccount(predefined.AccountTypeId, predefined.ProviderTypeId, data);
+
+            return CreateAccount(accountDescription.AccountTypeId, data);
+        }
+
         private ITransportAccount CreateAccount(Guid accountTypeId, Guid accountProviderTypeId, IPropertyCollection data)
 		{
             AccountDescription accDesc;

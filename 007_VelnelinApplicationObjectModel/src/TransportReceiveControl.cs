@@ -108,10 +108,13 @@ namespace Velnelin.Application.ObjectModel {
         /// </summary>
         public void Start()
         {
-            result_ = provider_.BeginReceive(
-                account_, 
-                new WaitCallback(OnReceiveCompleted), 
-                this);
+            // The completion callback takes the same lock, so it cannot read result_ before it is set.
+            lock (this) {
+                result_ = provider_.BeginReceive(
+                    account_, 
+                    new WaitCallback(OnReceiveCompleted), 
+                    this);
+            }
         }
 
         public void Stop()

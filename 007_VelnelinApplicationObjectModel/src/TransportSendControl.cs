@@ -101,11 +101,14 @@ namespace Velnelin.Application.ObjectModel {
         #region ITransportSendStatus interface methods
         public void Start()
         {
-            result_ = provider_.BeginSend(
-                account_, 
-                messages_, 
-                new WaitCallback(OnSendCompleted), 
-                this);
+            // The completion callback takes the same lock, so it cannot read result_ before it is set.
+            lock (this) {
+                result_ = provider_.BeginSend(
+                    account_, 
+                    messages_, 
+                    new WaitCallback(OnSendCompleted), 
+                    this);
+            }
         }
         
         public void Stop()
