@@ -1,0 +1,414 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Velnelin.Core;
+using Velnelin.Core.Configuration;
+using Velnelin.Providers.Transport.Mail;
+using Xunit;
+
+namespace Velnelin.Tests
+{
+	/// <summary>
+	/// The mail transport against the local dovecot (POP3) and aiosmtpd (SMTP): accounts made by
+	/// the provider, Begin/End receive and send, and the events the application listens to.
+	/// </summary>
+	[Collection("TransportServers")]
+	public class TransportMailTests
+	{
+		static MailTransportProvider NewProvider()
+		{
+			TransportServers.HookLogging();
+			MailTransportProvider provider = new MailTransportProvider();
+			provider.Initialize(new PluginContext());
+			return provider;
+		}
+
+		static IPOP3TransportAccount NewAccount(MailTransportProvider provider, string password)
+		{
+			IPOP3TransportAccount account = (IPOP3TransportAccount)provider.CreateAccount(TransportAccountId.POP3);
+			account.Name = "Local test account";
+			account.EmailAddress = "tester@localhost";
+			account.IncomingServer.Address = TransportServers.Host;
+			account.IncomingServer.Port = TransportServers.Pop3Port;
+			account.IncomingServer.UseSSL = false;
+			account.IncomingServer.AuthenticationInfo.User = TransportServers.User;
+			account.IncomingServer.AuthenticationInfo.Pass = password;
+			account.OutgoingServer.Address = TransportServers.Host;
+			account.OutgoingServer.Port = TransportServers.SmtpPort;
+			account.OutgoingServer.UseSSL = false;
+			return account;
+		}
+
+		static void ClearMailbox()
+		{
+			foreach (string sub in new string[] { "new", "cur", "tmp" })
+			{
+				string dir = Path.Combine(TransportServers.Maildir, sub);
+				Directory.CreateDirectory(dir);
+				foreach (string file in Directory.GetFiles(dir))
+					File.Delete(file);
+			}
+		}
+
+		static string Deliver(string name, string message)
+		{
+			string path = Path.Combine(TransportServers.Maildir, "new", name);
+			File.WriteAllText(path, message.Replace("\n", "\r\n"), Encoding.ASCII);
+			new FileInfo(path).IsReadOnly = false;
+			Process.Start("chmod", "a+rw \"" + path + "\"").WaitForExit();
+			return name;
+		}
+
+		static int MailboxCount()
+		{
+			return Directory.GetFiles(Path.Combine(TransportServers.Maildir, "new")).Length +
+				Directory.GetFiles(Path.Combine(TransportServers.Maildir, "cur")).Length;
+		}
+
+		const string PlainMessage =
+"From: Alice Example <alice@example.org>\n" +
+"To: tester@localhost\n" +
+"Subject: =?UTF-8?B?R3LDvMOfZSBhdXMgQmVybGlu?=\n" +
+"Date: Tue, 01 Jan 2013 10:00:00 +0000\n" +
+"Message-ID: <plain-1@example.org>\n" +
+"\n" +
+"First line of the plain message.\n";
+
+		const string MultipartMessage =
+"From: bob@example.org\n" +
+"To: tester@localhost\n" +
+"Cc: carol@example.org\n" +
+"Subject: Report attached\n" +
+"Date: Wed, 02 Jan 2013 11:30:00 +0100\n" +
+"Message-ID: <multi-1@example.org>\n" +
+"MIME-Version: 1.0\n" +
+"Content-Type: multipart/mixed; boundary=\"XYZ\"\n" +
+"\n" +
+"--XYZ\n" +
+"Content-Type: text/html; charset=us-ascii\n" +
+"\n" +
+"<html><body><p>See the <b>report</b>.</p></body></html>\n" +
+"--XYZ\n" +
+"Content-Type: text/plain; name=\"report.txt\"\n" +
+"Content-Disposition: attachment; filename=\"report.txt\"\n" +
+"Content-Transfer-Encoding: base64\n" +
+"\n" +
+"cmVwb3J0IGJvZHk=\n" +
+"--XYZ--\n";
+
+		[Fact]
+		public void ReceiveDownloadsEveryMessageOverPop3AndDeletesThemOnTheServer()
+		{
+			TransportServers.Ensure();
+			ClearMailbox();
+			string plainId = Deliver("1000.plain.test", PlainMessage);
+			string multiId = Deliver("1001.multi.test", MultipartMessage);
+
+			MailTransportProvider provider = NewProvider();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			account.DeleteMessages = true;
+			object cookie = new object();
+			List<IMessage> received = new List<IMessage>();
+			List<TransportStatus> statuses = new List<TransportStatus>();
+			provider.MessageReceived += delegate(object s, MessageProcessedEventArgs e) { Assert.Same(cookie, e.Cookie); received.Add(e.Message); };
+			provider.TransportStatusChanged += delegate(object s, TransportStatusEventArgs e) { statuses.Add(e.Status); };
+
+			ITransportResult result = TransportServers.Run(
+				delegate(WaitCallback cb) { return provider.BeginReceive(account, cb, cookie); },
+				provider.EndReceive);
+
+			Assert.Null(result.GeneralFailureReason);
+			Assert.Equal(2, received.Count);
+			IMessage plain = received.Find(delegate(IMessage m) { return m.UIDL == plainId; });
+			IMessage multi = received.Find(delegate(IMessage m) { return m.UIDL == multiId; });
+			Assert.NotNull(plain);
+			Assert.NotNull(multi);
+
+			Assert.Equal("Gr\u00fc\u00dfe aus Berlin", plain.Subject);
+			Assert.Equal("alice@example.org", plain.From.EmailAddress);
+			Assert.Equal(account.Id, plain.AccountId);
+			Assert.Equal(new DateTime(2013, 1, 1, 10, 0, 0, DateTimeKind.Utc), plain.DateSent.ToUniversalTime());
+			Assert.Contains("First line of the plain message.", plain.Contents[0].Data);
+
+			Assert.Equal("Report attached", multi.Subject);
+			Assert.Equal("carol@example.org", multi.Cc[0].EmailAddress);
+			Assert.Contains("<b>report</b>", multi.Contents[0].Data);
+			Assert.Equal(1, multi.Attachments.Count);
+			Assert.Equal("report.txt", multi.Attachments[0].FileName);
+			Assert.Equal("report body", Encoding.ASCII.GetString(multi.Attachments[0].Data));
+
+			Assert.Equal(TransportStatus.Start, statuses[0]);
+			Assert.Equal(TransportStatus.Stop, statuses[statuses.Count - 1]);
+			Assert.Equal(0, MailboxCount());
+		}
+
+		[Fact]
+		public void ReceiveAsksForThePasswordWhenTheServerRefusesTheLogin()
+		{
+			TransportServers.Ensure();
+			ClearMailbox();
+			Deliver("2000.auth.test", PlainMessage);
+
+			MailTransportProvider provider = NewProvider();
+			IPOP3TransportAccount account = NewAccount(provider, "wrong password");
+			int asked = 0;
+			List<IMessage> received = new List<IMessage>();
+			provider.MessageReceived += delegate(object s, MessageProcessedEventArgs e) { received.Add(e.Message); };
+			provider.AuthenticationRequired += delegate(object s, AuthenticationRequiredEventArgs e)
+			{
+				asked++;
+				e.User = TransportServers.User;
+				e.Password = TransportServers.Password;
+				e.Handled = true;
+			};
+
+			ITransportResult result = TransportServers.Run(
+				delegate(WaitCallback cb) { return provider.BeginReceive(account, cb, null); },
+				provider.EndReceive);
+
+			Assert.Null(result.GeneralFailureReason);
+			Assert.Equal(1, asked);
+			Assert.Equal(1, received.Count);
+			Assert.Equal(1, MailboxCount());
+		}
+
+		[Fact]
+		public void ReceiveFetchesOnlyTheMessagesTheListenerPicksAndKeepsTheirIdsAcrossSessions()
+		{
+			TransportServers.Ensure();
+			ClearMailbox();
+			Deliver("3000.first.test", PlainMessage);
+
+			MailTransportProvider provider = NewProvider();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			account.DeleteMessages = false;
+			List<string> stored = new List<string>();
+			List<IMessage> received = new List<IMessage>();
+			provider.MessageReceived += delegate(object s, MessageProcessedEventArgs e) { received.Add(e.Message); stored.Add(e.Message.UIDL); };
+			// the application asks for the ids it does not hold yet
+			provider.AvailableMessagesChanged += delegate(object s, AvailableMessagesEventArgs e)
+			{
+				StringCollection missing = new StringCollection();
+				foreach (string id in e.MessageIds)
+				{
+					if (!stored.Contains(id))
+						missing.Add(id);
+				}
+				e.RetrieveIds = missing;
+			};
+
+			TransportServers.Run(delegate(WaitCallback cb) { return provider.BeginReceive(account, cb, null); }, provider.EndReceive);
+			Assert.Equal(1, received.Count);
+
+			Deliver("3001.second.test", MultipartMessage);
+			received.Clear();
+			TransportServers.Run(delegate(WaitCallback cb) { return provider.BeginReceive(account, cb, null); }, provider.EndReceive);
+
+			Assert.Equal(1, received.Count);
+			Assert.Equal("3001.second.test", received[0].UIDL);
+			Assert.Equal(2, MailboxCount());
+		}
+
+		[Fact]
+		public void SendDeliversTheMessageOverSmtp()
+		{
+			TransportServers.Ensure();
+			UseApplicationIdentity();
+			foreach (string file in Directory.GetFiles(Path.Combine(TransportServers.SmtpDir, "new")))
+				File.Delete(file);
+
+			MailTransportProvider provider = NewProvider();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			account.OutgoingServer.AuthenticationInfo = null;
+
+			string subject = "Outbox message " + Guid.NewGuid().ToString("N");
+			Message message = new Message();
+			message.From = new MessageRecipient("tester@localhost", "Tester");
+			message.To.Add(new MessageRecipient("dave@example.org", "Dave"));
+			message.Cc.Add(new MessageRecipient("erin@example.org"));
+			message.Subject = subject;
+			message.Contents.Add(MessageContent.CreateHtml("<html><body><p>Hello <b>Dave</b></p></body></html>"));
+			MessageCollection messages = new MessageCollection();
+			messages.Add(message);
+
+			List<IMessage> sent = new List<IMessage>();
+			provider.MessageSent += delegate(object s, MessageProcessedEventArgs e) { sent.Add(e.Message); };
+
+			ITransportResult result = TransportServers.Run(
+				delegate(WaitCallback cb) { return provider.BeginSend(account, messages, cb, null); },
+				provider.EndSend);
+
+			Assert.True(result == null, result == null ? "" : result.GeneralFailureReason);
+			Assert.Equal(1, sent.Count);
+			Assert.Same(message, sent[0]);
+
+			string[] files = Directory.GetFiles(Path.Combine(TransportServers.SmtpDir, "new"));
+			Assert.Equal(1, files.Length);
+			string delivered = File.ReadAllText(files[0]);
+			Assert.Contains("Subject: " + subject, delivered);
+			Assert.Contains("dave@example.org", delivered);
+			Assert.Contains("erin@example.org", delivered);
+			Assert.Contains("X-Velnelin-Id:", delivered);
+			Assert.Contains("<b>Dave</b>", delivered);
+			Assert.StartsWith("<", message.MessageId);
+			Assert.Contains("Message-ID: " + message.MessageId, delivered, StringComparison.OrdinalIgnoreCase);
+		}
+
+		[Fact]
+		public void AccountsComeBackFromWhatTheyWrite()
+		{
+			MailTransportProvider provider = NewProvider();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			account.Active = false;
+			account.OutgoingServer.AuthenticationInfo = new ReuseOtherAuthentication();
+
+			IPOP3TransportAccount copy = (IPOP3TransportAccount)provider.CreateAccount(TransportAccountId.POP3, account.Serialize());
+
+			Assert.Equal(account.Id, copy.Id);
+			Assert.Equal("Local test account", copy.Name);
+			Assert.False(copy.Active);
+			Assert.Equal("tester@localhost", copy.EmailAddress);
+			Assert.Equal(TransportServers.Pop3Port, copy.IncomingServer.Port);
+			Assert.Equal(TransportServers.User, copy.IncomingServer.AuthenticationInfo.User);
+			Assert.IsAssignableFrom<IReuseOtherAuthentication>(copy.OutgoingServer.AuthenticationInfo);
+
+			// a preset account (Gmail) is recreated as that preset
+			ITransportAccountDescription gmail = null;
+			foreach (ITransportAccountDescription d in provider.AccountDescriptions)
+			{
+				if (d.Description.Contains("Gmail"))
+					gmail = d.Identity;
+			}
+			Assert.NotNull(gmail);
+			ITransportAccount preset = provider.CreateAccount(gmail);
+			preset.Name = "Gmail at home";
+			ITransportAccount presetCopy = provider.CreateAccount(gmail, preset.Serialize());
+			Assert.Equal("Gmail", ((IPredefinedTransportAccount)presetCopy).ProviderName);
+			Assert.Equal("Gmail at home", presetCopy.Name);
+			Assert.Equal(preset.Id, presetCopy.Id);
+			Assert.Equal(((IPOP3TransportAccount)preset).IncomingServer.Address, ((IPOP3TransportAccount)presetCopy).IncomingServer.Address);
+		}
+
+		/// <summary>
+		/// Sending stamps the application id (kept in the database) on every message; with no
+		/// database here the configuration manager is given one.
+		/// </summary>
+		static void UseApplicationIdentity()
+		{
+			ConfigurationManager.Plugins = new PluginInfo[0];
+			IConfigurationManager manager = ConfigurationManager.Instance;
+			FieldInfo field = typeof(ConfigurationManager).GetField("appId_", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (field.GetValue(manager) == null)
+				field.SetValue(manager, new Velnelin.Core.ApplicationIdentity(Guid.NewGuid(), 1));
+		}
+	}
+
+	[CollectionDefinition("TransportServers", DisableParallelization = true)]
+	public class TransportServersCollection
+	{
+	}
+
+	/// <summary>
+	/// The local POP3, SMTP and HTTP servers of tests/transport-servers.sh; they are started when
+	/// their ports are closed. Hosts and ports come from the VELNELIN_TEST_* settings.
+	/// </summary>
+	static class TransportServers
+	{
+		public const string Host = "127.0.0.1";
+		public const string User = "tester";
+		public const string Password = "secret";
+
+		static readonly object lock_ = new object();
+		static bool logging_;
+
+		/// <summary>
+		/// Sets up the application's logger, as the program does at start.
+		/// </summary>
+		public static void HookLogging()
+		{
+			lock (lock_)
+			{
+				if (!logging_)
+					BugTracker.Hook();
+				logging_ = true;
+			}
+		}
+
+		public static string Root { get { return Setting("VELNELIN_TEST_SERVERS", "/tmp/velnelin-test-servers"); } }
+		public static int Pop3Port { get { return int.Parse(Setting("VELNELIN_TEST_POP3_PORT", "11110")); } }
+		public static int SmtpPort { get { return int.Parse(Setting("VELNELIN_TEST_SMTP_PORT", "10025")); } }
+		public static int HttpPort { get { return int.Parse(Setting("VELNELIN_TEST_HTTP_PORT", "18080")); } }
+		public static string Maildir { get { return Path.Combine(Root, "mail", User, "Maildir"); } }
+		public static string SmtpDir { get { return Path.Combine(Root, "smtp"); } }
+		public static string WwwDir { get { return Path.Combine(Root, "www"); } }
+
+		public static void Ensure()
+		{
+			lock (lock_)
+			{
+				if (Open(Pop3Port) && Open(SmtpPort) && Open(HttpPort))
+					return;
+				string script = FindScript();
+				ProcessStartInfo info = new ProcessStartInfo("bash", "\"" + script + "\" start");
+				info.UseShellExecute = false;
+				using (Process p = Process.Start(info))
+				{
+					p.WaitForExit(60000);
+					Assert.Equal(0, p.ExitCode);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs one Begin/End pair and waits for its completion callback.
+		/// </summary>
+		public static ITransportResult Run(Func<WaitCallback, IAbortableAsyncResult> begin, Func<IAbortableAsyncResult, ITransportResult> end)
+		{
+			ManualResetEvent done = new ManualResetEvent(false);
+			IAbortableAsyncResult result = begin(delegate(object state) { done.Set(); });
+			Assert.True(done.WaitOne(60000), "the operation did not complete");
+			return end(result);
+		}
+
+		static string Setting(string name, string def)
+		{
+			string value = Environment.GetEnvironmentVariable(name);
+			return string.IsNullOrEmpty(value) ? def : value;
+		}
+
+		static bool Open(int port)
+		{
+			try
+			{
+				using (TcpClient client = new TcpClient())
+				{
+					client.Connect(Host, port);
+					return true;
+				}
+			}
+			catch (SocketException)
+			{
+				return false;
+			}
+		}
+
+		static string FindScript()
+		{
+			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+			{
+				string candidate = Path.Combine(dir.FullName, "tests", "transport-servers.sh");
+				if (File.Exists(candidate))
+					return candidate;
+				candidate = Path.Combine(dir.FullName, "transport-servers.sh");
+				if (File.Exists(candidate))
+					return candidate;
+			}
+			throw new FileNotFoundException("tests/transport-servers.sh not found");
+		}
+	}
+}
