@@ -4,6 +4,8 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using Velnelin.Core;
+using Velnelin.Application.ObjectModel;
+using Velnelin.Core.Configuration;
 using Velnelin.Providers.Transport.RSS;
 using Xunit;
 
@@ -135,6 +137,31 @@ items +
 			Assert.Equal(1, received.Count);
 			Assert.Equal("news-3", received[0].UIDL);
 			Assert.Equal("Third story", received[0].Subject);
+		}
+
+		[Fact]
+		public void SendReceiveThroughTheTransportManagerRunsTheFeed()
+		{
+			TransportServers.Ensure();
+			string url = WriteFeed("feed-" + Guid.NewGuid().ToString("N") + ".xml", LaterItem);
+			ConfigurationManager config = TransportServers.NewConfiguration();
+			ITransportAccountProvider accounts = config.PluginContext.GetPlugin<RSSTransportProvider>();
+			IRSSTransportAccount account = (IRSSTransportAccount)accounts.CreateAccount(TransportAccountId.RSS);
+			account.Server = url;
+
+			TransportReceiveControl control = new TransportManager(config).ReceiveMail(account);
+			Assert.NotNull(control);
+			List<IMessage> received = new List<IMessage>();
+			ManualResetEvent done = new ManualResetEvent(false);
+			control.MessageReceived += delegate(object s, MessageProcessedEventArgs e) { received.Add(e.Message); };
+			control.ReceiveCompleted += delegate { done.Set(); };
+			control.Start();
+
+			Assert.True(done.WaitOne(60000), "the receive did not complete");
+			Assert.Null(control.Result.GeneralFailureReason);
+			Assert.Equal(1, received.Count);
+			Assert.Equal("Third story", received[0].Subject);
+			Assert.Equal(account.Id, received[0].AccountId);
 		}
 
 		[Fact]

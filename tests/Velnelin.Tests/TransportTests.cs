@@ -8,7 +8,9 @@ using System.Text;
 using System.Threading;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
+using Velnelin.Application.ObjectModel;
 using Velnelin.Providers.Transport.Mail;
+using Velnelin.Providers.Transport.RSS;
 using Xunit;
 
 namespace Velnelin.Tests
@@ -294,6 +296,36 @@ namespace Velnelin.Tests
 			Assert.Equal(((IPOP3TransportAccount)preset).IncomingServer.Address, ((IPOP3TransportAccount)presetCopy).IncomingServer.Address);
 		}
 
+		[Fact]
+		public void SendReceiveThroughTheTransportManagerRunsThePop3Download()
+		{
+			TransportServers.Ensure();
+			ClearMailbox();
+			Deliver("4000.manager.test", PlainMessage);
+
+			ConfigurationManager config = TransportServers.NewConfiguration();
+			MailTransportProvider provider = config.PluginContext.GetPlugin<MailTransportProvider>();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			TransportReceiveControl control = new TransportManager(config).ReceiveMail(account);
+			Assert.NotNull(control);
+
+			List<IMessage> received = new List<IMessage>();
+			List<TransportStatus> statuses = new List<TransportStatus>();
+			ManualResetEvent done = new ManualResetEvent(false);
+			control.MessageReceived += delegate(object s, MessageProcessedEventArgs e) { Assert.Same(control, s); received.Add(e.Message); };
+			control.TransportStatusChanged += delegate(object s, TransportStatusEventArgs e) { statuses.Add(e.Status); };
+			control.ReceiveCompleted += delegate { done.Set(); };
+			control.Start();
+
+			Assert.True(done.WaitOne(60000), "the receive did not complete");
+			Assert.Null(control.Result.GeneralFailureReason);
+			Assert.Equal(1, received.Count);
+			Assert.Equal("4000.manager.test", received[0].UIDL);
+			Assert.Equal(account.Id, received[0].AccountId);
+			Assert.Equal(TransportStatus.Start, statuses[0]);
+			Assert.Equal(TransportStatus.Stop, statuses[statuses.Count - 1]);
+		}
+
 		/// <summary>
 		/// Sending stamps the application id (kept in the database) on every message; with no
 		/// database here the configuration manager is given one.
@@ -373,6 +405,18 @@ namespace Velnelin.Tests
 			IAbortableAsyncResult result = begin(delegate(object state) { done.Set(); });
 			Assert.True(done.WaitOne(60000), "the operation did not complete");
 			return end(result);
+		}
+
+		/// <summary>
+		/// A configuration whose plugins are the two transports, as the program registers them.
+		/// </summary>
+		public static ConfigurationManager NewConfiguration()
+		{
+			HookLogging();
+			ConfigurationManager.Plugins = new PluginInfo[] {
+				new PluginInfo("E-mail Transport Provider", typeof(MailTransportProvider)),
+				new PluginInfo("RSS Transport Provider", typeof(RSSTransportProvider)) };
+			return new ConfigurationManager();
 		}
 
 		static string Setting(string name, string def)
