@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Velnelin.Core;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Core.Configuration;
@@ -162,6 +163,35 @@ items +
 			Assert.Equal(1, received.Count);
 			Assert.Equal("Third story", received[0].Subject);
 			Assert.Equal(account.Id, received[0].AccountId);
+		}
+
+		[Fact]
+		public void TheAccountDialogShowsTheFeedWhenEditingAndKeepsTheChange()
+		{
+			ITransportAccountProvider accounts = FindRssProvider();
+			IRSSTransportAccount account = (IRSSTransportAccount)accounts.CreateAccount(TransportAccountId.RSS);
+			account.Name = "Example News";
+			account.Server = "http://news.example.org/rss.xml";
+			account.Active = false;
+
+			string shownName = null, shownServer = null;
+			bool shownActive = true;
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				shownName = TransportServers.Field(f, "txtAccountName").Text;
+				shownServer = TransportServers.Field(f, "txtServer").Text;
+				shownActive = ((CheckBox)TransportServers.Field(f, "chkSendReceive")).Checked;
+				TransportServers.Field(f, "txtServer").Text = "http://news.example.org/atom.xml";
+				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
+			});
+			IRSSTransportAccount edited = (IRSSTransportAccount)accounts.Configure(account, new AccountConfigController(new AccountManager()), AccountConfigMode.Config);
+
+			Assert.Equal("Example News", shownName);
+			Assert.Equal("http://news.example.org/rss.xml", shownServer);
+			Assert.False(shownActive);
+			Assert.NotNull(edited);
+			Assert.Equal(account.Id, edited.Id);
+			Assert.Equal("http://news.example.org/atom.xml", edited.Server);
 		}
 
 		[Fact]

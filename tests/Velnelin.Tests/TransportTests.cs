@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Application.ObjectModel;
@@ -229,7 +230,7 @@ namespace Velnelin.Tests
 			account.OutgoingServer.AuthenticationInfo = null;
 
 			string subject = "Outbox message " + Guid.NewGuid().ToString("N");
-			Message message = new Message();
+			Velnelin.Core.Message message = new Velnelin.Core.Message();
 			message.From = new MessageRecipient("tester@localhost", "Tester");
 			message.To.Add(new MessageRecipient("dave@example.org", "Dave"));
 			message.Cc.Add(new MessageRecipient("erin@example.org"));
@@ -326,6 +327,85 @@ namespace Velnelin.Tests
 			Assert.Equal(TransportStatus.Stop, statuses[statuses.Count - 1]);
 		}
 
+		[Fact]
+		public void TheAccountDialogCreatesAPop3AccountAndEditsIt()
+		{
+			MailTransportProvider provider = NewProvider();
+			AccountConfigController controller = new AccountConfigController(new AccountManager());
+			IPOP3TransportAccount account = (IPOP3TransportAccount)provider.CreateAccount(TransportAccountId.POP3);
+			account.Name = "Account #1";
+
+			// new account: the wizard, filled in and finished with Next
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				TransportServers.Field(f, "txtEmail").Text = "me@example.org";
+				TransportServers.Field(f, "txtPOP3Server").Text = "pop.example.org";
+				TransportServers.Field(f, "txtPOP3User").Text = "me";
+				TransportServers.Field(f, "txtSMTPServer").Text = "smtp.example.org";
+				for (int i = 0; i < 6 && f.Visible; i++)
+				{
+					((Button)TransportServers.Field(f, "btnNext")).PerformClick();
+					System.Windows.Forms.Application.DoEvents();
+				}
+			});
+			IPOP3TransportAccount created = (IPOP3TransportAccount)provider.Configure(account, controller, AccountConfigMode.Create);
+
+			Assert.NotNull(created);
+			Assert.Equal(account.Id, created.Id);
+			Assert.Equal("Account #1", created.Name);
+			Assert.Equal("me@example.org", created.EmailAddress);
+			Assert.Equal("pop.example.org", created.IncomingServer.Address);
+			Assert.Equal(110, created.IncomingServer.Port);
+			Assert.Equal("me", created.IncomingServer.AuthenticationInfo.User);
+			Assert.Equal("smtp.example.org", created.OutgoingServer.Address);
+			Assert.True(created.Active);
+
+			// editing shows the stored values and keeps the change
+			string shownEmail = null, shownServer = null;
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				shownEmail = TransportServers.Field(f, "txtEmail").Text;
+				shownServer = TransportServers.Field(f, "txtPOP3Server").Text;
+				TransportServers.Field(f, "txtAccountName").Text = "Work mail";
+				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
+			});
+			IPOP3TransportAccount edited = (IPOP3TransportAccount)provider.Configure(created, controller, AccountConfigMode.Config);
+
+			Assert.Equal("me@example.org", shownEmail);
+			Assert.Equal("pop.example.org", shownServer);
+			Assert.Equal("Work mail", edited.Name);
+			Assert.Equal("Account #1", created.Name);
+		}
+
+		[Fact]
+		public void TheAccountDialogSetsUpAGmailAccountFromItsAddress()
+		{
+			MailTransportProvider provider = NewProvider();
+			ITransportAccountDescription gmail = null;
+			foreach (ITransportAccountDescription d in provider.AccountDescriptions)
+			{
+				if (d.Description.Contains("Gmail"))
+					gmail = d.Identity;
+			}
+			ITransportAccount account = provider.CreateAccount(gmail);
+
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				TransportServers.Field(f, "txtFastTrackEmail").Text = "john.smith@gmail.com";
+				((Button)TransportServers.Field(f, "btnNext")).PerformClick();
+			});
+			IPOP3TransportAccount created = (IPOP3TransportAccount)provider.Configure(account, new AccountConfigController(new AccountManager()), AccountConfigMode.Create);
+
+			Assert.NotNull(created);
+			Assert.Equal("Gmail Account", created.Name);
+			Assert.Equal("john.smith@gmail.com", created.EmailAddress);
+			Assert.Equal("john.smith@gmail.com", created.IncomingServer.AuthenticationInfo.User);
+			Assert.Equal("pop.gmail.com", created.IncomingServer.Address);
+			Assert.Equal(995, created.IncomingServer.Port);
+			Assert.True(created.IncomingServer.UseSSL);
+			Assert.IsAssignableFrom<IReuseOtherAuthentication>(created.OutgoingServer.AuthenticationInfo);
+		}
+
 		/// <summary>
 		/// Sending stamps the application id (kept in the database) on every message; with no
 		/// database here the configuration manager is given one.
@@ -417,6 +497,45 @@ namespace Velnelin.Tests
 				new PluginInfo("E-mail Transport Provider", typeof(MailTransportProvider)),
 				new PluginInfo("RSS Transport Provider", typeof(RSSTransportProvider)) };
 			return new ConfigurationManager();
+		}
+
+		/// <summary>
+		/// Runs act on the next modal dialog once it is shown; a dialog still open after that, or
+		/// after an error, is closed so that the test does not hang.
+		/// </summary>
+		public static void DriveDialog(Action<Form> act)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				timer.Stop();
+				timer.Dispose();
+				foreach (Form form in System.Windows.Forms.Application.OpenForms)
+				{
+					if (!form.Modal)
+						continue;
+					try
+					{
+						act(form);
+					}
+					finally
+					{
+						if (form.Visible)
+							form.Close();
+					}
+					return;
+				}
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// A control of the dialog, by its field name.
+		/// </summary>
+		public static Control Field(Form form, string name)
+		{
+			return (Control)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
 		static string Setting(string name, string def)
