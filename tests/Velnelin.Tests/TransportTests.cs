@@ -328,6 +328,32 @@ namespace Velnelin.Tests
 		}
 
 		[Fact]
+		public void StoppingAReceiveEndsItEarlyWithAReason()
+		{
+			TransportServers.Ensure();
+			ClearMailbox();
+			for (int i = 0; i < 40; i++)
+				Deliver(string.Format("{0}.stop.test", 5000 + i), MultipartMessage);
+
+			ConfigurationManager config = TransportServers.NewConfiguration();
+			MailTransportProvider provider = config.PluginContext.GetPlugin<MailTransportProvider>();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			TransportReceiveControl control = new TransportManager(config).ReceiveMail(account);
+			int received = 0;
+			ManualResetEvent done = new ManualResetEvent(false);
+			ManualResetEvent first = new ManualResetEvent(false);
+			control.MessageReceived += delegate { Interlocked.Increment(ref received); first.Set(); };
+			control.ReceiveCompleted += delegate { done.Set(); };
+			control.Start();
+			Assert.True(first.WaitOne(60000), "no message arrived");
+			control.Stop();
+
+			Assert.True(done.WaitOne(60000), "the receive did not end");
+			Assert.False(string.IsNullOrEmpty(control.Result.GeneralFailureReason));
+			Assert.True(received < 40, received + " messages were received");
+		}
+
+		[Fact]
 		public void TheAccountDialogCreatesAPop3AccountAndEditsIt()
 		{
 			MailTransportProvider provider = NewProvider();
