@@ -119,11 +119,9 @@ namespace Velnelin.Core
 												partBody = mime.PartDecodedString[i];
 											else {
 												try{
-													// The decoded string is turned back into bytes with
-													// the system default encoding and then read with the
-													// declared charset; any failure falls back to the
-													// raw string.
-													partBody = GetEncoding(mime.PartContentTypeAttr[i]).GetString(System.Text.Encoding.Default.GetBytes( mime.PartDecodedString[i]));
+													// The decoded bytes are read with the declared
+													// charset; any failure falls back to the raw string.
+													partBody = GetEncoding(mime.PartContentTypeAttr[i]).GetString(mime.PartDecodedStringB[i]);
 												}
 												catch{
 													partBody = mime.PartDecodedString[i];
@@ -142,7 +140,7 @@ namespace Velnelin.Core
 												html = mime.PartDecodedString[i];
 											else {
 												try{
-													html = GetEncoding(mime.PartContentTypeAttr[i]).GetString(System.Text.Encoding.Default.GetBytes( mime.PartDecodedString[i]));
+													html = GetEncoding(mime.PartContentTypeAttr[i]).GetString(mime.PartDecodedStringB[i]);
 												}
 												catch{
 													html = mime.PartDecodedString[i];

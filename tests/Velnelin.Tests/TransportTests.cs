@@ -151,6 +151,43 @@ namespace Velnelin.Tests
 		}
 
 		[Fact]
+		public void ReceiveReadsBodiesInTheirDeclaredCharset()
+		{
+			TransportServers.Ensure();
+			ClearMailbox();
+			Deliver("1100.latin1.test",
+"From: alice@example.org\n" +
+"To: tester@localhost\n" +
+"Subject: Latin-1\n" +
+"MIME-Version: 1.0\n" +
+"Content-Type: text/plain; charset=iso-8859-1\n" +
+"Content-Transfer-Encoding: quoted-printable\n" +
+"\n" +
+"Gr=FC=DFe aus K=F6ln\n");
+			Deliver("1101.utf8.test",
+"From: alice@example.org\n" +
+"To: tester@localhost\n" +
+"Subject: UTF-8\n" +
+"MIME-Version: 1.0\n" +
+"Content-Type: text/html; charset=utf-8\n" +
+"Content-Transfer-Encoding: base64\n" +
+"\n" +
+Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>")) + "\n");
+
+			MailTransportProvider provider = NewProvider();
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			List<IMessage> received = new List<IMessage>();
+			provider.MessageReceived += delegate(object s, MessageProcessedEventArgs e) { received.Add(e.Message); };
+			TransportServers.Run(delegate(WaitCallback cb) { return provider.BeginReceive(account, cb, null); }, provider.EndReceive);
+
+			Assert.Equal(2, received.Count);
+			IMessage latin = received.Find(delegate(IMessage m) { return m.Subject == "Latin-1"; });
+			IMessage utf8 = received.Find(delegate(IMessage m) { return m.Subject == "UTF-8"; });
+			Assert.Contains("Gr\u00fc\u00dfe aus K\u00f6ln", latin.Contents[0].Data);
+			Assert.Contains("\u0141\u00f3d\u017a \u20ac", utf8.Contents[0].Data);
+		}
+
+		[Fact]
 		public void ReceiveAsksForThePasswordWhenTheServerRefusesTheLogin()
 		{
 			TransportServers.Ensure();
