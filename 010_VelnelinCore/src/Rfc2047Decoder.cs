@@ -53,8 +53,8 @@ namespace Velnelin.Core {
                   try {
                     System.Text.Encoding enc =
                       System.Text.Encoding.GetEncoding(charset);
-                    // Q encoding: "=XX" is one hex byte and any other character is its ASCII byte.
-                    // Example: "caf=E9" with ISO-8859-1 gives "café".
+                    // Q encoding: "=XX" is one hex byte, "_" a space and any other character is its
+                    // ASCII byte. Example: "caf=E9_au_lait" with ISO-8859-1 gives "café au lait".
                     if (string.Compare(encoding, "q", true) == 0) {
                       List<byte> x = new List<byte>();
                       for (int z = 0; z < token2.Length; z++) {
@@ -69,7 +69,7 @@ namespace Velnelin.Core {
                         else {
                           x.Add(
                             System.Text.Encoding.ASCII.GetBytes(
-                            new char[] { c })[0]);
+                            new char[] { c == '_' ? ' ' : c })[0]);
                         }
                       }
                       // Bytes are collected first and decoded together so multibyte characters

@@ -156,9 +156,9 @@ namespace Velnelin.Tests
 			TransportServers.Ensure();
 			ClearMailbox();
 			Deliver("1100.latin1.test",
-"From: alice@example.org\n" +
+"From: =?ISO-8859-1?Q?J=FCrgen_M=FCller?= <juergen@example.org>\n" +
 "To: tester@localhost\n" +
-"Subject: Latin-1\n" +
+"Subject: =?ISO-8859-1?Q?Latin-1_aus_K=F6ln?=\n" +
 "MIME-Version: 1.0\n" +
 "Content-Type: text/plain; charset=iso-8859-1\n" +
 "Content-Transfer-Encoding: quoted-printable\n" +
@@ -181,8 +181,11 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			TransportServers.Run(delegate(WaitCallback cb) { return provider.BeginReceive(account, cb, null); }, provider.EndReceive);
 
 			Assert.Equal(2, received.Count);
-			IMessage latin = received.Find(delegate(IMessage m) { return m.Subject == "Latin-1"; });
+			IMessage latin = received.Find(delegate(IMessage m) { return m.Subject == "Latin-1 aus K\u00f6ln"; });
 			IMessage utf8 = received.Find(delegate(IMessage m) { return m.Subject == "UTF-8"; });
+			Assert.NotNull(latin);
+			Assert.Equal("J\u00fcrgen M\u00fcller", latin.From.Name);
+			Assert.Equal("juergen@example.org", latin.From.EmailAddress);
 			Assert.Contains("Gr\u00fc\u00dfe aus K\u00f6ln", latin.Contents[0].Data);
 			Assert.Contains("\u0141\u00f3d\u017a \u20ac", utf8.Contents[0].Data);
 		}
