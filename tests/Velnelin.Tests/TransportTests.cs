@@ -258,7 +258,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 		}
 
 		[Fact]
-		public void SendDeliversTheMessageOverSmtp()
+		public void SendDeliversEachOutboxMessageOverSmtp()
 		{
 			TransportServers.Ensure();
 			UseApplicationIdentity();
@@ -269,15 +269,23 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
 			account.OutgoingServer.AuthenticationInfo = null;
 
-			string subject = "Outbox message " + Guid.NewGuid().ToString("N");
-			Velnelin.Core.Message message = new Velnelin.Core.Message();
-			message.From = new MessageRecipient("tester@localhost", "Tester");
-			message.To.Add(new MessageRecipient("dave@example.org", "Dave"));
-			message.Cc.Add(new MessageRecipient("erin@example.org"));
-			message.Subject = subject;
-			message.Contents.Add(MessageContent.CreateHtml("<html><body><p>Hello <b>Dave</b></p></body></html>"));
+			string tag = Guid.NewGuid().ToString("N");
+			Velnelin.Core.Message first = new Velnelin.Core.Message();
+			first.From = new MessageRecipient("tester@localhost", "Tester");
+			first.To.Add(new MessageRecipient("dave@example.org", "Dave"));
+			first.To.Add(new MessageRecipient("frank@example.org"));
+			first.Cc.Add(new MessageRecipient("erin@example.org"));
+			first.Subject = "Gr\u00fc\u00dfe " + tag;
+			first.Contents.Add(MessageContent.CreateHtml("<html><body><p>Hello <b>Dave</b></p></body></html>"));
+			Velnelin.Core.Message second = new Velnelin.Core.Message();
+			second.From = new MessageRecipient("tester@localhost", "Tester");
+			second.To.Add(new MessageRecipient("gina@example.org"));
+			second.Subject = "Second " + tag;
+			second.InResponseTo = "<earlier@example.org>";
+			second.Contents.Add(MessageContent.CreateHtml("<p>Second body</p>"));
 			MessageCollection messages = new MessageCollection();
-			messages.Add(message);
+			messages.Add(first);
+			messages.Add(second);
 
 			List<IMessage> sent = new List<IMessage>();
 			provider.MessageSent += delegate(object s, MessageProcessedEventArgs e) { sent.Add(e.Message); };
@@ -287,19 +295,39 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				provider.EndSend);
 
 			Assert.True(result == null, result == null ? "" : result.GeneralFailureReason);
-			Assert.Equal(1, sent.Count);
-			Assert.Same(message, sent[0]);
+			Assert.Equal(2, sent.Count);
+			Assert.NotEqual(first.MessageId, second.MessageId);
 
-			string[] files = Directory.GetFiles(Path.Combine(TransportServers.SmtpDir, "new"));
-			Assert.Equal(1, files.Length);
-			string delivered = File.ReadAllText(files[0]);
-			Assert.Contains("Subject: " + subject, delivered);
-			Assert.Contains("dave@example.org", delivered);
-			Assert.Contains("erin@example.org", delivered);
-			Assert.Contains("X-Velnelin-Id:", delivered);
-			Assert.Contains("<b>Dave</b>", delivered);
-			Assert.StartsWith("<", message.MessageId);
-			Assert.Contains("Message-ID: " + message.MessageId, delivered, StringComparison.OrdinalIgnoreCase);
+			Dictionary<string, MimeKit.MimeMessage> delivered = new Dictionary<string, MimeKit.MimeMessage>();
+			foreach (string file in Directory.GetFiles(Path.Combine(TransportServers.SmtpDir, "new")))
+			{
+				MimeKit.MimeMessage m = MimeKit.MimeMessage.Load(file);
+				delivered[m.Subject] = m;
+			}
+			Assert.Equal(2, delivered.Count);
+
+			MimeKit.MimeMessage one = delivered["Gr\u00fc\u00dfe " + tag];
+			Assert.Equal("<" + one.MessageId + ">", first.MessageId);
+			Assert.Equal("tester@localhost", ((MimeKit.MailboxAddress)one.From[0]).Address);
+			Assert.Equal(new string[] { "dave@example.org", "frank@example.org" }, AddressesOf(one.To));
+			Assert.Equal(new string[] { "erin@example.org" }, AddressesOf(one.Cc));
+			Assert.Contains("<b>Dave</b>", one.HtmlBody);
+			Assert.NotNull(one.Headers["X-Velnelin-Id"]);
+			Assert.Null(one.InReplyTo);
+
+			MimeKit.MimeMessage two = delivered["Second " + tag];
+			Assert.Equal("<" + two.MessageId + ">", second.MessageId);
+			Assert.Equal(new string[] { "gina@example.org" }, AddressesOf(two.To));
+			Assert.Equal("earlier@example.org", two.InReplyTo);
+			Assert.Contains("Second body", two.HtmlBody);
+		}
+
+		static string[] AddressesOf(MimeKit.InternetAddressList list)
+		{
+			List<string> result = new List<string>();
+			foreach (MimeKit.MailboxAddress address in list.Mailboxes)
+				result.Add(address.Address);
+			return result.ToArray();
 		}
 
 		[Fact]
