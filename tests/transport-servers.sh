@@ -70,7 +70,7 @@ service anvil {
 CONF
 	/usr/sbin/dovecot -c "$DIR/dovecot.conf" -F > "$DIR/dovecot.out" 2>&1 &
 	echo $! > "$DIR/dovecot.pid"
-	$PY -m aiosmtpd -n -l 127.0.0.1:$SMTP_PORT -c aiosmtpd.handlers.Mailbox "$DIR/smtp" > "$DIR/smtp.out" 2>&1 &
+	$PY "$(dirname "$0")/smtp-server.py" "$DIR/smtp" $SMTP_PORT > "$DIR/smtp.out" 2>&1 &
 	echo $! > "$DIR/smtp.pid"
 	(cd "$DIR/www" && exec $PY -m http.server $HTTP_PORT --bind 127.0.0.1) > "$DIR/http.out" 2>&1 &
 	echo $! > "$DIR/http.pid"

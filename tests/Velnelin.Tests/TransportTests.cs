@@ -322,6 +322,63 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			Assert.Contains("Second body", two.HtmlBody);
 		}
 
+		[Fact]
+		public void SendLogsInWithTheIncomingCredentialsWhenTheAccountReusesThem()
+		{
+			TransportServers.Ensure();
+			UseApplicationIdentity();
+			MailTransportProvider provider = NewProvider();
+
+			// the POP3 login is reused for SMTP: accepted
+			IPOP3TransportAccount account = NewAccount(provider, TransportServers.Password);
+			account.OutgoingServer.AuthenticationInfo = new ReuseOtherAuthentication();
+			string subject = "Authenticated " + Guid.NewGuid().ToString("N");
+			ITransportResult result = SendOne(provider, account, subject);
+			Assert.True(result == null, result == null ? "" : result.GeneralFailureReason);
+			Assert.True(DeliveredSubjects().Contains(subject));
+
+			// a wrong POP3 password makes the SMTP login fail: the send reports it
+			account = NewAccount(provider, "wrong password");
+			account.OutgoingServer.AuthenticationInfo = new ReuseOtherAuthentication();
+			subject = "Refused " + Guid.NewGuid().ToString("N");
+			result = SendOne(provider, account, subject);
+			Assert.NotNull(result);
+			Assert.False(string.IsNullOrEmpty(result.GeneralFailureReason));
+			Assert.False(DeliveredSubjects().Contains(subject));
+		}
+
+		static ITransportResult SendOne(MailTransportProvider provider, IPOP3TransportAccount account, string subject)
+		{
+			Velnelin.Core.Message message = new Velnelin.Core.Message();
+			message.From = new MessageRecipient("tester@localhost");
+			message.To.Add(new MessageRecipient("dave@example.org"));
+			message.Subject = subject;
+			message.Contents.Add(MessageContent.CreateHtml("<p>Body</p>"));
+			MessageCollection messages = new MessageCollection();
+			messages.Add(message);
+			// the application always listens (the send control subscribes)
+			EventHandler<MessageProcessedEventArgs> sent = delegate { };
+			provider.MessageSent += sent;
+			try
+			{
+				return TransportServers.Run(
+					delegate(WaitCallback cb) { return provider.BeginSend(account, messages, cb, null); },
+					provider.EndSend);
+			}
+			finally
+			{
+				provider.MessageSent -= sent;
+			}
+		}
+
+		static List<string> DeliveredSubjects()
+		{
+			List<string> subjects = new List<string>();
+			foreach (string file in Directory.GetFiles(Path.Combine(TransportServers.SmtpDir, "new")))
+				subjects.Add(MimeKit.MimeMessage.Load(file).Subject);
+			return subjects;
+		}
+
 		static string[] AddressesOf(MimeKit.InternetAddressList list)
 		{
 			List<string> result = new List<string>();
