@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts (or stops) the local servers the transport tests talk to, all on 127.0.0.1:
 #   POP3  dovecot (Debian package dovecot-pop3d)        port $VELNELIN_TEST_POP3_PORT (11110)
-#   SMTP  aiosmtpd (Debian package python3-aiosmtpd)    port $VELNELIN_TEST_SMTP_PORT (10025)
+#   SMTP  smtp-server.py on aiosmtpd (Debian package python3-aiosmtpd, AUTH for the test user)
+#                                                       port $VELNELIN_TEST_SMTP_PORT (10025)
 #   HTTP  python3 -m http.server serving the RSS feeds  port $VELNELIN_TEST_HTTP_PORT (18080)
 # Everything lives under $VELNELIN_TEST_SERVERS (/tmp/velnelin-test-servers):
 #   mail/<user>/Maildir  the POP3 mailboxes (user "tester", password "secret")
@@ -14,6 +15,11 @@ POP3_PORT=${VELNELIN_TEST_POP3_PORT:-11110}
 SMTP_PORT=${VELNELIN_TEST_SMTP_PORT:-10025}
 HTTP_PORT=${VELNELIN_TEST_HTTP_PORT:-18080}
 PY=/usr/bin/python3
+# dovecot serves the mailbox as nobody when started by root, else as the user who starts it
+if [ "$(id -u)" = 0 ]; then MAIL_UID=65534; MAIL_GID=65534; RUN_AS=""
+else MAIL_UID=$(id -u); MAIL_GID=$(id -g); RUN_AS="default_login_user = $(id -un)
+default_internal_user = $(id -un)
+default_internal_group = $(id -gn)"; fi
 
 wait_port() {
 	for i in $(seq 1 50); do
@@ -36,8 +42,8 @@ stop() {
 start() {
 	stop
 	mkdir -p "$DIR/run" "$DIR/mail/tester/Maildir/new" "$DIR/mail/tester/Maildir/cur" "$DIR/mail/tester/Maildir/tmp" "$DIR/smtp/new" "$DIR/smtp/cur" "$DIR/smtp/tmp" "$DIR/www"
-	chmod -R a+rwX "$DIR/mail"
-	echo "tester:{PLAIN}secret:65534:65534::$DIR/mail/tester" > "$DIR/users"
+	chmod -R a+rwX "$DIR/mail" 2>/dev/null || true
+	echo "tester:{PLAIN}secret:$MAIL_UID:$MAIL_GID::$DIR/mail/tester" > "$DIR/users"
 	cat > "$DIR/dovecot.conf" <<CONF
 protocols = pop3
 listen = 127.0.0.1
@@ -48,7 +54,8 @@ ssl = no
 disable_plaintext_auth = no
 auth_mechanisms = plain login
 mail_location = maildir:~/Maildir
-first_valid_uid = 65534
+first_valid_uid = $MAIL_UID
+$RUN_AS
 pop3_uidl_format = %g
 passdb {
   driver = passwd-file
@@ -59,6 +66,7 @@ userdb {
   args = $DIR/users
 }
 service pop3-login {
+  chroot =
   inet_listener pop3 {
     address = 127.0.0.1
     port = $POP3_PORT
