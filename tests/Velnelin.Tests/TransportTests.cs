@@ -571,6 +571,110 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 		}
 	}
 
+	/// <summary>
+	/// Accounts made through the account manager are saved in the settings store and come back
+	/// on the next start, over the program's persistence plugins.
+	/// </summary>
+	[Collection("Persistence")]
+	public class TransportAccountStoreTests
+	{
+		readonly PersistenceFixture fixture_;
+
+		public TransportAccountStoreTests(PersistenceFixture fixture)
+		{
+			fixture_ = fixture;
+		}
+
+		AccountManager Start()
+		{
+			TransportServers.HookLogging();
+			ConfigurationManager.Plugins = new PluginInfo[] {
+				new PluginInfo("Data Access Provider", typeof(Velnelin.Providers.Persistence.Storage.SQLCompact.SqlCompactPersistenceStorageProvider)),
+				new PluginInfo("Persistence Provider", typeof(Velnelin.Providers.Persistence.SQLCompact.SqlCompactPersistenceProvider)),
+				new PluginInfo("User Data Provider", typeof(Velnelin.Providers.DataProviders.UserDataProvider)),
+				new PluginInfo("Settings Data Provider", typeof(Velnelin.Providers.DataProviders.UserDefinedDataProvider)),
+				new PluginInfo("E-mail Transport Provider", typeof(MailTransportProvider)),
+				new PluginInfo("RSS Transport Provider", typeof(RSSTransportProvider)) };
+			ConfigurationManager config = new ConfigurationManager();
+			config.PluginContext.CurrentUser = fixture_.Context.CurrentUser;
+			AccountManager accounts = new AccountManager();
+			accounts.Initialize(config);
+			return accounts;
+		}
+
+		[Fact]
+		public void AccountsAreSavedAndComeBackOnTheNextStart()
+		{
+			Guid pop3Id, gmailId, rssId;
+			try
+			{
+				AccountManager accounts = Start();
+				foreach (ITransportAccount old in new List<ITransportAccount>(accounts.Accounts))
+					accounts.DeleteAccount(old);
+
+				IPOP3TransportAccount pop3 = (IPOP3TransportAccount)accounts.CreateAccount(TransportAccountId.POP3);
+				pop3.Name = "Home";
+				pop3.EmailAddress = "me@example.org";
+				pop3.IncomingServer.Address = "pop.example.org";
+				pop3.IncomingServer.AuthenticationInfo.User = "me";
+				pop3.IncomingServer.AuthenticationInfo.SavePassword = true;
+				pop3.IncomingServer.AuthenticationInfo.Pass = "pw";
+				pop3.OutgoingServer.AuthenticationInfo = new PopBeforeSmtpAuthentication();
+				pop3.DeleteMessages = true;
+				pop3Id = pop3.Id;
+
+				ITransportAccountDescription gmailDescription = null;
+				foreach (ITransportAccountDescription d in accounts.AccountDescriptions)
+				{
+					if (d.Description.Contains("Gmail"))
+						gmailDescription = d.Identity;
+				}
+				ITransportAccount gmail = accounts.CreateAccount(gmailDescription);
+				gmail.Name = "Gmail";
+				gmailId = gmail.Id;
+
+				IRSSTransportAccount rss = (IRSSTransportAccount)accounts.CreateAccount(TransportAccountId.RSS);
+				rss.Name = "News";
+				rss.Server = "http://news.example.org/rss.xml";
+				rss.Active = false;
+				rssId = rss.Id;
+
+				accounts.DefaultAccount = gmail;
+				accounts.SaveAccounts();
+
+				// the next start
+				DbPersistenceTransaction.StaticDispose();
+				AccountManager again = Start();
+
+				Assert.Equal(3, again.Count);
+				IPOP3TransportAccount pop3Back = (IPOP3TransportAccount)again.FindById(pop3Id);
+				Assert.Equal("Home", pop3Back.Name);
+				Assert.Equal("me@example.org", pop3Back.EmailAddress);
+				Assert.Equal("pop.example.org", pop3Back.IncomingServer.Address);
+				Assert.Equal("me", pop3Back.IncomingServer.AuthenticationInfo.User);
+				Assert.Equal("pw", pop3Back.IncomingServer.AuthenticationInfo.Pass);
+				Assert.IsAssignableFrom<IPBSAuthentication>(pop3Back.OutgoingServer.AuthenticationInfo);
+				Assert.True(pop3Back.DeleteMessages);
+				Assert.False(pop3Back is IPredefinedTransportAccount);
+
+				ITransportAccount gmailBack = again.FindById(gmailId);
+				Assert.Equal("Gmail", ((IPredefinedTransportAccount)gmailBack).ProviderName);
+				Assert.Equal("pop.gmail.com", ((IPOP3TransportAccount)gmailBack).IncomingServer.Address);
+				Assert.IsAssignableFrom<IReuseOtherAuthentication>(((IPOP3TransportAccount)gmailBack).OutgoingServer.AuthenticationInfo);
+				Assert.Same(gmailBack, again.DefaultAccount);
+
+				IRSSTransportAccount rssBack = (IRSSTransportAccount)again.FindRssAccount("http://news.example.org/rss.xml");
+				Assert.Equal(rssId, rssBack.Id);
+				Assert.Equal("News", rssBack.Name);
+				Assert.False(rssBack.Active);
+			}
+			finally
+			{
+				fixture_.Reopen();
+			}
+		}
+	}
+
 	[CollectionDefinition("TransportServers", DisableParallelization = true)]
 	public class TransportServersCollection
 	{
