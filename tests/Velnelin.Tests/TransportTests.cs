@@ -675,6 +675,56 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 		}
 	}
 
+	/// <summary>
+	/// The mail transport offers the POP3 accounts of a Thunderbird profile for import (HOME points
+	/// at a made-up Thunderbird installation).
+	/// </summary>
+	[Collection("HOME")]
+	public class TransportAccountImportTests
+	{
+		[Fact]
+		public void ThunderbirdPop3AccountsAreOfferedAsMailAccounts()
+		{
+			using (ThunderbirdProfileFixture tb = new ThunderbirdProfileFixture())
+			{
+				TransportServers.HookLogging();
+				MailTransportProvider provider = new MailTransportProvider();
+				provider.Initialize(new PluginContext());
+
+				IAccountImportAction[] actions;
+				string old = Environment.GetEnvironmentVariable("HOME");
+				Environment.SetEnvironmentVariable("HOME", tb.Home);
+				try
+				{
+					actions = provider.ImportAccounts();
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("HOME", old);
+				}
+
+				IAccountImportAction thunderbird = Array.Find(actions, delegate(IAccountImportAction a) { return a.Name == "Import Thunderbird Accounts"; });
+				Assert.NotNull(thunderbird);
+				ITransportAccount[] accounts = thunderbird.Execute();
+				Assert.Equal(1, accounts.Length);
+
+				IPOP3TransportAccount account = (IPOP3TransportAccount)accounts[0];
+				Assert.Equal("jane@example.com", account.Name);
+				Assert.Equal("Jane Doe", account.HumanReadableUserName);
+				Assert.Equal("jane@example.com", account.EmailAddress);
+				Assert.True(account.Active);
+				Assert.Equal("pop.example.com", account.IncomingServer.Address);
+				Assert.Equal(995, account.IncomingServer.Port);
+				Assert.True(account.IncomingServer.UseSSL);
+				Assert.Equal("jane", account.IncomingServer.AuthenticationInfo.User);
+				Assert.Equal("smtp.example.com", account.OutgoingServer.Address);
+				Assert.Equal(587, account.OutgoingServer.Port);
+				// the SMTP login is the POP3 login, so the account reuses it
+				Assert.IsAssignableFrom<IReuseOtherAuthentication>(account.OutgoingServer.AuthenticationInfo);
+			}
+		}
+	}
+
 	[CollectionDefinition("TransportServers", DisableParallelization = true)]
 	public class TransportServersCollection
 	{
