@@ -134,6 +134,9 @@ namespace Velnelin.Plugins.ProviderContent {
 
         public void InitializeTopicsDontSignalAttention(IContentDataProvider provider, ICategory category) {
             Utility.EnsureNotNull(category, "category");
+            if (category_ == null || category_.DataId != category.DataId) {
+                datesFitted_ = false;
+            }
             provider_ = provider;
             category_ = category;
             isSearchView_ = false;
@@ -143,10 +146,11 @@ namespace Velnelin.Plugins.ProviderContent {
         }
 
         public void InitializeTopics(ITopicCollection searchResult) {
-            Utility.EnsureNotNull(searchResult, "searchResult");
             isSearchView_ = true;
             searchResult_ = searchResult;
-            ShowTopics(searchResult);
+            datesFitted_ = false;
+            // a search that found nothing shows no topics
+            ShowTopics(searchResult != null ? (IEnumerable<ITopic>)searchResult : new ITopic[0]);
         }
 
         public ITopicCollection SearchResult {
@@ -393,7 +397,6 @@ namespace Velnelin.Plugins.ProviderContent {
             finally {
                 grid_.EndUpdate();
             }
-            datesFitted_ = false;
             FitDates();
         }
 
