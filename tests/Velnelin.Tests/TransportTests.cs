@@ -518,6 +518,11 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				shownEmail = TransportServers.Field(f, "txtEmail").Text;
 				shownServer = TransportServers.Field(f, "txtPOP3Server").Text;
 				TransportServers.Field(f, "txtAccountName").Text = "Work mail";
+				// SMTP needs its own login
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAuthentication")).Checked = true;
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAccount")).Checked = true;
+				TransportServers.Field(f, "txtSMTPUser").Text = "smtp-user";
+				TransportServers.Field(f, "txtSMTPPass").Text = "smtp-pass";
 				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
 			});
 			IPOP3TransportAccount edited = (IPOP3TransportAccount)provider.Configure(created, controller, AccountConfigMode.Config);
@@ -526,6 +531,21 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			Assert.Equal("pop.example.org", shownServer);
 			Assert.Equal("Work mail", edited.Name);
 			Assert.Equal("Account #1", created.Name);
+			IPlainAuthentication smtpLogin = Assert.IsAssignableFrom<IPlainAuthentication>(edited.OutgoingServer.AuthenticationInfo);
+			Assert.Equal("smtp-user", smtpLogin.User);
+			Assert.Equal("smtp-pass", smtpLogin.Pass);
+
+			// switched to reusing the POP3 login, the other radio choice goes off
+			bool accountStillChecked = true;
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPUsePOP")).Checked = true;
+				accountStillChecked = ((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAccount")).Checked;
+				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
+			});
+			edited = (IPOP3TransportAccount)provider.Configure(edited, controller, AccountConfigMode.Config);
+			Assert.False(accountStillChecked);
+			Assert.IsAssignableFrom<IReuseOtherAuthentication>(edited.OutgoingServer.AuthenticationInfo);
 		}
 
 		[Fact]
