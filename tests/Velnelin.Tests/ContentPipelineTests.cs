@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Providers.DataProviders;
-using Velnelin.Providers.Persistence.SQLCompact;
-using Velnelin.Providers.Persistence.Storage.SQLCompact;
 using Xunit;
 
 namespace Velnelin.Tests
 {
     /// <summary>
-    /// The content pipeline as the program joins it: the plugins EntryPoint registers (those that do
-    /// not need the user interface) in the process-wide ConfigurationManager, over the database of
-    /// the persistence fixture.
+    /// The content pipeline as the program joins it (plugins set up by ContentPipelineSetup).
     /// </summary>
     [Collection("Persistence")]
     public sealed class ContentPipelineTests
@@ -21,32 +17,7 @@ namespace Velnelin.Tests
 
         public ContentPipelineTests(PersistenceFixture db)
         {
-            if (configuration_ != null)
-                return;
-            BugTracker.Hook();
-            ConfigurationManager.Plugins = new PluginInfo[] {
-                new PluginInfo("Content Handler Repository", typeof(ContentHandlerRepository)),
-                new PluginInfo("Metadata", typeof(ContentMetaDataRepository)),
-                new PluginInfo("Content Bus", typeof(ContentBus)),
-                new PluginInfo("Junk Filter", typeof(SpamFilterProcessor)),
-                new PluginInfo("Rules", typeof(RuleDrivenMessageProcessor)),
-                new PluginInfo("Derived Content Persistence", typeof(GeneratedContentDefaultPersistenceProcessor)),
-                new PluginInfo("Metadata Updater", typeof(ContentMetadataUpdateProcessor)),
-                new PluginInfo("E-mail Persistence", typeof(MessagePersistenceProcessor)),
-                new PluginInfo("Contact Persistence", typeof(ContactPersistenceProcessor)),
-                new PluginInfo("Content Demultiplexer", typeof(ContentDemultiplexerProcessor)),
-                new PluginInfo("Data Access Provider", typeof(SqlCompactPersistenceStorageProvider)),
-                new PluginInfo("Persistence Provider", typeof(SqlCompactPersistenceProvider)),
-                new PluginInfo("E-mail Data Provider", typeof(MessageDataProvider)),
-                new PluginInfo("Folder Data Provider", typeof(FolderDataProvider)),
-                new PluginInfo("User Settings Data Provider", typeof(UserDefinedDataProvider)),
-                new PluginInfo("User Data Provider", typeof(UserDataProvider)),
-                new PluginInfo("Contact Data Provider", typeof(ContactDataProvider)),
-                new PluginInfo("Content Data Provider", typeof(ContentDataProvider)),
-                new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)) };
-            configuration_ = ConfigurationManager.Instance;
-            configuration_.PluginContext.Shell = db.Context.Shell;
-            configuration_.CurrentUser = db.Context.CurrentUser;
+            configuration_ = ContentPipelineSetup.Configure(db);
         }
 
         [Fact]

@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using Velnelin.Core;
+using Velnelin.Core.Configuration;
+using Xunit;
+
+namespace Velnelin.Tests
+{
+    /// <summary>
+    /// The rules engine as received mail meets it: rules that enter the content bus are saved and
+    /// known, and each received message runs them over the real database.
+    /// </summary>
+    [Collection("Persistence")]
+    public sealed class RulesEngineTests
+    {
+        readonly PersistenceFixture db_;
+        readonly IPluginContext context_;
+        readonly IContentBus bus_;
+
+        public RulesEngineTests(PersistenceFixture db)
+        {
+            db_ = db;
+            context_ = ContentPipelineSetup.Configure(db).PluginContext;
+            bus_ = context_.GetPlugin<IContentBus>();
+        }
+
+        static Rule InboundRule(string name, IRuleCondition condition, params IRuleAction[] actions)
+        {
+            Rule rule = new Rule(name, "");
+            rule.Direction = ContentDirection.Inbound;
+            rule.SupportedContentType = VelnelinContentTypes.Message;
+            rule.Add(condition);
+            foreach (IRuleAction action in actions)
+                rule.Add(action);
+            return rule;
+        }
+
+        static Message Received(string from, string subject, string body)
+        {
+            Message message = new Message();
+            message.Subject = subject;
+            message.From = new MessageRecipient(from, "");
+            message.Sender = new MessageRecipient(from, "");
+            message.DateSent = new DateTime(2024, 3, 4, 5, 6, 7);
+            message.DateReceived = new DateTime(2024, 3, 4, 5, 7, 0);
+            message.Contents.Add(MessageContent.CreatePlainText(body));
+            return message;
+        }
+
+        void Receive(IContent content)
+        {
+            IContentProcessorContext processing = bus_.CreateContext(ContentDirection.Inbound);
+            bus_.ProcessInboundContent(content, processing);
+            Assert.Empty(processing.Exceptions);
+        }
+
+        void Forget(params IRule[] rules)
+        {
+            foreach (IRule rule in rules)
+                context_.GetPlugin<ContentMetaDataRepository>().Rules.RemoveById(Utility.IdToString(rule.DataId));
+        }
+
+        [Fact]
+        public void ReceivedMailIsMovedCopiedColouredDeletedAndPurgedByRules()
+        {
+            IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
+            Folder receipts = new Folder("Receipts", FolderKind.UserDefined);
+            Folder archive = new Folder("Archive", FolderKind.UserDefined);
+            ITransactionalPersistenceProvider persistence = context_.GetPlugin<ITransactionalPersistenceProvider>();
+            persistence.Move(context_.CurrentUser, receipts, inbox);
+            persistence.Move(context_.CurrentUser, archive, inbox);
+            MessageActionCopyToFolder copy = new MessageActionCopyToFolder();
+            copy.State = archive;
+            Rule file = InboundRule("File receipts", new MessageSenderCondition("orders@shop.test"),
+                new MessageActionMoveToFolder(receipts), copy, new MessageActionChangeColor(0x0000ff));
+            Rule delete = InboundRule("Drop newsletters", new MessageBodyMatchCondition("unsubscribe"), new MessageActionDelete());
+            Rule purge = InboundRule("Purge spam", new MessageSubjectCondition("WINNER"), new MessageActionPurge());
+            try
+            {
+                Receive(file);
+                Receive(delete);
+                Receive(purge);
+
+                Message receipt = Received("orders@shop.test", "Receipt 7", "Paid: 12.50");
+                Message newsletter = Received("news@letters.test", "Monthly news", "Read on.\nTo unsubscribe reply STOP.");
+                Message winner = Received("lucky@prize.test", "You are a WINNER", "Claim now.");
+                Receive(receipt);
+                Receive(newsletter);
+                Receive(winner);
+            }
+            finally
+            {
+                Forget(file, delete, purge);
+            }
+
+            db_.Reopen();
+
+            IFolderCollection folders = db_.LoadFolders();
+            IMessage filed = Assert.Single(Messages(folders.FindFolder(receipts.DataId)));
+            Assert.Equal("Receipt 7", filed.Subject);
+            Assert.Equal(0x0000ff, filed.Color);
+            IMessage copied = Assert.Single(Messages(folders.FindFolder(archive.DataId)));
+            Assert.Equal("Receipt 7", copied.Subject);
+            Assert.Equal("Paid: 12.50", copied.Contents[0].Data);
+            List<string> inInbox = Subjects(folders.FindFolder(FolderKind.Inbox));
+            Assert.DoesNotContain("Receipt 7", inInbox);
+            Assert.DoesNotContain("Monthly news", inInbox);
+            Assert.DoesNotContain("You are a WINNER", inInbox);
+            Assert.Contains("Monthly news", Subjects(folders.FindFolder(FolderKind.DeletedItems)));
+            Assert.DoesNotContain("You are a WINNER", Subjects(folders.FindFolder(FolderKind.DeletedItems)));
+        }
+
+        List<IMessage> Messages(IFolder folder)
+        {
+            return new List<IMessage>(Utility.Enumerate(db_.Context.GetPlugin<IMessageDataProvider>().LoadFolderMessages(folder, true)));
+        }
+
+        List<string> Subjects(IFolder folder)
+        {
+            return Messages(folder).ConvertAll(delegate(IMessage m) { return m.Subject; });
+        }
+
+        const string FlightScript = @"
+'ref' required
+'flight' required
+
+    'flight'                                    # event count variable
+    'Flight $(flight): $(from) - $(to)'         # name
+    '$(from) to $(to), seat $(seat)'            # description
+    '$(ref)'                                    # group key
+    '$(dep)'                                    # start date
+    '$(arr)'                                    # end date
+    'ddd, MMM d \'at\' HH:mm|MMM d HH:mm'       # date parse formats
+        event_info
+'Flight $(flight)' '$(from) - $(to)' item_info
+    '$(flight)' 'Flight' field
+    '$(from)' 'From' field
+    '$(to)' 'To' field
+    '$(seat)' 'Seat' field
+    '$(courier)' 'Courier' field
+
+'Booking reference:' skip ws read_word 'ref_' assign
+{
+    'ref_' top 'ref' assign
+    |
+        'Flight:' skip ws read_word 'flight' assign
+        'From:' skip ws read_to_eol trim 'from' assign
+        'To:' skip ws read_to_eol trim 'to' assign
+        'Departs:' skip ws read_to_eol trim 'dep' assign
+        'Arrives:' skip ws read_to_eol trim 'arr' assign
+        [ 'Seat:' skip ws read_to_eol trim 'seat' assign ]
+    |
+}
+[ 'Tickets go by' skip ws read_word 'courier' assign ]
+";
+
+        const string FlightMail =
+            "Thank you for booking.\r\n" +
+            "Booking reference: QX7Z2\r\n\r\n" +
+            "Flight: OS501\r\nFrom:   Vienna (VIE)  \r\nTo: London (LHR)\r\nDeparts: Mon, Mar 4 at 07:10\r\nArrives: Mon, Mar 4 at 08:55\r\nSeat: 12A\r\n\r\n" +
+            "Flight: BA117\r\nFrom: London (LHR)\r\nTo: New York (JFK)\r\nDeparts: Mar 5 11:30\r\nArrives: Mar 5 14:20\r\nSeat: 40C\r\n\r\n" +
+            "Flight: AA44\r\nFrom: New York (JFK)\r\nTo: Vienna (VIE)\r\nDeparts: Mar 9 18:00\r\nArrives: Mar 10 08:15\r\n\r\n" +
+            "Tickets go by Courier-mail tomorrow.\r\n";
+
+        [Fact]
+        public void BodyParseRuleTurnsMessageIntoTopicEventsSavedUnderTheirTopic()
+        {
+            Category travel = new Category("Trips", "Travel bookings");
+            RichTopic airline = new RichTopic("Sky Air", "Flights booked with Sky Air");
+            TopicEventDescriptor flight = new TopicEventDescriptor("SkyAir/Flight", "Flight");
+            TopicEventItemDescriptor reservation = new TopicEventItemDescriptor("SkyAir/Flight/Reservation", "Flight reservation");
+            foreach (string field in new string[] { "Flight", "From", "To", "Seat", "Courier" })
+                reservation.FieldDescriptors.Add(new TopicEventItemFieldDescriptor(field));
+            Rule rule = InboundRule("SkyAir/Flight/Reservation", new MessageFromCondition("bookings@skyair.test"),
+                new MessageActionGenerateTopicEvents("parseResults", reservation.DataId));
+            rule.Add(new MessageBodyParseCondition("parseResults", FlightScript));
+            reservation.Rules.Add(rule);
+            flight.ItemDescriptors.Add(reservation);
+            airline.EventDescriptors.Add(flight);
+            travel.Topics.Add(airline);
+
+            List<ITopicEvent> announced = new List<ITopicEvent>();
+            TopicEventReceivedEventHandler handler = delegate(object sender, ITopicEvent e) { announced.Add(e); };
+            IContentDemultiplexer demultiplexer = context_.GetPlugin<IContentDemultiplexer>();
+            demultiplexer.TopicEventReceived += handler;
+            Message mail = Received("bookings@skyair.test", "Your Sky Air booking", FlightMail);
+            try
+            {
+                Receive(travel);
+                Receive(mail);
+            }
+            finally
+            {
+                demultiplexer.TopicEventReceived -= handler;
+                Forget(rule);
+            }
+
+            Assert.Equal(3, announced.Count);
+            Assert.True((mail.MessageFlags & MessageFlags.Categorized) != 0);
+            foreach (ITopicEvent e in announced)
+            {
+                Assert.Same(airline, e.Descriptor.Topic);
+                Assert.Equal("QX7Z2", e.GroupKey);
+            }
+            Assert.Equal("Flight OS501: Vienna (VIE) - London (LHR)", announced[0].Name);
+            Assert.Equal(new DateTime(DateTime.Now.Year - 1, 3, 4, 7, 10, 0).Month, announced[0].Period.Start.Month);
+
+            db_.Reopen();
+
+            // loaded as the program's start loads them: channels, topics and rules, then their metadata
+            IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();
+            ICategoryCollection categories = content.LoadCategories(new DataFilter());
+            content.RefreshAllCategories(categories);
+            ContentMetadataUpdateProcessor metadata = new ContentMetadataUpdateProcessor();
+            metadata.Initialize(db_.Context);
+            foreach (IRule r in content.LoadRules(new DataFilter()))
+                metadata.Process(r, new ContentProcessorContext(db_.Context));
+            metadata.Process(categories, new ContentProcessorContext(db_.Context));
+            IRichTopic loaded = null;
+            foreach (ICategory c in categories)
+                foreach (ITopic t in c.Topics)
+                    if (t.DataId == airline.DataId)
+                        loaded = t as IRichTopic;
+            Assert.NotNull(loaded);
+            content.RefreshTopic(loaded, new DataFilter());
+            List<string> names = new List<string>();
+            foreach (ITopicEvent e in loaded.Events)
+                names.Add(e.Name);
+            names.Sort();
+            Assert.Equal(new string[] { "Flight AA44: New York (JFK) - Vienna (VIE)", "Flight BA117: London (LHR) - New York (JFK)", "Flight OS501: Vienna (VIE) - London (LHR)" }, names);
+        }
+    }
+}
