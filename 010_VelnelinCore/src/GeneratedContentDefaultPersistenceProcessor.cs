@@ -55,6 +55,15 @@ namespace Velnelin.Core
             }
             else if (type == VelnelinContentTypes.TopicEvent.Type)
             {
+                // A generated event joins its topic (its stored events loaded first), so the channel
+                // view finds the topic through TransientParent.
+                ITopicEvent topicEvent = (ITopicEvent)content;
+                IRichTopic topic = topicEvent.Descriptor != null ? topicEvent.Descriptor.Topic as IRichTopic : null;
+                if (topic != null && topicEvent.TransientParent == null)
+                {
+                    provider.RefreshTopic(topic, new DataFilter());
+                    topic.Events.Add(topicEvent);
+                }
                 TopicEventCollection events = new TopicEventCollection(new ContentCollection());
                 events.Add((ITopicEvent)content);
                 provider.Save(events);

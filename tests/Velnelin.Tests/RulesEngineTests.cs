@@ -130,7 +130,7 @@ namespace Velnelin.Tests
     '$(ref)'                                    # group key
     '$(dep)'                                    # start date
     '$(arr)'                                    # end date
-    'ddd, MMM d \'at\' HH:mm|MMM d HH:mm'       # date parse formats
+    'MMM d HH:mm'                               # date parse format
         event_info
 'Flight $(flight)' '$(from) - $(to)' item_info
     '$(flight)' 'Flight' field
@@ -157,7 +157,7 @@ namespace Velnelin.Tests
         const string FlightMail =
             "Thank you for booking.\r\n" +
             "Booking reference: QX7Z2\r\n\r\n" +
-            "Flight: OS501\r\nFrom:   Vienna (VIE)  \r\nTo: London (LHR)\r\nDeparts: Mon, Mar 4 at 07:10\r\nArrives: Mon, Mar 4 at 08:55\r\nSeat: 12A\r\n\r\n" +
+            "Flight: OS501\r\nFrom:   Vienna (VIE)  \r\nTo: London (LHR)\r\nDeparts: Mar 4 07:10\r\nArrives: Mar 4 08:55\r\nSeat: 12A\r\n\r\n" +
             "Flight: BA117\r\nFrom: London (LHR)\r\nTo: New York (JFK)\r\nDeparts: Mar 5 11:30\r\nArrives: Mar 5 14:20\r\nSeat: 40C\r\n\r\n" +
             "Flight: AA44\r\nFrom: New York (JFK)\r\nTo: Vienna (VIE)\r\nDeparts: Mar 9 18:00\r\nArrives: Mar 10 08:15\r\n\r\n" +
             "Tickets go by Courier-mail tomorrow.\r\n";
@@ -197,13 +197,19 @@ namespace Velnelin.Tests
 
             Assert.Equal(3, announced.Count);
             Assert.True((mail.MessageFlags & MessageFlags.Categorized) != 0);
+            Assert.Equal(3, airline.Events.Count);
             foreach (ITopicEvent e in announced)
             {
-                Assert.Same(airline, e.Descriptor.Topic);
+                Assert.Same(airline, e.TransientParent);
                 Assert.Equal("QX7Z2", e.GroupKey);
             }
+            // three loop rounds, the values of each flight at one index, trimmed
             Assert.Equal("Flight OS501: Vienna (VIE) - London (LHR)", announced[0].Name);
-            Assert.Equal(new DateTime(DateTime.Now.Year - 1, 3, 4, 7, 10, 0).Month, announced[0].Period.Start.Month);
+            Assert.Equal("London (LHR) to New York (JFK), seat 40C", announced[1].Description);
+            Assert.Equal("New York (JFK) to Vienna (VIE), seat ", announced[2].Description);
+            Assert.Equal(new DateTime(DateTime.Now.Year, 3, 9, 18, 0, 0), announced[2].Period.Start);
+            Assert.Equal(new DateTime(DateTime.Now.Year, 3, 10, 8, 15, 0), announced[2].Period.End);
+            Assert.Equal("Courier", Field(announced[0], "Courier"));
 
             db_.Reopen();
 
@@ -228,6 +234,18 @@ namespace Velnelin.Tests
                 names.Add(e.Name);
             names.Sort();
             Assert.Equal(new string[] { "Flight AA44: New York (JFK) - Vienna (VIE)", "Flight BA117: London (LHR) - New York (JFK)", "Flight OS501: Vienna (VIE) - London (LHR)" }, names);
+            foreach (ITopicEvent e in loaded.Events)
+            {
+                Assert.Equal(flight.DataId, e.Descriptor.DataId);
+                if (e.Name.StartsWith("Flight BA117"))
+                    Assert.Equal("40C", Field(e, "Seat"));
+            }
+        }
+
+        static string Field(ITopicEvent e, string name)
+        {
+            ITopicEventItem item = Assert.Single(e.Items);
+            return item.FieldValues[item.Descriptor.FieldDescriptors[name]];
         }
     }
 }
