@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
+using Velnelin.Core.Topics;
 using Xunit;
 
 namespace Velnelin.Tests
@@ -213,22 +214,7 @@ namespace Velnelin.Tests
 
             db_.Reopen();
 
-            // loaded as the program's start loads them: channels, topics and rules, then their metadata
-            IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();
-            ICategoryCollection categories = content.LoadCategories(new DataFilter());
-            content.RefreshAllCategories(categories);
-            ContentMetadataUpdateProcessor metadata = new ContentMetadataUpdateProcessor();
-            metadata.Initialize(db_.Context);
-            foreach (IRule r in content.LoadRules(new DataFilter()))
-                metadata.Process(r, new ContentProcessorContext(db_.Context));
-            metadata.Process(categories, new ContentProcessorContext(db_.Context));
-            IRichTopic loaded = null;
-            foreach (ICategory c in categories)
-                foreach (ITopic t in c.Topics)
-                    if (t.DataId == airline.DataId)
-                        loaded = t as IRichTopic;
-            Assert.NotNull(loaded);
-            content.RefreshTopic(loaded, new DataFilter());
+            IRichTopic loaded = LoadTopic(airline.DataId);
             List<string> names = new List<string>();
             foreach (ITopicEvent e in loaded.Events)
                 names.Add(e.Name);
@@ -240,6 +226,77 @@ namespace Velnelin.Tests
                 if (e.Name.StartsWith("Flight BA117"))
                     Assert.Equal("40C", Field(e, "Seat"));
             }
+        }
+
+        /// <summary>
+        /// A topic with its events, loaded as the program's start loads channels, topics and rules
+        /// and then their metadata.
+        /// </summary>
+        IRichTopic LoadTopic(Guid id)
+        {
+            IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();
+            ICategoryCollection categories = content.LoadCategories(new DataFilter());
+            content.RefreshAllCategories(categories);
+            ContentMetadataUpdateProcessor metadata = new ContentMetadataUpdateProcessor();
+            metadata.Initialize(db_.Context);
+            foreach (IRule r in content.LoadRules(new DataFilter()))
+                metadata.Process(r, new ContentProcessorContext(db_.Context));
+            metadata.Process(categories, new ContentProcessorContext(db_.Context));
+            IRichTopic loaded = null;
+            foreach (ICategory c in categories)
+                foreach (ITopic t in c.Topics)
+                    if (t.DataId == id)
+                        loaded = t as IRichTopic;
+            Assert.NotNull(loaded);
+            content.RefreshTopic(loaded, new DataFilter());
+            return loaded;
+        }
+
+        /// <summary>
+        /// The rule the main window makes when a message is dropped on a channel: later mail from
+        /// the sender becomes an e-mail event of the chosen topic.
+        /// </summary>
+        [Fact]
+        public void SenderRuleFilesMailIntoAChannelTopic()
+        {
+            Category suppliers = new Category("Suppliers", "");
+            RichTopic shop = new RichTopic("Corner shop", "");
+            suppliers.Topics.Add(shop);
+            Receive(suppliers);
+            TopicEventMessageDescriptor messageDescriptor = new TopicEventMessageDescriptor();
+            messageDescriptor.SetMissingImages();
+            TopicEventDescriptor mails = new TopicEventDescriptor("Corner shop/EventDescriptor", "", TopicEventDescriptorType.PointInTime);
+            mails.MessageDescriptor = messageDescriptor;
+            TopicEventItemDescriptor mail = new TopicEventItemDescriptor("Corner shop/EventItemDescriptor");
+            foreach (string field in new string[] { "Subject", "From", "To", "Sent", "Received", "Excerpt" })
+                mail.FieldDescriptors.Add(new TopicEventItemFieldDescriptor(field));
+            Rule rule = InboundRule("Corner shop/EventItemDescriptorFromRule", new MessageSenderCondition("till@corner.test"),
+                new MessageActionGenerateEmailTopicEvents(mail.DataId, messageDescriptor));
+            mail.Rules.Add(rule);
+            mails.ItemDescriptors.Add(mail);
+            shop.EventDescriptors.Add(mails);
+            Message message = Received("till@corner.test", "Your bread is ready", "\r\nTwo loaves.\r\n\r\nSee you soon.\r\nBye");
+            try
+            {
+                Receive(shop);
+                Receive(message);
+            }
+            finally
+            {
+                Forget(rule);
+            }
+
+            ITopicEvent filed = Assert.Single(shop.Events);
+            Assert.Equal("Your bread is ready", filed.Name);
+            Assert.Equal(message.DataId, filed.SourceMessageId);
+            Assert.True((message.MessageFlags & MessageFlags.Categorized) != 0);
+
+            db_.Reopen();
+
+            ITopicEvent loaded = Assert.Single(LoadTopic(shop.DataId).Events);
+            Assert.Equal("Your bread is ready", loaded.Name);
+            Assert.Equal("till@corner.test", Field(loaded, "From"));
+            Assert.Equal("Two loaves." + Environment.NewLine + "See you soon." + Environment.NewLine + "Bye", Field(loaded, "Excerpt"));
         }
 
         static string Field(ITopicEvent e, string name)
