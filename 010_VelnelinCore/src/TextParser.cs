@@ -364,8 +364,9 @@ namespace Velnelin.Core
             case TokenType.OptionalSequenceEnd:
               parseContext_.Logger.Trace("Exiting optional sequence");
               // A failure inside the sequence jumps here, so the remaining commands are skipped
-              // without ending the parse.
+              // without ending the parse; the sequence as a whole succeeds, so a loop it ends repeats.
               ifs.Pop(); // don't pop loop
+              lastIf = true;
               break;
 
             case TokenType.Comment:

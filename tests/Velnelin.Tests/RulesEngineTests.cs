@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
+using Velnelin.Core.TextParsing;
 using Velnelin.Core.Topics;
 using Xunit;
 
@@ -303,6 +304,31 @@ namespace Velnelin.Tests
         {
             ITopicEventItem item = Assert.Single(e.Items);
             return item.FieldValues[item.Descriptor.FieldDescriptors[name]];
+        }
+    }
+
+    /// <summary>
+    /// The body-parse language where the built-in scripts lean on it.
+    /// </summary>
+    public sealed class RulesEngineParserTests
+    {
+        [Fact]
+        public void LoopEndingInAnOptionalPartReadsEveryEventAndAppendKeepsEachEventsValue()
+        {
+            const string script = @"
+'hotel' '$(hotel)' '' '' '' '' 'MMM d' event_info
+{
+    'Hotel:' skip ws read_to_eol 'hotel' assign
+    { required_ws read_to_eol trim 'address' append }
+    [ 'Status:' skip ws read_to_eol 'status' assign ]
+}";
+            const string text = "Hotel: Grand Plaza\r\n  5 Park Ave\r\n  New York\r\nRoom: King\r\n\r\n" +
+                "Hotel: Airport Inn\r\n  9 Gate Rd\r\n  Queens\r\nRoom: Twin\r\n";
+
+            ITextParseResults results = new TextParser().Parse(text, script);
+
+            Assert.Equal(new string[] { "Grand Plaza", "Airport Inn" }, results.VariableValues["hotel"]);
+            Assert.Equal(new string[] { "5 Park Ave New York", "9 Gate Rd Queens" }, results.VariableValues["address"]);
         }
     }
 }
