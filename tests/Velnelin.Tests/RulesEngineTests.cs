@@ -68,9 +68,8 @@ namespace Velnelin.Tests
             IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
             Folder receipts = new Folder("Receipts", FolderKind.UserDefined);
             Folder archive = new Folder("Archive", FolderKind.UserDefined);
-            ITransactionalPersistenceProvider persistence = context_.GetPlugin<ITransactionalPersistenceProvider>();
-            persistence.Move(context_.CurrentUser, receipts, inbox);
-            persistence.Move(context_.CurrentUser, archive, inbox);
+            FolderManager.Instance.Provider.Move(receipts, inbox);
+            FolderManager.Instance.Provider.Move(archive, inbox);
             MessageActionCopyToFolder copy = new MessageActionCopyToFolder();
             copy.State = archive;
             Rule file = InboundRule("File receipts", new MessageSenderCondition("orders@shop.test"),
@@ -110,6 +109,15 @@ namespace Velnelin.Tests
             Assert.DoesNotContain("You are a WINNER", inInbox);
             Assert.Contains("Monthly news", Subjects(folders.FindFolder(FolderKind.DeletedItems)));
             Assert.DoesNotContain("You are a WINNER", Subjects(folders.FindFolder(FolderKind.DeletedItems)));
+            // the rules come back with their parts' settings
+            IRule fileBack = null;
+            foreach (IRule rule in db_.Context.GetPlugin<IContentDataProvider>().LoadRules(new DataFilter()))
+                if (rule.DataId == file.DataId)
+                    fileBack = rule;
+            Assert.NotNull(fileBack);
+            Assert.Contains("orders@shop.test", ((IRulePartWithWordList)fileBack.Conditions[0]).WordList);
+            Assert.Equal(receipts.DataId, ((IFolder)((IStatefulRulePart)fileBack.Actions[0]).State).DataId);
+            Assert.Equal(archive.DataId, ((IFolder)((IStatefulRulePart)fileBack.Actions[1]).State).DataId);
         }
 
         List<IMessage> Messages(IFolder folder)
