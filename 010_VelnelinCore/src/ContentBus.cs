@@ -7,8 +7,8 @@ namespace Velnelin.Core
     /// Runs content through the content processor plugins, stage by stage. Inbound content is
     /// filtered (junk), persisted, run through the rules, then handed to the producers
     /// (demultiplexer, generated-content persistence, metadata); outbound content goes through the
-    /// rules and then the outbound filters. Content the processors generate goes through the same
-    /// stages afterwards.
+    /// rules and then the outbound filters. Content the processors generate goes through the inbound
+    /// stages afterwards, where it is stored and announced.
     /// </summary>
     public sealed class ContentBus : PluginBase, IContentBus
     {
@@ -108,7 +108,8 @@ namespace Velnelin.Core
                 }
             }
 
-            // what the processors generated goes through the same stages, with the same filters
+            // what the processors generated (an outbound rule's topic events too) goes through the
+            // inbound stages, which store and announce it, with the same filters
             if (inner == null || inner.GeneratedContents.Count == 0)
                 return;
             List<IContent> generated = new List<IContent>(inner.GeneratedContents);
@@ -118,7 +119,7 @@ namespace Velnelin.Core
                 ContentProcessorContext child = new ContentProcessorContext(Context);
                 foreach (IContentProcessorFilter filter in context.Filters)
                     child.Filters.Add(filter);
-                Process(item, new RuleDrivenContentProcessorContext(child), stages);
+                Process(item, new RuleDrivenContentProcessorContext(child), InboundStages);
                 foreach (Exception e in child.Exceptions)
                     context.Exceptions.Add(e);
             }

@@ -262,11 +262,11 @@ namespace Velnelin.Tests
         }
 
         /// <summary>
-        /// The rule the main window makes when a message is dropped on a channel: later mail from
-        /// the sender becomes an e-mail event of the chosen topic.
+        /// The rules the main window makes when a message is dropped on a channel: later mail from
+        /// the sender, and mail sent to them, becomes an e-mail event of the chosen topic.
         /// </summary>
         [Fact]
-        public void SenderRuleFilesMailIntoAChannelTopic()
+        public void SenderAndRecipientRulesFileMailIntoAChannelTopic()
         {
             Category suppliers = new Category("Suppliers", "");
             RichTopic shop = new RichTopic("Corner shop", "");
@@ -281,28 +281,53 @@ namespace Velnelin.Tests
                 mail.FieldDescriptors.Add(new TopicEventItemFieldDescriptor(field));
             Rule rule = InboundRule("Corner shop/EventItemDescriptorFromRule", new MessageSenderCondition("till@corner.test"),
                 new MessageActionGenerateEmailTopicEvents(mail.DataId, messageDescriptor));
+            Rule sent = new Rule("Corner shop/EventItemDescriptorToRule", "");
+            sent.Direction = ContentDirection.Outbound;
+            sent.SupportedContentType = VelnelinContentTypes.Message;
+            sent.Add(new MessageToCondition("till@corner.test"));
+            sent.Add(new MessageFlagsExCondition((MessageFlags)0, (MessageFlags)0x300));
+            sent.Add(new MessageActionGenerateEmailTopicEvents(mail.DataId, messageDescriptor));
             mail.Rules.Add(rule);
+            mail.Rules.Add(sent);
             mails.ItemDescriptors.Add(mail);
             shop.EventDescriptors.Add(mails);
             Message message = Received("till@corner.test", "Your bread is ready", "\r\nTwo loaves.\r\n\r\nSee you soon.\r\nBye");
+            Message order = new Message();
+            order.Subject = "Two more please";
+            order.From = new MessageRecipient("me@home.test", "");
+            order.To.Add(new MessageRecipient("till@corner.test", ""));
+            order.DateSent = new DateTime(2024, 3, 5, 9, 0, 0);
+            order.MessageFlags = MessageFlags.ReadyToSend;
+            order.Contents.Add(MessageContent.CreatePlainText("Thanks."));
             try
             {
                 Receive(shop);
                 Receive(message);
+                // as Send/Receive hands each outbox message to the bus before sending it
+                FolderManager.Instance.Provider.Move(null, FolderManager.Instance.GetFolder(FolderKind.Outbox), order);
+                IContentProcessorContext sending = bus_.CreateContext(ContentDirection.Outbound);
+                bus_.ProcessOutboundContent(order, sending);
+                Assert.Empty(sending.Exceptions);
             }
             finally
             {
-                Forget(rule);
+                Forget(rule, sent);
             }
 
-            ITopicEvent filed = Assert.Single(shop.Events);
+            Assert.Equal(2, shop.Events.Count);
+            ITopicEvent filed = shop.Events[0];
             Assert.Equal("Your bread is ready", filed.Name);
             Assert.Equal(message.DataId, filed.SourceMessageId);
             Assert.True((message.MessageFlags & MessageFlags.Categorized) != 0);
 
             db_.Reopen();
 
-            ITopicEvent loaded = Assert.Single(LoadTopic(shop.DataId).Events);
+            IRichTopic back = LoadTopic(shop.DataId);
+            Assert.Equal(2, back.Events.Count);
+            ITopicEvent loaded = back.Events[0].Name == "Your bread is ready" ? back.Events[0] : back.Events[1];
+            ITopicEvent ordered = back.Events[0].Name == "Your bread is ready" ? back.Events[1] : back.Events[0];
+            Assert.Equal("Two more please", ordered.Name);
+            Assert.Equal(MessageState.Sent, ordered.MessageState);
             Assert.Equal("Your bread is ready", loaded.Name);
             Assert.Equal("till@corner.test", Field(loaded, "From"));
             Assert.Equal("Two loaves." + Environment.NewLine + "See you soon." + Environment.NewLine + "Bye", Field(loaded, "Excerpt"));
