@@ -235,6 +235,8 @@ namespace Velnelin.Core
 
         // keep track of last if-command value
         Stack<int> loops = new Stack<int>(); // pushes program counter
+        // Where each open loop's current round began in the text; a round that read nothing ends it.
+        Stack<IScannerPosition> rounds = new Stack<IScannerPosition>();
         // Each loop or optional-sequence context stores the index of its matching closer, used as
         // the jump target when a command fails.
         Stack<Tupple<TokenType, int>> ifs = new Stack<Tupple<TokenType, int>>(); // pushes ifdone
@@ -307,16 +309,20 @@ namespace Velnelin.Core
 
                 // handle last if true/false semantics for the loop
                 loops.Push(pc);
+                rounds.Push(parseContext_.Scanner.Position);
                 ifs.Push(new Tupple<TokenType, int>(token.Type, ifdone));
               }
               break;
 
             case TokenType.LoopEnd:
               {
-                // The loop repeats while the last command succeeded; every re-entry goes back to the
-                // token after the loop's start, whose index stays on the loops stack.
-                if (lastIf == true)
+                // The loop repeats while the last command succeeded and the round read text; every
+                // re-entry goes back to the token after the loop's start, whose index stays on the
+                // loops stack.
+                IScannerPosition round = rounds.Pop(), now = parseContext_.Scanner.Position;
+                if (lastIf == true && (now.Line != round.Line || now.Column != round.Column))
                 {
+                  rounds.Push(now);
                   // we're at end of loop with lastIf set true
                   // check stack and re-loop
                   // we're at the end of the loop

@@ -363,5 +363,14 @@ namespace Velnelin.Tests
             Assert.Equal(new string[] { "Grand Plaza", "Airport Inn" }, results.VariableValues["hotel"]);
             Assert.Equal(new string[] { "5 Park Ave New York", "9 Gate Rd Queens" }, results.VariableValues["address"]);
         }
+
+        [Fact]
+        public void LoopEndsWhenARoundReadsNothing()
+        {
+            ITextParseResults results = new TextParser().Parse("Seat: 12A\nSeat: 40C\nBye",
+                "{ [ 'Seat:' skip ws read_word 'seat' assign ] }");
+
+            Assert.Equal(new string[] { "12A", "40C" }, results.VariableValues["seat"]);
+        }
     }
 }
