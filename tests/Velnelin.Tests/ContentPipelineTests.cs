@@ -18,9 +18,11 @@ namespace Velnelin.Tests
     public sealed class ContentPipelineTests
     {
         static IConfigurationManager configuration_;
+        readonly PersistenceFixture db_;
 
         public ContentPipelineTests(PersistenceFixture db)
         {
+            db_ = db;
             if (configuration_ != null)
                 return;
             BugTracker.Hook();
@@ -126,6 +128,24 @@ namespace Velnelin.Tests
                 blocked.Remove("spammer@example.net");
                 classification.BlockedList = blocked;
             }
+        }
+
+        [Fact]
+        public void TaughtJunkWordsAreKeptAcrossAStart()
+        {
+            ClassificationManager teacher = new ClassificationManager();
+            for (int i = 0; i < 5; i++)
+            {
+                teacher.TeachSpam("cheap casino winner pills offer " + i);
+                teacher.TeachNonSpam("project meeting agenda report minutes " + i);
+            }
+            teacher.FlushWordProbabilities();
+
+            db_.Reopen();
+
+            ClassificationManager restarted = new ClassificationManager();
+            Assert.True(restarted.IsSpam("winner of the casino offer"));
+            Assert.False(restarted.IsSpam("minutes of the project meeting"));
         }
     }
 }
