@@ -15,6 +15,8 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
+using ApplicationIdentity = Velnelin.Core.ApplicationIdentity;
+
 
 namespace Velnelin.Application
 {
