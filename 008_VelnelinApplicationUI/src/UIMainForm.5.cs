@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
-using System.Data;
 using System.Reflection.Emit;
 using System.Windows.Forms;
 using log4net;
@@ -20,17 +19,12 @@ using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraTab;
 using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI.Controls;
-using Velnelin.Application.UI.Preferences;
-using Velnelin.Comm;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
 using Velnelin.Core.Rules;
 using Velnelin.Core.Topics;
-using Velnelin.Core.Events;
-using Velnelin.Rules;
 
-using VelnelinConfig = Velnelin.Application.Configuration;
 
 namespace Velnelin.Application.UI
 {
@@ -43,7 +37,7 @@ namespace Velnelin.Application.UI
 
             switch (e.FunctionClicked)
             {
-            case FunctionClicked.New:
+            case FunctionClicked.Mail:
             {
                 IContact contact = topic.LinkedContact;
                 if (contact != null)
@@ -103,7 +97,7 @@ namespace Velnelin.Application.UI
                 {
                     using (ContactPartRequestHandler handler = new ContactPartRequestHandler(null, this))
                     {
-                        handler.OnAddressRequest(null, new Core.Contacts.AddressRequestEventArgs(address, Core.Contacts.AddressRequestAction.Browse));
+                        handler.OnAddressRequest(null, new Core.Contacts.AddressRequestEventArgs(address, Core.Contacts.AddressRequestAction.GetMap));
                     }
                 }
                 else
@@ -370,16 +364,16 @@ namespace Velnelin.Application.UI
                 // Every helper adds the topics it creates or merges to gennedTopics.
                 switch (cass.Kind)
                 {
-                case ContactAssociationKind.TopicForOverwrite:
+                case ContactAssociationKind.CreateNewTopic:
                     CreateNewTopicFromContact(c, category, gennedTopics);
                     break;
-                case ContactAssociationKind.NewTopic:
+                case ContactAssociationKind.MergeOrCreateNewTopic:
                     MergeOrCreateNewTopicFromContact(c, category, gennedTopics);
                     break;
-                case ContactAssociationKind.Ommit:
+                case ContactAssociationKind.MergeOrDontAssociate:
                     MergeContactInTopicOrDontAssociate(c, category, gennedTopics);
                     break;
-                case ContactAssociationKind.TopicForMerge:
+                case ContactAssociationKind.MergeOrReplace:
                     MergeOrReplaceTopicFromContact(c, category, gennedTopics);
                     break;
                 }

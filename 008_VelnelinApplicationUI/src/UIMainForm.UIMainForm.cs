@@ -8,14 +8,9 @@ using System.Resources;
 using System.Threading;
 
 using Velnelin.Core;
-using Velnelin.Core.Categorization;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
-using Velnelin.Core.DataItems;
-using Velnelin.Core.Message;
 using Velnelin.Core.Search;
-using Velnelin.Core.Shell;
-using Velnelin.Core.Web;
 
 using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI.Controls;
@@ -116,8 +111,8 @@ namespace Velnelin.Application.UI {
             configManager_ = cfgManager;
             configManager_.PluginContext.Shell = this;
 
-            folderManager_ = FolderManager.Instance;
-            contactManager_ = ContactManager.Instance;
+            folderManager_ = Velnelin.Core.FolderManager.Instance;
+            contactManager_ = Velnelin.Core.ContactManager.Instance;
             searchManager_ = Velnelin.Core.Search.SearchManager.Instance;
             msgDataProvider_ = configManager_.PluginContext.
                 GetDataProviderFor<IMessageDataProvider>(typeof(IMessage));
