@@ -707,6 +707,19 @@ namespace DevExpress.XtraEditors
         {
             SizeMode = PictureBoxSizeMode.Zoom;
         }
+
+        public new Image Image
+        {
+            get { return base.Image; }
+            set
+            {
+                base.Image = value;
+                if (EditValueChanged != null)
+                    EditValueChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler EditValueChanged;
     }
 
     public class ProgressBarControl : ProgressBar
@@ -979,6 +992,7 @@ namespace DevExpress.XtraEditors
         readonly SplitGroupPanel panel1_ = new SplitGroupPanel();
         readonly SplitGroupPanel panel2_ = new SplitGroupPanel();
         int splitterPosition_ = -1;
+        bool applying_;
         SplitPanelVisibility panelVisibility_;
 
         public SplitContainerControl()
@@ -991,7 +1005,9 @@ namespace DevExpress.XtraEditors
             panel2_.Dock = DockStyle.Fill;
             split_.Panel1.Controls.Add(panel1_);
             split_.Panel2.Controls.Add(panel2_);
-            split_.SplitterMoved += delegate { splitterPosition_ = split_.SplitterDistance; };
+            // Only a move by the user changes the wanted position; a position clamped while the
+            // control is still small is not one.
+            split_.SplitterMoved += delegate { if (!applying_) splitterPosition_ = split_.SplitterDistance; };
             Controls.Add(split_);
         }
 
@@ -1041,6 +1057,7 @@ namespace DevExpress.XtraEditors
             int pos = Math.Max(0, Math.Min(splitterPosition_, max));
             try
             {
+                applying_ = true;
                 if (split_.SplitterDistance != pos)
                     split_.SplitterDistance = pos;
             }
@@ -1049,6 +1066,10 @@ namespace DevExpress.XtraEditors
             }
             catch (ArgumentException)
             {
+            }
+            finally
+            {
+                applying_ = false;
             }
         }
     }
