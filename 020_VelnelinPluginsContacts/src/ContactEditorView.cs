@@ -74,8 +74,8 @@ namespace Velnelin.Plugins.Contacts {
             Controls.Add(editor_);
             Controls.Add(buttons_);
             Name = "ContactEditorView";
-            Size = new Size(Math.Max(editor_.Width, 560), editor_.Height + buttons_.Height);
-            MinimumSize = Size;
+            Size = new Size(Math.Max(editor_.Width, 600), Math.Max(editor_.Height, 480) + buttons_.Height);
+            MinimumSize = new Size(editor_.Width, editor_.Height + buttons_.Height);
             buttons_.ResumeLayout(false);
             ResumeLayout(false);
         }

@@ -60,15 +60,14 @@ namespace Velnelin.Plugins.Contacts {
         /// <summary>
         /// Opens the editor on a new contact and saves it when the dialog is closed with OK.
         /// </summary>
-        public IContact NewContact() {
+        public void NewContact() {
             Contact contact = new Contact();
             if(!EditInDialog(contact, "New contact")) {
-                return null;
+                return;
             }
             ContactManager.Instance.Provider.Save(contact);
             list_.SelectedItems.Clear();
             list_.Add(contact).Selected = true;
-            return contact;
         }
 
         /// <summary>

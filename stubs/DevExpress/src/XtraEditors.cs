@@ -427,6 +427,23 @@ namespace DevExpress.XtraEditors
         public event QueryResultValueEventHandler QueryResultValue;
         public event QueryDisplayTextEventHandler QueryDisplayText;
 
+        /// <summary>
+        /// Drawing the editor again asks the QueryDisplayText handlers for its text, as the
+        /// editor does whenever it paints; an empty text leaves the null text showing.
+        /// </summary>
+        public override void Refresh()
+        {
+            if (popupForm_ == null && QueryDisplayText != null)
+            {
+                QueryDisplayTextEventArgs dt = new QueryDisplayTextEventArgs(EditValue, Properties.GetDisplayText(EditValue));
+                QueryDisplayText(this, dt);
+                string text = dt.DisplayText ?? string.Empty;
+                if (text.Length > 0 || !showingNullText_)
+                    SetDisplayText(text);
+            }
+            base.Refresh();
+        }
+
         internal override void OnEditorButtonClick(EditorButton button)
         {
             ShowPopup();
