@@ -518,6 +518,11 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				shownEmail = TransportServers.Field(f, "txtEmail").Text;
 				shownServer = TransportServers.Field(f, "txtPOP3Server").Text;
 				TransportServers.Field(f, "txtAccountName").Text = "Work mail";
+				// SMTP needs its own login
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAuthentication")).Checked = true;
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAccount")).Checked = true;
+				TransportServers.Field(f, "txtSMTPUser").Text = "smtp-user";
+				TransportServers.Field(f, "txtSMTPPass").Text = "smtp-pass";
 				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
 			});
 			IPOP3TransportAccount edited = (IPOP3TransportAccount)provider.Configure(created, controller, AccountConfigMode.Config);
@@ -526,6 +531,21 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			Assert.Equal("pop.example.org", shownServer);
 			Assert.Equal("Work mail", edited.Name);
 			Assert.Equal("Account #1", created.Name);
+			IPlainAuthentication smtpLogin = Assert.IsAssignableFrom<IPlainAuthentication>(edited.OutgoingServer.AuthenticationInfo);
+			Assert.Equal("smtp-user", smtpLogin.User);
+			Assert.Equal("smtp-pass", smtpLogin.Pass);
+
+			// switched to reusing the POP3 login, the other radio choice goes off
+			bool accountStillChecked = true;
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPUsePOP")).Checked = true;
+				accountStillChecked = ((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAccount")).Checked;
+				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
+			});
+			edited = (IPOP3TransportAccount)provider.Configure(edited, controller, AccountConfigMode.Config);
+			Assert.False(accountStillChecked);
+			Assert.IsAssignableFrom<IReuseOtherAuthentication>(edited.OutgoingServer.AuthenticationInfo);
 		}
 
 		[Fact]
@@ -568,6 +588,160 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			FieldInfo field = typeof(ConfigurationManager).GetField("appId_", BindingFlags.NonPublic | BindingFlags.Instance);
 			if (field.GetValue(manager) == null)
 				field.SetValue(manager, new Velnelin.Core.ApplicationIdentity(Guid.NewGuid(), 1));
+		}
+	}
+
+	/// <summary>
+	/// Accounts made through the account manager are saved in the settings store and come back
+	/// on the next start, over the program's persistence plugins.
+	/// </summary>
+	[Collection("Persistence")]
+	public class TransportAccountStoreTests
+	{
+		readonly PersistenceFixture fixture_;
+
+		public TransportAccountStoreTests(PersistenceFixture fixture)
+		{
+			fixture_ = fixture;
+		}
+
+		AccountManager Start()
+		{
+			TransportServers.HookLogging();
+			ConfigurationManager.Plugins = new PluginInfo[] {
+				new PluginInfo("Data Access Provider", typeof(Velnelin.Providers.Persistence.Storage.SQLCompact.SqlCompactPersistenceStorageProvider)),
+				new PluginInfo("Persistence Provider", typeof(Velnelin.Providers.Persistence.SQLCompact.SqlCompactPersistenceProvider)),
+				new PluginInfo("User Data Provider", typeof(Velnelin.Providers.DataProviders.UserDataProvider)),
+				new PluginInfo("Settings Data Provider", typeof(Velnelin.Providers.DataProviders.UserDefinedDataProvider)),
+				new PluginInfo("E-mail Transport Provider", typeof(MailTransportProvider)),
+				new PluginInfo("RSS Transport Provider", typeof(RSSTransportProvider)) };
+			ConfigurationManager config = new ConfigurationManager();
+			config.PluginContext.CurrentUser = fixture_.Context.CurrentUser;
+			AccountManager accounts = new AccountManager();
+			accounts.Initialize(config);
+			return accounts;
+		}
+
+		[Fact]
+		public void AccountsAreSavedAndComeBackOnTheNextStart()
+		{
+			Guid pop3Id, gmailId, rssId;
+			try
+			{
+				AccountManager accounts = Start();
+				foreach (ITransportAccount old in new List<ITransportAccount>(accounts.Accounts))
+					accounts.DeleteAccount(old);
+
+				IPOP3TransportAccount pop3 = (IPOP3TransportAccount)accounts.CreateAccount(TransportAccountId.POP3);
+				pop3.Name = "Home";
+				pop3.EmailAddress = "me@example.org";
+				pop3.IncomingServer.Address = "pop.example.org";
+				pop3.IncomingServer.AuthenticationInfo.User = "me";
+				pop3.IncomingServer.AuthenticationInfo.SavePassword = true;
+				pop3.IncomingServer.AuthenticationInfo.Pass = "pw";
+				pop3.OutgoingServer.AuthenticationInfo = new PopBeforeSmtpAuthentication();
+				pop3.DeleteMessages = true;
+				pop3Id = pop3.Id;
+
+				ITransportAccountDescription gmailDescription = null;
+				foreach (ITransportAccountDescription d in accounts.AccountDescriptions)
+				{
+					if (d.Description.Contains("Gmail"))
+						gmailDescription = d.Identity;
+				}
+				ITransportAccount gmail = accounts.CreateAccount(gmailDescription);
+				gmail.Name = "Gmail";
+				gmailId = gmail.Id;
+
+				IRSSTransportAccount rss = (IRSSTransportAccount)accounts.CreateAccount(TransportAccountId.RSS);
+				rss.Name = "News";
+				rss.Server = "http://news.example.org/rss.xml";
+				rss.Active = false;
+				rssId = rss.Id;
+
+				accounts.DefaultAccount = gmail;
+				accounts.SaveAccounts();
+
+				// the next start
+				DbPersistenceTransaction.StaticDispose();
+				AccountManager again = Start();
+
+				Assert.Equal(3, again.Count);
+				IPOP3TransportAccount pop3Back = (IPOP3TransportAccount)again.FindById(pop3Id);
+				Assert.Equal("Home", pop3Back.Name);
+				Assert.Equal("me@example.org", pop3Back.EmailAddress);
+				Assert.Equal("pop.example.org", pop3Back.IncomingServer.Address);
+				Assert.Equal("me", pop3Back.IncomingServer.AuthenticationInfo.User);
+				Assert.Equal("pw", pop3Back.IncomingServer.AuthenticationInfo.Pass);
+				Assert.IsAssignableFrom<IPBSAuthentication>(pop3Back.OutgoingServer.AuthenticationInfo);
+				Assert.True(pop3Back.DeleteMessages);
+				Assert.False(pop3Back is IPredefinedTransportAccount);
+
+				ITransportAccount gmailBack = again.FindById(gmailId);
+				Assert.Equal("Gmail", ((IPredefinedTransportAccount)gmailBack).ProviderName);
+				Assert.Equal("pop.gmail.com", ((IPOP3TransportAccount)gmailBack).IncomingServer.Address);
+				Assert.IsAssignableFrom<IReuseOtherAuthentication>(((IPOP3TransportAccount)gmailBack).OutgoingServer.AuthenticationInfo);
+				Assert.Same(gmailBack, again.DefaultAccount);
+
+				IRSSTransportAccount rssBack = (IRSSTransportAccount)again.FindRssAccount("http://news.example.org/rss.xml");
+				Assert.Equal(rssId, rssBack.Id);
+				Assert.Equal("News", rssBack.Name);
+				Assert.False(rssBack.Active);
+			}
+			finally
+			{
+				fixture_.Reopen();
+			}
+		}
+	}
+
+	/// <summary>
+	/// The mail transport offers the POP3 accounts of a Thunderbird profile for import (HOME points
+	/// at a made-up Thunderbird installation).
+	/// </summary>
+	[Collection("HOME")]
+	public class TransportAccountImportTests
+	{
+		[Fact]
+		public void ThunderbirdPop3AccountsAreOfferedAsMailAccounts()
+		{
+			using (ThunderbirdProfileFixture tb = new ThunderbirdProfileFixture())
+			{
+				TransportServers.HookLogging();
+				MailTransportProvider provider = new MailTransportProvider();
+				provider.Initialize(new PluginContext());
+
+				IAccountImportAction[] actions;
+				string old = Environment.GetEnvironmentVariable("HOME");
+				Environment.SetEnvironmentVariable("HOME", tb.Home);
+				try
+				{
+					actions = provider.ImportAccounts();
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("HOME", old);
+				}
+
+				IAccountImportAction thunderbird = Array.Find(actions, delegate(IAccountImportAction a) { return a.Name == "Import Thunderbird Accounts"; });
+				Assert.NotNull(thunderbird);
+				ITransportAccount[] accounts = thunderbird.Execute();
+				Assert.Equal(1, accounts.Length);
+
+				IPOP3TransportAccount account = (IPOP3TransportAccount)accounts[0];
+				Assert.Equal("jane@example.com", account.Name);
+				Assert.Equal("Jane Doe", account.HumanReadableUserName);
+				Assert.Equal("jane@example.com", account.EmailAddress);
+				Assert.True(account.Active);
+				Assert.Equal("pop.example.com", account.IncomingServer.Address);
+				Assert.Equal(995, account.IncomingServer.Port);
+				Assert.True(account.IncomingServer.UseSSL);
+				Assert.Equal("jane", account.IncomingServer.AuthenticationInfo.User);
+				Assert.Equal("smtp.example.com", account.OutgoingServer.Address);
+				Assert.Equal(587, account.OutgoingServer.Port);
+				// the SMTP login is the POP3 login, so the account reuses it
+				Assert.IsAssignableFrom<IReuseOtherAuthentication>(account.OutgoingServer.AuthenticationInfo);
+			}
 		}
 	}
 
