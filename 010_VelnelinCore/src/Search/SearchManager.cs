@@ -4,7 +4,7 @@
  * ids and made on first use from the template of the search provider for their target type, then
  * saved with the others. The quick search is the one saved under the quick search's fixed id, if
  * any. Access adds a search and saves it when it asks to be saved; Remove drops it and deletes the
- * saved copy.
+ * saved copy. Each held search is shown by a folder of its own under Search Filters.
  */
 using System;
 using System.Collections.Generic;
@@ -57,6 +57,10 @@ namespace Velnelin.Core.Search
 					{
 						ISearchCollection loaded = Provider.LoadSearches();
 						searches_ = (loaded != null) ? loaded : new SearchCollection();
+						foreach (ISearch search in Utility.Enumerate<ISearch>(searches_))
+						{
+							ShowInFolder(search);
+						}
 					}
 					return searches_;
 				}
@@ -77,6 +81,7 @@ namespace Velnelin.Core.Search
 				{
 					searches.Add(search);
 				}
+				ShowInFolder(search);
 				if (search.Save && ((search.Flags & DataItemFlags.New) != 0 || search.DirtyFlags != SearchDirtyFlags.None))
 				{
 					Provider.Save(search);
@@ -93,6 +98,11 @@ namespace Velnelin.Core.Search
 				if (held != null)
 				{
 					Searches.Remove(held);
+				}
+				IFolder folder = GetFolder(search);
+				if (folder != null)
+				{
+					SearchFolder.Items.Remove(folder);
 				}
 				if ((search.Flags & DataItemFlags.New) == 0)
 				{
@@ -140,6 +150,43 @@ namespace Velnelin.Core.Search
 			get { return FolderManager.Instance.GetFolder(FolderKind.SearchFolders); }
 		}
 
+
+		/// <summary>
+		/// The folder under Search Filters that shows the search, or null.
+		/// </summary>
+		private IFolder GetFolder(ISearch search)
+		{
+			IFolder parent = SearchFolder;
+			if (parent == null)
+				return null;
+			foreach (IDataItem item in parent.Items)
+			{
+				IFolder folder = item as IFolder;
+				if (folder != null && folder.DataId == search.Id)
+					return folder;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Makes the folder that shows the search under Search Filters when there is none, and
+		/// gives it the search's current name; the folder carries the search as its tag.
+		/// </summary>
+		private void ShowInFolder(ISearch search)
+		{
+			IFolder parent = SearchFolder;
+			if (parent == null)
+				return;
+			IFolder folder = GetFolder(search);
+			if (folder == null)
+			{
+				folder = new Folder(search.DisplayName, FolderKind.VirtualSearchFolder);
+				folder.DataId = search.Id;
+				parent.Items.Add(folder);
+			}
+			folder.Name = search.DisplayName;
+			folder.Tag = search;
+		}
 
 		private ISearch Find(Guid id)
 		{
