@@ -1,0 +1,195 @@
+using System;
+using Velnelin.Core;
+using Velnelin.Core.Configuration;
+using Velnelin.Core.Contacts;
+using Velnelin.Core.Search;
+using Velnelin.Providers.DataProviders;
+using Velnelin.Providers.Persistence.SQLCompact;
+using Velnelin.Providers.Persistence.Storage.SQLCompact;
+using Velnelin.Providers.Search;
+using Xunit;
+
+namespace Velnelin.Tests
+{
+    /// <summary>
+    /// The search providers EntryPoint registers, with the data providers and the persistence they
+    /// search through, over the database of the persistence fixture.
+    /// </summary>
+    [Collection("Persistence")]
+    public sealed class SearchTests
+    {
+        private readonly PersistenceFixture db_;
+        private IPluginContext context_;
+
+        public SearchTests(PersistenceFixture db)
+        {
+            db_ = db;
+            Open();
+        }
+
+        /// <summary>
+        /// The plugins as EntryPoint lists them (those that need no user interface), loaded as a
+        /// start of the program loads them.
+        /// </summary>
+        private void Open()
+        {
+            BugTracker.Hook();
+            ConfigurationManager.Plugins = new PluginInfo[] {
+                new PluginInfo("Content Handler Repository", typeof(ContentHandlerRepository)),
+                new PluginInfo("Metadata", typeof(ContentMetaDataRepository)),
+                new PluginInfo("Content Bus", typeof(ContentBus)),
+                new PluginInfo("Junk Filter", typeof(SpamFilterProcessor)),
+                new PluginInfo("Rules", typeof(RuleDrivenMessageProcessor)),
+                new PluginInfo("Derived Content Persistence", typeof(GeneratedContentDefaultPersistenceProcessor)),
+                new PluginInfo("Metadata Updater", typeof(ContentMetadataUpdateProcessor)),
+                new PluginInfo("E-mail Persistence", typeof(MessagePersistenceProcessor)),
+                new PluginInfo("Contact Persistence", typeof(ContactPersistenceProcessor)),
+                new PluginInfo("Content Demultiplexer", typeof(ContentDemultiplexerProcessor)),
+                new PluginInfo("Data Access Provider", typeof(SqlCompactPersistenceStorageProvider)),
+                new PluginInfo("Persistence Provider", typeof(SqlCompactPersistenceProvider)),
+                new PluginInfo("E-mail Data Provider", typeof(MessageDataProvider)),
+                new PluginInfo("Folder Data Provider", typeof(FolderDataProvider)),
+                new PluginInfo("User Settings Data Provider", typeof(UserDefinedDataProvider)),
+                new PluginInfo("User Data Provider", typeof(UserDataProvider)),
+                new PluginInfo("Contact Data Provider", typeof(ContactDataProvider)),
+                new PluginInfo("Content Data Provider", typeof(ContentDataProvider)),
+                new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)),
+                new PluginInfo("E-mail Search Provider", typeof(EmailSearchProvider)),
+                new PluginInfo("Contact Search Provider", typeof(ContactSearchProvider)),
+                new PluginInfo("Topic Event SearchProvider", typeof(TopicEventSearchProvider)) };
+            context_ = new ConfigurationManager().PluginContext;
+            context_.Shell = db_.Context.Shell;
+            context_.CurrentUser = db_.Context.CurrentUser;
+            // The folder and search managers work over the process-wide configuration.
+            IConfigurationManager global = ConfigurationManager.Instance;
+            if (global.PluginContext.Shell == null)
+                global.PluginContext.Shell = db_.Context.Shell;
+            if (global.CurrentUser == null)
+                global.CurrentUser = db_.Context.CurrentUser;
+        }
+
+        private ISearchTemplate Template(Type type)
+        {
+            foreach (ISearchProvider provider in context_.AllPlugins<ISearchProvider>())
+            {
+                ISearchTemplate template = provider.GetTemplate(type);
+                if (template != null)
+                    return template;
+            }
+            return null;
+        }
+
+        private Message SaveMessage(string subject, string body)
+        {
+            Message message = new Message();
+            message.Subject = subject;
+            message.From = new MessageRecipient("carol@example.org", "Carol");
+            message.To.Add(new MessageRecipient("dave@example.org", "Dave"));
+            message.DateSent = new DateTime(2024, 3, 4, 5, 6, 7);
+            message.Contents.Add(MessageContent.CreatePlainText(body));
+            IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
+            context_.GetPlugin<IFolderDataProvider>().Move(null, inbox, message);
+            return message;
+        }
+
+        /// <summary>
+        /// The search the quick search box makes: the typed text in the template's first condition.
+        /// </summary>
+        private static Velnelin.Core.Search.Search QuickSearch(ISearchTemplate template, string text)
+        {
+            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Messages containing " + text);
+            ISearchCondition condition = template.Conditions[0];
+            StringSearchConditionData data = new StringSearchConditionData(condition, new SearchOptions(MatchType.Contains, MatchOptions.None));
+            data.String = text;
+            search.Data[condition] = data;
+            return search;
+        }
+
+        private static Guid[] Ids(object found)
+        {
+            System.Collections.Generic.List<Guid> ids = new System.Collections.Generic.List<Guid>();
+            foreach (IDataItem item in (System.Collections.IEnumerable)found)
+                ids.Add(item.DataId);
+            return ids.ToArray();
+        }
+
+        [Fact]
+        public void WordFromOneOfThreeMessagesFindsThatMessageAlone()
+        {
+            SaveMessage("Garden plans", "The tulips go by the fence.");
+            Message wanted = SaveMessage("Trip", "We leave for Quillingham on Monday.");
+            SaveMessage("Invoice", "Please pay by Friday.");
+
+            ISearchTemplate template = Template(typeof(IMessage));
+            ISearchResult result = template.Provider.Execute(QuickSearch(template, "Quillingham"));
+
+            Assert.IsAssignableFrom<IMessageCollection>(result.FoundItems);
+            Assert.Equal(new Guid[] { wanted.DataId }, Ids(result.FoundItems));
+        }
+
+        [Fact]
+        public void ContactIsFoundByName()
+        {
+            ITransactionalPersistenceProvider persistence = context_.GetPlugin<ITransactionalPersistenceProvider>();
+            Contact ada = new Contact();
+            ada.PersonalInfo.FirstName = "Ada";
+            ada.PersonalInfo.LastName = "Lovelace";
+            persistence.Save(context_.CurrentUser, ada);
+            Contact charles = new Contact();
+            charles.PersonalInfo.FirstName = "Charles";
+            charles.PersonalInfo.LastName = "Babbage";
+            persistence.Save(context_.CurrentUser, charles);
+
+            ISearchTemplate template = Template(typeof(IContact));
+            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Lovelace");
+            ISearchCondition name = template.Conditions.GetBySearchField(ContactSearchFields.Name);
+            StringSearchConditionData data = new StringSearchConditionData(name, new SearchOptions(MatchType.Contains));
+            data.String = "lovelace";
+            search.Data[name] = data;
+            ISearchResult result = template.Provider.Execute(search);
+
+            Assert.Equal(new Guid[] { ada.DataId }, Ids(result.FoundItems));
+        }
+
+        [Fact]
+        public void SavedSearchAppearsUnderSearchFiltersAndRunsAgainAfterReopen()
+        {
+            Message wanted = SaveMessage("Choir", "Rehearsal of the Marrowbone anthem.");
+            SaveMessage("Choir too", "Rehearsal moved.");
+            ISearchTemplate template = Template(typeof(IMessage));
+            Velnelin.Core.Search.Search search = QuickSearch(template, "Marrowbone");
+            search.Save = true;
+
+            // What the main window does on a search: keep it, then run it.
+            new SearchManager().Access(search);
+            IFolder shown = null;
+            foreach (IDataItem item in FolderManager.Instance.GetFolder(FolderKind.SearchFolders).Items)
+            {
+                IFolder folder = item as IFolder;
+                if (folder != null && folder.DataId == search.Id)
+                    shown = folder;
+            }
+            Assert.NotNull(shown);
+            Assert.Equal(FolderKind.VirtualSearchFolder, shown.Kind);
+            Assert.Equal("Messages containing Marrowbone", shown.Name);
+            ISearch picked = (ISearch)shown.Tag;
+            ISearchResult result = picked.Template.Provider.Execute(picked);
+            Assert.Same(shown, result.SearchFolder);
+            Assert.Equal(new Guid[] { wanted.DataId }, Ids(result.FoundItems));
+
+            db_.Reopen();
+            Open();
+
+            ISearch loaded = null;
+            foreach (ISearch saved in Utility.Enumerate<ISearch>(context_.GetPlugin<IContentDataProvider>().LoadSearches()))
+            {
+                if (saved.Id == search.Id)
+                    loaded = saved;
+            }
+            Assert.NotNull(loaded);
+            Assert.Equal("Messages containing Marrowbone", loaded.DisplayName);
+            result = loaded.Template.Provider.Execute(loaded);
+            Assert.Equal(new Guid[] { wanted.DataId }, Ids(result.FoundItems));
+        }
+    }
+}
