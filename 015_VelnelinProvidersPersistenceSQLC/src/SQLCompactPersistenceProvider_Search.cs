@@ -176,7 +176,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
 
             // unread
             if(isUnreadBit != null) {
-                if(isUnreadBit.Boolean == false) {
+                if(isUnreadBit.Boolean) {
                     sqlWHERE.AppendFormat ("{0}\n\t((Messages.Flags & 1) = 0)", opCode);
                 } else {
                     sqlWHERE.AppendFormat ("{0}\n\t((Messages.Flags & 1) <> 0)", opCode);

@@ -373,6 +373,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         queryInsertAttachment.ExecuteNonQuery();
                     }
                 }
+                UpdateHasAttachments(message, transaction);
 
                 #endregion
 
@@ -718,6 +719,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                         }
                     }
                 }
+
+                UpdateHasAttachments(message, transaction);
             }
 
             if ((message.DirtyFlags & MessageDirtyFlags.Headers)
@@ -882,5 +885,19 @@ namespace Velnelin.Providers.Persistence.SQLCompact
         }
 
         #endregion
+
+        /// <summary>
+        /// The message search tests Messages.HasAttachments, which the message queries leave unset.
+        /// </summary>
+        private void UpdateHasAttachments(Message message, IPersistenceTransaction transaction)
+        {
+            using (IDbCommand cmd = BuildDynamicSql(transaction,
+                "UPDATE Messages SET HasAttachments = @argHasAttachments WHERE MessageId = @argMessageId"))
+            {
+                AddParam(cmd, "argHasAttachments", message.HasAttachments ? 1 : 0);
+                AddParam(cmd, "argMessageId", message.DataId);
+                cmd.ExecuteNonQuery();
+            }
+        }
     }
 }

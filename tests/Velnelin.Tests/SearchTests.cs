@@ -79,9 +79,10 @@ namespace Velnelin.Tests
             return null;
         }
 
-        private Message SaveMessage(string subject, string body)
+        private Message SaveMessage(string subject, string body, MessageFlags flags = MessageFlags.None)
         {
             Message message = new Message();
+            message.MessageFlags |= flags;
             message.Subject = subject;
             message.From = new MessageRecipient("carol@example.org", "Carol");
             message.To.Add(new MessageRecipient("dave@example.org", "Dave"));
@@ -190,6 +191,54 @@ namespace Velnelin.Tests
             Assert.Equal("Messages containing Marrowbone", loaded.DisplayName);
             result = loaded.Template.Provider.Execute(loaded);
             Assert.Equal(new Guid[] { wanted.DataId }, Ids(result.FoundItems));
+        }
+
+        [Fact]
+        public void UnreadConditionFindsTheUnreadMessage()
+        {
+            SaveMessage("Rookery minutes", "Read already.", MessageFlags.Read);
+            Message unread = SaveMessage("Rookery agenda", "Not read yet.");
+
+            ISearchTemplate template = Template(typeof(IMessage));
+            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Unread about the rookery");
+            search.SearchFlags = SearchFlags.MatchAll;
+            StringSearchConditionData subject = new StringSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.Subject), new SearchOptions(MatchType.Contains));
+            subject.String = "Rookery";
+            search.Data[subject.Condition] = subject;
+            BooleanSearchConditionData isUnread = new BooleanSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.IsUnread), new SearchOptions(MatchType.Exact));
+            isUnread.Boolean = true;
+            search.Data[isUnread.Condition] = isUnread;
+
+            Assert.Equal(new Guid[] { unread.DataId }, Ids(template.Provider.Execute(search).FoundItems));
+        }
+
+        [Fact]
+        public void AttachmentConditionsFindTheMessageWithTheLargeAttachment()
+        {
+            Message large = new Message();
+            large.Subject = "Scans";
+            large.Contents.Add(MessageContent.CreatePlainText("The scans."));
+            large.Attachments.Add(new MessageAttachment("image/png", "scan.png", new byte[300 * 1024]));
+            IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
+            context_.GetPlugin<IFolderDataProvider>().Move(null, inbox, large);
+            Message small = new Message();
+            small.Subject = "Thumbnail";
+            small.Contents.Add(MessageContent.CreatePlainText("A thumbnail."));
+            small.Attachments.Add(new MessageAttachment("image/png", "thumb.png", new byte[2 * 1024]));
+            context_.GetPlugin<IFolderDataProvider>().Move(null, inbox, small);
+
+            // As the Large Mail search asks: has attachments, and they are larger than 200 KB.
+            ISearchTemplate template = Template(typeof(IMessage));
+            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Large mail");
+            search.SearchFlags = SearchFlags.MatchAll;
+            BooleanSearchConditionData hasAttachments = new BooleanSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.HasAttachments), new SearchOptions(MatchType.Exact));
+            hasAttachments.Boolean = true;
+            search.Data[hasAttachments.Condition] = hasAttachments;
+            NumericSearchConditionData size = new NumericSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.AttachmentSize), new SearchOptions(MatchType.Greater));
+            size.Number1 = 200 * 1024;
+            search.Data[size.Condition] = size;
+
+            Assert.Equal(new Guid[] { large.DataId }, Ids(template.Provider.Execute(search).FoundItems));
         }
     }
 }

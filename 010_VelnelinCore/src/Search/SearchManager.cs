@@ -226,6 +226,15 @@ namespace Velnelin.Core.Search
 				}
 				else if (id == LargeMailSearchId)
 				{
+					// The message search tests the attachment size only together with the
+					// attachments condition, and both must hold.
+					created.SearchFlags = SearchFlags.MatchAll;
+					SetCondition(created, MessageSearchFields.HasAttachments, delegate(ISearchCondition condition)
+					{
+						BooleanSearchConditionData data = new BooleanSearchConditionData(condition, new SearchOptions(MatchType.Exact));
+						data.Boolean = true;
+						return data;
+					});
 					SetCondition(created, MessageSearchFields.AttachmentSize, delegate(ISearchCondition condition)
 					{
 						NumericSearchConditionData data = new NumericSearchConditionData(condition, new SearchOptions(MatchType.Greater));
