@@ -134,7 +134,7 @@ namespace Velnelin.Tests
             ITransactionalPersistenceProvider persistence = context_.GetPlugin<ITransactionalPersistenceProvider>();
             Contact ada = new Contact();
             ada.PersonalInfo.FirstName = "Ada";
-            ada.PersonalInfo.LastName = "Lovelace";
+            ada.PersonalInfo.LastName = "Quellbrook";
             persistence.Save(context_.CurrentUser, ada);
             Contact charles = new Contact();
             charles.PersonalInfo.FirstName = "Charles";
@@ -142,10 +142,10 @@ namespace Velnelin.Tests
             persistence.Save(context_.CurrentUser, charles);
 
             ISearchTemplate template = Template(typeof(IContact));
-            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Lovelace");
+            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Quellbrook");
             ISearchCondition name = template.Conditions.GetBySearchField(ContactSearchFields.Name);
             StringSearchConditionData data = new StringSearchConditionData(name, new SearchOptions(MatchType.Contains));
-            data.String = "lovelace";
+            data.String = "quellbrook";
             search.Data[name] = data;
             ISearchResult result = template.Provider.Execute(search);
 
