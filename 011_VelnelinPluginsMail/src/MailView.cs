@@ -352,8 +352,9 @@ namespace Velnelin.Plugins.Mail {
             if((message.MessageFlags & MessageFlags.Read) == 0) {
                 e.CellStyle.Font = new Font(grid_.Font, FontStyle.Bold);
             }
-            if(message.Color != 0 && message.Color != Color.Black.ToArgb()) {
-                e.CellStyle.ForeColor = Color.FromArgb(message.Color);
+            // A message's colour (white when none is set) marks its row.
+            if(message.Color != 0 && message.Color != Color.White.ToArgb()) {
+                e.CellStyle.BackColor = Color.FromArgb(message.Color);
             }
         }
 
