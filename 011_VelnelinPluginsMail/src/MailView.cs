@@ -95,9 +95,27 @@ namespace Velnelin.Plugins.Mail {
                 preview_.Initialize(shell_);
                 preview_.PrepareView();
             }
+            AttachPreview();
+        }
+
+        public override void ShowView() {
+            base.ShowView();
+            AttachPreview();
+        }
+
+        /// <summary>
+        /// The shared message view may have been shown elsewhere (another mail view, a search
+        /// result) since; it comes back into the preview pane.
+        /// </summary>
+        private void AttachPreview() {
+            if(preview_ == null) {
+                return;
+            }
             Control ui = preview_.UserInterface;
-            ui.Dock = DockStyle.Fill;
-            split_.Panel2.Controls.Add(ui);
+            if(ui.Parent != split_.Panel2) {
+                ui.Dock = DockStyle.Fill;
+                split_.Panel2.Controls.Add(ui);
+            }
         }
 
         protected override void OnFocusView() {
