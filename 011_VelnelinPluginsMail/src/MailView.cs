@@ -76,7 +76,8 @@ namespace Velnelin.Plugins.Mail {
 
             this.split_.Dock = DockStyle.Fill;
             this.split_.Orientation = Orientation.Horizontal;
-            this.split_.SplitterDistance = 160;
+            this.split_.Size = new Size(600, 450);
+            this.split_.SplitterDistance = 180;
             this.split_.Panel1.Controls.Add(this.grid_);
 
             this.Controls.Add(this.split_);
