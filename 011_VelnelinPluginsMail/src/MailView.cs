@@ -76,7 +76,8 @@ namespace Velnelin.Plugins.Mail {
 
             this.split_.Dock = DockStyle.Fill;
             this.split_.Orientation = Orientation.Horizontal;
-            this.split_.SplitterDistance = 160;
+            this.split_.Size = new Size(600, 450);
+            this.split_.SplitterDistance = 180;
             this.split_.Panel1.Controls.Add(this.grid_);
 
             this.Controls.Add(this.split_);
@@ -95,9 +96,27 @@ namespace Velnelin.Plugins.Mail {
                 preview_.Initialize(shell_);
                 preview_.PrepareView();
             }
+            AttachPreview();
+        }
+
+        public override void ShowView() {
+            base.ShowView();
+            AttachPreview();
+        }
+
+        /// <summary>
+        /// The shared message view may have been shown elsewhere (another mail view, a search
+        /// result) since; it comes back into the preview pane.
+        /// </summary>
+        private void AttachPreview() {
+            if(preview_ == null) {
+                return;
+            }
             Control ui = preview_.UserInterface;
-            ui.Dock = DockStyle.Fill;
-            split_.Panel2.Controls.Add(ui);
+            if(ui.Parent != split_.Panel2) {
+                ui.Dock = DockStyle.Fill;
+                split_.Panel2.Controls.Add(ui);
+            }
         }
 
         protected override void OnFocusView() {
@@ -352,8 +371,9 @@ namespace Velnelin.Plugins.Mail {
             if((message.MessageFlags & MessageFlags.Read) == 0) {
                 e.CellStyle.Font = new Font(grid_.Font, FontStyle.Bold);
             }
-            if(message.Color != 0 && message.Color != Color.Black.ToArgb()) {
-                e.CellStyle.ForeColor = Color.FromArgb(message.Color);
+            // A message's colour (white when none is set) marks its row.
+            if(message.Color != 0 && message.Color != Color.White.ToArgb()) {
+                e.CellStyle.BackColor = Color.FromArgb(message.Color);
             }
         }
 
