@@ -1194,6 +1194,7 @@ namespace Velnelin.Application.UI
             this.btnToolsRules.Caption = "&Rules...";
             this.btnToolsRules.Id = 54;
             this.btnToolsRules.Name = "btnToolsRules";
+            this.btnToolsRules.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnToolsRules_ItemClick);
             // 
             // BarLargeButtonItem1
             // 

@@ -257,8 +257,22 @@ namespace Velnelin.Application.UI
         private RuleCollection LoadRules()
         {
             RuleCollection rules = new RuleCollection();
-
+            IContentDataProvider provider = configManager_.PluginContext.GetPlugin<IContentDataProvider>();
+            if (provider != null)
+                rules.AddRange(provider.LoadRules(new DataFilter()));
             return rules;
+        }
+
+        private void btnToolsRules_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            IViewRepository viewRepository = configManager_.PluginContext.GetPlugin<IViewRepository>();
+            using (IRuleManagementView view = viewRepository.CreateView<IRuleManagementView>())
+            {
+                view.Initialize(this);
+                view.Rules = rules_;
+                using (Form form = Utility.CreateDialog(view.UserInterface, "Rules", WindowFlags.Resizeable))
+                    form.ShowDialog(this);
+            }
         }
 
         private void InitializeContentPage(IContentDataProvider prov, ICategory category, XtraTabPage page, IItemCountContainer items)

@@ -37,6 +37,7 @@ namespace Velnelin.Core
         void DeleteTopicEvents(IRichTopic topic, ITopicDocumentEventCollection events);
         void Delete(ICategory category);
         void Delete(ITopic topic);
+        void Delete(IRule rule);
 
         void Move(ITopic topic, ICategory targetCategory);
 

@@ -300,6 +300,13 @@ namespace Velnelin.Providers.DataProviders
 			provider_.Save(Context.CurrentUser, search);
 		}
 
+		public void Delete(IRule rule)
+		{
+			Utility.EnsureNotNull(rule, "rule");
+
+			provider_.DeleteById(Context.CurrentUser, DataItemKind.Rule, rule.DataId);
+		}
+
 		public void Delete(Velnelin.Core.Search.ISearch search)
 		{
 			Utility.EnsureNotNull(search, "search");

@@ -291,6 +291,13 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				case DataItemKind.Folder:
 					DeleteFolderImpl(owner, itemDataId, transaction);
 					break;
+				case DataItemKind.Rule:
+					using (IDbCommand command = BuildProcedure(transaction, "RuleDelete"))
+					{
+						AddParam(command, "argId", Utility.IdToString(itemDataId));
+						command.ExecuteNonQuery();
+					}
+					break;
 				default:
 					throw new NotImplementedException();
 			}

@@ -595,6 +595,9 @@ namespace Velnelin.Plugins.Rules.Views
             IContentMetaDataRepository metadata = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetaDataRepository>();
             if (metadata != null)
                 metadata.Rules.RemoveById(Utility.IdToString(rule.DataId));
+            IContentDataProvider provider = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
+            if (provider != null && (rule.Flags & DataItemFlags.New) == DataItemFlags.None)
+                provider.Delete(rule);
             if (editedRule_ == rule)
             {
                 this.ClearVerbalizer();
