@@ -131,7 +131,7 @@ namespace Velnelin.Application.UI {
         /// Adds the tab of a new channel, to the tab strip and to the current station.
         /// </summary>
         private void AddCategoryPage(ICategory category) {
-            if (category == null || category.DataId == metaData_.Categories.GoAway.DataId ||
+            if (category == null || category.DataId == Category.GoAwayId ||
                 pages_.ContainsKey(category.DataId)) {
                 return;
             }

@@ -780,6 +780,7 @@ namespace Velnelin.Application.UI
             new DevExpress.XtraBars.LinkPersistInfo(this.miImportMail),
             new DevExpress.XtraBars.LinkPersistInfo(this.btnManageAccounts),
             new DevExpress.XtraBars.LinkPersistInfo(this.btnEditStations),
+            new DevExpress.XtraBars.LinkPersistInfo(this.btnToolsRules),
             new DevExpress.XtraBars.LinkPersistInfo(this.btnOptions, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.miRepairAndCompactDB)});
             this.barSubItemToolsMenu.Name = "barSubItemToolsMenu";

@@ -146,7 +146,7 @@ namespace Velnelin.Application.UI {
             foreach (ICategory cat in categories) {
                 // The GoAway category never gets a tab. A category already present by DataId is
                 // skipped, so duplicates add no second page.
-                if (cat.DataId == metaData_.Categories.GoAway.DataId) {
+                if (cat.DataId == Category.GoAwayId) {
                     continue;
                 }
                 page = null;

@@ -685,7 +685,7 @@ namespace Velnelin.Plugins.Rules.Views
 			        ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetaDataRepository>();
 		        ICategoryRepository cats = repos.Categories;
 				if ((category_ == cats.GoAway) ||
-					(category_.DataId == cats.GoAway.DataId))
+					(category_.DataId == Velnelin.Core.Category.GoAwayId))
 				{
 					goAwayMode_ = true;
 					chkGenerateEvent.Enabled = chkGenerateEvent.Checked = false;
