@@ -318,11 +318,16 @@ namespace Velnelin.Plugins.Rules.Views
             IContentDataProvider provider = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
             if (provider == null)
                 return;
-            if ((rule.Flags & DataItemFlags.New) == DataItemFlags.None)
+            bool isNew = (rule.Flags & DataItemFlags.New) != DataItemFlags.None;
+            if (!isNew)
                 rule.Flags |= DataItemFlags.Dirty;
             RuleCollection rules = new RuleCollection();
             rules.Add(rule);
             provider.Save(rules);
+            // A new rule joins the metadata, so incoming mail runs it from now on.
+            IContentMetadataUpdateProcessor updater = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetadataUpdateProcessor>();
+            if (isNew && updater != null)
+                updater.Process(rule, new ContentProcessorContext(ConfigurationManager.Instance.PluginContext));
         }
 
         private void OnRuleCountChanged()
