@@ -809,6 +809,11 @@ namespace Velnelin.Application.UI
 					// The tab image is rebuilt from fresh item counts because the edit may change
 					// what the channel holds.
 					page.Image = GetPageImage(source_category, te.GetItemCounts());
+					// The name and description may have changed: the tooltip and header follow.
+					page.Tooltip = source_category.Name + " (double click to edit)" +
+						(String.IsNullOrEmpty(source_category.Description) ? "" : "\r\n" + source_category.Description);
+					if (page == tabViews.SelectedTabPage)
+						page.Text = source_category.Name;
 					SaveOptions();
 				}
 			}
