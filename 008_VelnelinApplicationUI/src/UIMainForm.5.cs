@@ -269,6 +269,8 @@ namespace Velnelin.Application.UI
             using (IRuleManagementView view = viewRepository.CreateView<IRuleManagementView>())
             {
                 view.Initialize(this);
+                // Reloaded each time: rules made from a dropped message are stored with their topic.
+                rules_ = LoadRules();
                 view.Rules = rules_;
                 using (Form form = Utility.CreateDialog(view.UserInterface, "Rules", WindowFlags.Resizeable))
                     form.ShowDialog(this);
