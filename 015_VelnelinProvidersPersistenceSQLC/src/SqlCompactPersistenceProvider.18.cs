@@ -371,14 +371,18 @@ WHERE
 			",
 				@"
 DELETE
-    TopicEventItemRules
+    Rules
 WHERE
-    TopicEventItemDescriptorId IN
+    RuleId IN
     (
         SELECT
-            teir.TopicEventItemDescriptorId
+            r.RuleId
         FROM
+            Rules r
+        INNER JOIN
             TopicEventItemRules teir
+        ON
+            r.RuleId = teir.RuleId
         INNER JOIN
             TopicEventItemDescriptors teid
         ON
@@ -393,18 +397,14 @@ WHERE
 			",
 				@"
 DELETE
-    Rules
+    TopicEventItemRules
 WHERE
-    RuleId IN
+    TopicEventItemDescriptorId IN
     (
         SELECT
-            r.RuleId
+            teir.TopicEventItemDescriptorId
         FROM
-            Rules r
-        INNER JOIN
             TopicEventItemRules teir
-        ON
-            r.RuleId = teir.RuleId
         INNER JOIN
             TopicEventItemDescriptors teid
         ON

@@ -44,5 +44,31 @@ namespace Velnelin.Tests
             Assert.Null(Find(content, gone.DataId));
             Assert.NotNull(Find(content, kept.DataId));
         }
+
+        [Fact]
+        public void DeletingAChannelDeletesTheRulesOfItsTopics()
+        {
+            IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();
+            Category category = new Category("Space", "Space things");
+            RichTopic topic = new RichTopic("Apollo", "Moon project");
+            TopicEventDescriptor descriptor = new TopicEventDescriptor("Apollo/Event", "", TopicEventDescriptorType.PointInTime);
+            TopicEventItemDescriptor item = new TopicEventItemDescriptor("Apollo/Item");
+            Rule rule = new Rule("Apollo mail", "Mail about Apollo");
+            item.Rules.Add(rule);
+            descriptor.ItemDescriptors.Add(item);
+            topic.EventDescriptors.Add(descriptor);
+            category.Topics.Add(topic);
+            CategoryCollection categories = new CategoryCollection();
+            categories.Add(category);
+            content.Save(categories);
+            db_.Reopen();
+            content = db_.Context.GetPlugin<IContentDataProvider>();
+            Assert.NotNull(Find(content, rule.DataId));
+
+            content.Delete(category);
+            db_.Reopen();
+
+            Assert.Null(Find(db_.Context.GetPlugin<IContentDataProvider>(), rule.DataId));
+        }
     }
 }
