@@ -780,6 +780,7 @@ namespace Velnelin.Application.UI
             new DevExpress.XtraBars.LinkPersistInfo(this.miImportMail),
             new DevExpress.XtraBars.LinkPersistInfo(this.btnManageAccounts),
             new DevExpress.XtraBars.LinkPersistInfo(this.btnEditStations),
+            new DevExpress.XtraBars.LinkPersistInfo(this.btnToolsRules),
             new DevExpress.XtraBars.LinkPersistInfo(this.btnOptions, true),
             new DevExpress.XtraBars.LinkPersistInfo(this.miRepairAndCompactDB)});
             this.barSubItemToolsMenu.Name = "barSubItemToolsMenu";
@@ -1194,6 +1195,7 @@ namespace Velnelin.Application.UI
             this.btnToolsRules.Caption = "&Rules...";
             this.btnToolsRules.Id = 54;
             this.btnToolsRules.Name = "btnToolsRules";
+            this.btnToolsRules.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnToolsRules_ItemClick);
             // 
             // BarLargeButtonItem1
             // 

@@ -318,11 +318,16 @@ namespace Velnelin.Plugins.Rules.Views
             IContentDataProvider provider = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
             if (provider == null)
                 return;
-            if ((rule.Flags & DataItemFlags.New) == DataItemFlags.None)
+            bool isNew = (rule.Flags & DataItemFlags.New) != DataItemFlags.None;
+            if (!isNew)
                 rule.Flags |= DataItemFlags.Dirty;
             RuleCollection rules = new RuleCollection();
             rules.Add(rule);
             provider.Save(rules);
+            // A new rule joins the metadata, so incoming mail runs it from now on.
+            IContentMetadataUpdateProcessor updater = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetadataUpdateProcessor>();
+            if (isNew && updater != null)
+                updater.Process(rule, new ContentProcessorContext(ConfigurationManager.Instance.PluginContext));
         }
 
         private void OnRuleCountChanged()
@@ -595,6 +600,9 @@ namespace Velnelin.Plugins.Rules.Views
             IContentMetaDataRepository metadata = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetaDataRepository>();
             if (metadata != null)
                 metadata.Rules.RemoveById(Utility.IdToString(rule.DataId));
+            IContentDataProvider provider = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
+            if (provider != null && (rule.Flags & DataItemFlags.New) == DataItemFlags.None)
+                provider.Delete(rule);
             if (editedRule_ == rule)
             {
                 this.ClearVerbalizer();
