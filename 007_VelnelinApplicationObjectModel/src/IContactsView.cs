@@ -8,5 +8,8 @@ namespace Velnelin.Application.ObjectModel
     public interface IContactsView : IView, IDisposable
     {
         void Initialize(IConfigurationManager configurationManager);
+        void NewContact();
+        void EditSelectedContact();
+        void DeleteSelectedContacts();
     }
 }

@@ -128,8 +128,21 @@ namespace Velnelin.Application.UI
 
         private void OnImRequest(object sender, ImRequestEventArgs eventArgs)
         {
-            // IM requests always end here, so HandleSkypeRequest is not reached from this handler.
-            FeatureNotImplemented("Making an IM call/chat with this IM client");
+            if (eventArgs.Address == null || eventArgs.Address.Kind != ImAddressKind.Skype)
+            {
+                FeatureNotImplemented("Making an IM call/chat with this IM client");
+                return;
+            }
+            try
+            {
+                HandleSkypeRequest(eventArgs.Address, eventArgs.Action);
+            }
+            catch (Exception e)
+            {
+                BugTracker.Logger.ErrorFormat("Exception caught: {0}", e.ToString());
+                XtraMessageBox.Show(window_, "Velnelin could not reach Skype. Is Skype installed?\r\n\r\n" + e.Message,
+                    "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
 
         public void OnAddressRequest(object sender, AddressRequestEventArgs eventArgs)
@@ -148,8 +161,7 @@ namespace Velnelin.Application.UI
                 XtraMessageBox.Show(window_, text, "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            // The address is inserted without URL encoding.
-            String url = String.Format("http://maps.google.com/maps?f=q&btnG=Search%20Maps&q={0}", a.ToMappableString());
+            String url = String.Format("http://maps.google.com/maps?f=q&btnG=Search%20Maps&q={0}", Uri.EscapeDataString(a.ToMappableString()));
             SharedMessageView.ShowWebMaximized(url);
         }
 

@@ -15,6 +15,7 @@ using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
+using Velnelin.Core.Contacts;
 using Velnelin.Core.Search;
 using Velnelin.Plugins.Rules;
 
@@ -434,12 +435,14 @@ namespace Velnelin.Application.UI {
         private void btnContacts_ItemClick(object sender, ItemClickEventArgs e) {
             ISearchManager sm = SearchManager;
             IFolder smRoot = sm.SearchFolder;
+            // The first use makes the contacts search and its folder.
+            ISearch contacts = sm.ContactsSearch;
+            uiFolderTree.RefreshFolder(smRoot);
 
-            // Only the first search folder whose tag is the contacts search is selected. If none
-            // exists, nothing happens.
+            // Only the first search folder whose tag is the contacts search is selected.
             foreach(IDataItem item in smRoot.Items) {
                 IFolder folder = item as IFolder;
-                if(folder != null && folder.Tag == SearchManager.ContactsSearch) {
+                if(folder != null && folder.Tag == contacts) {
                     // The mail tab is brought forward first because folders are shown only there.
                     if(tabViews.SelectedTabPage != tpMail) {
                         tabViews.SelectedTabPage = tpMail;
@@ -448,6 +451,81 @@ namespace Velnelin.Application.UI {
                     break;
                 }
             }
+        }
+
+        /// <summary>
+        /// The contacts view on the Mail tab; shows it first (as the result of the contacts
+        /// search) when another view is there.
+        /// </summary>
+        private IContactsView EnsureContactsView() {
+            if(!(currentView_ is IContactsView)) {
+                if(tabViews.SelectedTabPage != tpMail) {
+                    tabViews.SelectedTabPage = tpMail;
+                }
+                ISearch contacts = SearchManager.ContactsSearch;
+                if(contacts != null) {
+                    OnSearchImpl(contacts, contacts.Template);
+                }
+            }
+            return currentView_ as IContactsView;
+        }
+
+        private void btnNewContact_ItemClick(object sender, ItemClickEventArgs e) {
+            IContactsView view = EnsureContactsView();
+            if(view != null) {
+                view.NewContact();
+            }
+        }
+
+        private void btnEditContact_ItemClick(object sender, ItemClickEventArgs e) {
+            IContactsView view = EnsureContactsView();
+            if(view != null) {
+                view.EditSelectedContact();
+            }
+        }
+
+        private void btnDeleteContact_ItemClick(object sender, ItemClickEventArgs e) {
+            IContactsView view = EnsureContactsView();
+            if(view != null) {
+                view.DeleteSelectedContacts();
+            }
+        }
+
+        /// <summary>
+        /// Composes a message to the preferred (or first non-empty) e-mail address of each
+        /// selected contact.
+        /// </summary>
+        private void btnSendContactMail_ItemClick(object sender, ItemClickEventArgs e) {
+            ISupportDataItemSelection selection = EnsureContactsView() as ISupportDataItemSelection;
+            if(selection == null) {
+                return;
+            }
+            Velnelin.Core.Message message = new Velnelin.Core.Message();
+            foreach(IDataItem item in selection.SelectedDataItems) {
+                IContact contact = item as IContact;
+                IEmailAddress email = null;
+                if(contact != null) {
+                    foreach(IEmailAddress address in contact.EmailAddresses) {
+                        if(address.EmailAddress.Trim().Length == 0) {
+                            continue;
+                        }
+                        if(email == null || address.IsPreferred) {
+                            email = address;
+                        }
+                        if(address.IsPreferred) {
+                            break;
+                        }
+                    }
+                }
+                if(email != null) {
+                    message.To.Add(new MessageRecipient(email.EmailAddress.Trim(), email.DisplayName));
+                }
+            }
+            if(message.To.Count == 0) {
+                XtraMessageBox.Show(this, "Select a contact with an e-mail address first.", "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            new MessageViewHelper(this).EditMessage(message);
         }
 
         #region Category stuff

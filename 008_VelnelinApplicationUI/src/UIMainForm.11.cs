@@ -364,7 +364,16 @@ namespace Velnelin.Application.UI {
                     break;
                 }
             }
-            Control ui = renderer != null ? renderer.Render(result) : null;
+            Control ui = null;
+            if (search != SearchManager.ContactsSearch) {
+                ui = renderer != null ? renderer.Render(result) : null;
+            } else {
+                // All contacts: the contacts view, where they can be made, edited and deleted.
+                IContactsView contactsView = configManager_.PluginContext.GetPlugin<IViewRepository>().CreateView<IContactsView>();
+                contactsView.Initialize(this);
+                contactsView.Initialize(configManager_);
+                ui = contactsView.UserInterface;
+            }
             if (ui != null) {
                 if (currentView_ != null) {
                     currentView_.HideView();

@@ -672,7 +672,6 @@ namespace Velnelin.Application.UI
             // btnNewContact
             // 
             this.btnNewContact.Caption = "New Contact";
-            this.btnNewContact.Enabled = false;
             this.btnNewContact.Hint = "Click here to create a new contact";
             this.btnNewContact.Id = 112;
             this.btnNewContact.ImageIndex = 20;
@@ -680,11 +679,11 @@ namespace Velnelin.Application.UI
             this.btnNewContact.LargeImageIndexDisabled = 29;
             this.btnNewContact.Name = "btnNewContact";
             this.btnNewContact.ShowCaptionOnBar = false;
+            this.btnNewContact.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnNewContact_ItemClick);
             // 
             // btnEditContact
             // 
             this.btnEditContact.Caption = "&Edit Contact";
-            this.btnEditContact.Enabled = false;
             this.btnEditContact.Hint = "Click here to edit the currently selected contact";
             this.btnEditContact.Id = 102;
             this.btnEditContact.ImageIndex = 19;
@@ -692,11 +691,11 @@ namespace Velnelin.Application.UI
             this.btnEditContact.LargeImageIndexDisabled = 30;
             this.btnEditContact.Name = "btnEditContact";
             this.btnEditContact.ShowCaptionOnBar = false;
+            this.btnEditContact.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnEditContact_ItemClick);
             // 
             // btnDeleteContact
             // 
             this.btnDeleteContact.Caption = "&Delete";
-            this.btnDeleteContact.Enabled = false;
             this.btnDeleteContact.Hint = "Click here to delete the selected contact(s)";
             this.btnDeleteContact.Id = 177;
             this.btnDeleteContact.ImageIndex = 12;
@@ -704,12 +703,12 @@ namespace Velnelin.Application.UI
             this.btnDeleteContact.LargeImageIndexDisabled = 31;
             this.btnDeleteContact.Name = "btnDeleteContact";
             this.btnDeleteContact.ShowCaptionOnBar = false;
+            this.btnDeleteContact.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnDeleteContact_ItemClick);
             // 
             // btnSendContactMail
             // 
             this.btnSendContactMail.AccessibleName = "E-Mail";
             this.btnSendContactMail.Caption = "Compose Mail To...";
-            this.btnSendContactMail.Enabled = false;
             this.btnSendContactMail.Hint = "Compose an e-mail and send it to the selected contact(s)";
             this.btnSendContactMail.Id = 103;
             this.btnSendContactMail.ImageIndex = 24;
@@ -717,6 +716,7 @@ namespace Velnelin.Application.UI
             this.btnSendContactMail.LargeImageIndexDisabled = 32;
             this.btnSendContactMail.Name = "btnSendContactMail";
             this.btnSendContactMail.ShowCaptionOnBar = false;
+            this.btnSendContactMail.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnSendContactMail_ItemClick);
             // 
             // barMenu
             // 

@@ -234,6 +234,8 @@ namespace Velnelin.Application.UI
 
             inboxFolder_ = folders.FindFolder(FolderKind.Inbox);
             outboxFolder_ = folders.FindFolder(FolderKind.Outbox);
+            // Loading the saved searches puts their folders under Search Filters.
+            ISearchCollection searches = searchManager_.Searches;
 
             uiFolderTree.Initialize();
             uiFolderTree.KeyUp += new KeyEventHandler(uiFolderTree_KeyUp);

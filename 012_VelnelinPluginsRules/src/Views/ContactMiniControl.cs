@@ -614,6 +614,7 @@ namespace Velnelin.Plugins.Rules.Views
 		/// </summary>
 		private void SetSpeedButtonTitle( PopupContainerEdit button, Object obj )
 		{
+			button.Refresh();
 		}
 		#endregion
         
