@@ -42,10 +42,11 @@ namespace Velnelin.Plugins.Rules.Views
 		/// </summary>
 		private IContact contact_;
 		private Contact scratchContact_;
-		private ContactPartType currentEmailPart_ = ContactPartType.None;
-		private ContactPartType currentPhonePart_ = ContactPartType.None;
-		private ContactPartType currentAddressPart_ = ContactPartType.None;
-		private ContactPartType currentLinkPart_ = ContactPartType.None;
+		// The Quick tab edits the home slots until the contact shown has data in another slot.
+		private ContactPartType currentEmailPart_ = ContactPartType.Home;
+		private ContactPartType currentPhonePart_ = ContactPartType.Home;
+		private ContactPartType currentAddressPart_ = ContactPartType.Home;
+		private ContactPartType currentLinkPart_ = ContactPartType.Home;
 
 		/// <summary>
 		/// Guard flags come in pairs per field. The Personal or unprefixed flag goes with the
