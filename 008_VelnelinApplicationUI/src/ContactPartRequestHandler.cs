@@ -140,7 +140,7 @@ namespace Velnelin.Application.UI
             catch (Exception e)
             {
                 BugTracker.Logger.ErrorFormat("Exception caught: {0}", e.ToString());
-                XtraMessageBox.Show(window_, "Velnelin could not reach Skype. Is Skype installed?\r\n\r\n" + e.Message,
+                XtraMessageBox.Show(window_, "Velnelin could not reach Skype; it may not be installed on this computer.",
                     "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }

@@ -49,7 +49,22 @@ namespace Velnelin.Providers.Search
 			header_.Controls.Add(name_, 1, 0);
 			header_.Controls.Add(matchAll_, 1, 1);
 
+			// OK and Cancel, which the dialog made around the view takes as its own.
+			FlowLayoutPanel buttons = new FlowLayoutPanel();
+			buttons.FlowDirection = FlowDirection.RightToLeft;
+			buttons.Dock = DockStyle.Bottom;
+			buttons.Height = 36;
+			Button cancel = new Button();
+			cancel.Text = "Cancel";
+			cancel.DialogResult = DialogResult.Cancel;
+			Button ok = new Button();
+			ok.Text = "OK";
+			ok.DialogResult = DialogResult.OK;
+			buttons.Controls.Add(cancel);
+			buttons.Controls.Add(ok);
+
 			Controls.Add(rows_);
+			Controls.Add(buttons);
 			Controls.Add(header_);
 		}
 
