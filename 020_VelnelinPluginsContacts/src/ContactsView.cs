@@ -108,6 +108,9 @@ namespace Velnelin.Plugins.Contacts {
             }
             if(list_.Items.Count > 0) {
                 list_.Items[0].Selected = true;
+            }else {
+                // Nothing left to show: an empty contact clears the details.
+                details_.Contact = new Contact();
             }
             UpdateButtons();
         }
