@@ -597,6 +597,7 @@ namespace Velnelin.Application.UI
 						// The handlers are attached before Start so no send event is missed.
 						tsc.MessageSent += tsc_MessageSent;
 						tsc.TransportStatusChanged += tsc_TransportStatusChanged;
+						tsc.AvailableMessagesChanged += tsc_AvailableMessagesChanged;
 						tsc.SendCompleted += tsc_SendCompleted;
 						tsc.Start();
 					}

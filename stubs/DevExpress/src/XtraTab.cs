@@ -315,15 +315,16 @@ namespace DevExpress.XtraTab
             if (page != null && (!pages_.Contains(page) || !page.PageVisible))
                 return;
             selected_ = page;
+            // The old page is hidden before the new one shows, so the new page's VisibleChanged comes last.
+            foreach (XtraTabPage p in pages_)
+                if (p != page && p.Visible)
+                    p.Visible = false;
             if (page != null)
             {
                 page.Bounds = PageBounds;
                 page.Visible = true;
                 page.BringToFront();
             }
-            foreach (XtraTabPage p in pages_)
-                if (p != page && p.Visible)
-                    p.Visible = false;
             Invalidate();
             if (raise && SelectedPageChanged != null)
                 SelectedPageChanged(this, new TabPageChangedEventArgs(prev, page));
