@@ -185,6 +185,8 @@ namespace Velnelin.Application.UI.Controls
 
                 if (createHtml)
                 {
+                    // The loose nodes the text parsed into go into the body below, not beside it.
+                    doc.DocumentNode.RemoveAllChildren();
                     doc.DocumentNode.AppendChild(html_root);
                 }
                 if (createHead)

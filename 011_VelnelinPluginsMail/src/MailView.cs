@@ -352,7 +352,7 @@ namespace Velnelin.Plugins.Mail {
             if((message.MessageFlags & MessageFlags.Read) == 0) {
                 e.CellStyle.Font = new Font(grid_.Font, FontStyle.Bold);
             }
-            if(message.Color != 0 && message.Color != Color.Black.ToArgb()) {
+            if(message.Color != 0 && message.Color != Color.Black.ToArgb() && message.Color != Color.White.ToArgb()) {
                 e.CellStyle.ForeColor = Color.FromArgb(message.Color);
             }
         }

@@ -1106,6 +1106,9 @@ namespace DevExpress.XtraEditors
     /// <summary>A list box whose SelectedValue is the selected item.</summary>
     public class ListBoxControl : ListBox, ISupportInitialize
     {
+        // The list keeps the height it is given, as a short one-line attachment strip needs.
+        public ListBoxControl() { IntegralHeight = false; }
+
         public new object SelectedValue { get { return ValueOf(SelectedItem); } }
 
         public int ItemCount { get { return base.Items.Count; } }
