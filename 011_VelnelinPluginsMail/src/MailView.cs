@@ -125,12 +125,13 @@ namespace Velnelin.Plugins.Mail {
             SetFolder(folder);
             mode_ = MailViewMode.FolderStyle;
             title_ = folder.Name;
+            // The columns come first: loading raises CollectionChanged, which fills the grid.
+            LoadColumns(folder.Name);
 
             IMessageDataProvider provider = MessageProvider;
             if(provider != null) {
                 provider.LoadFolderMessages(folder, false);
             }
-            LoadColumns(folder.Name);
             ReloadFromFolder();
         }
 
