@@ -401,8 +401,8 @@ namespace Velnelin.Application.UI {
             try {
                 SetForegroundWindow(this.Handle);
             }
-            catch (DllNotFoundException) {
-                // No user32 (Mono on Linux): Activate brings the window forward instead.
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException) {
+                // No user32 (Mono on Linux maps it to a library without this entry): Activate brings the window forward instead.
                 Activate();
             }
         }
