@@ -144,12 +144,13 @@ namespace Velnelin.Plugins.Mail {
             SetFolder(folder);
             mode_ = MailViewMode.FolderStyle;
             title_ = folder.Name;
+            // The columns come first: loading raises CollectionChanged, which fills the grid.
+            LoadColumns(folder.Name);
 
             IMessageDataProvider provider = MessageProvider;
             if(provider != null) {
                 provider.LoadFolderMessages(folder, false);
             }
-            LoadColumns(folder.Name);
             ReloadFromFolder();
         }
 
@@ -371,9 +372,8 @@ namespace Velnelin.Plugins.Mail {
             if((message.MessageFlags & MessageFlags.Read) == 0) {
                 e.CellStyle.Font = new Font(grid_.Font, FontStyle.Bold);
             }
-            // A message's colour (white when none is set) marks its row.
-            if(message.Color != 0 && message.Color != Color.White.ToArgb()) {
-                e.CellStyle.BackColor = Color.FromArgb(message.Color);
+            if(message.Color != 0 && message.Color != Color.Black.ToArgb() && message.Color != Color.White.ToArgb()) {
+                e.CellStyle.ForeColor = Color.FromArgb(message.Color);
             }
         }
 
