@@ -42,6 +42,14 @@ namespace Import.Thunderbird
 			}
 		}
 
+		/// <summary>
+		/// The import tree shows a folder by its name.
+		/// </summary>
+		public override string ToString()
+		{
+			return name_;
+		}
+
 		public FolderType Type
 		{
 			get
