@@ -23,6 +23,25 @@ namespace Velnelin.Application.UI
 		public CommonImportForm()
 		{
 			InitializeComponent();
+			// The control holds only the tree and the progress: the dialog starts the import and closes.
+			PanelControl buttons = new PanelControl();
+			buttons.Dock = DockStyle.Bottom;
+			buttons.Size = new Size(ClientSize.Width, 36);
+			SimpleButton btnImport = new SimpleButton();
+			btnImport.Text = "&Import";
+			btnImport.SetBounds(ClientSize.Width - 168, 7, 75, 23);
+			btnImport.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			btnImport.Click += delegate { importCtl.StartImport(); DialogResult = DialogResult.OK; };
+			SimpleButton btnClose = new SimpleButton();
+			btnClose.Text = "&Close";
+			btnClose.SetBounds(ClientSize.Width - 87, 7, 75, 23);
+			btnClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			btnClose.DialogResult = DialogResult.Cancel;
+			btnClose.Click += delegate { importCtl.CancelImport(); };
+			buttons.Controls.Add(btnImport);
+			buttons.Controls.Add(btnClose);
+			Controls.Add(buttons);
+			CancelButton = btnClose;
 		}
 
 		/// <summary>

@@ -98,11 +98,11 @@ namespace Velnelin.Application.UI
             numBirthYear.Value = Math.Max(1900, DateTime.Now.Year - 30);
             rbMale.Text = "&Male";
             rbMale.Location = new Point(180, 106);
-            rbMale.AutoSize = true;
+            rbMale.Size = new Size(64, 20);
             rbMale.Checked = true;
             rbFemale.Text = "&Female";
             rbFemale.Location = new Point(250, 106);
-            rbFemale.AutoSize = true;
+            rbFemale.Size = new Size(80, 20);
             btnRegister.Text = "&Register";
             btnRegister.DialogResult = DialogResult.OK;
             btnRegister.Location = new Point(92, 144);

@@ -457,7 +457,8 @@ namespace Velnelin.Application.UI
                 var rss = new nsoftware.IPWorks.Rss();
                 rss.Timeout = 60;
                 rss.FollowRedirects = nsoftware.IPWorks.RssFollowRedirects.frAlways;
-                rss.GetFeed("http://www.millersmiles.co.uk/millersmiles.xml");
+                // The feed address can be set in the program's settings (appSettings PhishingFeedUrl).
+                rss.GetFeed(System.Configuration.ConfigurationManager.AppSettings["PhishingFeedUrl"] ?? "http://www.millersmiles.co.uk/millersmiles.xml");
                 // The flag is set by the status item's Cancelled event, so a cancel is honoured
                 // after the download and between items, not during GetFeed.
                 if (phishingScamUpdateCancelled)
@@ -792,7 +793,8 @@ namespace Velnelin.Application.UI
                 // folder.
                 mess.MessageFlags |= MessageFlags.Read;
 
-                IFolder folder = FolderManager.GetFolder(FolderKind.OtherSaved);
+                // The send pass takes the registration message from the outbox, through the account it processes.
+                IFolder folder = FolderManager.GetFolder(FolderKind.Outbox);
                 IFolderDataProvider prov = FolderManager.Provider;
                 // A null source folder places the new message straight into the destination
                 // folder.
