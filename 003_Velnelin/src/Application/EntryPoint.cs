@@ -956,7 +956,8 @@ trace_off log_off"));
 
 
                 IApplicationIdentity applicationIdentity = cfg.Identity;
-                if (applicationIdentity.Id == Guid.Empty)
+                bool newDatabase = applicationIdentity.Id == Guid.Empty;
+                if (newDatabase)
                 {
                     applicationIdentity = new ApplicationIdentity( Guid.NewGuid(), applicationIdentity.DatabaseVersion );
                     cfg.Identity = applicationIdentity;
@@ -971,6 +972,21 @@ trace_off log_off"));
                     userDataProvider.Save(user);
                 }
                 cfg.CurrentUser = user;
+
+                if (newDatabase)
+                {
+                    // A new database gets the well-known channels, their stations and the mail view columns
+                    cfg.PluginContext.LoadTimeShell.ShowMessage( "Creating channels..." );
+                    IPropertyCollection views = new PropertyCollection();
+                    pluginContext.GetPlugin<IContentDataProvider>().Save( CreateWellKnownCategories( views ) );
+                    IPropertyCollection stations = new PropertyCollection();
+                    stations.Add( new Property( "current_view", "Velnelin Default" ) );
+                    stations.Add( new Property( "views", views ) );
+                    IPropertyCollection mainOptions = new PropertyCollection();
+                    mainOptions.Add( new Property( "views", stations ) );
+                    pluginContext.GetDataProviderFor<IUserDefinedDataProvider>( typeof( IProperty ) ).Save( "main_options", mainOptions );
+                    GenerateMailViewOptions( cfg );
+                }
 
                 if ( VelnelinApplicationId.DatabaseVersion != applicationIdentity.DatabaseVersion )
                 {
