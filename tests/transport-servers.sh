@@ -52,6 +52,9 @@ state_dir = $DIR/run
 log_path = $DIR/dovecot.log
 ssl = no
 disable_plaintext_auth = no
+# failed logins are part of the tests: no delay, no penalty for this machine
+auth_failure_delay = 0
+login_trusted_networks = 127.0.0.0/8
 auth_mechanisms = plain login
 mail_location = maildir:~/Maildir
 first_valid_uid = $MAIL_UID
