@@ -144,6 +144,8 @@ namespace Velnelin.Application.UI
                         if (status_items_.TryGetValue(sender, out item))
                         {
                             item.Cancelled -= TransportOperationCancelled;
+                            status_items_.Remove(sender);
+                            statusView_.RemoveStatusItem(item);
                         }
 
                         TransportReceiveControl rc = (sender as TransportReceiveControl);
