@@ -730,6 +730,8 @@ namespace Velnelin.Application.UI
                         if (catContentPair.First.DataId == Category.CompassId)
                         {
                             ISearch compassSrch = this.SearchManager.CompassSearch;
+                            // the first use makes the compass search and its folder under Search Filters
+                            uiFolderTree.RefreshFolder(this.SearchManager.SearchFolder);
                             compassSrch.Attributes["SearchByStartDate"] = (contentView.EventCategorizationDateType == PointEventDateType.StartDate);
                             ISearchResult res = this.OnSearchImpl(compassSrch, compassSrch.Template);
 
