@@ -425,6 +425,9 @@ trace_off log_off"));
             travelCat.Description = "Contains topics, related to travel";
             travelCat.Keywords = "travelocity.com,aa.com,orbitz.com,ticket,travel,airline,hotel,car,vacation,airfare,cruis,reservation";
             travelCat.Topics.Add(travelCat.CreateDocumentTopic());
+            travelCat.Topics.Add(travelocity);
+            travelCat.Topics.Add(americanAirlines);
+            travelCat.Topics.Add(orbitz);
 
             Category shoppingCat = CreateCategory("Shopping");
             shoppingCat.DataId = Category.ShoppingId;
@@ -453,6 +456,9 @@ trace_off log_off"));
             costco.TopicFlags |= TopicFlags.BrandedContent;
             costco.AccessNoteEventDescriptor();
             System.Threading.Thread.Sleep(600);
+            shoppingCat.Topics.Add(eBay);
+            shoppingCat.Topics.Add(amazonCom);
+            shoppingCat.Topics.Add(costco);
             #endregion
 
             Category sportsCat = CreateCategory("Sports");
