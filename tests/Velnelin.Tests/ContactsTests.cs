@@ -22,34 +22,7 @@ namespace Velnelin.Tests
     {
         public ContactsTests(PersistenceFixture db)
         {
-            // The process-wide configuration, with the plugins of ContentPipelineTests (whichever
-            // of the two runs first makes it).
-            ConfigurationManager.Plugins = new PluginInfo[] {
-                new PluginInfo("Content Handler Repository", typeof(ContentHandlerRepository)),
-                new PluginInfo("Metadata", typeof(ContentMetaDataRepository)),
-                new PluginInfo("Content Bus", typeof(ContentBus)),
-                new PluginInfo("Junk Filter", typeof(SpamFilterProcessor)),
-                new PluginInfo("Rules", typeof(RuleDrivenMessageProcessor)),
-                new PluginInfo("Derived Content Persistence", typeof(GeneratedContentDefaultPersistenceProcessor)),
-                new PluginInfo("Metadata Updater", typeof(ContentMetadataUpdateProcessor)),
-                new PluginInfo("E-mail Persistence", typeof(MessagePersistenceProcessor)),
-                new PluginInfo("Contact Persistence", typeof(ContactPersistenceProcessor)),
-                new PluginInfo("Content Demultiplexer", typeof(ContentDemultiplexerProcessor)),
-                new PluginInfo("Data Access Provider", typeof(SqlCompactPersistenceStorageProvider)),
-                new PluginInfo("Persistence Provider", typeof(SqlCompactPersistenceProvider)),
-                new PluginInfo("E-mail Data Provider", typeof(MessageDataProvider)),
-                new PluginInfo("Folder Data Provider", typeof(FolderDataProvider)),
-                new PluginInfo("User Settings Data Provider", typeof(UserDefinedDataProvider)),
-                new PluginInfo("User Data Provider", typeof(UserDataProvider)),
-                new PluginInfo("Contact Data Provider", typeof(ContactDataProvider)),
-                new PluginInfo("Content Data Provider", typeof(ContentDataProvider)),
-                new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)) };
-            IConfigurationManager configuration = ConfigurationManager.Instance;
-            if (configuration.CurrentUser == null)
-            {
-                configuration.PluginContext.Shell = db.Context.Shell;
-                configuration.CurrentUser = db.Context.CurrentUser;
-            }
+            ContentPipelineSetup.Configure(db);
         }
 
         static IContactDataProvider Provider

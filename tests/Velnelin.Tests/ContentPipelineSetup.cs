@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Providers.DataProviders;
@@ -14,12 +15,12 @@ namespace Velnelin.Tests
     {
         static IConfigurationManager configuration_;
 
-        public static IConfigurationManager Configure(PersistenceFixture db)
+        /// <summary>
+        /// The plugins EntryPoint registers that need no user interface.
+        /// </summary>
+        public static List<PluginInfo> Plugins()
         {
-            if (configuration_ != null)
-                return configuration_;
-            BugTracker.Hook();
-            ConfigurationManager.Plugins = new PluginInfo[] {
+            return new List<PluginInfo> {
                 new PluginInfo("Content Handler Repository", typeof(ContentHandlerRepository)),
                 new PluginInfo("Metadata", typeof(ContentMetaDataRepository)),
                 new PluginInfo("Content Bus", typeof(ContentBus)),
@@ -39,6 +40,14 @@ namespace Velnelin.Tests
                 new PluginInfo("Contact Data Provider", typeof(ContactDataProvider)),
                 new PluginInfo("Content Data Provider", typeof(ContentDataProvider)),
                 new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)) };
+        }
+
+        public static IConfigurationManager Configure(PersistenceFixture db)
+        {
+            if (configuration_ != null)
+                return configuration_;
+            BugTracker.Hook();
+            ConfigurationManager.Plugins = Plugins();
             configuration_ = ConfigurationManager.Instance;
             configuration_.PluginContext.Shell = db.Context.Shell;
             configuration_.CurrentUser = db.Context.CurrentUser;

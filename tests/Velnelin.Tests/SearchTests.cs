@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
@@ -34,29 +35,11 @@ namespace Velnelin.Tests
         private void Open()
         {
             BugTracker.Hook();
-            ConfigurationManager.Plugins = new PluginInfo[] {
-                new PluginInfo("Content Handler Repository", typeof(ContentHandlerRepository)),
-                new PluginInfo("Metadata", typeof(ContentMetaDataRepository)),
-                new PluginInfo("Content Bus", typeof(ContentBus)),
-                new PluginInfo("Junk Filter", typeof(SpamFilterProcessor)),
-                new PluginInfo("Rules", typeof(RuleDrivenMessageProcessor)),
-                new PluginInfo("Derived Content Persistence", typeof(GeneratedContentDefaultPersistenceProcessor)),
-                new PluginInfo("Metadata Updater", typeof(ContentMetadataUpdateProcessor)),
-                new PluginInfo("E-mail Persistence", typeof(MessagePersistenceProcessor)),
-                new PluginInfo("Contact Persistence", typeof(ContactPersistenceProcessor)),
-                new PluginInfo("Content Demultiplexer", typeof(ContentDemultiplexerProcessor)),
-                new PluginInfo("Data Access Provider", typeof(SqlCompactPersistenceStorageProvider)),
-                new PluginInfo("Persistence Provider", typeof(SqlCompactPersistenceProvider)),
-                new PluginInfo("E-mail Data Provider", typeof(MessageDataProvider)),
-                new PluginInfo("Folder Data Provider", typeof(FolderDataProvider)),
-                new PluginInfo("User Settings Data Provider", typeof(UserDefinedDataProvider)),
-                new PluginInfo("User Data Provider", typeof(UserDataProvider)),
-                new PluginInfo("Contact Data Provider", typeof(ContactDataProvider)),
-                new PluginInfo("Content Data Provider", typeof(ContentDataProvider)),
-                new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)),
-                new PluginInfo("E-mail Search Provider", typeof(EmailSearchProvider)),
-                new PluginInfo("Contact Search Provider", typeof(ContactSearchProvider)),
-                new PluginInfo("Topic Event SearchProvider", typeof(TopicEventSearchProvider)) };
+            List<PluginInfo> plugins = ContentPipelineSetup.Plugins();
+            plugins.Add(new PluginInfo("E-mail Search Provider", typeof(EmailSearchProvider)));
+            plugins.Add(new PluginInfo("Contact Search Provider", typeof(ContactSearchProvider)));
+            plugins.Add(new PluginInfo("Topic Event SearchProvider", typeof(TopicEventSearchProvider)));
+            ConfigurationManager.Plugins = plugins;
             context_ = new ConfigurationManager().PluginContext;
             context_.Shell = db_.Context.Shell;
             context_.CurrentUser = db_.Context.CurrentUser;
