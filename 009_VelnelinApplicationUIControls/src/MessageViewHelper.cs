@@ -333,7 +333,7 @@ namespace Velnelin.Application.UI.Controls
 
         private static string ConvertTextToHtml(string txt)
         {
-            return txt.Replace("\n", "<br />");
+            return txt.Replace("\r\n", "\n").Replace("\n", "<br />");
         }
 
         private static string EncodeText(string text)

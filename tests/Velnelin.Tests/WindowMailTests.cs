@@ -1,10 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraTab;
 using Velnelin.Application.UI.Controls;
+using Velnelin.Core;
 using Xunit;
+using Message = Velnelin.Core.Message;
 
 namespace Velnelin.Tests
 {
@@ -16,15 +19,50 @@ namespace Velnelin.Tests
             return (string)build.Invoke(null, new object[] { style, html });
         }
 
-        [Fact]
-        public void ReplyBodyOfPlainTextHoldsTheQuoteOnce()
+        static T Field<T>(object owner, string name)
         {
-            string html = BuildHtml("BODY { font-size: 10pt }", "<br>--- Original Message ---<br>First line.<br>Second line.");
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void MessageViewShowsTheHeaderLinesAndTheTextLines()
+        {
+            Message message = new Message();
+            message.Subject = "Plain hello";
+            message.From = new MessageRecipient("alice@example.org", "Alice");
+            message.Sender = message.From;
+            message.To.Add(new MessageRecipient("tester@localhost"));
+            message.Contents.Add(MessageContent.CreatePlainText("Hello tester,\r\n\r\nthis is plain text.\r\n\r\nBye, Alice"));
+            using (UIMessageView view = new UIMessageView())
+            {
+                view.ShowMessage(message);
+                string text = Field<RichTextBox>(Field<ExWebControl>(view, "htmlControl1"), "text_").Text;
+                string[] lines = Array.ConvertAll(text.Replace("\r", "").Replace('\u00a0', ' ').Split('\n'), l => l.Trim());
+
+                Assert.Equal("Plain hello", lines[0]);
+                Assert.StartsWith("From:", lines[1]);
+                Assert.StartsWith("To:", lines[2]);
+                Assert.EndsWith("Hello tester,\n\nthis is plain text.\n\nBye, Alice", string.Join("\n", lines).TrimEnd('\n'));
+            }
+        }
+
+        [Fact]
+        public void ReplyBodyOfPlainTextHoldsTheQuoteOnceOnItsOwnLines()
+        {
+            MethodInfo convert = typeof(MessageViewHelper).GetMethod("ConvertTextToHtml", BindingFlags.NonPublic | BindingFlags.Static);
+            string quote = (string)convert.Invoke(null, new object[] { "<br>--- Original Message ---<br>First line.\r\n\r\nSecond line." });
+            string html = BuildHtml("BODY { font-size: 10pt }", quote);
 
             Assert.Equal(1, Regex.Matches(html, "Original Message").Count);
             Assert.Equal(1, Regex.Matches(html, "Second line").Count);
             Assert.Matches("<body>.*Second line.*</body>", html.Replace("\r", "").Replace("\n", ""));
             Assert.Contains("font-size: 10pt", html);
+
+            using (UIMailMessageEditor editor = new UIMailMessageEditor(null, null, UIMailMessageEditor.Context.Reply))
+            {
+                editor.Body = html;
+                Assert.Contains("--- Original Message ---\nFirst line.\n\nSecond line.", Field<RichTextBox>(editor, "txtBody").Text.Replace("\r\n", "\n"));
+            }
         }
 
         [Fact]

@@ -1,9 +1,9 @@
 /*
  * Turns HTML into plain text by walking the parsed node tree depth-first and writing the decoded
  * text of each text node. Comments, text inside script and style, and whitespace-only text are
- * dropped, and each paragraph element adds a line break before its content. Input without any '<'
- * is returned as it is. Any exception during parsing or conversion also returns the original
- * input.
+ * dropped, and each paragraph element adds a line break before its content, as does each <br>.
+ * Input without any '<' is returned as it is. Any exception during parsing or conversion also
+ * returns the original input.
  */
 using System;
 using System.IO;
@@ -94,7 +94,8 @@ namespace Velnelin.Core.Html
                         // The break comes before the paragraph's content, so "<p>a</p><p>b</p>"
                         // gives "\r\na\r\nb".
                         case "p":
-                            // treat paragraphs as crlf
+                        case "br":
+                            // treat paragraphs and line breaks as crlf
                             outText.Write("\r\n");
                             break;
                     }
