@@ -260,6 +260,16 @@ namespace Velnelin.Application.UI.Controls
             else if (original_ != null && context_ == Context.Forward)
             {
                 flags |= MessageFlags.Forward;
+                // A forward carries the original's attachments, as copies of its own.
+                foreach (IMessageAttachment attachment in original_.Attachments)
+                {
+                    if (!attachment.IsLoaded)
+                    {
+                        Velnelin.Core.Configuration.ConfigurationManager.Instance.PluginContext.GetPlugin<IMessageDataProvider>().Load(attachment);
+                    }
+                    message.Attachments.Add(new MessageAttachment(attachment.MimeType, attachment.FileName,
+                        attachment.Size, attachment.Data, attachment.ContentDisposition, attachment.ContentId));
+                }
             }
             message.MessageFlags = flags;
             return message;

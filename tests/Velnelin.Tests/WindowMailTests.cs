@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraTab;
@@ -72,6 +73,23 @@ namespace Velnelin.Tests
 
             Assert.Equal(1, Regex.Matches(html, "Hello").Count);
             Assert.Contains("margin: 0", html);
+        }
+
+        [Fact]
+        public void ForwardCarriesCopiesOfTheOriginalsAttachments()
+        {
+            Message original = new Message();
+            original.Attachments.Add(new MessageAttachment("text/plain", "report.txt", Encoding.ASCII.GetBytes("report body")));
+            using (UIMailMessageEditor editor = new UIMailMessageEditor(null, original, UIMailMessageEditor.Context.Forward))
+            {
+                MethodInfo build = typeof(UIMailMessageEditor).GetMethod("BuildMessage", BindingFlags.NonPublic | BindingFlags.Instance);
+                IMessage forward = (IMessage)build.Invoke(editor, new object[] { null, MessageFlags.ReadyToSend });
+
+                IMessageAttachment copy = Assert.Single(forward.Attachments);
+                Assert.Equal("report.txt", copy.FileName);
+                Assert.Equal("report body", Encoding.ASCII.GetString(copy.Data));
+                Assert.NotEqual(original.Attachments[0].DataId, copy.DataId);
+            }
         }
 
         [Fact]
