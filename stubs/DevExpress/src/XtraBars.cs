@@ -454,6 +454,9 @@ namespace DevExpress.XtraBars
             {
                 ToolStripSplitButton split = new ToolStripSplitButton();
                 split.DropDown = DropDownControl.CreateStrip();
+                // Mono opens no drop-down without items; the links (which may have been set since
+                // the strip was made) are put in first.
+                split.DropDownOpening += delegate { DropDownControl.ItemLinks.FillStrip(split.DropDownItems, true); };
                 split.ButtonClick += delegate { PerformClick(link); };
                 return split;
             }
