@@ -37,6 +37,7 @@ namespace Velnelin.Plugins.Mail {
         private bool sortDescending_ = true;
         private int batch_;
         private bool dirty_;
+        private bool filling_;
         private Rectangle dragBox_ = Rectangle.Empty;
 
         public MailView() {
@@ -309,6 +310,9 @@ namespace Velnelin.Plugins.Mail {
                 gridView_.Columns.Add(gc);
             }
             gridView_.EndDataUpdate();
+            // The old list goes first: the new view would list it again and select (and so mark
+            // read) its first message.
+            grid_.DataSource = null;
             grid_.MainView = gridView_;
         }
 
@@ -320,7 +324,14 @@ namespace Velnelin.Plugins.Mail {
             messages_.Clear();
             messages_.AddRange(list);
             Sort();
-            grid_.DataSource = messages_;
+            // The grid selects the first row it is given; that is no choice of the user's, and
+            // must not preview (and mark read) that message.
+            filling_ = true;
+            try {
+                grid_.DataSource = messages_;
+            } finally {
+                filling_ = false;
+            }
             ApplyWidths();
 
             grid_.ClearSelection();
@@ -388,6 +399,9 @@ namespace Velnelin.Plugins.Mail {
         }
 
         private void grid__SelectionChanged(object sender, EventArgs e) {
+            if(filling_) {
+                return;
+            }
             List<IMessage> selected = SelectedMessages;
             ShowPreview(selected.Count == 1 ? selected[0] : null);
         }

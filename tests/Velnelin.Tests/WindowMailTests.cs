@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraTab;
 using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
+using Velnelin.Plugins.Mail;
 using Xunit;
 using Message = Velnelin.Core.Message;
 
@@ -89,6 +90,35 @@ namespace Velnelin.Tests
                 Assert.Equal("report.txt", copy.FileName);
                 Assert.Equal("report body", Encoding.ASCII.GetString(copy.Data));
                 Assert.NotEqual(original.Attachments[0].DataId, copy.DataId);
+            }
+        }
+
+        [Fact]
+        public void NewMailStaysUnreadUntilTheUserSelectsIt()
+        {
+            Folder inbox = new Folder("Inbox", FolderKind.Inbox);
+            Message first = new Message();
+            first.DateReceived = new DateTime(2026, 1, 1);
+            inbox.Items.Add(first);
+            using (Form form = new Form())
+            {
+                MailView view = new MailView();
+                view.Dock = DockStyle.Fill;
+                form.Controls.Add(view);
+                view.PrepareView();
+                form.Show();
+                view.ShowFolder(inbox);
+                Message arrived = new Message();
+                arrived.DateReceived = new DateTime(2026, 1, 2);
+                inbox.Items.Add(arrived);
+                view.ShowFolder(new Folder("Drafts", FolderKind.Drafts));
+
+                Assert.Equal((MessageFlags)0, first.MessageFlags & MessageFlags.Read);
+                Assert.Equal((MessageFlags)0, arrived.MessageFlags & MessageFlags.Read);
+                view.ShowFolder(inbox);
+                // the newest is listed first
+                Field<DataGridView>(view, "grid_").Rows[0].Selected = true;
+                Assert.Equal(MessageFlags.Read, arrived.MessageFlags & MessageFlags.Read);
             }
         }
 
