@@ -1,10 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraTab;
 using Velnelin.Application.UI.Controls;
+using Velnelin.Core;
+using Velnelin.Plugins.Mail;
 using Xunit;
+using Message = Velnelin.Core.Message;
 
 namespace Velnelin.Tests
 {
@@ -16,15 +21,50 @@ namespace Velnelin.Tests
             return (string)build.Invoke(null, new object[] { style, html });
         }
 
-        [Fact]
-        public void ReplyBodyOfPlainTextHoldsTheQuoteOnce()
+        static T Field<T>(object owner, string name)
         {
-            string html = BuildHtml("BODY { font-size: 10pt }", "<br>--- Original Message ---<br>First line.<br>Second line.");
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void MessageViewShowsTheHeaderLinesAndTheTextLines()
+        {
+            Message message = new Message();
+            message.Subject = "Plain hello";
+            message.From = new MessageRecipient("alice@example.org", "Alice");
+            message.Sender = message.From;
+            message.To.Add(new MessageRecipient("tester@localhost"));
+            message.Contents.Add(MessageContent.CreatePlainText("Hello tester,\r\n\r\nthis is plain text.\r\n\r\nBye, Alice"));
+            using (UIMessageView view = new UIMessageView())
+            {
+                view.ShowMessage(message);
+                string text = Field<RichTextBox>(Field<ExWebControl>(view, "htmlControl1"), "text_").Text;
+                string[] lines = Array.ConvertAll(text.Replace("\r", "").Replace('\u00a0', ' ').Split('\n'), l => l.Trim());
+
+                Assert.Equal("Plain hello", lines[0]);
+                Assert.StartsWith("From:", lines[1]);
+                Assert.StartsWith("To:", lines[2]);
+                Assert.EndsWith("Hello tester,\n\nthis is plain text.\n\nBye, Alice", string.Join("\n", lines).TrimEnd('\n'));
+            }
+        }
+
+        [Fact]
+        public void ReplyBodyOfPlainTextHoldsTheQuoteOnceOnItsOwnLines()
+        {
+            MethodInfo convert = typeof(MessageViewHelper).GetMethod("ConvertTextToHtml", BindingFlags.NonPublic | BindingFlags.Static);
+            string quote = (string)convert.Invoke(null, new object[] { "<br>--- Original Message ---<br>First line.\r\n\r\nSecond line." });
+            string html = BuildHtml("BODY { font-size: 10pt }", quote);
 
             Assert.Equal(1, Regex.Matches(html, "Original Message").Count);
             Assert.Equal(1, Regex.Matches(html, "Second line").Count);
             Assert.Matches("<body>.*Second line.*</body>", html.Replace("\r", "").Replace("\n", ""));
             Assert.Contains("font-size: 10pt", html);
+
+            using (UIMailMessageEditor editor = new UIMailMessageEditor(null, null, UIMailMessageEditor.Context.Reply))
+            {
+                editor.Body = html;
+                Assert.Contains("--- Original Message ---\nFirst line.\n\nSecond line.", Field<RichTextBox>(editor, "txtBody").Text.Replace("\r\n", "\n"));
+            }
         }
 
         [Fact]
@@ -34,6 +74,52 @@ namespace Velnelin.Tests
 
             Assert.Equal(1, Regex.Matches(html, "Hello").Count);
             Assert.Contains("margin: 0", html);
+        }
+
+        [Fact]
+        public void ForwardCarriesCopiesOfTheOriginalsAttachments()
+        {
+            Message original = new Message();
+            original.Attachments.Add(new MessageAttachment("text/plain", "report.txt", Encoding.ASCII.GetBytes("report body")));
+            using (UIMailMessageEditor editor = new UIMailMessageEditor(null, original, UIMailMessageEditor.Context.Forward))
+            {
+                MethodInfo build = typeof(UIMailMessageEditor).GetMethod("BuildMessage", BindingFlags.NonPublic | BindingFlags.Instance);
+                IMessage forward = (IMessage)build.Invoke(editor, new object[] { null, MessageFlags.ReadyToSend });
+
+                IMessageAttachment copy = Assert.Single(forward.Attachments);
+                Assert.Equal("report.txt", copy.FileName);
+                Assert.Equal("report body", Encoding.ASCII.GetString(copy.Data));
+                Assert.NotEqual(original.Attachments[0].DataId, copy.DataId);
+            }
+        }
+
+        [Fact]
+        public void NewMailStaysUnreadUntilTheUserSelectsIt()
+        {
+            Folder inbox = new Folder("Inbox", FolderKind.Inbox);
+            Message first = new Message();
+            first.DateReceived = new DateTime(2026, 1, 1);
+            inbox.Items.Add(first);
+            using (Form form = new Form())
+            {
+                MailView view = new MailView();
+                view.Dock = DockStyle.Fill;
+                form.Controls.Add(view);
+                view.PrepareView();
+                form.Show();
+                view.ShowFolder(inbox);
+                Message arrived = new Message();
+                arrived.DateReceived = new DateTime(2026, 1, 2);
+                inbox.Items.Add(arrived);
+                view.ShowFolder(new Folder("Drafts", FolderKind.Drafts));
+
+                Assert.Equal((MessageFlags)0, first.MessageFlags & MessageFlags.Read);
+                Assert.Equal((MessageFlags)0, arrived.MessageFlags & MessageFlags.Read);
+                view.ShowFolder(inbox);
+                // the newest is listed first
+                Field<DataGridView>(view, "grid_").Rows[0].Selected = true;
+                Assert.Equal(MessageFlags.Read, arrived.MessageFlags & MessageFlags.Read);
+            }
         }
 
         [Fact]
