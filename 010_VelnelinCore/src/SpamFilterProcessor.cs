@@ -9,7 +9,7 @@ namespace Velnelin.Core
     /// passes, a blocked one is spam); otherwise the Bayesian classifier does, once it has been
     /// trained enough. Junk is flagged and, as the junk settings say, left where it is or filed into
     /// the Junk folder. While the classifier still needs examples of good mail, mail that is not
-    /// junk teaches it.
+    /// junk teaches it, as not spam and as not phishing.
     /// </summary>
     public sealed class SpamFilterProcessor : ContentProcessorBase
     {
@@ -54,6 +54,8 @@ namespace Velnelin.Core
             {
                 if (classifier.NeedsAutomaticNonSpamTraining)
                     classifier.TeachNonSpam(message);
+                if (classifier.NeedsAutomaticNonPhishTraining)
+                    classifier.TeachNonPhish(message);
                 return;
             }
 

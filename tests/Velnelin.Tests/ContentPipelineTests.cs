@@ -102,6 +102,37 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void OrdinaryMailTeachesNotPhishingUntilAMailLikeAListedScamIsFlaggedPhish()
+        {
+            IContentBus bus = configuration_.PluginContext.GetPlugin<IContentBus>();
+            IClassificationManager classification = ClassificationManager.Instance;
+            PhishingEntryCollection scams = new PhishingEntryCollection();
+            for (int i = 0; i < 100; i++)
+                scams.Add(new PhishingEntry("Verify your bank account " + i, "Your account password expired, confirm your login at once",
+                    DateTime.Today, "http://phish.example/" + i));
+            classification.BulkTeachPhish(scams);
+
+            for (int i = 0; i < 100; i++)
+            {
+                Message ordinary = new Message();
+                ordinary.Subject = "Minutes of meeting " + i;
+                ordinary.From = new MessageRecipient("colleague@example.org", "Colleague");
+                ordinary.Contents.Add(MessageContent.CreatePlainText("The project agenda and the report for the team meeting."));
+                bus.ProcessInboundContent(ordinary, bus.CreateContext(ContentDirection.Inbound));
+            }
+            Assert.False(classification.InPhishTrainingMode);
+
+            Message scam = new Message();
+            scam.Subject = "Verify your bank account";
+            scam.From = new MessageRecipient("security@bank.example", "Bank");
+            scam.Contents.Add(MessageContent.CreatePlainText("Your account password expired, confirm your login at once."));
+            bus.ProcessInboundContent(scam, bus.CreateContext(ContentDirection.Inbound));
+
+            Assert.Equal(MessageFlags.Phish, scam.MessageFlags & MessageFlags.Phish);
+            Assert.Equal(FolderManager.Instance.GetFolder(FolderKind.Junk).DataId, scam.OwnerFolders[0].DataId);
+        }
+
+        [Fact]
         public void TaughtJunkWordsAreKeptAcrossAStart()
         {
             ClassificationManager teacher = new ClassificationManager();
