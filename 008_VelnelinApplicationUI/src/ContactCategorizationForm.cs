@@ -109,7 +109,7 @@ namespace Velnelin.Application.UI
 
                 foreach (IContact contact in value)
                 {
-                    lstContacts.Items.Add(new DevExpress.XtraEditors.Controls.ImageListBoxItem(contact));
+                    lstContacts.Items.Add(contact);
 
                     Contact c = contact as Contact;
 
@@ -518,7 +518,7 @@ namespace Velnelin.Application.UI
                 // happens after a Copy. This avoids duplicates.
                 if (lstContacts.Items.IndexOf(selectedObject) == -1)
                 {
-                    lstContacts.Items.Add(new DevExpress.XtraEditors.Controls.ImageListBoxItem(selectedObject));
+                    lstContacts.Items.Add(selectedObject);
                 }
 
                 categoryContacts.Remove(selectedObject);
@@ -540,8 +540,7 @@ namespace Velnelin.Application.UI
                 sortedContacts.Add(contact);
             }
 
-            // The list is rebuilt sorted by display text. Each contact is wrapped again as an
-            // ImageListBoxItem.
+            // The list is rebuilt sorted by display text.
             sortedContacts.Sort(delegate(IContact left, IContact right) { return left.ToString().CompareTo(right.ToString()); });
 
             lstContacts.SuspendLayout();
@@ -552,7 +551,7 @@ namespace Velnelin.Application.UI
 
                 foreach (IContact sortedContact in sortedContacts)
                 {
-                    lstContacts.Items.Add(new DevExpress.XtraEditors.Controls.ImageListBoxItem(sortedContact));
+                    lstContacts.Items.Add(sortedContact);
                 }
             }
             finally
@@ -580,7 +579,7 @@ namespace Velnelin.Application.UI
 
                 foreach (IContact sortedContact in sortedContacts)
                 {
-                    lstCategoryContacts.Items.Add(new DevExpress.XtraEditors.Controls.ImageListBoxItem(sortedContact));
+                    lstCategoryContacts.Items.Add(sortedContact);
                 }
             }
             finally

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Velnelin.Application.UI;
 using Velnelin.Core;
 using Velnelin.Core.Contacts;
 using Velnelin.Core.Plugins;
@@ -244,7 +245,8 @@ namespace Velnelin.Plugins.StockImport
 
 			if (contactFolder_ != null)
 			{
-				createRules_ = false;
+				// Topics and rules are made for the contacts the user files into channels.
+				createRules_ = CategorizeContacts(folders);
 			}
 
 			// bad hardcoded references to folder indicies in old format import files
@@ -287,8 +289,10 @@ namespace Velnelin.Plugins.StockImport
 						HideProgressMessage();
 					}
 					// Clearing this after the contact pass keeps the second pass from counting
-					// contacts in the progress total again.
+					// contacts in the progress total again, or importing them again; the second
+					// pass imports the messages.
 					importContacts_ = false;
+					importMessages_ = messageCount != contactCount;
 				}
 			}
 
@@ -331,6 +335,50 @@ namespace Velnelin.Plugins.StockImport
 			}
 		}
 		
+		/// <summary>
+		/// Shows the contacts of the checked contact folders, and the message folders for the VIP
+		/// suggestion, in the contact categorization form. On OK the channels the user filed them
+		/// into become the import's contact category mappings; the contacts are kept in the cache,
+		/// so the import hands on the objects the mappings name.
+		/// </summary>
+		/// <returns>True when the user filed the contacts and clicked OK.</returns>
+		private bool CategorizeContacts(System.Collections.Generic.List<CFolder> folders)
+		{
+			System.Collections.Generic.List<IContact> contacts = new System.Collections.Generic.List<IContact>();
+			foreach (CFolder folder in folders)
+			{
+				if (folder.Type == FolderType.Contacts)
+				{
+					folder.IterateContacts(delegate(IContact contact, CFolder sourceFolder, object cookie)
+					{
+						contactCache_[contact.ToString()] = (Contact) contact;
+						contacts.Add(contact);
+						return true;
+					}, null);
+				}
+			}
+
+			if (contacts.Count == 0)
+			{
+				return false;
+			}
+
+			System.Collections.Generic.List<CFolder> messageFolders = new System.Collections.Generic.List<CFolder>();
+			DoHierarchyOperation(new GetMessageFoldersOperation(messageFolders));
+
+			using (ContactCategorizationForm form = new ContactCategorizationForm())
+			{
+				form.Contacts = contacts;
+				form.MessageFolders = messageFolders;
+				if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+				{
+					return false;
+				}
+				contactMappings_ = form.Mappings;
+			}
+			return true;
+		}
+
 		private void ProcessFolder(CFolder f, IHierarchyNode folderNode)
 		{
 			foreach (CFolder folder in f.Folders)
@@ -348,12 +396,16 @@ namespace Velnelin.Plugins.StockImport
 			// iteration state is passed as null.
 			if (folder.Type == FolderType.Contacts)
 			{
+				if (!importContacts_)
+				{
+					return;
+				}
 				folder.IterateContacts(
 					new IterateContactsDelegate(this.ImportContactsIterator),
 					null
 					);
 			}
-			else
+			else if (importMessages_)
 			{
 				IFolder outParent = null;
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
+using Velnelin.Application.UI;
 using Velnelin.Core;
 using Velnelin.Core.Plugins;
 using Velnelin.Core.Contacts;
@@ -224,18 +226,18 @@ namespace Velnelin.Plugins.StockImport {
 				importMessages_ = true;
 						
 				if (contactFolder_ != null) {
-					// Don't create rules when importing the contact folder.
-					createRules_ = false;
+					// Topics and rules are made for the contacts the user files into channels.
+					createRules_ = CategorizeContacts();
 				}
 
 				// Get the folder user folders are kept under (the root; the database has no topics folder).
 				IFolder topicFolder = FolderManager.GetFolder(FolderKind.Root);
 				System.Diagnostics.Debug.Assert(topicFolder != null);
 				
-				// createRules_ is always false once this method is reached, so this block never
-				// runs. Inside it, importContacts_ is forced true and importMessages_ false, then
-				// importContacts_ is cleared in the finally block, which keeps the second pass
-				// from importing contacts again.
+				// Contacts filed into channels are imported first, so that their rules are in place
+				// when the messages come. Inside it, importContacts_ is forced true and
+				// importMessages_ false, then importContacts_ is cleared in the finally block, which
+				// keeps the second pass from importing contacts again.
 				if(createRules_) {
 					ShowProgressMessage("Importing contacts, please wait...");			
 					ProgressVisible = true;
@@ -322,6 +324,36 @@ namespace Velnelin.Plugins.StockImport {
 				childNode.Expanded = true;
 				ProcessFolder(child, childNode);
 			}						
+		}
+
+		/// <summary>
+		/// Shows the contacts of the address book in the contact categorization form. On OK the
+		/// channels the user filed them into become the import's contact category mappings; the
+		/// contacts are kept in the cache, so the import hands on the objects the mappings name.
+		/// </summary>
+		/// <returns>True when the user filed the contacts and clicked OK.</returns>
+		private bool CategorizeContacts() {
+
+			List<IContact> contacts = new List<IContact>();
+			contactFolder_.IterateContacts(delegate(IContact contact, Import.Thunderbird.AddressBook source, object cookie) {
+				contactCache_[contact.ToString()] = (Contact) contact;
+				contacts.Add(contact);
+				return true;
+			}, null);
+
+			if (contacts.Count == 0) {
+				return false;
+			}
+
+			using (ContactCategorizationForm form = new ContactCategorizationForm()) {
+				form.Contacts = contacts;
+				form.MessageFolders = new List<MAPILib.CFolder>();
+				if (form.ShowDialog() != DialogResult.OK) {
+					return false;
+				}
+				contactMappings_ = form.Mappings;
+			}
+			return true;
 		}
 
 		/// <summary>

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
 using Velnelin.Core.Contacts;
 using Velnelin.Core.Plugins;
@@ -282,7 +286,7 @@ namespace Velnelin.Tests
         }
 
         [Fact]
-        public void ProfileImportsOneAccountTwoContactsAndThreeMessagesIntoTheirFolders()
+        public void ProfileImportsOneAccountAndThreeMessagesIntoTheirFolders()
         {
             using (ThunderbirdProfileFixture tb = new ThunderbirdProfileFixture())
             {
@@ -315,8 +319,9 @@ namespace Velnelin.Tests
                 Assert.Equal("Sub", ((Import.Thunderbird.Folder)subNode.Tag).Name);
                 Assert.Equal("Trash", ((Import.Thunderbird.Folder)Assert.Single(profile.Children[1].Children).Tag).Name);
 
-                // tick the address book, Inbox and Sub, then import
-                foreach (TestImportHost.Node node in new[] { profile.Children[0], inboxNode, subNode })
+                // tick Inbox and Sub, then import (the address book: ThunderbirdContactImportTests)
+                Assert.True(plugin.CanToggleNode(profile.Children[0]));
+                foreach (TestImportHost.Node node in new[] { inboxNode, subNode })
                 {
                     Assert.True(plugin.CanToggleNode(node));
                     node.Checked = true;
@@ -324,18 +329,6 @@ namespace Velnelin.Tests
                 }
                 Assert.False(plugin.CanToggleNode(store));
                 plugin.Import();
-
-                List<Contact> contacts = host.Received.Select(r => r.Key).OfType<Contact>().ToList();
-                Assert.Equal(2, contacts.Count);
-                Assert.Equal("Jane Doe", contacts[0].PersonalInfo.FileNameAs);
-                Assert.Equal("jane@example.com", contacts[0].EmailAddresses.Cast<IEmailAddress>().Single().EmailAddress);
-                Assert.Equal("+1 555 0199", contacts[0].Phones.Home.Number);
-                Assert.Equal("Springfield", contacts[0].Addresses.Home.City);
-                Assert.Equal("René", contacts[1].PersonalInfo.FirstName);
-                Assert.Equal("Müller", contacts[1].PersonalInfo.LastName);
-                Assert.Equal("Acme (Europe) Ltd", contacts[1].PersonalInfo.Company);
-                Assert.Equal("http://example.org/rene", contacts[1].WebAddresses.Cast<IWebAddress>().Single().Url);
-                Assert.Contains(contacts[1].Phones.Cast<IPhone>(), p => p.Number == "+49 30 1234" && p.PhoneFlags == PhoneFlags.Mobile);
 
                 List<KeyValuePair<IContent, IFolder>> messages = host.Received.Where(r => r.Key is IMessage).ToList();
                 Assert.Equal(new[] { "Lunch", "Grüße", "Filed away" }, messages.Select(m => ((IMessage)m.Key).Subject).ToArray());
@@ -356,6 +349,87 @@ namespace Velnelin.Tests
                 Assert.Equal("René", ((IMessage)messages[1].Key).From.Name);
                 Assert.Contains("Hallo", ((IMessage)messages[1].Key).Contents.GetContentByType("text/html").Data);
             }
+        }
+    }
+
+    /// <summary>
+    /// A Thunderbird address book imported through the program's import host and content bus: the
+    /// contact categorization form shows its contacts, and the one filed into Friends becomes a
+    /// topic of that channel.
+    /// </summary>
+    [Collection("Persistence")]
+    public class ThunderbirdContactImportTests
+    {
+        readonly PersistenceFixture db_;
+        readonly IPluginContext context_;
+
+        public ThunderbirdContactImportTests(PersistenceFixture db)
+        {
+            db_ = db;
+            context_ = ContentPipelineSetup.Configure(db).PluginContext;
+        }
+
+        [Fact]
+        public void ContactFiledIntoFriendsInTheCategorizationFormIsATopicOfFriends()
+        {
+            IContentBus bus = context_.GetPlugin<IContentBus>();
+            Category friends = new Category("Friends");
+            bus.ProcessInboundContent(friends, bus.CreateContext(ContentDirection.Inbound));
+            // the program's channels all have an image (EntryPoint), those of other tests here need one
+            foreach (ICategory category in context_.GetPlugin<IContentMetaDataRepository>().Categories)
+                if (category.Image == null)
+                    category.Image = new Bitmap(32, 32);
+
+            List<IContact> shown = new List<IContact>();
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += delegate
+            {
+                Form form = System.Windows.Forms.Application.OpenForms["ContactCategorizationForm"];
+                if (form == null)
+                    return;
+                answer.Stop();
+                ListBox contacts = (ListBox)form.Controls.Find("lstContacts", true)[0];
+                ImageListBoxControl categories = (ImageListBoxControl)form.Controls.Find("lstCategories", true)[0];
+                shown.AddRange(contacts.Items.Cast<IContact>());
+                contacts.SelectedIndex = 0;
+                categories.SelectedIndex = Enumerable.Range(0, categories.ItemCount).Single(i => categories.GetItemValue(i) == friends);
+                ((Button)form.Controls.Find("btnAdd", true)[0]).PerformClick();
+                ((Button)form.Controls.Find("btnOk", true)[0]).PerformClick();
+            };
+
+            using (ThunderbirdProfileFixture tb = new ThunderbirdProfileFixture())
+            using (CommonImportControl host = new CommonImportControl())
+            {
+                MozillaThunderbirdImportPlugin plugin = new MozillaThunderbirdImportPlugin();
+                plugin.Initialize(host);
+                plugin.HandleCheckedNode(new TestImportHost.Node { Tag = new Import.Thunderbird.Profile("p", tb.ProfileDir).Contacts, Checked = true });
+                answer.Start();
+                plugin.Import();
+            }
+
+            // the contacts as the form showed them are those the import saved
+            Assert.Equal(2, shown.Count);
+            IContact jane = shown[0], rene = shown[1];
+            Assert.Equal("Jane Doe", jane.PersonalInfo.FileNameAs);
+            Assert.Equal("jane@example.com", jane.EmailAddresses.Cast<IEmailAddress>().Single().EmailAddress);
+            Assert.Equal("+1 555 0199", jane.Phones.Home.Number);
+            Assert.Equal("Springfield", jane.Addresses.Home.City);
+            Assert.Equal("René", rene.PersonalInfo.FirstName);
+            Assert.Equal("Müller", rene.PersonalInfo.LastName);
+            Assert.Equal("Acme (Europe) Ltd", rene.PersonalInfo.Company);
+            Assert.Equal("http://example.org/rene", rene.WebAddresses.Cast<IWebAddress>().Single().Url);
+            Assert.Contains(rene.Phones.Cast<IPhone>(), p => p.Number == "+49 30 1234" && p.PhoneFlags == PhoneFlags.Mobile);
+            List<IContact> saved = Utility.Enumerate<IContact>(ContactManager.Instance.Provider.Load(new DataFilter())).ToList();
+            Assert.Contains(jane, saved);
+            Assert.Contains(rene, saved);
+
+            IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();
+            ICategoryCollection loaded = content.LoadCategories(new DataFilter());
+            content.RefreshAllCategories(loaded);
+            ICategory reloaded = Utility.Enumerate<ICategory>(loaded).Single(c => c.DataId == friends.DataId);
+            ITopic topic = Assert.Single(Utility.Enumerate<ITopic>(reloaded.Topics));
+            Assert.Equal("Jane Doe", topic.Name);
+            Assert.Equal(Utility.IdToString(jane.DataId), topic.LinkedContactId);
         }
     }
 

@@ -1025,6 +1025,8 @@ namespace DevExpress.XtraEditors
             // Only a move by the user changes the wanted position; a position clamped while the
             // control is still small is not one.
             split_.SplitterMoved += delegate { if (!applying_) splitterPosition_ = split_.SplitterDistance; };
+            // The inner split is sized by layout after this control's own size change.
+            split_.SizeChanged += delegate { ApplySplitter(); };
             Controls.Add(split_);
         }
 
