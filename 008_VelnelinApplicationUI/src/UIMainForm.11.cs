@@ -352,18 +352,7 @@ namespace Velnelin.Application.UI {
                 return result;
             }
 
-            ISearchResultRenderer renderer = null;
-            foreach (ISearchResultRenderer r in configManager_.PluginContext.AllPlugins<ISearchResultRenderer>()) {
-                foreach (Type type in r.SupportedTypes) {
-                    if (type.IsAssignableFrom(template.SearchTargetType)) {
-                        renderer = r;
-                        break;
-                    }
-                }
-                if (renderer != null) {
-                    break;
-                }
-            }
+            ISearchResultRenderer renderer = GetSearchResultRenderer(template.SearchTargetType);
             Control ui = null;
             if (search != SearchManager.ContactsSearch) {
                 ui = renderer != null ? renderer.Render(result) : null;
@@ -400,15 +389,30 @@ namespace Velnelin.Application.UI {
         }
 
         /// <summary>
-        /// One Search menu item per kind of item the search providers can look for; each opens
-        /// the search dialog for a new search of that kind.
+        /// The renderer that shows found items of the given kind, or null when none does.
+        /// </summary>
+        private ISearchResultRenderer GetSearchResultRenderer(Type searchTargetType) {
+            foreach (ISearchResultRenderer renderer in configManager_.PluginContext.AllPlugins<ISearchResultRenderer>()) {
+                foreach (Type type in renderer.SupportedTypes) {
+                    if (type.IsAssignableFrom(searchTargetType)) {
+                        return renderer;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// One Search menu item per kind of item the search providers can look for and a renderer
+        /// can show (messages and contacts; topic events are found by the Compass tab and shown
+        /// in its channel view); each opens the search dialog for a new search of that kind.
         /// </summary>
         private void SetupSearchMenu() {
             mnuSearch.ItemLinks.Clear();
             foreach (ISearchProvider provider in configManager_.PluginContext.AllPlugins<ISearchProvider>()) {
                 foreach (Type type in provider.SupportedTypes) {
                     ISearchTemplate template = provider.GetTemplate(type);
-                    if (template == null) {
+                    if (template == null || GetSearchResultRenderer(template.SearchTargetType) == null) {
                         continue;
                     }
                     BarButtonItem item = new BarButtonItem();
