@@ -424,7 +424,6 @@ trace_off log_off"));
             travelCat.DataId = Category.TravelId;
             travelCat.Description = "Contains topics, related to travel";
             travelCat.Keywords = "travelocity.com,aa.com,orbitz.com,ticket,travel,airline,hotel,car,vacation,airfare,cruis,reservation";
-            travelCat.Topics.Add(travelCat.CreateDocumentTopic());
             travelCat.Topics.Add(travelocity);
             travelCat.Topics.Add(americanAirlines);
             travelCat.Topics.Add(orbitz);
@@ -432,7 +431,6 @@ trace_off log_off"));
             Category shoppingCat = CreateCategory("Shopping");
             shoppingCat.DataId = Category.ShoppingId;
             shoppingCat.Keywords = "buy,sell,electronic,car,clothing,apparel,collectible,camera,computer,book,auction,goods,antiques,ticket,jewelry,shop,dvd";
-            shoppingCat.Topics.Add(shoppingCat.CreateDocumentTopic());
 
             #region Create branded shopping topics
 
