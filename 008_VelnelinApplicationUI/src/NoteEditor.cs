@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Velnelin.Core;
@@ -102,7 +103,7 @@ namespace Velnelin.Application.UI
             dtDate.Location = new Point(64, 36);
             dtDate.Size = new Size(200, 20);
             dtDate.Format = DateTimePickerFormat.Custom;
-            dtDate.CustomFormat = "g";
+            dtDate.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " + CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
             txtBody.Location = new Point(8, 64);
             txtBody.Size = new Size(368, 168);
             txtBody.Multiline = true;
@@ -121,10 +122,10 @@ namespace Velnelin.Application.UI
             btnCancel.Size = new Size(75, 23);
             btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 
+            ClientSize = new Size(384, 271);
             Controls.AddRange(new Control[] { lblSubject, txtSubject, lblDate, dtDate, txtBody, btnOk, btnCancel });
             AcceptButton = btnOk;
             CancelButton = btnCancel;
-            ClientSize = new Size(384, 271);
             MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
             Text = "Note";
