@@ -1,5 +1,9 @@
 using System;
+using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
 using Velnelin.Application.UI;
 using Velnelin.Core;
 using Xunit;
@@ -7,12 +11,17 @@ using Xunit;
 namespace Velnelin.Tests
 {
     /// <summary>
-    /// The main window's bars and the note editor, as the designer code builds them; they run
-    /// alone, as the main window reads the Personal folder and many fonts.
+    /// The main window's bars (Change color) and the note editor, as the designer code
+    /// builds them; they run alone, as the main window reads the Personal folder and many fonts.
     /// </summary>
     [Collection("MainWindow")]
     public class WindowMainFormTests
     {
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
         static T Find<T>(Control control) where T : Control
         {
             if (control is T) return (T)control;
@@ -22,6 +31,20 @@ namespace Velnelin.Tests
                 if (found != null) return found;
             }
             return null;
+        }
+
+        [Fact]
+        public void PickedColourStaysAColourWhenTheEditorIsLeft()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            {
+                ColorEdit editor = Find<ColorEdit>(form);
+                editor.Color = Color.Red;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
+
+                Assert.Equal(Color.Red, Field<BarEditItem>(form, "btnChangeColor").EditValue);
+            }
         }
 
         [Fact]

@@ -771,11 +771,11 @@ namespace DevExpress.XtraBars
             return tb;
         }
 
-        /// <summary>Takes a typed text into EditValue (Enter or leaving the box).</summary>
+        /// <summary>Takes a typed text into EditValue (Enter or leaving the box); the colour edit hands on its own EditValue.</summary>
         void PushEditor(Control editor)
         {
             TextBox tb = editor as TextBox;
-            if (tb == null || syncing_ || tb.Tag is string)
+            if (tb == null || tb is TextEdit || syncing_ || tb.Tag is string)
                 return;
             RepositoryItemPopupContainerEdit popup = edit_ as RepositoryItemPopupContainerEdit;
             object value = tb.Text.Length == 0 ? null : (popup != null ? popup.ParseText(this, tb.Text) : tb.Text);
