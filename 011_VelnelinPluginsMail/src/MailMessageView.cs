@@ -82,6 +82,23 @@ namespace Velnelin.Plugins.Mail {
             messageView_.Shell = shell;
         }
 
+        /// <summary>
+        /// Save and Print of the File menu and bar act on the message shown here: the shell's
+        /// command processor takes the items of those names for these commands.
+        /// </summary>
+        protected override void OnPrepareView() {
+            AddCommands(new ICommand[] {
+                FileCommand("&Save", delegate(object sender, UIMessageView view, ICommandContext context) { view.SaveMessage(); return null; }),
+                FileCommand("&Print", delegate(object sender, UIMessageView view, ICommandContext context) { view.PrintMessage(false); return null; }) });
+        }
+
+        private ICommand FileCommand(string name, CommandEventHandler<UIMessageView> callback) {
+            Command command = new Command(name);
+            command.Location = CommandLocation.Menu | CommandLocation.ToolBar;
+            command.ToolbarName = "File";
+            return new ExecutableCommand<UIMessageView>(command, callback, messageView_);
+        }
+
         public bool InGoAway {
             get { return inGoAway_; }
             set { inGoAway_ = value; }

@@ -5,13 +5,15 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using Velnelin.Application.UI;
+using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
+using Velnelin.Plugins.Mail;
 using Xunit;
 
 namespace Velnelin.Tests
 {
     /// <summary>
-    /// The main window's bars (Change color) and the note editor, as the designer code
+    /// The main window's bars (File Save, Change color) and the note editor, as the designer code
     /// builds them; they run alone, as the main window reads the Personal folder and many fonts.
     /// </summary>
     [Collection("MainWindow")]
@@ -31,6 +33,36 @@ namespace Velnelin.Tests
                 if (found != null) return found;
             }
             return null;
+        }
+
+        [Fact]
+        public void FileSaveReachesTheSaveOfTheMessageView()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            using (MailMessageView view = new MailMessageView())
+            using (Timer timer = new Timer())
+            {
+                // the shell points its command processor at the shared message view while it prepares
+                CommandProcessor processor = new CommandProcessor(Field<BarManager>(form, "barManager"));
+                processor.View = view;
+                view.PrepareView();
+                processor.View = null;
+
+                string dialog = null;
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form open in System.Windows.Forms.Application.OpenForms)
+                    {
+                        if (open.Modal) { dialog = open.Text; open.Close(); break; }
+                    }
+                };
+                timer.Start();
+                typeof(BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<BarItem>(form, "btnSave"), new object[] { null });
+
+                Assert.Equal("Save Message", dialog);
+            }
         }
 
         [Fact]
