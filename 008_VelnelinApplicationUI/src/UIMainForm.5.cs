@@ -200,18 +200,39 @@ namespace Velnelin.Application.UI
         private void OnContentDragOver(object sender, ContentDragEventArgs eventArgs)
         {
             // The drop effect is reset first, so any early return leaves the drag refused. A link
-            // is offered only when a topic is under the cursor and a message is being dragged.
+            // is offered only when a topic is under the cursor and a message is being dragged, or a
+            // document over a document topic.
             eventArgs.Args.Effect = DragDropEffects.None;
             if (eventArgs.Content == null) { return; }
             IDraggedMessage dragged = GetDraggedMessage(eventArgs.Args);
-            if (dragged == null) { return; }
+            if (dragged == null && GetDraggedDocument(eventArgs) == null) { return; }
             eventArgs.Args.Effect = DragDropEffects.Link;
+        }
+
+        /// <summary>
+        /// The document dragged from the Documents panel over a channel's document topic, or null.
+        /// </summary>
+        private static IDraggedDocument GetDraggedDocument(ContentDragEventArgs eventArgs)
+        {
+            if ((eventArgs.Content.TopicFlags & TopicFlags.DocsOnly) == 0) { return null; }
+            return DraggedDocument.GetFromEventArgs(eventArgs.Args);
         }
 
         private void OnContentDragDrop(object sender, ContentDragEventArgs eventArgs)
         {
             Debug.Assert(eventArgs.Content != null);
             if (eventArgs.Content == null) { return; }
+            IDraggedDocument document = GetDraggedDocument(eventArgs);
+            if (document != null)
+            {
+                // The document becomes an event of the topic on the file's date; the bus stores it
+                // and the channel view shows it.
+                TopicDocumentEvent documentEvent = new TopicDocumentEvent(DocumentKind.Document, document.Location,
+                    System.IO.File.GetLastWriteTime(document.Location), System.IO.Path.GetFileName(document.Location));
+                ((RichTopic)eventArgs.Content).Original.DocumentEvents.Add(documentEvent);
+                bus_.ProcessInboundContent(documentEvent, bus_.CreateContext(ContentDirection.Inbound));
+                return;
+            }
             IDraggedMessage dragged = GetDraggedMessage(eventArgs.Args);
             if (dragged == null) { return; }
 

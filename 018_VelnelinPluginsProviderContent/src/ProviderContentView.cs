@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
@@ -625,8 +626,13 @@ namespace Velnelin.Plugins.ProviderContent {
         private void OnGridMouseDoubleClick(object sender, MouseEventArgs e) {
             object hit;
             ITopic topic = TopicAt(e.Location, out hit);
+            ITimeEventGroup group = hit as ITimeEventGroup;
+            ITopicDocumentEvent document = group != null && group.Events.Count == 1 ? group.Events[0].Tag as ITopicDocumentEvent : null;
             if (topic == null) {
                 OnTopicCreationRequested();
+            }
+            else if (document != null) {
+                OpenDocument(document.FilePath);
             }
             else if (hit is ITimeEvent || e.X < grid_.RowHeaderWidth) {
                 OnContentDoubleClick(topic);
@@ -745,6 +751,19 @@ namespace Velnelin.Plugins.ProviderContent {
         private void OnHeaderDragDrop(object sender, DragEventArgs e) {
             if (ContentDragDrop != null) {
                 ContentDragDrop(this, new ContentDragEventArgs(e, TopicOfHeader(sender)));
+            }
+        }
+
+        /// <summary>
+        /// A linked document opens in the program the shell opens such files with.
+        /// </summary>
+        private void OpenDocument(string path) {
+            try {
+                Process.Start(path);
+            }
+            catch (Exception e) {
+                BugTracker.Logger.ErrorFormat("Exception caught: {0}", e.ToString());
+                MessageBox.Show(this, "Unable to open the document " + path, "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

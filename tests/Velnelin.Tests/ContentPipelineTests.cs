@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Providers.DataProviders;
@@ -73,6 +74,47 @@ namespace Velnelin.Tests
             {
                 context.GetPlugin<IContentDemultiplexer>().MessageReceived -= handler;
             }
+        }
+
+        [Fact]
+        public void DocumentLinkedToADocumentTopicIsStoredAndAnnounced()
+        {
+            IPluginContext context = configuration_.PluginContext;
+            IContentBus bus = context.GetPlugin<IContentBus>();
+            Category category = new Category("Trips", "");
+            IRichTopic documents = category.CreateDocumentTopic();
+            category.Topics.Add(documents);
+            CategoryCollection categories = new CategoryCollection();
+            categories.Add(category);
+            context.GetPlugin<IContentDataProvider>().Save(categories);
+
+            List<ITopicDocumentEvent> announced = new List<ITopicDocumentEvent>();
+            TopicDocumentEventReceivedEventHandler handler = delegate(object sender, ITopicDocumentEvent e) { announced.Add(e); };
+            context.GetPlugin<IContentDemultiplexer>().TopicDocumentEventReceived += handler;
+            try
+            {
+                TopicDocumentEvent plan = new TopicDocumentEvent(DocumentKind.Document, "/home/tess/trip-plan.txt", new DateTime(2024, 3, 15, 10, 30, 0), "trip-plan.txt");
+                documents.DocumentEvents.Add(plan);
+                IContentProcessorContext processing = bus.CreateContext(ContentDirection.Inbound);
+                bus.ProcessInboundContent(plan, processing);
+                Assert.Empty(processing.Exceptions);
+                Assert.Same(plan, Assert.Single(announced));
+            }
+            finally
+            {
+                context.GetPlugin<IContentDemultiplexer>().TopicDocumentEventReceived -= handler;
+            }
+
+            // a new start loads the channels, then their topics; the channel view refreshes each topic
+            db_.Reopen();
+            IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();
+            ICategoryCollection loaded = content.LoadCategories(new DataFilter());
+            content.RefreshAllCategories(loaded);
+            IRichTopic topic = (IRichTopic)Assert.Single(loaded.Cast<ICategory>().Single(c => c.DataId == category.DataId).Topics);
+            content.RefreshTopic(topic, new DataFilter());
+            ITopicDocumentEvent stored = (ITopicDocumentEvent)Assert.Single(topic.DocumentEvents);
+            Assert.Equal("/home/tess/trip-plan.txt", stored.FilePath);
+            Assert.Equal(new DateTime(2024, 3, 15, 10, 30, 0), stored.EventDate);
         }
 
         [Fact]
