@@ -1,0 +1,105 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using Velnelin.Application.UI;
+using Velnelin.Application.UI.Controls;
+using Velnelin.Core;
+using Velnelin.Plugins.Mail;
+using Xunit;
+
+namespace Velnelin.Tests
+{
+    /// <summary>
+    /// The main window's bars (File Save, Change color) and the note editor, as the designer code
+    /// builds them; they run alone, as the main window reads the Personal folder and many fonts.
+    /// </summary>
+    [Collection("MainWindow")]
+    public class WindowMainFormTests
+    {
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        static T Find<T>(Control control) where T : Control
+        {
+            if (control is T) return (T)control;
+            foreach (Control child in control.Controls)
+            {
+                T found = Find<T>(child);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void FileSaveReachesTheSaveOfTheMessageView()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            using (MailMessageView view = new MailMessageView())
+            using (Timer timer = new Timer())
+            {
+                // the shell points its command processor at the shared message view while it prepares
+                CommandProcessor processor = new CommandProcessor(Field<BarManager>(form, "barManager"));
+                processor.View = view;
+                view.PrepareView();
+                processor.View = null;
+
+                string dialog = null;
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form open in System.Windows.Forms.Application.OpenForms)
+                    {
+                        if (open.Modal) { dialog = open.Text; open.Close(); break; }
+                    }
+                };
+                timer.Start();
+                typeof(BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<BarItem>(form, "btnSave"), new object[] { null });
+
+                Assert.Equal("Save Message", dialog);
+            }
+        }
+
+        [Fact]
+        public void PickedColourStaysAColourWhenTheEditorIsLeft()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            {
+                ColorEdit editor = Find<ColorEdit>(form);
+                editor.Color = Color.Red;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
+
+                Assert.Equal(Color.Red, Field<BarEditItem>(form, "btnChangeColor").EditValue);
+            }
+        }
+
+        [Fact]
+        public void NoteEditorShowsBothButtonsAndTheDateOfTheNote()
+        {
+            DateTime date = new DateTime(2024, 3, 20, 14, 30, 0);
+            RichTopic topic = new RichTopic("Trip");
+            topic.AccessNoteEventDescriptor();
+            TopicEvent note = topic.CreateNote("", "", date);
+            using (NoteEditor editor = new NoteEditor(null, note, true))
+            {
+                editor.PopulateNote();
+                editor.Show();
+
+                foreach (Control control in editor.Controls)
+                    Assert.True(editor.ClientRectangle.Contains(control.Bounds), control.Text);
+                Assert.Equal(date.ToString("g"), Find<DateTimePicker>(editor).Text);
+            }
+        }
+    }
+
+    [CollectionDefinition("MainWindow", DisableParallelization = true)]
+    public class MainWindowCollection
+    {
+    }
+}
