@@ -781,9 +781,12 @@ namespace Velnelin.Plugins.ProviderContent {
         }
 
         private void OnScroll(object sender, ScrollEventArgs e) {
-            int delta = e.NewValue - e.OldValue;
+            // The bar still holds the old value here (Mono gives no OldValue); the band sets the
+            // bar's range and value anew for its new date, which the bar then keeps.
+            int delta = e.NewValue - scroll_.Value;
             if (delta != 0) {
                 band_.CurrentDate = band_.NextDate(band_.CurrentDate, delta);
+                e.NewValue = scroll_.Value;
             }
         }
 

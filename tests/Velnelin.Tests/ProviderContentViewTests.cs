@@ -202,5 +202,33 @@ namespace Velnelin.Tests
                 Assert.Single(grid.Topics);
             }
         }
+
+        [Fact]
+        public void ScrollBarArrowsMoveTheTimelineOneColumn()
+        {
+            Category category = new Category("Projects");
+            category.Topics.Add(new RichTopic("Alpha"));
+            using (IProviderContentView view = CreateView())
+            using (Form form = new Form())
+            {
+                view.UserInterface.Dock = DockStyle.Fill;
+                form.Controls.Add(view.UserInterface);
+                form.Show();
+                view.InitializeTopicsDontSignalAttention(null, category);
+                TimeBand band = GridOf(view).TimeBand;
+                ScrollBar bar = null;
+                foreach (Control child in view.UserInterface.Controls)
+                {
+                    if (child is ScrollBar) bar = (ScrollBar)child;
+                }
+                DateTime start = band.CurrentDate;
+
+                // the left and right arrows, as Mono's scroll bar runs them
+                typeof(ScrollBar).GetMethod("SmallDecrement", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, null);
+                Assert.Equal(band.NextDate(start, -1), band.CurrentDate);
+                typeof(ScrollBar).GetMethod("SmallIncrement", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, null);
+                Assert.Equal(start, band.CurrentDate);
+            }
+        }
     }
 }
