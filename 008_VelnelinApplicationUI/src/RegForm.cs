@@ -54,9 +54,11 @@ namespace Velnelin.Application.UI
             if (at <= 0 || at == email.Length - 1)
             {
                 XtraMessageBox.Show(this, "Please type your e-mail address.", Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                DialogResult = DialogResult.None;
                 txtEmail.Focus();
+                return;
             }
+            // Register closes only here: a DialogResult on the button would close the form first.
+            DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -104,7 +106,6 @@ namespace Velnelin.Application.UI
             rbFemale.Location = new Point(250, 106);
             rbFemale.Size = new Size(80, 20);
             btnRegister.Text = "&Register";
-            btnRegister.DialogResult = DialogResult.OK;
             btnRegister.Location = new Point(92, 144);
             btnRegister.Size = new Size(88, 23);
             btnRegister.Click += OnRegisterClick;

@@ -1,10 +1,13 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
+using Velnelin.Application.UI;
 using Xunit;
 
 namespace Velnelin.Tests
 {
-    /// <summary>Tools > Import: the import tree names a node by its data, so a Thunderbird folder reads as its name.</summary>
+    /// <summary>Tools > Import: the import tree names a node by its data, so a Thunderbird folder reads as its name.
+    /// The registration reminder asks again for a missing address.</summary>
     [Collection("HOME")]
     public class WindowMiscTests
     {
@@ -27,6 +30,45 @@ namespace Velnelin.Tests
                 {
                     Environment.SetEnvironmentVariable("HOME", old);
                 }
+            }
+        }
+
+        [Fact]
+        public void RegisterWithoutAnAddressKeepsTheReminderOpen()
+        {
+            using (RegForm form = new RegForm())
+            using (Timer timer = new Timer())
+            {
+                bool stayedOpen = false;
+                int ticks = 0;
+                timer.Interval = 200;
+                timer.Tick += delegate
+                {
+                    // the "Please type your e-mail address." box is closed as the user would
+                    foreach (Form open in System.Windows.Forms.Application.OpenForms)
+                        if (open != form) { open.Close(); return; }
+                    if (++ticks == 1)
+                    {
+                        form.BeginInvoke((MethodInvoker)delegate { ((Button)form.AcceptButton).PerformClick(); });
+                    }
+                    else if (ticks == 2)
+                    {
+                        stayedOpen = form.Visible;
+                        form.Controls.OfType<TextBox>().First().Text = "jane@example.org";
+                        form.BeginInvoke((MethodInvoker)delegate { ((Button)form.AcceptButton).PerformClick(); });
+                    }
+                    else
+                    {
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                DialogResult result = form.ShowDialog();
+                timer.Stop();
+
+                Assert.True(stayedOpen);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal("jane@example.org", form.Email);
             }
         }
     }
