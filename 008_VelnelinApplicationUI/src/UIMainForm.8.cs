@@ -667,6 +667,10 @@ namespace Velnelin.Application.UI
 
 		private void RefreshCompassTab()
 		{
+			// The Compass search runs again over the new time domain, as when its tab is shown.
+			Velnelin.Core.Search.ISearch compassSrch = this.SearchManager.CompassSearch;
+			Velnelin.Core.Search.ISearchResult res = this.OnSearchImpl(compassSrch, compassSrch.Template);
+			((IProviderContentView)currentView_).InitializeTopics(res.FoundItems as ITopicCollection);
 		}
 
 		private void tmrSendReceive_Tick(object sender, System.EventArgs e)

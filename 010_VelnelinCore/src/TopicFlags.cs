@@ -10,7 +10,8 @@ namespace Velnelin.Core {
 		System = 1 << 0,
 		DocsOnly = 1 << 1,
 		InCompass = 1 << 2,
-		ListPinned = 1 << 3,
+		// Pinning a topic in its channel puts it in the Compass; unpinning it there takes it out.
+		ListPinned = InCompass,
 		BrandedContent = 1 << 4
 	}
 }

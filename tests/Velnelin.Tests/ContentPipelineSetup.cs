@@ -4,6 +4,7 @@ using Velnelin.Core.Configuration;
 using Velnelin.Providers.DataProviders;
 using Velnelin.Providers.Persistence.SQLCompact;
 using Velnelin.Providers.Persistence.Storage.SQLCompact;
+using Velnelin.Providers.Search;
 
 namespace Velnelin.Tests
 {
@@ -39,7 +40,10 @@ namespace Velnelin.Tests
                 new PluginInfo("User Data Provider", typeof(UserDataProvider)),
                 new PluginInfo("Contact Data Provider", typeof(ContactDataProvider)),
                 new PluginInfo("Content Data Provider", typeof(ContentDataProvider)),
-                new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)) };
+                new PluginInfo("Classification Data Provider", typeof(ClassificationDataProvider)),
+                new PluginInfo("E-mail Search Provider", typeof(EmailSearchProvider)),
+                new PluginInfo("Contact Search Provider", typeof(ContactSearchProvider)),
+                new PluginInfo("Topic Event SearchProvider", typeof(TopicEventSearchProvider)) };
         }
 
         public static IConfigurationManager Configure(PersistenceFixture db)

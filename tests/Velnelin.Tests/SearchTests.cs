@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System;
+using System.Linq;
+using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Contacts;
@@ -35,11 +37,7 @@ namespace Velnelin.Tests
         private void Open()
         {
             BugTracker.Hook();
-            List<PluginInfo> plugins = ContentPipelineSetup.Plugins();
-            plugins.Add(new PluginInfo("E-mail Search Provider", typeof(EmailSearchProvider)));
-            plugins.Add(new PluginInfo("Contact Search Provider", typeof(ContactSearchProvider)));
-            plugins.Add(new PluginInfo("Topic Event SearchProvider", typeof(TopicEventSearchProvider)));
-            ConfigurationManager.Plugins = plugins;
+            ConfigurationManager.Plugins = ContentPipelineSetup.Plugins();
             context_ = new ConfigurationManager().PluginContext;
             context_.Shell = db_.Context.Shell;
             context_.CurrentUser = db_.Context.CurrentUser;
@@ -174,6 +172,61 @@ namespace Velnelin.Tests
             Assert.Equal("Messages containing Marrowbone", loaded.DisplayName);
             result = loaded.Template.Provider.Execute(loaded);
             Assert.Equal(new Guid[] { wanted.DataId }, Ids(result.FoundItems));
+        }
+
+        /// <summary>
+        /// The names of the events the Compass tab shows: its search run over the pinned topics.
+        /// </summary>
+        private static List<string> CompassEvents()
+        {
+            ISearch compass = SearchManager.Instance.CompassSearch;
+            List<string> names = new List<string>();
+            foreach (IRichTopic topic in Utility.Enumerate<ITopic>((ITopicCollection)compass.Template.Provider.Execute(compass).FoundItems))
+                foreach (ITopicEvent e in topic.Events)
+                    names.Add(e.Name);
+            return names;
+        }
+
+        [Fact]
+        public void CompassShowsThePinnedEventsOfItsPeriodAndKeepsAChangedPeriod()
+        {
+            Category outings = new Category("Outings", "");
+            RichTopic club = new RichTopic("Rowing club", "");
+            // as the channel view's Pinned menu item sets it
+            club.TopicFlags |= TopicFlags.ListPinned;
+            TopicEventDescriptor outing = new TopicEventDescriptor("Rowing/Outing", "Outing");
+            club.EventDescriptors.Add(outing);
+            foreach (int days in new int[] { 2, 20 })
+            {
+                TopicEvent e = new TopicEvent(TopicEventFlags.None, "Regatta in " + days + " days", "", "");
+                e.Descriptor = outing;
+                e.Period = new Period(DateTime.Today.AddDays(days), DateTime.Today.AddDays(days));
+                club.Events.Add(e);
+            }
+            outings.Topics.Add(club);
+            IContentBus bus = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentBus>();
+            bus.ProcessInboundContent(outings, bus.CreateContext(ContentDirection.Inbound));
+            Assert.Equal(new string[] { "Regatta in 2 days" }, CompassEvents());
+
+            using (CompassOptions options = new CompassOptions())
+            {
+                CompassOptions.DateRange range = options.Controls.OfType<CompassOptions.DateRange>().Single();
+                Assert.True(range.Enabled);
+                range.UnitKind = DateRangeUnitKind.Weeks;
+                range.Units = 3;
+                Assert.True(options.TimeDomainChanged);
+                options.SaveSettings();
+            }
+            Assert.Equal(new string[] { "Regatta in 2 days", "Regatta in 20 days" }, CompassEvents());
+
+            db_.Reopen();
+            Open();
+
+            ISearch back = new SearchManager().CompassSearch;
+            RelativeDateRangeSearchConditionData period = Assert.IsType<RelativeDateRangeSearchConditionData>(
+                back.Data[back.Template.Conditions.GetBySearchField(TopicEventSearchFields.TimeDomain)]);
+            Assert.Equal(DateRangeUnitKind.Weeks, period.UnitKind);
+            Assert.Equal(3, period.Units);
         }
 
         [Fact]

@@ -215,7 +215,15 @@ namespace Velnelin.Core.Search
 					return null;
 
 				Search created = new Search(id, template, displayName, true);
-				if (id == UnreadMailSearchId)
+				if (id == CompassSearchId)
+				{
+					// The Compass options change this period; it starts at the data's own default.
+					SetCondition(created, TopicEventSearchFields.TimeDomain, delegate(ISearchCondition condition)
+					{
+						return new RelativeDateRangeSearchConditionData(condition, new SearchOptions(MatchType.Exact));
+					});
+				}
+				else if (id == UnreadMailSearchId)
 				{
 					SetCondition(created, MessageSearchFields.IsUnread, delegate(ISearchCondition condition)
 					{
