@@ -373,7 +373,7 @@ GO
 CREATE INDEX TopicEvents_GroupKey ON TopicEvents(GroupKey)
 GO
 CREATE TABLE TopicEventItems (
-    TopicEventItemId UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    TopicEventItemId UNIQUEIDENTIFIER NOT NULL,
     TopicEventItemDescriptorId UNIQUEIDENTIFIER NOT NULL,
     TopicEventId UNIQUEIDENTIFIER NOT NULL,
     Name NVARCHAR(255) NOT NULL,
@@ -386,7 +386,7 @@ GO
 CREATE INDEX TopicEventItems_TopicEventId ON TopicEventItems(TopicEventId)
 GO
 CREATE TABLE TopicEventItemFieldValues (
-    TopicEventItemFieldValueId UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    TopicEventItemFieldValueId UNIQUEIDENTIFIER NOT NULL,
     TopicEventItemFieldDescriptorId UNIQUEIDENTIFIER NOT NULL,
     TopicEventItemId UNIQUEIDENTIFIER NOT NULL,
     FieldValue NVARCHAR(4000) NULL,

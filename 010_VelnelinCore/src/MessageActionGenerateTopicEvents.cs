@@ -199,6 +199,12 @@ namespace Velnelin.Core
 
       private string GetEventName(ITextParseResults results, int index)
       {
+         // An empty name format ('' in the rule: from the previous event) leaves the name unset,
+         // which makes the event a confirmation of the stored events of its group.
+         if (results.EventInfo.NameFormat.Length == 0)
+         {
+            return null;
+         }
          return GenerateValue(results.EventInfo.NameFormat, results.VariableValues, index);
       }
 

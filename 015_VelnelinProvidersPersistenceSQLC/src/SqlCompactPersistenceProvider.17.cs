@@ -376,6 +376,15 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                             Guid sourceMessageId = reader.GetGuid(6);
                             DateTime itemDate = reader.GetDateTime(7);
 
+                            // A confirmation's item is stored under each event of its group with
+                            // one id; those events share the item read first.
+                            TopicEventItem sharedItem = null;
+                            if (itemMap.TryGetValue(itemId, out sharedItem))
+                            {
+                                eventMap[eventId].Items.Add(sharedItem);
+                                continue;
+                            }
+
                             ITopicEventItemDescriptor itemDescriptor =
                                 repository.TopicEventItemDescriptors.GetById(
                                     Utility.IdToString(descId));
@@ -472,6 +481,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                             if (!itemMap.TryGetValue(ownerId, out targetItem))
                             {
                                 throw new InvalidOperationException();
+                            }
+                            // a shared item's values come once for each event that holds it
+                            if (targetItem.FieldValues[targetDescriptor] != null)
+                            {
+                                continue;
                             }
 
                             TopicEventItemField field =

@@ -238,6 +238,66 @@ namespace Velnelin.Tests
         }
 
         /// <summary>
+        /// A ticket confirmation as Travelocity's rule reads it: the event's name, description and
+        /// dates are left empty ("from previous event"), only the group key names the booking.
+        /// </summary>
+        const string ConfirmationScript = @"
+'ref' required
+    'ref' '' '' '$(ref)' '' '' '' event_info
+'Ticket confirmation' 'Ticket confirmation' item_info
+    '$(ref)' 'Ref' field
+'ticketed for booking' skip ws read_word 'ref' assign
+";
+
+        [Fact]
+        public void TicketConfirmationJoinsEachStoredFlightOfItsBooking()
+        {
+            Category travel = new Category("Journeys", "");
+            RichTopic airline = new RichTopic("Cloud Air", "");
+            TopicEventDescriptor flight = new TopicEventDescriptor("CloudAir/Flight", "Flight");
+            TopicEventItemDescriptor reservation = new TopicEventItemDescriptor("CloudAir/Flight/Reservation", "");
+            foreach (string field in new string[] { "Flight", "From", "To", "Seat", "Courier" })
+                reservation.FieldDescriptors.Add(new TopicEventItemFieldDescriptor(field));
+            TopicEventItemDescriptor confirmation = new TopicEventItemDescriptor("CloudAir/Flight/Confirmation", "");
+            confirmation.FieldDescriptors.Add(new TopicEventItemFieldDescriptor("Ref"));
+            Rule booked = InboundRule("CloudAir/Flight/Reservation", new MessageSubjectCondition("Reservation"),
+                new MessageActionGenerateTopicEvents("parseResults", reservation.DataId));
+            booked.Add(new MessageBodyParseCondition("parseResults", FlightScript));
+            Rule ticketed = InboundRule("CloudAir/Flight/Confirmation", new MessageSubjectCondition("Ticket Confirmation"),
+                new MessageActionGenerateTopicEvents("parseResults", confirmation.DataId));
+            ticketed.Add(new MessageBodyParseCondition("parseResults", ConfirmationScript));
+            reservation.Rules.Add(booked);
+            confirmation.Rules.Add(ticketed);
+            flight.ItemDescriptors.Add(reservation);
+            flight.ItemDescriptors.Add(confirmation);
+            airline.EventDescriptors.Add(flight);
+            travel.Topics.Add(airline);
+            try
+            {
+                Receive(travel);
+                Receive(Received("bookings@cloudair.test", "Cloud Air Reservation", FlightMail));
+                Receive(Received("bookings@cloudair.test", "Ticket Confirmation", "Your trip was ticketed for booking QX7Z2 today."));
+            }
+            finally
+            {
+                Forget(booked, ticketed);
+            }
+
+            db_.Reopen();
+
+            IRichTopic loaded = LoadTopic(airline.DataId);
+            Assert.Equal(3, loaded.Events.Count);
+            foreach (ITopicEvent e in loaded.Events)
+            {
+                Assert.StartsWith("Flight ", e.Name);
+                Assert.Equal(2, e.Items.Count);
+                ITopicEventItem ticket = e.Items[0].Descriptor.DataId == confirmation.DataId ? e.Items[0] : e.Items[1];
+                Assert.Equal(confirmation.DataId, ticket.Descriptor.DataId);
+                Assert.Equal("QX7Z2", ticket.FieldValues[ticket.Descriptor.FieldDescriptors["Ref"]]);
+            }
+        }
+
+        /// <summary>
         /// A topic with its events, loaded as the program's start loads channels, topics and rules
         /// and then their metadata.
         /// </summary>
