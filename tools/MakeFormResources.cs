@@ -1,7 +1,7 @@
-// Writes the designer resources of a form whose art is missing: a blank icon ($this.Icon) and, when
-// asked, an image list of blank images (imageList1.ImageStream).
+// Writes the designer resources of a form whose art is missing: a placeholder icon ($this.Icon) and,
+// when asked, an image list of placeholder images (imageList1.ImageStream), drawn by Placeholder.cs.
 // Build and run under Mono (an X display is needed, e.g. xvfb-run -a):
-//   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeFormResources.cs -out:/tmp/MakeFormResources.exe
+//   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeFormResources.cs tools/Placeholder.cs -out:/tmp/MakeFormResources.exe
 //   xvfb-run -a mono /tmp/MakeFormResources.exe 016_VelnelinProvidersTransportMail/resources/POP3AccountConfig.resources 5 24
 //   xvfb-run -a mono /tmp/MakeFormResources.exe 001_VelnelinProvidersTransportRSS/resources/RSSAccountConfig.resources 0 0
 using System;
@@ -19,7 +19,7 @@ static class MakeResources
 		int size = int.Parse(args[2]);
 		using (ResourceWriter writer = new ResourceWriter(args[0]))
 		{
-			using (Bitmap bmp = new Bitmap(16, 16))
+			using (Bitmap bmp = Placeholder.Make(16, 16, Color.Transparent))
 			{
 				Icon icon = Icon.FromHandle(bmp.GetHicon());
 				using (MemoryStream ms = new MemoryStream())
@@ -35,7 +35,7 @@ static class MakeResources
 				list.ColorDepth = ColorDepth.Depth32Bit;
 				list.ImageSize = new Size(size, size);
 				for (int i = 0; i < count; i++)
-					list.Images.Add(new Bitmap(size, size));
+					list.Images.Add(Placeholder.Make(size, size, Color.Transparent));
 				ImageListStreamer stream = list.ImageStream;
 				// Mono's streamer made from a live list leaves its size and images unset, which
 				// its serializer reads; fill them in.

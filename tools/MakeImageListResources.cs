@@ -1,6 +1,7 @@
-// Writes a designer resource set holding one image list of blank images, for a control whose art
-// is missing (e.g. the TimeGrid's iconlist). Build and run under Mono (an X display is needed):
-//   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeImageListResources.cs -out:/tmp/MakeImageListResources.exe
+// Writes a designer resource set holding one image list of placeholder images (Placeholder.cs), for a
+// control whose art is missing (e.g. the TimeGrid's iconlist). Build and run under Mono (an X display
+// is needed):
+//   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeImageListResources.cs tools/Placeholder.cs -out:/tmp/MakeImageListResources.exe
 //   xvfb-run -a mono /tmp/MakeImageListResources.exe 009_VelnelinApplicationUIControls/resources/TimeGrid.resources iconlist.ImageStream 1 16
 using System;
 using System.Drawing;
@@ -23,7 +24,7 @@ static class MakeImageListResources
 			Image[] images = new Image[count];
 			for (int i = 0; i < count; i++)
 			{
-				images[i] = new Bitmap(size, size);
+				images[i] = Placeholder.Make(size, size, Color.Transparent);
 				list.Images.Add(images[i]);
 			}
 			ImageListStreamer stream = list.ImageStream;
