@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 using Velnelin.Core;
@@ -37,6 +38,20 @@ namespace Velnelin.Application.ObjectModel {
       // Each view is named after its runtime type, so two instances of one view class get the same
       // name.
       this.Name = this.GetType().Name;
+    }
+    #endregion
+    #region Scaling ----------------------------------------------------
+
+    /// <summary>
+    /// Scales the minimum and maximum size with the view, as .NET does and Mono does not: a view
+    /// that grows with its font is otherwise held at its designed size and its bottom row is cut.
+    /// </summary>
+    protected override void ScaleControl(SizeF factor, BoundsSpecified specified) {
+      Size min = MinimumSize, max = MaximumSize;
+      MinimumSize = MaximumSize = Size.Empty;
+      base.ScaleControl(factor, specified);
+      MinimumSize = new Size((int)Math.Round(min.Width * factor.Width), (int)Math.Round(min.Height * factor.Height));
+      MaximumSize = new Size((int)Math.Round(max.Width * factor.Width), (int)Math.Round(max.Height * factor.Height));
     }
     #endregion
     #region IView members ----------------------------------------------
