@@ -61,9 +61,12 @@ namespace Velnelin.Plugins.Rules.Views
             set { txtDescription.Text = value ?? string.Empty; }
         }
 
+        /// <summary>
+        /// The picked image; a channel files mail, so without one it gets the Mail channel's.
+        /// </summary>
         public Image Image
         {
-            get { return picImage.Image; }
+            get { return picImage.Image != null ? picImage.Image : Utility.GetEmbeddedImage("Category_Mail.png"); }
             set { picImage.Image = value; }
         }
 
