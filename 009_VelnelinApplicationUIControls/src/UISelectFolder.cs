@@ -16,6 +16,7 @@ namespace Velnelin.Application.UI.Controls
         private SimpleButton btnOK;
         private SimpleButton btnCancel;
         private Label lblPrompt;
+        private IFolder selectedFolder_;
 
         public UISelectFolder(IFolder selectedFolder)
         {
@@ -23,16 +24,21 @@ namespace Velnelin.Application.UI.Controls
             FillFolderTree(tree_, selectedFolder);
             tree_.AfterSelect += new TreeViewEventHandler(tree__AfterSelect);
             tree_.DoubleClick += new EventHandler(tree__DoubleClick);
-            btnOK.Enabled = SelectedFolder != null;
+            tree__AfterSelect(tree_, null);
         }
 
+        /// <summary>
+        /// The folder of the node selected last; it is kept as it is selected, because Mono's tree
+        /// forgets its selection once the dialog has closed.
+        /// </summary>
         public IFolder SelectedFolder
         {
-            get { return tree_.SelectedNode == null ? null : tree_.SelectedNode.Tag as IFolder; }
+            get { return selectedFolder_; }
         }
 
         void tree__AfterSelect(object sender, TreeViewEventArgs e)
         {
+            selectedFolder_ = tree_.SelectedNode == null ? null : tree_.SelectedNode.Tag as IFolder;
             btnOK.Enabled = SelectedFolder != null;
         }
 

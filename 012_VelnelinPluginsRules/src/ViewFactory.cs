@@ -13,7 +13,8 @@ namespace Velnelin.Plugins.Rules {
     /// <summary>
     /// Hands out the rule, channel and topic views of this assembly. The views that pick folders
     /// get this factory as their folder manager source. On initialisation it registers the word
-    /// list editor for the rule parts that match against lists of words.
+    /// list editor for the rule parts that match against lists of words and the folder picker for
+    /// those that move or copy a message to a folder.
     /// </summary>
     public sealed class ViewFactory : PluginBase, IViewFactory, IRuleViewFactory {
 
@@ -32,6 +33,10 @@ namespace Velnelin.Plugins.Rules {
                 // matching conditions cover them all.
                 repository.AddController(typeof(MessageHeaderMatchConditionBase), words);
                 repository.AddController(typeof(MessagePropertyMatchConditionBase), words);
+                // The actions that file a message in a folder get the folder picker.
+                FolderController folders = new FolderController();
+                repository.AddController(typeof(MessageActionMoveToFolder), folders);
+                repository.AddController(typeof(MessageActionCopyToFolder), folders);
             }
         }
 
