@@ -7,5 +7,10 @@ namespace Velnelin.Application.ObjectModel
 	public interface IRuleManagementView : IView, IDisposable
 	{
         RuleCollection Rules { set; }
+
+        /// <summary>
+        /// Run Rules Now: the shell runs the rule over the mail already in a folder.
+        /// </summary>
+        event RuleReceivedEventHandler RunRuleRequested;
 	}
 }

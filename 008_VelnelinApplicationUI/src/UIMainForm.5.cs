@@ -272,9 +272,26 @@ namespace Velnelin.Application.UI
                 // Reloaded each time: rules made from a dropped message are stored with their topic.
                 rules_ = LoadRules();
                 view.Rules = rules_;
+                view.RunRuleRequested += OnRunRuleRequested;
                 using (Form form = Utility.CreateDialog(view.UserInterface, "Rules", WindowFlags.Resizeable))
                     form.ShowDialog(this);
             }
+        }
+
+        /// <summary>
+        /// Run Rules Now in rule management: the rule runs over the mail of the folder the user
+        /// picks (Inbox first), as the rules made from a dropped message run.
+        /// </summary>
+        private void OnRunRuleRequested(object sender, IRule rule)
+        {
+            SelectFolderController ctrl = new SelectFolderController(this, folderManager_.GetFolder(FolderKind.Inbox));
+            if (!ctrl.Execute())
+                return;
+            IFolderCollection folders = new FolderCollection();
+            folders.Add(ctrl.SelectedFolder);
+            RuleCollection rules = new RuleCollection();
+            rules.Add(rule);
+            RunTopicRules(null, folders, rules);
         }
 
         private void InitializeContentPage(IContentDataProvider prov, ICategory category, XtraTabPage page, IItemCountContainer items)

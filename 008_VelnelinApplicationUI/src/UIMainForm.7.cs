@@ -885,7 +885,7 @@ namespace Velnelin.Application.UI
         {
             ProgressControl pc = new ProgressControl();
             Image img = Utility.GetEmbeddedImage("General_Gears.png");
-            pc.Title = String.Format("Running topic '{0}' rules", topic.Name);
+            pc.Title = topic != null ? String.Format("Running topic '{0}' rules", topic.Name) : "Running rules";
             pc.Icon = img;
 
             // Create the progress dialog.

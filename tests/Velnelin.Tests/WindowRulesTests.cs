@@ -1,5 +1,12 @@
 using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Velnelin.Application.ObjectModel;
 using Velnelin.Core;
+using Velnelin.Core.Configuration;
+using Velnelin.Core.Rules;
+using Velnelin.Plugins.Rules;
+using Velnelin.Plugins.Rules.Views;
 using Xunit;
 
 namespace Velnelin.Tests
@@ -22,6 +29,110 @@ namespace Velnelin.Tests
                     return rule;
             }
             return null;
+        }
+
+        [Fact]
+        public void RuleDialogFromADroppedMessageShowsOkAndCancel()
+        {
+            ContentPipelineSetup.Configure(db_);
+            SimpleRuleCreationView view = new SimpleRuleCreationView();
+            using (Form form = Utility.CreateDialog(view, "Create a new e-mail classification rule", WindowFlags.None))
+            {
+                form.Show();
+                foreach (string name in new[] { "btnOK", "btnCancel" })
+                {
+                    Control button = view.Controls[name];
+                    Assert.True(form.ClientRectangle.Contains(form.RectangleToClient(button.RectangleToScreen(button.ClientRectangle))), name);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChannelDialogGivesAnImageWhenNoneIsPicked()
+        {
+            // Channels > Channel Wizard goes on to the rule view, which draws the topic from the
+            // channel's image.
+            Type type = typeof(ViewFactory).Assembly.GetType("Velnelin.Plugins.Rules.Views.ICategoryCreationView");
+            using (Control view = new ViewFactory().CreateView(type).UserInterface)
+            {
+                type.GetProperty("Image").SetValue(view, null, null);
+                Assert.NotNull(type.GetProperty("Image").GetValue(view, null));
+            }
+        }
+
+        [Fact]
+        public void MoveAndCopyActionsTakeTheirFolderFromTheFolderPicker()
+        {
+            ContentPipelineSetup.Configure(db_);
+            PluginContext context = new PluginContext();
+            StatefulRulePartControllerRepository repository = new StatefulRulePartControllerRepository();
+            context.AddPlugin(repository);
+            new ViewFactory().Initialize(context);
+            IFolder junk = FolderManager.Instance.GetFolder(FolderKind.Junk);
+            foreach (IStatefulRulePart part in new IStatefulRulePart[] { new MessageActionMoveToFolder(), new MessageActionCopyToFolder() })
+            {
+                IStatefulRulePartController controller = repository.GetController(part.GetType());
+                Assert.NotNull(controller);
+                TransportServers.DriveDialog(delegate(Form form)
+                {
+                    TreeView tree = (TreeView)TransportServers.Field(form, "tree_");
+                    tree.SelectedNode = NodeOf(tree.Nodes, junk.DataId);
+                    ((Button)TransportServers.Field(form, "btnOK")).PerformClick();
+                });
+                Assert.True(controller.Execute(part, null));
+                Assert.Equal(junk.DataId, ((IFolder)part.State).DataId);
+                Assert.Contains("folder Junk", part.GetStatefulDescription(part.Description));
+            }
+        }
+
+        static TreeNode NodeOf(TreeNodeCollection nodes, Guid folderId)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                TreeNode found = ((IFolder)node.Tag).DataId == folderId ? node : NodeOf(node.Nodes, folderId);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        static void Click(Control view, string button)
+        {
+            object item = view.GetType().GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            typeof(DevExpress.XtraBars.BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null });
+        }
+
+        [Fact]
+        public void RuleManagementCopiesAStoredRuleAndHandsOnTheRuleToRunNow()
+        {
+            ContentPipelineSetup.Configure(db_);
+            Rule rule = new Rule("Boss mail", "Messages from the boss");
+            rule.Direction = ContentDirection.Inbound;
+            rule.SupportedContentType = VelnelinContentTypes.Message;
+            rule.Add(new MessageFromCondition(new[] { "boss@badco.example" }));
+            RuleCollection rules = new RuleCollection();
+            rules.Add(rule);
+            IContentDataProvider content = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
+            content.Save(rules);
+            using (IRuleManagementView view = (IRuleManagementView)new ViewFactory().CreateView(typeof(IRuleManagementView)))
+            using (Form form = Utility.CreateDialog(view.UserInterface, "Rules", WindowFlags.Resizeable))
+            {
+                view.Rules = rules;
+                form.Show();
+                IRule run = null;
+                view.RunRuleRequested += delegate(object sender, IRule r) { run = r; };
+                Click(view.UserInterface, "btnRunRules");
+                Assert.Same(rule, run);
+
+                Click(view.UserInterface, "btnCopyRule");
+                Assert.Equal(2, rules.Count);
+            }
+
+            db_.Reopen();
+            IRule copy = Find(db_.Context.GetPlugin<IContentDataProvider>(), rules[1].DataId);
+            Assert.NotEqual(rule.DataId, copy.DataId);
+            Assert.Equal("Boss mail", copy.Name);
+            Assert.Contains("boss@badco.example", ((IRulePartWithWordList)Assert.Single(copy.Conditions)).WordList);
         }
 
         [Fact]

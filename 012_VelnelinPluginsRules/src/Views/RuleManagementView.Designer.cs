@@ -308,6 +308,7 @@ namespace Velnelin.Plugins.Rules.Views
             this.btnCopyRule.Glyph = global::Velnelin.Plugins.Rules.Properties.Resources.copy1;
             this.btnCopyRule.Id = 2;
             this.btnCopyRule.Name = "btnCopyRule";
+            this.btnCopyRule.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnCopyRule_ItemClick);
             // 
             // btnDeleteRule
             // 
@@ -343,6 +344,7 @@ namespace Velnelin.Plugins.Rules.Views
             this.btnRunRules.Glyph = global::Velnelin.Plugins.Rules.Properties.Resources.gears_run1;
             this.btnRunRules.Id = 9;
             this.btnRunRules.Name = "btnRunRules";
+            this.btnRunRules.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnRunRules_ItemClick);
             // 
             // barButtonItem6
             // 

@@ -558,6 +558,37 @@ namespace Velnelin.Plugins.Rules.Views
         {
         }
 
+        /// <summary>
+        /// Stores a copy of the focused rule as a rule of its own, listed after the others.
+        /// </summary>
+        private void btnCopyRule_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            IRule rule = FocusedRule;
+            if (rule == null || wizard_ != null)
+                return;
+            IRule copy = rule.Copy();
+            copy.DataId = Utility.NewId();
+            copy.Flags = DataItemFlags.New;
+            this.gridView.BeginDataUpdate();
+            rules_.Add(copy);
+            this.gridView.EndDataUpdate();
+            if (hostRules_ != null)
+                hostRules_.Add(copy);
+            SaveRule(copy);
+        }
+
+        public event RuleReceivedEventHandler RunRuleRequested;
+
+        /// <summary>
+        /// Hands the focused rule to the shell, which runs it over the mail already in a folder.
+        /// </summary>
+        private void btnRunRules_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            IRule rule = FocusedRule;
+            if (rule != null && RunRuleRequested != null)
+                RunRuleRequested(this, rule);
+        }
+
         private void btnMoveRuleUp_ItemClick(object sender, ItemClickEventArgs e)
         {
             MoveFocusedRule(-1);
