@@ -17,6 +17,7 @@ namespace Velnelin.Application.UI.Controls
         private TreeView tree_;
         private SimpleButton btnOK;
         private SimpleButton btnCancel;
+        private IFolder parentFolder_;
 
         public UINewFolder()
         {
@@ -36,9 +37,13 @@ namespace Velnelin.Application.UI.Controls
             OnInputChanged(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// The folder of the node selected last; kept as it is selected, because Mono's tree
+        /// forgets its selection once the dialog has closed.
+        /// </summary>
         public IFolder ParentFolder
         {
-            get { return tree_.SelectedNode == null ? null : tree_.SelectedNode.Tag as IFolder; }
+            get { return parentFolder_; }
         }
 
         /// <summary>
@@ -51,6 +56,7 @@ namespace Velnelin.Application.UI.Controls
 
         void OnInputChanged(object sender, EventArgs e)
         {
+            parentFolder_ = tree_.SelectedNode == null ? null : tree_.SelectedNode.Tag as IFolder;
             btnOK.Enabled = NewFolder.Length > 0 && ParentFolder != null;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Velnelin.Application.ObjectModel;
+using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
 using Velnelin.Core.Rules;
@@ -83,6 +84,25 @@ namespace Velnelin.Tests
                 Assert.Equal(junk.DataId, ((IFolder)part.State).DataId);
                 Assert.Contains("folder Junk", part.GetStatefulDescription(part.Description));
             }
+        }
+
+        [Fact]
+        public void NewFolderIsMadeInTheFolderPickedInItsDialog()
+        {
+            // Actions > New Folder...: the folder that a move or copy rule files mail into.
+            ContentPipelineSetup.Configure(db_);
+            IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
+            TransportServers.DriveDialog(delegate(Form form)
+            {
+                TransportServers.Field(form, "txtName").Text = "Vendors";
+                TreeView tree = (TreeView)TransportServers.Field(form, "tree_");
+                tree.SelectedNode = NodeOf(tree.Nodes, inbox.DataId);
+                ((Button)TransportServers.Field(form, "btnOK")).PerformClick();
+            });
+            NewFolderController ctrl = new NewFolderController(null, null);
+            Assert.True(ctrl.Execute());
+            Assert.Equal(inbox.DataId, ctrl.ParentFolder.DataId);
+            Assert.Equal("Vendors", ctrl.NewFolder.Name);
         }
 
         static TreeNode NodeOf(TreeNodeCollection nodes, Guid folderId)
