@@ -200,10 +200,13 @@ namespace Velnelin.Application.UI
 		{
 			p.AddMessage("Loading messages...");
 			
-			// synchronize with provider here, to lock out other changes to this folder. 
+			// synchronize with provider here, to lock out other changes to this folder while it loads
 			using (FolderMutex.ScopedEnumeration se = new FolderMutex.ScopedEnumeration(folder.Mutex))
 			{					
 				IMessageCollection messages = msgDataProvider_.LoadFolderMessages( folder, true );
+				// The rules run on the loaded messages without the lock: a rule that moves a
+				// message updates this folder, which a thread enumerating it cannot.
+				se.Dispose();
 				
 				p.BeginStage("Running rules...");
 
@@ -337,6 +340,8 @@ namespace Velnelin.Application.UI
 					p.EndStage();
 				}
 
+				// as above, the rules run on the collected messages without the lock
+				se.Dispose();
 				p.BeginStage("Running rules...");
 
 				try

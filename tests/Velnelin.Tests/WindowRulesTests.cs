@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Velnelin.Application.ObjectModel;
+using Velnelin.Application.UI;
 using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
 using Velnelin.Core.Configuration;
@@ -9,6 +12,7 @@ using Velnelin.Core.Rules;
 using Velnelin.Plugins.Rules;
 using Velnelin.Plugins.Rules.Views;
 using Xunit;
+using Message = Velnelin.Core.Message;
 
 namespace Velnelin.Tests
 {
@@ -103,6 +107,58 @@ namespace Velnelin.Tests
             Assert.True(ctrl.Execute());
             Assert.Equal(inbox.DataId, ctrl.ParentFolder.DataId);
             Assert.Equal("Vendors", ctrl.NewFolder.Name);
+        }
+
+        [Fact]
+        public void RulesRunNowMoveTheMailAlreadyInAFolder()
+        {
+            // Run Rules Now, and Run rule now of a dropped message, over a shown folder and another
+            ContentPipelineSetup.Configure(db_);
+            IContentBus bus = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentBus>();
+            IFolderDataProvider folders = FolderManager.Instance.Provider;
+            IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
+            IFolder root = FolderManager.Instance.GetFolder(FolderKind.Root);
+            Folder shown = new Folder("Run now shown", FolderKind.UserDefined), other = new Folder("Run now other", FolderKind.UserDefined), target = new Folder("Run now target", FolderKind.UserDefined);
+            Rule rule = new Rule("Vendor mail", "");
+            rule.Direction = ContentDirection.Inbound;
+            rule.SupportedContentType = VelnelinContentTypes.Message;
+            rule.Add(new MessageFromCondition(new[] { "dave@vendor.example" }));
+            rule.Add(new MessageActionMoveToFolder(target));
+            RuleCollection rules = new RuleCollection();
+            rules.Add(rule);
+            foreach (Folder folder in new[] { shown, other, target })
+            {
+                folders.Move(folder, root);
+                Message message = new Message();
+                message.Subject = folder.Name;
+                message.From = message.Sender = new MessageRecipient("dave@vendor.example", "");
+                message.Contents.Add(MessageContent.CreatePlainText("Invoice"));
+                bus.ProcessInboundContent(message, bus.CreateContext(ContentDirection.Inbound));
+                folders.Move(inbox, folder, message);
+            }
+
+            using (UIMainForm form = new UIMainForm())
+            {
+                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                typeof(UIMainForm).GetField("configManager_", flags).SetValue(form, ConfigurationManager.Instance);
+                typeof(UIMainForm).GetField("bus_", flags).SetValue(form, bus);
+                typeof(UIMainForm).GetField("msgDataProvider_", flags).SetValue(form, ConfigurationManager.Instance.PluginContext.GetPlugin<IMessageDataProvider>());
+                typeof(UIMainForm).GetField("currentFolder_", flags).SetValue(form, shown);
+                object filter = Activator.CreateInstance(typeof(UIMainForm).GetNestedType("DoNotFilterSpamAndDoNotDemultiplexMessageFilter", BindingFlags.NonPublic));
+                MethodInfo run = typeof(UIMainForm).GetMethod("RunTopicRulesImpl", flags);
+                // a run that waits on its own folder lock would hang the test: it gets ten seconds
+                Thread thread = new Thread(delegate()
+                {
+                    foreach (IFolder folder in new IFolder[] { shown, other })
+                        run.Invoke(form, new object[] { null, folder, ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetaDataRepository>(), filter, rules, new ProgressControl() });
+                });
+                thread.IsBackground = true;
+                thread.Start();
+                Assert.True(thread.Join(10000));
+            }
+            List<string> moved = new List<IMessage>(Utility.Enumerate(ConfigurationManager.Instance.PluginContext.GetPlugin<IMessageDataProvider>().LoadFolderMessages(target, false))).ConvertAll(delegate(IMessage m) { return m.Subject; });
+            Assert.Contains("Run now shown", moved);
+            Assert.Contains("Run now other", moved);
         }
 
         static TreeNode NodeOf(TreeNodeCollection nodes, Guid folderId)
