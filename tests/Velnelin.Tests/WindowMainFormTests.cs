@@ -13,7 +13,7 @@ using Xunit;
 namespace Velnelin.Tests
 {
     /// <summary>
-    /// The main window's bars (File Save, Change color) and the note editor, as the designer code
+    /// The main window's bars (File Save, Change color, the buttons' images) and the note editor, as the designer code
     /// builds them; they run alone, as the main window reads the Personal folder and many fonts.
     /// </summary>
     [Collection("MainWindow")]
@@ -76,6 +76,24 @@ namespace Velnelin.Tests
                 typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
 
                 Assert.Equal(Color.Red, Field<BarEditItem>(form, "btnChangeColor").EditValue);
+            }
+        }
+
+        [Fact]
+        public void ToolbarButtonsShowWhereTheyAre()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            {
+                BarManager bars = Field<BarManager>(form, "barManager");
+                BarItem save = Field<BarItem>(form, "btnSave");
+                // the placeholder art is a plain disc of one flat colour, opaque at its middle
+                using (Bitmap small = new Bitmap(bars.Images.Images[save.ImageIndex]))
+                using (Bitmap large = new Bitmap(bars.LargeImages.Images[save.LargeImageIndex]))
+                {
+                    Assert.Equal(255, small.GetPixel(8, 8).A);
+                    Assert.Equal(255, large.GetPixel(12, 12).A);
+                }
             }
         }
 

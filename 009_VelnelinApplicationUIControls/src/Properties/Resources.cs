@@ -3,7 +3,8 @@ using System.Drawing;
 namespace Velnelin.Application.UI.Controls.Properties
 {
     /// <summary>
-    /// Images of this assembly. The original art is not in the tree, so each is a blank placeholder.
+    /// Images of this assembly. The original art is not in the tree, so each is a placeholder: a plain
+    /// steel-blue disc, as tools/Placeholder.cs draws the others.
     /// </summary>
     internal static class Resources
     {
@@ -16,6 +17,10 @@ namespace Velnelin.Application.UI.Controls.Properties
                 if (clip16_ == null)
                 {
                     clip16_ = new Bitmap(16, 16);
+                    using (Graphics g = Graphics.FromImage(clip16_))
+                    {
+                        g.FillEllipse(Brushes.SteelBlue, 2, 2, 12, 12);
+                    }
                 }
                 return clip16_;
             }
