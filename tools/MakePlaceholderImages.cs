@@ -1,7 +1,7 @@
-// Draws the blank placeholder images again (tools/Placeholder.cs), each at its own size and in its own
+// Draws the placeholder images again (tools/Placeholder.cs), each at its own size and in its own
 // format; a JPEG or GIF, which Mono writes without transparency, gets a white ground. Build and run
 // under Mono:
-//   mcs -r:System.Drawing tools/MakePlaceholderImages.cs tools/Placeholder.cs -out:/tmp/MakePlaceholderImages.exe
+//   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakePlaceholderImages.cs tools/Placeholder.cs -out:/tmp/MakePlaceholderImages.exe
 //   mono /tmp/MakePlaceholderImages.exe 003_Velnelin/Resources/Images/*
 using System.Drawing;
 using System.Drawing.Imaging;

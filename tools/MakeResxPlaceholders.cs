@@ -6,7 +6,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -37,11 +36,9 @@ static class MakeResxPlaceholders
 
 	static byte[] MakeIcon(byte[] old)
 	{
-		Size size = new Icon(new MemoryStream(old)).Size;
-		using (Bitmap bmp = Placeholder.Make(size.Width, size.Height, Color.Transparent))
 		using (MemoryStream ms = new MemoryStream())
 		{
-			Icon.FromHandle(bmp.GetHicon()).Save(ms);
+			Placeholder.MakeIcon(new Icon(new MemoryStream(old)).Size).Save(ms);
 			return ms.ToArray();
 		}
 	}
@@ -50,24 +47,8 @@ static class MakeResxPlaceholders
 	{
 		ImageList oldList = new ImageList();
 		oldList.ImageStream = (ImageListStreamer)new BinaryFormatter().Deserialize(new MemoryStream(old));
-		int count = oldList.Images.Count;
-		Size size = oldList.ImageSize;
-		ImageList list = new ImageList();
-		list.ColorDepth = ColorDepth.Depth32Bit;
-		list.ImageSize = size;
-		Image[] images = new Image[count];
-		for (int i = 0; i < count; i++)
-		{
-			images[i] = Placeholder.Make(size.Width, size.Height, Color.Transparent);
-			list.Images.Add(images[i]);
-		}
-		ImageListStreamer stream = list.ImageStream;
-		// Mono's streamer made from a live list leaves its size and images unset, which its
-		// serializer reads; fill them in.
-		typeof(ImageListStreamer).GetField("images", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(stream, images);
-		typeof(ImageListStreamer).GetField("image_size", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(stream, size);
 		MemoryStream ms = new MemoryStream();
-		new BinaryFormatter().Serialize(ms, stream);
+		new BinaryFormatter().Serialize(ms, Placeholder.MakeImageList(oldList.Images.Count, oldList.ImageSize));
 		return ms.ToArray();
 	}
 }
