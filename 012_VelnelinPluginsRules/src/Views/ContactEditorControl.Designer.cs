@@ -290,14 +290,9 @@ namespace Velnelin.Plugins.Rules.Views
 			this.cboOtherWebLinkKind.Items.AddRange(new object[] { "Web page", "RSS" }); // WebAddressKind order
 			this.cboBizWebLinkKind.Items.AddRange(new object[] { "Web page", "RSS" }); // WebAddressKind order
 			this.cboWebKind.Items.AddRange(new object[] { "Web page", "RSS" }); // WebAddressKind order
-			// One placeholder image (a plain steel-blue disc) per WebAddressKind, in its order.
-			for (int i = 0; i < 2; i++)
-			{
-				Bitmap placeholder = new Bitmap(16, 16);
-				using (Graphics g = Graphics.FromImage(placeholder))
-					g.FillEllipse(Brushes.SteelBlue, 2, 2, 12, 12);
-				this.imageList.Images.Add(placeholder);
-			}
+			// One placeholder image per WebAddressKind, in its order.
+			this.imageList.Images.Add(Properties.Resources.Placeholder(16));
+			this.imageList.Images.Add(Properties.Resources.Placeholder(16));
 			this.SuspendLayout();
 
 			this.tabViews.Dock = DockStyle.Fill;
