@@ -135,6 +135,8 @@ namespace Velnelin.Tests
         {
             Contact contact = FullContact();
             string expected = Describe(contact);
+            // the contacts view has loaded the contact manager before a new contact is made
+            Assert.Null(ContactManager.Instance.GetContact(contact.DataId));
             Provider.Save(contact);
 
             Assert.Same(contact, ContactManager.Instance.GetContact(contact.DataId));

@@ -6,6 +6,10 @@ using Velnelin.Providers.Persistence.SQLCompact;
 using Velnelin.Providers.Persistence.Storage.SQLCompact;
 using Velnelin.Providers.Search;
 
+// Windows Forms under Mono drives one X connection and takes no forms on several threads at
+// once, and the process-wide configuration is shared: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Velnelin.Tests
 {
     /// <summary>

@@ -19,10 +19,18 @@ namespace Velnelin.Tests
 	/// <summary>
 	/// The mail transport against the local dovecot (POP3) and aiosmtpd (SMTP): accounts made by
 	/// the provider, Begin/End receive and send, and the events the application listens to.
+	/// Sending reads the process-wide configuration, which the persistence collection sets up.
 	/// </summary>
-	[Collection("TransportServers")]
+	[Collection("Persistence")]
 	public class TransportMailTests
 	{
+		readonly PersistenceFixture db_;
+
+		public TransportMailTests(PersistenceFixture db)
+		{
+			db_ = db;
+		}
+
 		static MailTransportProvider NewProvider()
 		{
 			TransportServers.HookLogging();
@@ -261,7 +269,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 		public void SendDeliversEachOutboxMessageOverSmtp()
 		{
 			TransportServers.Ensure();
-			UseApplicationIdentity();
+			ContentPipelineSetup.Configure(db_); // sending stamps the application id of the database
 			foreach (string file in Directory.GetFiles(Path.Combine(TransportServers.SmtpDir, "new")))
 				File.Delete(file);
 
@@ -326,7 +334,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 		public void SendLogsInWithTheIncomingCredentialsWhenTheAccountReusesThem()
 		{
 			TransportServers.Ensure();
-			UseApplicationIdentity();
+			ContentPipelineSetup.Configure(db_); // sending stamps the application id of the database
 			MailTransportProvider provider = NewProvider();
 
 			// the POP3 login is reused for SMTP: accepted
@@ -575,19 +583,6 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			Assert.Equal(995, created.IncomingServer.Port);
 			Assert.True(created.IncomingServer.UseSSL);
 			Assert.IsAssignableFrom<IReuseOtherAuthentication>(created.OutgoingServer.AuthenticationInfo);
-		}
-
-		/// <summary>
-		/// Sending stamps the application id (kept in the database) on every message; with no
-		/// database here the configuration manager is given one.
-		/// </summary>
-		static void UseApplicationIdentity()
-		{
-			ConfigurationManager.Plugins = new PluginInfo[0];
-			IConfigurationManager manager = ConfigurationManager.Instance;
-			FieldInfo field = typeof(ConfigurationManager).GetField("appId_", BindingFlags.NonPublic | BindingFlags.Instance);
-			if (field.GetValue(manager) == null)
-				field.SetValue(manager, new Velnelin.Core.ApplicationIdentity(Guid.NewGuid(), 1));
 		}
 	}
 
