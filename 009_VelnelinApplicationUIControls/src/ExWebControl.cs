@@ -44,26 +44,76 @@ namespace Velnelin.Application.UI.Controls
     }
 
     /// <summary>
-    /// The document side of the browser: the HTML document object of the page shown, or null.
+    /// The document side of the browser: the HTML document of the page shown (where no browser
+    /// renders, of the HTML last loaded), or null while the browser has none.
     /// </summary>
     public class ExWebBrowserObject
     {
         private readonly WebBrowser browser_;
+        private readonly ExWebControl control_;
 
-        internal ExWebBrowserObject(WebBrowser browser)
+        internal ExWebBrowserObject(WebBrowser browser, ExWebControl control)
         {
             browser_ = browser;
+            control_ = control;
         }
 
         public object Document
         {
             get
             {
-                if (browser_ == null || browser_.Document == null)
+                if (browser_ != null && browser_.Document == null)
                 {
                     return null;
                 }
-                return browser_.Document.DomDocument;
+                return new ExWebDocument(browser_, control_);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The page's document, standing also for its body (the one element asked of it): the browser's
+    /// body where one renders, else the body of the HTML last loaded into the control.
+    /// </summary>
+    class ExWebDocument : IHTMLDocument2, IHTMLElement
+    {
+        private readonly WebBrowser browser_;
+        private readonly ExWebControl control_;
+
+        internal ExWebDocument(WebBrowser browser, ExWebControl control)
+        {
+            browser_ = browser;
+            control_ = control;
+        }
+
+        public IHTMLElement body
+        {
+            get { return browser_ != null && browser_.Document.Body == null ? null : this; }
+        }
+
+        public string innerHTML
+        {
+            get
+            {
+                if (browser_ != null)
+                {
+                    return browser_.Document.Body.InnerHtml;
+                }
+                HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
+                doc.LoadHtml(control_.Html);
+                return (doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode).InnerHtml;
+            }
+            set
+            {
+                if (browser_ != null)
+                {
+                    browser_.Document.Body.InnerHtml = value;
+                    return;
+                }
+                HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
+                doc.LoadHtml(control_.Html);
+                (doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode).InnerHtml = value;
+                control_.LoadHtmlIntoBrowser(doc.DocumentNode.OuterHtml);
             }
         }
     }
@@ -147,7 +197,7 @@ namespace Velnelin.Application.UI.Controls
                 text_.LinkClicked += new LinkClickedEventHandler(text__LinkClicked);
                 Controls.Add(text_);
             }
-            browserObject_ = new ExWebBrowserObject(browser_);
+            browserObject_ = new ExWebBrowserObject(browser_, this);
         }
 
         /// <summary>
@@ -166,6 +216,11 @@ namespace Velnelin.Application.UI.Controls
                 text_.Text = Velnelin.Core.Html.Html2Text.ConvertHtml(html_);
                 OnDocumentCompleted(new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")));
             }
+        }
+
+        internal string Html
+        {
+            get { return html_; }
         }
 
         public ExWebBrowserObject WebbrowserObject

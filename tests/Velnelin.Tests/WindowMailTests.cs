@@ -77,6 +77,19 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void ShownMessageDocumentBodyIsTheBodyOfItsHtml()
+        {
+            Message message = new Message();
+            message.Contents.Add(new MessageContent("text/html", "<html><head><title>T</title></head><body><p>Hello HTML</p></body></html>"));
+            using (UIMessageView view = new UIMessageView())
+            {
+                view.ShowMessage(message);
+                IHTMLDocument2 doc = Field<ExWebControl>(view, "htmlControl1").WebbrowserObject.Document as IHTMLDocument2;
+                Assert.Equal("<p>Hello HTML</p>", doc.body.innerHTML);
+            }
+        }
+
+        [Fact]
         public void ForwardCarriesCopiesOfTheOriginalsAttachments()
         {
             Message original = new Message();
