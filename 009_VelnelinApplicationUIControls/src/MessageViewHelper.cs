@@ -199,7 +199,27 @@ namespace Velnelin.Application.UI.Controls
                 }
 
                 head.AppendChild(styleNode);
-                body.InnerHtml = HtmlEncode(html);
+                if (createBody)
+                {
+                    body.InnerHtml = HtmlEncode(html);
+                }
+                else
+                {
+                    // What stands before the document's <html> (the quoted header) opens its body, as a browser shows it;
+                    // a doctype or comment stays where it is.
+                    HtmlNode loose = html_root.PreviousSibling;
+                    while (loose != null)
+                    {
+                        HtmlNode previous = loose.PreviousSibling;
+                        if (loose.NodeType != HtmlNodeType.Comment)
+                        {
+                            loose.Remove();
+                            body.PrependChild(loose);
+                        }
+                        loose = previous;
+                    }
+                    body.InnerHtml = HtmlEncode(body.InnerHtml);
+                }
 
                 StringWriter sw = new StringWriter();
                 doc.Save(sw);

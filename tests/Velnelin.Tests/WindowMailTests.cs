@@ -77,6 +77,16 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void ReplyBodyOfHtmlHoldsTheQuotedHeaderOnceInItsBody()
+        {
+            string html = BuildHtml("P { margin: 0 }", "<br>--- Original Message ---<br><strong>Hi</strong><br><html><body><p>Hello</p></body></html>");
+
+            Assert.Equal(1, Regex.Matches(html, "Original Message").Count);
+            Assert.Equal(1, Regex.Matches(html, "<html").Count);
+            Assert.Matches("<body>.*Original Message.*Hello.*</body>", html.Replace("\r", "").Replace("\n", ""));
+        }
+
+        [Fact]
         public void ShownMessageDocumentBodyIsTheBodyOfItsHtml()
         {
             Message message = new Message();
