@@ -77,6 +77,29 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void ReplyBodyOfHtmlHoldsTheQuotedHeaderOnceInItsBody()
+        {
+            string html = BuildHtml("P { margin: 0 }", "<br>--- Original Message ---<br><strong>Hi</strong><br><html><body><p>Hello</p></body></html>");
+
+            Assert.Equal(1, Regex.Matches(html, "Original Message").Count);
+            Assert.Equal(1, Regex.Matches(html, "<html").Count);
+            Assert.Matches("<body>.*Original Message.*Hello.*</body>", html.Replace("\r", "").Replace("\n", ""));
+        }
+
+        [Fact]
+        public void ShownMessageDocumentBodyIsTheBodyOfItsHtml()
+        {
+            Message message = new Message();
+            message.Contents.Add(new MessageContent("text/html", "<html><head><title>T</title></head><body><p>Hello HTML</p></body></html>"));
+            using (UIMessageView view = new UIMessageView())
+            {
+                view.ShowMessage(message);
+                IHTMLDocument2 doc = Field<ExWebControl>(view, "htmlControl1").WebbrowserObject.Document as IHTMLDocument2;
+                Assert.Equal("<p>Hello HTML</p>", doc.body.innerHTML);
+            }
+        }
+
+        [Fact]
         public void ForwardCarriesCopiesOfTheOriginalsAttachments()
         {
             Message original = new Message();
