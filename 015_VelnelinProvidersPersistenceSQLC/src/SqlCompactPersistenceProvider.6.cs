@@ -769,6 +769,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 						Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(searchId,template,displayName,isSystem);
  						search.SearchFlags = (SearchFlags) searchFlags;
+						search.Save = true;
 
 						InitializeDataItem(search, searchId);
 

@@ -229,6 +229,33 @@ namespace Velnelin.Tests
             Assert.Equal(3, period.Units);
         }
 
+        private static RelativeDateRangeSearchConditionData CompassPeriod(ISearch compass)
+        {
+            return (RelativeDateRangeSearchConditionData)compass.Data[compass.Template.Conditions.GetBySearchField(TopicEventSearchFields.TimeDomain)];
+        }
+
+        [Fact]
+        public void CompassPeriodChangedInALaterSessionIsKept()
+        {
+            Assert.NotNull(new SearchManager().CompassSearch);
+            db_.Reopen();
+            Open();
+
+            // as CompassOptions.SaveSettings changes the search loaded from the database
+            SearchManager later = new SearchManager();
+            ISearch loaded = later.CompassSearch;
+            CompassPeriod(loaded).UnitKind = DateRangeUnitKind.Months;
+            CompassPeriod(loaded).Units = 2;
+            loaded.DirtyFlags |= SearchDirtyFlags.Data;
+            later.Access(loaded);
+            db_.Reopen();
+            Open();
+
+            RelativeDateRangeSearchConditionData back = CompassPeriod(new SearchManager().CompassSearch);
+            Assert.Equal(DateRangeUnitKind.Months, back.UnitKind);
+            Assert.Equal(2, back.Units);
+        }
+
         [Fact]
         public void UnreadConditionFindsTheUnreadMessage()
         {
