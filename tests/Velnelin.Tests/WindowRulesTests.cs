@@ -212,6 +212,42 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void UntickedRuleIsStoredDisabledAndLeavesTheNextMatchingMailAlone()
+        {
+            ContentPipelineSetup.Configure(db_);
+            IContentBus bus = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentBus>();
+            Rule rule = new Rule("Colour wombats", "");
+            rule.Direction = ContentDirection.Inbound;
+            rule.SupportedContentType = VelnelinContentTypes.Message;
+            rule.Add(new MessageSubjectCondition("wombat"));
+            rule.Add(new MessageActionChangeColor(0x00ff00));
+            bus.ProcessInboundContent(rule, bus.CreateContext(ContentDirection.Inbound));
+            IContentDataProvider content = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentDataProvider>();
+            RuleCollection rules = new RuleCollection();
+            rules.Add(Find(content, rule.DataId));
+            using (IRuleManagementView view = (IRuleManagementView)new ViewFactory().CreateView(typeof(IRuleManagementView)))
+            using (Form form = Utility.CreateDialog(view.UserInterface, "Rules", WindowFlags.Resizeable))
+            {
+                view.Rules = rules;
+                form.Show();
+                // a click on the rule's Enabled box, in the order Mono raises its events
+                DataGridView grid = (DataGridView)view.UserInterface.GetType().GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.UserInterface);
+                System.Drawing.Rectangle box = grid.GetCellDisplayRectangle(0, 0, false);
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                    typeof(DataGridView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { click });
+            }
+            Assert.False(Find(content, rule.DataId).Enabled);
+
+            Message message = new Message();
+            message.Subject = "A wombat in the garden";
+            message.From = new MessageRecipient("zara@zoo.example", "Zara");
+            message.Contents.Add(MessageContent.CreatePlainText("It dug a hole."));
+            bus.ProcessInboundContent(message, bus.CreateContext(ContentDirection.Inbound));
+            Assert.NotEqual(0x00ff00, message.Color);
+        }
+
+        [Fact]
         public void RuleDeletedThroughTheContentProviderStaysDeletedAfterReopening()
         {
             IContentDataProvider content = db_.Context.GetPlugin<IContentDataProvider>();

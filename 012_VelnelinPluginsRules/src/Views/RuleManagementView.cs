@@ -324,9 +324,10 @@ namespace Velnelin.Plugins.Rules.Views
             RuleCollection rules = new RuleCollection();
             rules.Add(rule);
             provider.Save(rules);
-            // A new rule joins the metadata, so incoming mail runs it from now on.
+            // The saved rule joins (or takes its place in) the metadata, so incoming mail runs it
+            // as stored from now on.
             IContentMetadataUpdateProcessor updater = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentMetadataUpdateProcessor>();
-            if (isNew && updater != null)
+            if (updater != null)
                 updater.Process(rule, new ContentProcessorContext(ConfigurationManager.Instance.PluginContext));
         }
 

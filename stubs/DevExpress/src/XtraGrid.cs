@@ -173,11 +173,11 @@ namespace DevExpress.XtraGrid
                 pd.SetValue(list[e.RowIndex], e.Value);
         }
 
-        /// <summary>A check box change is written back at once rather than when the row is left.</summary>
-        protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+        /// <summary>A check box click (or space) is written back at once; Mono never marks the check box cell dirty, so the click commits it.</summary>
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
         {
-            base.OnCurrentCellDirtyStateChanged(e);
-            if (IsCurrentCellDirty && CurrentCell is DataGridViewCheckBoxCell)
+            base.OnCellContentClick(e);
+            if (CurrentCell is DataGridViewCheckBoxCell)
                 CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
     }
