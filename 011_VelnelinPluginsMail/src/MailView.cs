@@ -58,6 +58,9 @@ namespace Velnelin.Plugins.Mail {
             this.grid_.MultiSelect = true;
             this.grid_.ReadOnly = true;
             this.grid_.ContextMenuStrip = this.menu_;
+            // The grid lists its rows anew, and selects the first, whenever its binding context
+            // changes; one of its own keeps it as the view is placed in a window.
+            this.grid_.BindingContext = new BindingContext();
             this.gridView_.CustomUnboundColumnData += new CustomColumnDataEventHandler(gridView__CustomUnboundColumnData);
             this.grid_.CellFormatting += new DataGridViewCellFormattingEventHandler(grid__CellFormatting);
             this.grid_.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(grid__ColumnHeaderMouseClick);
@@ -156,6 +159,9 @@ namespace Velnelin.Plugins.Mail {
         }
 
         public void Show(IMessageCollection messages, string freeStyleTitle, IFolder searchFolder) {
+            // The grid lists its rows anew as it is made, and selects the first: a new view (a
+            // search result's, not shown yet) is made before it is given its list.
+            CreateControl();
             SetFolder(null);
             folder_ = searchFolder;
             mode_ = MailViewMode.FreeStyle;

@@ -123,6 +123,25 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void SearchResultStaysUnreadUntilTheUserSelectsOne()
+        {
+            Message found = new Message();
+            MessageCollection messages = new MessageCollection();
+            messages.Add(found);
+            using (Form form = new Form())
+            {
+                // as the main window shows a search result in place of the mail view
+                form.Show();
+                MailView view = new MailView();
+                view.PrepareView();
+                view.Show(messages, "Unread", null);
+                form.Controls.Add(view);
+
+                Assert.Equal((MessageFlags)0, found.MessageFlags & MessageFlags.Read);
+            }
+        }
+
+        [Fact]
         public void TabSwitchShowsTheNewPageAfterHidingTheOld()
         {
             using (Form form = new Form())
