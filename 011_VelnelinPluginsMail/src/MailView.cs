@@ -317,7 +317,9 @@ namespace Velnelin.Plugins.Mail {
             }
             gridView_.EndDataUpdate();
             // The old list goes first: the new view would list it again and select (and so mark
-            // read) its first message.
+            // read) its first message. So does the current row: dropping the rows would move it
+            // (and the selection) through the rows above it.
+            grid_.CurrentCell = null;
             grid_.DataSource = null;
             grid_.MainView = gridView_;
         }

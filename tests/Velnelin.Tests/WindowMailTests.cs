@@ -123,6 +123,34 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void LeavingAFolderLeavesItsOtherMessagesUnread()
+        {
+            Folder inbox = new Folder("Inbox", FolderKind.Inbox);
+            List<Message> mail = new List<Message>();
+            for (int day = 1; day <= 3; day++)
+            {
+                Message message = new Message();
+                message.DateReceived = new DateTime(2026, 1, day);
+                mail.Add(message);
+                inbox.Items.Add(message);
+            }
+            using (Form form = new Form())
+            {
+                MailView view = new MailView();
+                form.Controls.Add(view);
+                view.PrepareView();
+                form.Show();
+                view.ShowFolder(inbox);
+                DataGridView grid = Field<DataGridView>(view, "grid_");
+                // as a click on the oldest, listed last
+                grid.CurrentCell = grid.Rows[2].Cells[0];
+                view.ShowFolder(new Folder("Drafts", FolderKind.Drafts));
+
+                Assert.Equal(new[] { true, false, false }, mail.ConvertAll(m => (m.MessageFlags & MessageFlags.Read) != 0));
+            }
+        }
+
+        [Fact]
         public void SearchResultStaysUnreadUntilTheUserSelectsOne()
         {
             Message found = new Message();
