@@ -211,8 +211,20 @@ namespace Velnelin.Application.UI.Controls
             TreeNode node = new TreeNode(GetNodeText(folder));
             node.Tag = folder;
             nodes_[folder] = node;
+            // The count beside the name follows the folder's (mail read, moved or arrived).
+            folder.FolderChanged -= OnFolderChanged;
+            folder.FolderChanged += OnFolderChanged;
             AddChildNodes(node, folder);
             return node;
+        }
+
+        private void OnFolderChanged(object sender, FolderChangedEventArgs e)
+        {
+            TreeNode node;
+            if (nodes_.TryGetValue(e.Folder, out node))
+            {
+                node.Text = GetNodeText(e.Folder);
+            }
         }
 
         private void AddChildNodes(TreeNode node, IFolder folder)

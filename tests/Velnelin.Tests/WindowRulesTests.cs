@@ -161,6 +161,27 @@ namespace Velnelin.Tests
             Assert.Contains("Run now other", moved);
         }
 
+        [Fact]
+        public void FolderTreeCountFollowsMailMovedIntoAFolder()
+        {
+            // as a move rule (Run Rules Now, or one on arriving mail) files a message into a folder
+            ContentPipelineSetup.Configure(db_);
+            IFolderDataProvider folders = FolderManager.Instance.Provider;
+            IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
+            Folder target = new Folder("Tree count target", FolderKind.UserDefined);
+            folders.Move(target, FolderManager.Instance.GetFolder(FolderKind.Root));
+            Message message = new Message();
+            message.Subject = "Counted";
+            folders.Move(null, inbox, message);
+            using (UIFolderTree tree = new UIFolderTree())
+            {
+                tree.Initialize();
+                folders.Move(inbox, target, message);
+
+                Assert.Equal("Tree count target (1)", NodeOf(((TreeView)tree.Controls[0]).Nodes, target.DataId).Text);
+            }
+        }
+
         static TreeNode NodeOf(TreeNodeCollection nodes, Guid folderId)
         {
             foreach (TreeNode node in nodes)
