@@ -206,6 +206,9 @@ namespace Velnelin.Tests
             outings.Topics.Add(club);
             IContentBus bus = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentBus>();
             bus.ProcessInboundContent(outings, bus.CreateContext(ContentDirection.Inbound));
+            // the period a new database starts with
+            CompassPeriod(SearchManager.Instance.CompassSearch).UnitKind = DateRangeUnitKind.Days;
+            CompassPeriod(SearchManager.Instance.CompassSearch).Units = 7;
             Assert.Equal(new string[] { "Regatta in 2 days" }, CompassEvents());
 
             using (CompassOptions options = new CompassOptions())
