@@ -292,7 +292,17 @@ namespace Velnelin.Application.UI.Controls
             if (!string.IsNullOrEmpty(e.Label) && e.Label.Trim().Length > 0 && e.Label != folder.Name)
             {
                 folder.Name = e.Label.Trim();
-                FolderManager.Instance.Provider.Save(folder);
+                Velnelin.Core.Search.ISearch search = folder.Tag as Velnelin.Core.Search.ISearch;
+                if (search != null)
+                {
+                    // a saved search's folder is shown for the search, which keeps the name
+                    search.DisplayName = folder.Name;
+                    Velnelin.Core.Search.SearchManager.Instance.Access(search);
+                }
+                else
+                {
+                    FolderManager.Instance.Provider.Save(folder);
+                }
             }
             e.Node.Text = GetNodeText(folder);
         }

@@ -174,6 +174,30 @@ namespace Velnelin.Tests
             Assert.Equal(new Guid[] { wanted.DataId }, Ids(result.FoundItems));
         }
 
+        [Fact]
+        public void RenamedSavedSearchIsStoredUnderItsNewNameAndNotAsAFolder()
+        {
+            Velnelin.Core.Search.Search search = QuickSearch(Template(typeof(IMessage)), "Quokka");
+            search.Save = true;
+            SearchManager.Instance.Access(search);
+            using (UIFolderTree tree = new UIFolderTree())
+            {
+                tree.Initialize();
+                IFolder shown = FolderManager.Instance.GetFolder(FolderKind.SearchFolders).Items.OfType<IFolder>().Single(f => f.DataId == search.Id);
+                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                System.Windows.Forms.TreeNode node = ((Dictionary<IFolder, System.Windows.Forms.TreeNode>)typeof(UIFolderTree).GetField("nodes_", flags).GetValue(tree))[shown];
+                // the user types the new name over the folder's
+                tree.CreateControl();
+                tree.RenameFolder(shown);
+                typeof(UIFolderTree).GetMethod("OnAfterLabelEdit", flags).Invoke(tree, new object[] { null, new System.Windows.Forms.NodeLabelEditEventArgs(node, "Quokka sightings") });
+            }
+            db_.Reopen();
+            Open();
+
+            Assert.Equal("Quokka sightings", Utility.Enumerate<ISearch>(context_.GetPlugin<IContentDataProvider>().LoadSearches()).Single(s => s.Id == search.Id).DisplayName);
+            Assert.DoesNotContain(Utility.Enumerate<IFolder>(db_.LoadFolders()), f => f.DataId == search.Id);
+        }
+
         /// <summary>
         /// The names of the events the Compass tab shows: its search run over the pinned topics.
         /// </summary>
