@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Velnelin.Core;
+using Velnelin.Core.Search;
 using Velnelin.Application.ObjectModel;
 
 namespace Velnelin.Application.UI.Controls
@@ -292,12 +293,12 @@ namespace Velnelin.Application.UI.Controls
             if (!string.IsNullOrEmpty(e.Label) && e.Label.Trim().Length > 0 && e.Label != folder.Name)
             {
                 folder.Name = e.Label.Trim();
-                Velnelin.Core.Search.ISearch search = folder.Tag as Velnelin.Core.Search.ISearch;
+                ISearch search = folder.Tag as ISearch;
                 if (search != null)
                 {
                     // a saved search's folder is shown for the search, which keeps the name
                     search.DisplayName = folder.Name;
-                    Velnelin.Core.Search.SearchManager.Instance.Access(search);
+                    SearchManager.Instance.Access(search);
                 }
                 else
                 {

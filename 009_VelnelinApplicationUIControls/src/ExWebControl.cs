@@ -44,10 +44,11 @@ namespace Velnelin.Application.UI.Controls
     }
 
     /// <summary>
-    /// The document side of the browser: the HTML document of the page shown (where no browser
-    /// renders, of the HTML last loaded), or null while the browser has none.
+    /// The document side of the browser: the HTML document of the page shown, standing also for its
+    /// body (the one element asked of it); where no browser renders, that of the HTML last loaded.
+    /// Document is null while the browser has none.
     /// </summary>
-    public class ExWebBrowserObject
+    public class ExWebBrowserObject : IHTMLDocument2, IHTMLElement
     {
         private readonly WebBrowser browser_;
         private readonly ExWebControl control_;
@@ -66,32 +67,16 @@ namespace Velnelin.Application.UI.Controls
                 {
                     return null;
                 }
-                return new ExWebDocument(browser_, control_);
+                return this;
             }
         }
-    }
 
-    /// <summary>
-    /// The page's document, standing also for its body (the one element asked of it): the browser's
-    /// body where one renders, else the body of the HTML last loaded into the control.
-    /// </summary>
-    class ExWebDocument : IHTMLDocument2, IHTMLElement
-    {
-        private readonly WebBrowser browser_;
-        private readonly ExWebControl control_;
-
-        internal ExWebDocument(WebBrowser browser, ExWebControl control)
-        {
-            browser_ = browser;
-            control_ = control;
-        }
-
-        public IHTMLElement body
+        IHTMLElement IHTMLDocument2.body
         {
             get { return browser_ != null && browser_.Document.Body == null ? null : this; }
         }
 
-        public string innerHTML
+        string IHTMLElement.innerHTML
         {
             get
             {
@@ -99,9 +84,7 @@ namespace Velnelin.Application.UI.Controls
                 {
                     return browser_.Document.Body.InnerHtml;
                 }
-                HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
-                doc.LoadHtml(control_.Html);
-                return (doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode).InnerHtml;
+                return LoadedBody().InnerHtml;
             }
             set
             {
@@ -110,11 +93,20 @@ namespace Velnelin.Application.UI.Controls
                     browser_.Document.Body.InnerHtml = value;
                     return;
                 }
-                HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
-                doc.LoadHtml(control_.Html);
-                (doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode).InnerHtml = value;
-                control_.LoadHtmlIntoBrowser(doc.DocumentNode.OuterHtml);
+                HtmlAgilityPack.HtmlNode body = LoadedBody();
+                body.InnerHtml = value;
+                control_.LoadHtmlIntoBrowser(body.OwnerDocument.DocumentNode.OuterHtml);
             }
+        }
+
+        /// <summary>
+        /// The body of the HTML last loaded, or the whole of it where it has none.
+        /// </summary>
+        private HtmlAgilityPack.HtmlNode LoadedBody()
+        {
+            HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml(control_.Html);
+            return doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode;
         }
     }
 

@@ -205,8 +205,8 @@ namespace Velnelin.Application.UI.Controls
                 }
                 else
                 {
-                    // What stands before the document's <html> (the quoted header) opens its body, as a browser shows it;
-                    // a doctype or comment stays where it is.
+                    // What stands before the document's <html> (the quoted header) opens its body,
+                    // as a browser shows it; a doctype or comment stays where it is.
                     HtmlNode loose = html_root.PreviousSibling;
                     while (loose != null)
                     {
