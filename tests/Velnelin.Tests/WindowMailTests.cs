@@ -76,14 +76,16 @@ namespace Velnelin.Tests
             Assert.Contains("margin: 0", html);
         }
 
-        [Fact]
-        public void ReplyBodyOfHtmlHoldsTheQuotedHeaderOnceInItsBody()
+        [Theory]
+        [InlineData("<html><body><p>Hello</p></body></html>")]
+        [InlineData("<body><p>Hello</p></body>")]
+        public void ReplyBodyOfHtmlHoldsTheQuotedHeaderOnceInItsBody(string document)
         {
-            string html = BuildHtml("P { margin: 0 }", "<br>--- Original Message ---<br><strong>Hi</strong><br><html><body><p>Hello</p></body></html>");
+            string html = BuildHtml("P { margin: 0 }", "<br>--- Original Message ---<br><strong>Hi</strong><br>" + document);
 
             Assert.Equal(1, Regex.Matches(html, "Original Message").Count);
             Assert.Equal(1, Regex.Matches(html, "<html").Count);
-            Assert.Matches("<body>.*Original Message.*Hello.*</body>", html.Replace("\r", "").Replace("\n", ""));
+            Assert.Matches("<html><head><style>P { margin: 0 }</style></head><body>.*Original Message.*Hello.*</body>", html.Replace("\r", "").Replace("\n", ""));
         }
 
         [Fact]
