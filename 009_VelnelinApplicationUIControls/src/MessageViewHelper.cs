@@ -183,22 +183,26 @@ namespace Velnelin.Application.UI.Controls
                 HtmlNode styleNode = doc.CreateElement("style");
                 styleNode.InnerHtml = style;
 
-                if (createHtml && createBody)
+                if (createHtml)
                 {
-                    // The loose nodes the text parsed into go into the body below, not beside it.
-                    doc.DocumentNode.RemoveAllChildren();
-                    doc.DocumentNode.AppendChild(html_root);
-                }
-                else if (createHtml)
-                {
-                    // A body with no <html> around it: the new <html> stands in its place and holds it and its head.
-                    body.ParentNode.ReplaceChild(html_root, body);
-                    if (!createHead)
+                    if (createBody)
                     {
-                        head.Remove();
-                        html_root.AppendChild(head);
+                        // The loose nodes the text parsed into go into the body below, not beside it.
+                        doc.DocumentNode.RemoveAllChildren();
+                        doc.DocumentNode.AppendChild(html_root);
                     }
-                    html_root.AppendChild(body);
+                    else
+                    {
+                        // A body with no <html> around it: the new <html> takes its place and
+                        // holds it, with its head.
+                        body.ParentNode.ReplaceChild(html_root, body);
+                        if (!createHead)
+                        {
+                            head.Remove();
+                            html_root.AppendChild(head);
+                        }
+                        html_root.AppendChild(body);
+                    }
                 }
                 if (createHead)
                 {
