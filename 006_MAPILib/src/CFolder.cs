@@ -19,8 +19,8 @@ namespace MAPILib
     public unsafe partial class CFolder : IDisposable
     {
         /// <summary>
-        /// Entry ID of this folder; it is disposed only on the explicit Dispose path, and only
-        /// after the subfolders.
+        /// Entry ID of this folder; on the explicit Dispose path it is disposed after the
+        /// subfolders, and the finalizer disposes it alone.
         /// </summary>
         private readonly BinaryEntryID folderId_;
         private FolderType type_;
@@ -36,7 +36,7 @@ namespace MAPILib
         ~CFolder()
         {
             // Runs only when the object is finalized without an earlier Dispose call; passing
-            // false means only the subfolders are cleaned up and the entry ID is left alone.
+            // false means only the entry ID is released and the subfolders are left alone.
             Dispose(false);
         }
 
@@ -188,7 +188,7 @@ namespace MAPILib
             else
             {
                 // get rid of unmanaged resources
-                Cleanup();
+                folderId_.Dispose();
             }
         }
 
@@ -197,8 +197,8 @@ namespace MAPILib
         /// </summary>
         public void Dispose()
         {
-            // Suppressing finalization after the explicit call keeps the finalizer from running
-            // Cleanup again later.
+            // Suppressing finalization after the explicit call keeps the finalizer from disposing
+            // the entry ID again later.
             Dispose(true);
 
             // Tell the GC that the Finalize process no longer needs 
