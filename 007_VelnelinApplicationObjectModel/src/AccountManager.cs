@@ -22,6 +22,8 @@ namespace Velnelin.Application.ObjectModel
 
         private ITransportAccountProvider[] transports_;
 
+        private List<IProperty> unloadedAccounts_ = new List<IProperty>();
+
         public AccountManager()
         {
         }
@@ -32,6 +34,7 @@ namespace Velnelin.Application.ObjectModel
             
             accountDescriptions_.Clear();
             accounts_.Clear();
+            unloadedAccounts_.Clear();
             
             transports_ = context.GetPlugins<ITransportAccountProvider>();
 
@@ -89,6 +92,12 @@ namespace Velnelin.Application.ObjectModel
                         account = CreateAccount(accDescId, accTypeId, accountData);
                     else
                         account = CreateAccount(accDescId, accountData);
+
+                    if (account == null)
+                    {
+                        unloadedAccounts_.Add(property);
+                        continue;
+                    }
 
                     if (account.Name == defAccountName)
                     {
@@ -316,6 +325,9 @@ namespace Velnelin.Application.ObjectModel
                 collection.Add(property);
             }
             
+            foreach (IProperty unloaded in unloadedAccounts_)
+                collection.Add(unloaded);
+
             IPropertyCollection defaultCollection = new PropertyCollection();
             defaultCollection.Add(new Property("default_account", (defaultAccount_ != null ? defaultAccount_.Name : "")));
             

@@ -600,16 +600,17 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			fixture_ = fixture;
 		}
 
-		AccountManager Start()
+		AccountManager Start(bool withMail = true)
 		{
 			TransportServers.HookLogging();
-			ConfigurationManager.Plugins = new PluginInfo[] {
+			PluginInfo[] plugins = new PluginInfo[] {
 				new PluginInfo("Data Access Provider", typeof(Velnelin.Providers.Persistence.Storage.SQLCompact.SqlCompactPersistenceStorageProvider)),
 				new PluginInfo("Persistence Provider", typeof(Velnelin.Providers.Persistence.SQLCompact.SqlCompactPersistenceProvider)),
 				new PluginInfo("User Data Provider", typeof(Velnelin.Providers.DataProviders.UserDataProvider)),
 				new PluginInfo("Settings Data Provider", typeof(Velnelin.Providers.DataProviders.UserDefinedDataProvider)),
 				new PluginInfo("E-mail Transport Provider", typeof(MailTransportProvider)),
 				new PluginInfo("RSS Transport Provider", typeof(RSSTransportProvider)) };
+			ConfigurationManager.Plugins = Array.FindAll(plugins, p => withMail || p.Type != typeof(MailTransportProvider));
 			ConfigurationManager config = new ConfigurationManager();
 			config.PluginContext.CurrentUser = fixture_.Context.CurrentUser;
 			AccountManager accounts = new AccountManager();
@@ -682,6 +683,37 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				Assert.Equal(rssId, rssBack.Id);
 				Assert.Equal("News", rssBack.Name);
 				Assert.False(rssBack.Active);
+			}
+			finally
+			{
+				fixture_.Reopen();
+			}
+		}
+		[Fact]
+		public void AnAccountWhoseTransportIsNotLoadedIsKeptWhenTheOthersAreSaved()
+		{
+			try
+			{
+				AccountManager accounts = Start();
+				foreach (ITransportAccount old in new List<ITransportAccount>(accounts.Accounts))
+					accounts.DeleteAccount(old);
+				ITransportAccount pop3 = accounts.CreateAccount(TransportAccountId.POP3);
+				pop3.Name = "Home";
+				IRSSTransportAccount rss = (IRSSTransportAccount)accounts.CreateAccount(TransportAccountId.RSS);
+				rss.Name = "News";
+				rss.Server = "http://news.example.org/rss.xml";
+				accounts.SaveAccounts();
+
+				// a start without the mail transport saves the accounts it has
+				DbPersistenceTransaction.StaticDispose();
+				AccountManager rssOnly = Start(false);
+				Assert.Equal(1, rssOnly.Count);
+				rssOnly.SaveAccounts();
+
+				DbPersistenceTransaction.StaticDispose();
+				AccountManager again = Start();
+				Assert.Equal(2, again.Count);
+				Assert.Equal("Home", again.FindById(pop3.Id).Name);
 			}
 			finally
 			{
