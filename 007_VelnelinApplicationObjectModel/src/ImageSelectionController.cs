@@ -200,8 +200,10 @@ namespace Velnelin.Application.ObjectModel
             }
             else if (currentSettings_.MinSize.IsEmpty)
             {
-                newWidth = Math.Min(newSize.Width, currentSettings_.MaxSize.Width);
-                newHeight = Math.Min(newSize.Height, currentSettings_.MaxSize.Height);
+                if (currentSettings_.MaxSize.Width != 0)
+                    newWidth = Math.Min(newSize.Width, currentSettings_.MaxSize.Width);
+                if (currentSettings_.MaxSize.Height != 0)
+                    newHeight = Math.Min(newSize.Height, currentSettings_.MaxSize.Height);
             }
             else
             {
