@@ -133,6 +133,9 @@ namespace Velnelin.Application.ObjectModel {
             lock(this) {
                 operationResult_ = provider_.EndSend(result_);
                 result_ = null;
+                ((ITransportSendStatus) provider_).MessageSent -= this.provider_MessageSent;
+                ((ITransportStatusProvider) provider_).AvailableMessagesChanged -= this.provider__AvailableMessagesChanged;
+                ((ITransportStatusProvider) provider_).TransportStatusChanged -= this.provider_TransportStatusChanged;
                 if (this.SendCompleted != null) {
                     this.SendCompleted(this, null);
                 }
