@@ -230,6 +230,7 @@ namespace Velnelin.Application.UI
                 
                 // DoDragDrop blocks until the drop completes or is cancelled.
                 DragDropEffects supportedEffects = lstContacts.DoDragDrop(draggedObject_, DragDropEffects.Copy | DragDropEffects.Move);   
+                draggedObject_ = null;
             }
         }
 
@@ -258,11 +259,9 @@ namespace Velnelin.Application.UI
         //
         private void lstCategories_DragEnter(object sender, DragEventArgs e)
         {
-            System.Diagnostics.Debug.Assert(draggedObject_ != null);
-
             // Drops are accepted only from the contact list. Holding Ctrl copies; otherwise the
             // contact moves.
-            if (draggedObject_.Source == lstContacts)
+            if (draggedObject_ != null && draggedObject_.Source == lstContacts)
             {
                 if ((ModifierKeys & Keys.Control) == Keys.Control)
                 {
@@ -281,12 +280,15 @@ namespace Velnelin.Application.UI
 
         private void lstCategories_DragLeave(object sender, EventArgs e)
         {
-            System.Diagnostics.Debug.Assert(draggedObject_ != null);
         }
 
         private void lstCategories_DragOver(object sender, DragEventArgs e)
         {
-            System.Diagnostics.Debug.Assert(draggedObject_ != null);
+            if (draggedObject_ == null || draggedObject_.Source != lstContacts)
+            {
+                e.Effect = DragDropEffects.None;
+                return;
+            }
 
             if ((ModifierKeys & Keys.Control) == Keys.Control)
             {
@@ -657,6 +659,7 @@ namespace Velnelin.Application.UI
                 {
                     importProgress.Properties.Minimum = 0;
                     importProgress.Properties.Maximum = totalMessageCount;
+                    importProgress.Position = 0;
 
                     lblImport.Visible = true;
                     importProgress.Visible = true;
@@ -684,9 +687,14 @@ namespace Velnelin.Application.UI
 
                         Dictionary<IContact, int>.Enumerator enumerator = contactsMessages.GetEnumerator();
 
-                        // This indexer throws if VipCategory is null or was never added as a key,
+                        // VIP assignment is skipped if VipCategory is null or was never added as a key,
                         // for example when it is the excluded GoAway category.
-                        List<object> vipCategoryContacts = categoryContacts_[vipCategory];
+                        List<object> vipCategoryContacts = null;
+
+                        if (vipCategory != null)
+                        {
+                            categoryContacts_.TryGetValue(vipCategory, out vipCategoryContacts);
+                        }
 
                         bool refreshList = false;
 
@@ -694,7 +702,7 @@ namespace Velnelin.Application.UI
 
                         try
                         {
-                            while (enumerator.MoveNext())
+                            while (vipCategoryContacts != null && enumerator.MoveNext())
                             {
                                 KeyValuePair<IContact, int> pair = enumerator.Current;
 
