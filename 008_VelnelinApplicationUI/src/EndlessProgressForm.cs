@@ -18,6 +18,10 @@ namespace Velnelin.Application.UI
 
         protected override void Dispose(bool disposing)
         {
+        	if (disposing && timerThread_ != null && timerThread_.IsAlive)
+        	{
+        		Done();
+        	}
         	if (disposing && components != null)
         	{
         		components.Dispose();
@@ -117,8 +121,8 @@ namespace Velnelin.Application.UI
             // Ticks every 500 ms until Done signals stop_, so Done returns within about one tick.
             while (!stop_.WaitOne(timeout, false))
             {
-                // The bar belongs to the UI thread, so each tick is marshalled there with Invoke.
-                progress_.Invoke(new DeferredCall(UpdateUi));
+                // The bar belongs to the UI thread, so each tick is marshalled there with BeginInvoke.
+                progress_.BeginInvoke(new DeferredCall(UpdateUi));
             }
         }
 
