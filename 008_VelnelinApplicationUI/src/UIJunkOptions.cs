@@ -196,8 +196,8 @@ namespace Velnelin.Application.UI
          // value of 50.
          double d = (junksettings.SpamCutOff - 0.6) * 100.0 / 0.4;
 
-         // The cast truncates toward zero, so any fractional part of d is dropped.
-         int cutIndex = (int)(100 - d);
+         // The value is rounded to the nearest whole number before the cast.
+         int cutIndex = (int)Math.Round(100 - d);
 
          this.spamCutOff.Value = cutIndex;
 
@@ -255,24 +255,26 @@ namespace Velnelin.Application.UI
 
       private void btnAddSafe_Click(object sender, EventArgs e)
       {
-         UIAddList dlg = new UIAddList();
-         dlg.Text = "Add an address";
-
-         if (dlg.ShowDialog(this) == DialogResult.OK)
+         using (UIAddList dlg = new UIAddList())
          {
-             string address = dlg.Address.Trim();
+            dlg.Text = "Add an address";
 
-             // Input that is empty after trimming is discarded.
-             if (address.Length > 0)
-             {
-                 // A duplicate address is silently ignored, and the changed flag stays unset.
-                 if (safeList_.Exists(address) == false)
-                 {
-                     safeList_.Add(address);
-                     safeListChanged_ = true;
-                     lbxSafe.Items.Add(address);
-                 }
-             }
+            if (dlg.ShowDialog(this) == DialogResult.OK)
+            {
+                string address = dlg.Address.Trim();
+
+                // Input that is empty after trimming is discarded.
+                if (address.Length > 0)
+                {
+                    // A duplicate address is silently ignored, and the changed flag stays unset.
+                    if (safeList_.Exists(address) == false)
+                    {
+                        safeList_.Add(address);
+                        safeListChanged_ = true;
+                        lbxSafe.Items.Add(address);
+                    }
+                }
+            }
          }
       }
 
@@ -281,34 +283,36 @@ namespace Velnelin.Application.UI
           if (lbxSafe.SelectedValue == null)
               return;
 
-          UIAddList dlg = new UIAddList();
-          dlg.Text = "Edit address";
-          dlg.Address = lbxSafe.SelectedValue as String;
-
-          if (dlg.ShowDialog(this) == DialogResult.OK)
+          using (UIAddList dlg = new UIAddList())
           {
-              string address = dlg.Address.Trim();
+              dlg.Text = "Edit address";
+              dlg.Address = lbxSafe.SelectedValue as String;
 
-              if (address.Length > 0)
+              if (dlg.ShowDialog(this) == DialogResult.OK)
               {
-                  string current = lbxSafe.Items[lbxSafe.SelectedIndex] as String;
-                  // An edit that leaves the address unchanged does nothing. Otherwise the old
-                  // address is removed first.
-                  if (current != address)
-                  {
-                      safeList_.Remove(current);
-                      safeListChanged_ = true;
+                  string address = dlg.Address.Trim();
 
-                      // If the new address is already in the list, the edited row is dropped
-                      // instead of renamed. This keeps each address in the list only once.
-                      if (safeList_.Exists(address))
+                  if (address.Length > 0)
+                  {
+                      string current = lbxSafe.Items[lbxSafe.SelectedIndex] as String;
+                      // An edit that leaves the address unchanged does nothing. Otherwise the old
+                      // address is removed first.
+                      if (current != address)
                       {
-                          lbxSafe.Items.RemoveAt(lbxSafe.SelectedIndex);
-                      }
-                      else
-                      {
-                          lbxSafe.Items[lbxSafe.SelectedIndex] = address;
-                          safeList_.Add(address);
+                          safeList_.Remove(current);
+                          safeListChanged_ = true;
+
+                          // If the new address is already in the list, the edited row is dropped
+                          // instead of renamed. This keeps each address in the list only once.
+                          if (safeList_.Exists(address))
+                          {
+                              lbxSafe.Items.RemoveAt(lbxSafe.SelectedIndex);
+                          }
+                          else
+                          {
+                              lbxSafe.Items[lbxSafe.SelectedIndex] = address;
+                              safeList_.Add(address);
+                          }
                       }
                   }
               }
@@ -326,21 +330,23 @@ namespace Velnelin.Application.UI
 
       private void btnAddBlocked_Click(object sender, EventArgs e)
       {
-          UIAddList dlg = new UIAddList();
-          dlg.Text = "Add an address";
-
-          if (dlg.ShowDialog(this) == DialogResult.OK)
+          using (UIAddList dlg = new UIAddList())
           {
-              string address = dlg.Address.Trim();
+              dlg.Text = "Add an address";
 
-              if (address.Length > 0)
+              if (dlg.ShowDialog(this) == DialogResult.OK)
               {
-                  // A duplicate address is silently ignored, and the changed flag stays unset.
-                  if (blockedList_.Exists(address) == false)
+                  string address = dlg.Address.Trim();
+
+                  if (address.Length > 0)
                   {
-                      blockedList_.Add(address);
-                      lbxBlocked.Items.Add(address);
-                      blockedListChanged_ = true;
+                      // A duplicate address is silently ignored, and the changed flag stays unset.
+                      if (blockedList_.Exists(address) == false)
+                      {
+                          blockedList_.Add(address);
+                          lbxBlocked.Items.Add(address);
+                          blockedListChanged_ = true;
+                      }
                   }
               }
           }
@@ -351,32 +357,34 @@ namespace Velnelin.Application.UI
           if (lbxBlocked.SelectedValue == null)
               return;
 
-          UIAddList dlg = new UIAddList();
-          dlg.Text = "Edit address";
-          dlg.Address = lbxBlocked.SelectedValue as String;
-
-          if (dlg.ShowDialog(this) == DialogResult.OK)
+          using (UIAddList dlg = new UIAddList())
           {
-              string address = dlg.Address.Trim();
+              dlg.Text = "Edit address";
+              dlg.Address = lbxBlocked.SelectedValue as String;
 
-              if (address.Length > 0)
+              if (dlg.ShowDialog(this) == DialogResult.OK)
               {
-                  string current = lbxBlocked.Items[lbxBlocked.SelectedIndex] as String;
-                  if (current != address)
-                  {
-                      blockedList_.Remove(current);
-                      blockedListChanged_ = true;
+                  string address = dlg.Address.Trim();
 
-                      // If the new address is already in the list, the edited row is dropped
-                      // instead of renamed. This keeps each address in the list only once.
-                      if (blockedList_.Exists(address))
+                  if (address.Length > 0)
+                  {
+                      string current = lbxBlocked.Items[lbxBlocked.SelectedIndex] as String;
+                      if (current != address)
                       {
-                          lbxBlocked.Items.RemoveAt(lbxBlocked.SelectedIndex);
-                      }
-                      else
-                      {
-                          lbxBlocked.Items[lbxBlocked.SelectedIndex] = address;
-                          blockedList_.Add(address);
+                          blockedList_.Remove(current);
+                          blockedListChanged_ = true;
+
+                          // If the new address is already in the list, the edited row is dropped
+                          // instead of renamed. This keeps each address in the list only once.
+                          if (blockedList_.Exists(address))
+                          {
+                              lbxBlocked.Items.RemoveAt(lbxBlocked.SelectedIndex);
+                          }
+                          else
+                          {
+                              lbxBlocked.Items[lbxBlocked.SelectedIndex] = address;
+                              blockedList_.Add(address);
+                          }
                       }
                   }
               }
