@@ -349,7 +349,7 @@ namespace Velnelin.Application.UI
             this.barManager.LargeImages = this.imgLarge;
             this.barManager.LayoutVersion = "2.1";
             this.barManager.MainMenu = this.barMenu;
-            this.barManager.MaxItemId = 118;
+            this.barManager.MaxItemId = 119;
             this.barManager.RegistryPath = "Software\\Jalrilix\\Velnelin\\UI";
             this.barManager.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
             this.repositoryItemDateEdit1,
@@ -1213,7 +1213,7 @@ namespace Velnelin.Application.UI
             // btnCompactDatabase
             // 
             this.btnCompactDatabase.Caption = "&Compact database";
-            this.btnCompactDatabase.Id = 65;
+            this.btnCompactDatabase.Id = 118;
             this.btnCompactDatabase.ImageIndex = 10;
             this.btnCompactDatabase.Name = "btnCompactDatabase";
             this.btnCompactDatabase.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnCompactDatabase_ItemClick);
