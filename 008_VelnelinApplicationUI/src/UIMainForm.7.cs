@@ -265,7 +265,8 @@ namespace Velnelin.Application.UI
 
 		/// <summary>
 		/// Only one send/receive pass may run at a time: it returns at once while
-		/// transportOpsInProgress_ is non-zero or the machine is offline. The check runs under
+		/// transportOpsInProgress_ is non-zero or the machine is offline and continuing offline was
+		/// not chosen for this session. The check runs under
 		/// lock(this), but that lock is released before any transport starts, so it only guards the
 		/// read itself.
 		/// </summary>
@@ -274,7 +275,7 @@ namespace Velnelin.Application.UI
 			// Cannot allow more than one send/receive operation at a time.
 			lock(this)
 			{
-				if (transportOpsInProgress_ != 0 || !Utility.IsOnline())
+				if (transportOpsInProgress_ != 0 || (!Utility.IsOnline() && !sendReceiveWhenOffline_))
 				{
 					// Don't run the operation.
 					return;
@@ -334,8 +335,11 @@ namespace Velnelin.Application.UI
                                     // Give ETC plugins a chance to prepare messages for sending
                                     IContentProcessorContext ctx = bus_.CreateContext(ContentDirection.Outbound);
                                     bus_.ProcessOutboundContent(msg, ctx);
-                                    messages.Add(msg);
-                                    this.sending_messages_.Add(msg.DataId);
+                                    if (ctx.Progress.ProcessingAborted == false)
+                                    {
+                                        messages.Add(msg);
+                                        this.sending_messages_.Add(msg.DataId);
+                                    }
                                 }
                             }
 
