@@ -483,7 +483,7 @@ namespace Velnelin.Application.UI
 				using (StringReader reader = new StringReader( iopooum.Data ) )
 				{
 					// Up to five lines of the plain text are copied into the preview.
-					while ((line = reader.ReadLine()) != null && kount-- > 0)
+					while (kount-- > 0 && (line = reader.ReadLine()) != null)
 						sb.AppendLine( line );
 
 					if (reader.ReadLine() != null)
