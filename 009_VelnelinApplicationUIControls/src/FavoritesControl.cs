@@ -55,6 +55,7 @@ namespace Velnelin.Application.UI.Controls
             watcher_.Created += new FileSystemEventHandler(watcher__Changed);
             watcher_.Deleted += new FileSystemEventHandler(watcher__Changed);
             watcher_.Renamed += new RenamedEventHandler(watcher__Renamed);
+            base.OnLoad(e);
         }
 
         private void watcher__Renamed(object sender, RenamedEventArgs e)
@@ -138,6 +139,7 @@ namespace Velnelin.Application.UI.Controls
                 }
                 catch (Exception ex)
                 {
+                    watcher_.EnableRaisingEvents = false;
                     BugTracker.Logger.ErrorFormat("Exception caught: {0}", ex.ToString());
                 }
             }
@@ -183,6 +185,8 @@ namespace Velnelin.Application.UI.Controls
         {
             if(disposing)
             {
+                watcher_.EnableRaisingEvents = false;
+                watcher_.Dispose();
                 if (components != null)
                 {
                     components.Dispose();
