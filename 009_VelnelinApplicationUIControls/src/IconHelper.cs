@@ -107,10 +107,12 @@ namespace Velnelin.Application.UI.Controls
 
             // an array of all retrieved icons
             Icon[] icons = new Icon[n];
-            // Handles are wrapped directly with FromHandle, with no Clone or DestroyIcon as the
-            // extension methods use.
+            // Each handle is cloned and then freed with DestroyIcon, as the extension methods do.
             for (int i = 0; i < n; i++)
-                icons[i] = Icon.FromHandle(handles[i]);
+            {
+                icons[i] = (Icon)Icon.FromHandle(handles[i]).Clone();
+                DestroyIcon(handles[i]);
+            }
             return icons;
         }
 
@@ -136,7 +138,9 @@ namespace Velnelin.Application.UI.Controls
                 ExtractIconEx(fileName, index, null, handles, 1);
             else
                 ExtractIconEx(fileName, index, handles, null, 1);
-            return Icon.FromHandle(handles[0]);
+            Icon icn = (Icon)Icon.FromHandle(handles[0]).Clone();
+            DestroyIcon(handles[0]);
+            return icn;
         }
 
         /// <summary>
@@ -153,6 +157,9 @@ namespace Velnelin.Application.UI.Controls
                 return null;
             }
 
+            Microsoft.Win32.RegistryKey rkeyFileType = null;
+            Microsoft.Win32.RegistryKey rkeyIcon = null;
+            Microsoft.Win32.RegistryKey rkeyDefIcon = null;
             try
             {
                 // make sure the extension starts with a leading dot
@@ -163,7 +170,7 @@ namespace Velnelin.Application.UI.Controls
                 Microsoft.Win32.RegistryKey rkey = Microsoft.Win32.Registry.ClassesRoot;
                 // The key is named by the extension, so ".txt" opens HKEY_CLASSES_ROOT\.txt; an
                 // unregistered extension gives null.
-                Microsoft.Win32.RegistryKey rkeyFileType =
+                rkeyFileType =
                     rkey.OpenSubKey(extension);
                 if (rkeyFileType == null)
                 {
@@ -174,11 +181,11 @@ namespace Velnelin.Application.UI.Controls
                 string[] fileTypeValueNames = rkeyFileType.GetValueNames();
                 // The default value of the extension key names the file-type key, which is then
                 // opened under the same root.
-                Microsoft.Win32.RegistryKey rkeyIcon =
+                rkeyIcon =
                     rkey.OpenSubKey(rkeyFileType.GetValue("").ToString());
 
                 // get the default icon....
-                Microsoft.Win32.RegistryKey rkeyDefIcon =
+                rkeyDefIcon =
                     rkeyIcon.OpenSubKey("DefaultIcon");
                 // Without DefaultIcon, the CurVer default value names another file-type key whose
                 // DefaultIcon is used instead.
@@ -196,13 +203,16 @@ namespace Velnelin.Application.UI.Controls
                         return null;
                     }
 
+                    rkeyDefIcon.Close();
                     rkeyDefIcon = rkey.OpenSubKey(strCurVer);
                     if (rkeyDefIcon == null)
                     {
                         return null;
                     }
 
-                    rkeyDefIcon = rkeyDefIcon.OpenSubKey("DefaultIcon");
+                    Microsoft.Win32.RegistryKey rkeyCurVer = rkeyDefIcon;
+                    rkeyDefIcon = rkeyCurVer.OpenSubKey("DefaultIcon");
+                    rkeyCurVer.Close();
                     if (rkeyDefIcon == null)
                     {
                         return null;
@@ -254,6 +264,10 @@ namespace Velnelin.Application.UI.Controls
                         {
                             DestroyIcon(largeIcon[0]);
                         }
+                        if (smallIcon[0] != IntPtr.Zero)
+                        {
+                            DestroyIcon(smallIcon[0]);
+                        }
                     }
                     else if (smallIcon.Length > 0 && smallIcon[0] != IntPtr.Zero)
                     {
@@ -272,6 +286,10 @@ namespace Velnelin.Application.UI.Controls
                         if (icn != null)
                         {
                             DestroyIcon(smallIcon[0]);
+                        }
+                        if (largeIcon[0] != IntPtr.Zero)
+                        {
+                            DestroyIcon(largeIcon[0]);
                         }
                     }
                     else if (largeIcon.Length > 0 && largeIcon[0] != IntPtr.Zero)
@@ -301,6 +319,12 @@ namespace Velnelin.Application.UI.Controls
                 Logger.Error(errMsg);
                 Debug.WriteLine(errMsg);
                 return null;
+            }
+            finally
+            {
+                if (rkeyDefIcon != null) rkeyDefIcon.Close();
+                if (rkeyIcon != null) rkeyIcon.Close();
+                if (rkeyFileType != null) rkeyFileType.Close();
             }
         }
 
