@@ -62,10 +62,12 @@ namespace Velnelin.Application.UI.Controls
 					// child.
 					configurationManager.PluginContext.Shell.RefreshFolder(this.parentFolder_);
 	
+					dlg.Dispose();
 					return true;
 				}
 			}
 
+			dlg.Dispose();
 			return false;
 		}
 
