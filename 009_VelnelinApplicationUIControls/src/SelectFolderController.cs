@@ -19,7 +19,7 @@ namespace Velnelin.Application.UI.Controls
 
 		public bool Execute()
 		{
-			UISelectFolder selectFolder = new UISelectFolder(selectedFolder_);
+			using(UISelectFolder selectFolder = new UISelectFolder(selectedFolder_))
 			if(selectFolder.ShowDialog(parentWindow_) == DialogResult.OK)
 			{
 				selectedFolder_ = selectFolder.SelectedFolder;
