@@ -268,7 +268,7 @@ namespace Velnelin.Application.UI.Controls
             // Columns from the current date up to MaxDate, counting the current column itself.
             // When they are more than fit on screen, the visible count is subtracted so the last
             // scroll position still fills the view. Example: 100 columns with 20 visible gives 80.
-            int max = CalcWidth(currentDate_, maxDate_) + 1;
+            long max = (long)CalcWidth(currentDate_, maxDate_) + 1;
             if (max > inScreen)
             {
                 max -= inScreen;
@@ -279,7 +279,7 @@ namespace Velnelin.Application.UI.Controls
                 CalcWidth(minDate_, currentDate_);
             scrollPosition_ = CalcWidth(minDate_, currentDate_);
 
-            scrollWidth_ = cmaxwidth + max;
+            scrollWidth_ = (int)Math.Min(cmaxwidth + max, int.MaxValue);
 
             if (scrollbar_ != null)
             {
@@ -307,7 +307,7 @@ namespace Velnelin.Application.UI.Controls
                     // Minute, Hour and Quarter round the elapsed span, so a span just short of a
                     // whole cell still counts as that cell. Example: 89.6 minutes gives 90 minute
                     // columns.
-                    width = (int)Math.Round(tspan.TotalDays * 24 * 60);
+                    width = (int)Math.Max(int.MinValue, Math.Min(int.MaxValue, Math.Round(tspan.TotalDays * 24 * 60)));
                     break;
                 case IntervalType.Hour:
                     TimeSpan tspan2 = end - start;
@@ -434,7 +434,10 @@ namespace Velnelin.Application.UI.Controls
                     // using now_ and endNow_ from RecalcNow.
                     if (date >= now_ && date <= endNow_)
                     {
-                        g.FillRectangle(new SolidBrush(NowMarkerColor), r);
+                        using (Brush nowBrush = new SolidBrush(NowMarkerColor))
+                        {
+                            g.FillRectangle(nowBrush, r);
+                        }
                     }
 
                     s = date.ToString(DateFormat, System.Globalization.CultureInfo.InvariantCulture);
