@@ -189,6 +189,7 @@ namespace Velnelin.Application.UI.Controls
                 int y = 0;
                 System.Drawing.RectangleF ClipRect = g.ClipBounds;
                 System.Drawing.Rectangle itemsClipRect = new System.Drawing.Rectangle(rowHeaderWidth_, 0, Width - rowHeaderWidth_, Height);
+                bool drawAllEvents = invalidationForced_;
                 foreach (TimeTopic tp in topics_)
                 {
                     // The full clip is restored for each topic because the event pass below
@@ -207,12 +208,11 @@ namespace Velnelin.Application.UI.Controls
                         Rectangle tempRect = new System.Drawing.Rectangle(0, y - yScroll_, this.Width, height);
                         g.FillRectangle(System.Drawing.Brushes.LightSteelBlue, tempRect);
 
-                        // Both this separator and the ones drawn after each topic use y without
-                        // subtracting yScroll_. When the grid is scrolled, they do not move with
-                        // the rows.
+                        // Both this separator and the ones drawn after each topic subtract
+                        // yScroll_, so they move with the rows when the grid is scrolled.
                         if (y != 0)
                         {
-                            g.DrawLine(System.Drawing.Pens.Black, 0f, y, ClipRect.Right, y);
+                            g.DrawLine(System.Drawing.Pens.Black, 0f, y - yScroll_, ClipRect.Right, y - yScroll_);
                         }
                     }
 
@@ -232,9 +232,9 @@ namespace Velnelin.Application.UI.Controls
                         foreach (ITimeEvent tgi in list[k])
                         {
                             // Events outside the visible date range are skipped unless a forced
-                            // invalidation is pending. invalidationForced_ is cleared after the
-                            // first topic, so only that topic draws every event.
-                            if (!CheckConflict(tgi, endDisplayPeriod, endDisplayPeriodG) && invalidationForced_ == false)
+                            // invalidation was pending when this paint began. That state is taken
+                            // before the topic loop, so every topic draws every event.
+                            if (!CheckConflict(tgi, endDisplayPeriod, endDisplayPeriodG) && drawAllEvents == false)
                                 continue;
                             double x = timeBand_.CalcWidth(timeBand_.CurrentDate, tgi.StartDate) * itemWidth;
                             double width = timeBand_.CalcWidth(timeBand_.CurrentDate, tgi.EndDate) * itemWidth - x;
@@ -272,6 +272,7 @@ namespace Velnelin.Application.UI.Controls
                                 itemClipRect.Offset( -rect.X, -rect.Y );
                                 itemClipRect.Offset(-( renderRect.X - rect.X ), -( renderRect.Y - rect.Y ) );
                                 PaintEvent( tgi, imageGraphics, itemClipRect, rect, visibleListFresh );
+                                imageGraphics.Dispose();
                                 g.DrawImage(bufferedImage, renderRect );
                             }
                         }
@@ -287,11 +288,11 @@ namespace Velnelin.Application.UI.Controls
 
                     if (tp == this.SelectedTopic)
                     {
-                        g.DrawLine(System.Drawing.Pens.Black, 0f, y, ClipRect.Right, y);
+                        g.DrawLine(System.Drawing.Pens.Black, 0f, y - yScroll_, ClipRect.Right, y - yScroll_);
                     }
                     else
                     {
-                        g.DrawLine(p, 0f, y, ClipRect.Right, y);
+                        g.DrawLine(p, 0f, y - yScroll_, ClipRect.Right, y - yScroll_);
                     }
                 }
 
@@ -319,9 +320,8 @@ namespace Velnelin.Application.UI.Controls
 		/// </summary>
 		private System.Drawing.Brush GetColumnColor(ref System.DateTime endDisplayPeriod, System.Globalization.Calendar c)
 		{
-			// When a branch below picks another colour, this first brush is replaced without being
-			// disposed.
-			System.Drawing.Brush b1 = new SolidBrush( altColor1_ );
+			// At most one branch below creates a brush; altColor1_ is used when none does.
+			System.Drawing.Brush b1 = null;
 			if (timeBand_.IntervalType == IntervalType.Day
 				|| timeBand_.IntervalType == IntervalType.Hour
 				|| timeBand_.IntervalType == IntervalType.Quarter
@@ -355,7 +355,7 @@ namespace Velnelin.Application.UI.Controls
 				if (endDisplayPeriod.Month % 2 == 0)
 					b1 = new SolidBrush( altColor2_ );
 			}
-			return b1;
+			return b1 ?? new SolidBrush( altColor1_ );
 		}
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace Velnelin.Application.UI.Controls
                         // with 5 events, 2 individual icons are drawn after the arrow.
                         int displayIconCount = rt.Width / 17;
                         int xIconOffset = 1;
-                        if (displayIconCount < TGI.Events.Count)
+                        if (displayIconCount < TGI.Events.Count && displayIconCount != 0)
                         {
                             displayIconCount -= 1;
                         }
@@ -574,7 +574,7 @@ namespace Velnelin.Application.UI.Controls
 		/// <summary>
 		/// Hit-test counterpart of PaintEvent. iconCount must match the slots PaintEvent used, or
 		/// hits land on the wrong icon. A zero iconCount is treated as "all events fit". Bars are
-		/// matched against destRect, which the caller sizes at 16×16.
+		/// matched against destRect, which the caller sizes to the whole bar.
 		/// </summary>
 		private ITimeEvent CheckEvent(ITimeEvent tgi, System.Drawing.Rectangle destRect, System.Drawing.Point pt, int iconCount )
 		{
@@ -663,9 +663,9 @@ namespace Velnelin.Application.UI.Controls
 			System.DateTime endDisplayPeriod = timeBand_.NextDate(this.TimeBand.CurrentDate, 0);
 			System.DateTime endDisplayPeriodG = timeBand_.NextDate(this.TimeBand.CurrentDate, 0);
 			double itemWidth = (int)timeBand_.ItemWidth;
-			// Estimated from the full column width, while PaintEvent counts icons from the inset
-			// bar width. For narrow columns the two counts can differ.
-			int iconCount = (int)(itemWidth / 17d);
+			// Counted from the column width less the 1-pixel inset on each side, as PaintEvent
+			// counts icons from the inset bar width.
+			int iconCount = (int)((itemWidth - 2) / 17d);
 			int itw = rowHeaderWidth_;
 			for(; itw <= Width; itw +=(int) itemWidth)
 			{
@@ -703,9 +703,8 @@ namespace Velnelin.Application.UI.Controls
                             double x = timeBand_.CalcWidth(timeBand_.CurrentDate, tgi.StartDate) * itemWidth;
                             double width = timeBand_.CalcWidth(timeBand_.CurrentDate, tgi.EndDate) * itemWidth - x;
                             width += itemWidth;
-                            // The topic rectangle already includes the scroll offset, and yScroll_
-                            // is subtracted again here.
-                            System.Drawing.Rectangle _tmpDest = new System.Drawing.Rectangle((int)(x + rowHeaderWidth_), i + r.Y - yScroll_, 16, 16);
+                            // The topic rectangle already includes the scroll offset.
+                            System.Drawing.Rectangle _tmpDest = new System.Drawing.Rectangle((int)(x + rowHeaderWidth_), i + r.Y, (int)width, hit_topic.RowHeight);
                             ITimeEvent evt = this.CheckEvent(tgi, _tmpDest, pt, iconCount);
                             if (evt != null)
                                 return evt;
@@ -1171,9 +1170,9 @@ namespace Velnelin.Application.UI.Controls
                     tc.Label = "";
                 }
 
-                // Unlike the painted rows, y advances without the 1-pixel separator, so headers
-                // drift up by one pixel per topic compared with the grid lines.
-                y += height;
+                // Like the painted rows, y advances past the 1-pixel separator, so headers stay
+                // aligned with the grid lines.
+                y += height + 1;
             }
         }
 
@@ -1183,6 +1182,7 @@ namespace Velnelin.Application.UI.Controls
             {
                 tc.ExecuteDragDrop -= new EventHandler(tc_ExecuteDragDrop);
                 this.Controls.Remove(tc);
+                tc.Dispose();
             }
             topic_controls_.Clear();
         }
