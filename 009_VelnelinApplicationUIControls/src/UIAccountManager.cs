@@ -644,7 +644,7 @@ namespace Velnelin.Application.UI.Controls
 		{
 			// VisibleChanged also fires when a page is hidden, so the page is only set up when it
 			// becomes visible.
-			if(tpMain.PageVisible == true)
+			if(tpMain.Visible == true)
 			{
 				this.ShowMainPage();
 			}
@@ -652,7 +652,7 @@ namespace Velnelin.Application.UI.Controls
 
 		private void tpAccountList_VisibleChanged(object sender, EventArgs e)
 		{
-			if(tpAccountList.PageVisible == true)
+			if(tpAccountList.Visible == true)
 			{
 				this.ShowAccountListPage();
 			}
@@ -660,7 +660,7 @@ namespace Velnelin.Application.UI.Controls
 
 		private void tpNewAccount_VisibleChanged(object sender, EventArgs e)
 		{
-			if(tpAccountType.PageVisible == true)
+			if(tpAccountType.Visible == true)
 			{
 				this.ShowAccountTypePage();
 			}
@@ -798,7 +798,7 @@ namespace Velnelin.Application.UI.Controls
 
 		private void tpImportAccounts_VisibleChanged(object sender, EventArgs e)
 		{
-			if( this.tpImportAccounts.PageVisible == true )
+			if( this.tpImportAccounts.Visible == true )
 			{
 				this.ShowImportAccountsPage();
 			}
