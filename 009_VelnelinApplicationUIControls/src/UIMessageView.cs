@@ -19,7 +19,7 @@ namespace Velnelin.Application.UI.Controls
 	/// </summary>
 	public class UIMessageView : UserControl
 	{
-		private static Regex hrefRegex_ = new Regex(@"(http://[^\s]+)", RegexOptions.Compiled);
+		private static Regex hrefRegex_ = new Regex(@"(http://(?:(?!&nbsp;)[^\s])+)", RegexOptions.Compiled);
 		private IShell		shell_;
 		private IMessageDataProvider messageProvider_;
 		private IMessage		message_;
@@ -131,7 +131,12 @@ namespace Velnelin.Application.UI.Controls
 			htmlControl1.Visible = false;
 
 			if(message == null)
+			{
+				message_ = null;
+				lstAttachments.Items.Clear();
+				pnlAttachments.Visible = false;
 				return;
+			}
 
 			message_ = message;
 			btnImages.Visible = false;
@@ -367,6 +372,10 @@ namespace Velnelin.Application.UI.Controls
 					BugTracker.Logger.ErrorFormat("Exception caught: {0}", ex.ToString());
 					XtraMessageBox.Show(this, "Unable to save attachment", "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
+				finally
+				{
+					fileStream.Close();
+				}
 			}
 		}
 
@@ -435,27 +444,27 @@ namespace Velnelin.Application.UI.Controls
 			}
 			try
 			{
+				string hack;
+				if (htmlControl1.Visible)
+				{
+					IHTMLDocument2 doc = htmlControl1.WebbrowserObject.Document as IHTMLDocument2;
+					if (doc == null)
+						throw new InvalidOperationException();
+                        
+					IHTMLElement body = doc.body;
+					if (body == null)
+					{
+						throw new InvalidOperationException();
+					}                        
+
+					hack = string.Format("<html>{0}</html>", body.innerHTML);
+				}
+				else
+				{
+					throw new InvalidOperationException();
+				}
 				using(FileStream fs = new FileStream(saveFileDialog1.FileName, FileMode.Create))
 				{
-					string hack;
-					if (htmlControl1.Visible)
-					{
-						IHTMLDocument2 doc = htmlControl1.WebbrowserObject.Document as IHTMLDocument2;
-						if (doc == null)
-							return;
-                        
-						IHTMLElement body = doc.body;
-						if (body == null)
-						{
-							return;
-						}                        
-
-						hack = string.Format("<html>{0}</html>", body.innerHTML);
-					}
-					else
-					{
-						return;
-					}
 					System.Text.UnicodeEncoding encoding = new UnicodeEncoding();
 					fs.Write(encoding.GetBytes(hack), 0, encoding.GetByteCount(hack));
 				}
@@ -639,6 +648,14 @@ namespace Velnelin.Application.UI.Controls
 				catch(ArgumentException)
 				{
 					url_string = e.url.ToString();
+				}
+
+				Uri target;
+				if (!Uri.TryCreate(url_string, UriKind.Absolute, out target) ||
+					(target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps && target.Scheme != Uri.UriSchemeFtp))
+				{
+					BugTracker.Logger.ErrorFormat("Navigation not opened: {0}", url_string);
+					return;
 				}
 
 				info.FileName = url_string;

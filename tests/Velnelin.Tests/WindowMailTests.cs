@@ -49,6 +49,16 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void LinkInPlainTextEndsWithItsWord()
+        {
+            using (UIMessageView view = new UIMessageView())
+            {
+                Assert.Equal("see&nbsp;<a href=\"http://example.org/a\">http://example.org/a</a>&nbsp;now<br>",
+                    view.TextToHtml("see http://example.org/a now"));
+            }
+        }
+
+        [Fact]
         public void ReplyBodyOfPlainTextHoldsTheQuoteOnceOnItsOwnLines()
         {
             MethodInfo convert = typeof(MessageViewHelper).GetMethod("ConvertTextToHtml", BindingFlags.NonPublic | BindingFlags.Static);
