@@ -53,6 +53,11 @@ namespace Velnelin.Application.UI.Controls
                 }
             }
             base.Dispose( disposing );
+            if( disposing && underlineFont_ != null )
+            {
+                underlineFont_.Dispose();
+                underlineFont_ = null;
+            }
         }
 
         /// <summary>
@@ -110,6 +115,7 @@ namespace Velnelin.Application.UI.Controls
                 // In case the RichTextBox already accepted tab character, we need to remove it
                 if (Text.EndsWith("\t"))
                 {
+                    words_.Clear();
                     Text = Text.Substring(0, Text.Length - 1);
                 }
                 // With Shift held focus moves backward, otherwise forward; only tab stops are
@@ -135,6 +141,7 @@ namespace Velnelin.Application.UI.Controls
                 {
                     // Only the trailing tab is stripped on key up, because focus was already moved
                     // on key down.
+                    words_.Clear();
                     Text = Text.Substring(0, Text.Length - 1);
                 }
             }
@@ -153,6 +160,7 @@ namespace Velnelin.Application.UI.Controls
             // text before this call goes on to process it as well.
             if (Text.EndsWith("\t"))
             {
+                words_.Clear();
                 Text = Text.Substring(0, Text.Length - 1);
             }
 
@@ -198,6 +206,9 @@ namespace Velnelin.Application.UI.Controls
             // Grab the lingering word, if any
             ProcessWord(newList, sb.ToString(), startPos, endPos);
 
+            // Old entries that lie past the end of the text are dropped.
+            words_.RemoveAll(delegate(IWordInfo w) { return w.StartPos > endPos; });
+
             // New entries join the old entries that survived, including unchanged ones that
             // ProcessWord kept without adding them again.
             words_.AddRange(newList);
@@ -239,9 +250,11 @@ namespace Velnelin.Application.UI.Controls
 
             if (OnWordRecognize(word))
             {
-                // The underlined font is built from the current selection font, so any other
-                // styles on it carry over.
-                SelectionFont = new Font(SelectionFont, FontStyle.Underline);
+                // One underlined font, built from the control's Font, serves every entry. The text
+                // box may keep using the font it is given, so it is disposed only with the control.
+                if (underlineFont_ == null)
+                    underlineFont_ = new Font(Font, FontStyle.Underline);
+                SelectionFont = underlineFont_;
                 newInfo.Recognized = true;
             }
             else
@@ -362,13 +375,15 @@ namespace Velnelin.Application.UI.Controls
         }
         List<IWordInfo> words_ = new List<IWordInfo>();
         char wordSeparator_ = ';';
+        Font underlineFont_;
 
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
 
-            // The underline fonts were built from the old font, so every entry is redone with the
-            // new one.
+            // The underline font was built from the old font, so a new one is made and every entry
+            // is redone with it. The old one may still be in the text, so it is left to the GC.
+            underlineFont_ = null;
             RefreshImpl();
         }
     }
