@@ -45,6 +45,8 @@ namespace Velnelin.Application.UI.Controls {
 			if(disposing && components != null) {
 				components.Dispose();
 			}
+			if(disposing)
+				drop_.Dispose();
 			base.Dispose(disposing);
 		}
 
@@ -157,14 +159,15 @@ namespace Velnelin.Application.UI.Controls {
 			string suggestion = drop_.Items[drop_.SelectedIndex] as string;
 			StringBuilder builder = new StringBuilder(this.Text);
 			// Swaps the [start_, end_) span for the suggestion, then appends a semicolon to end
-			// the text.
+			// the text when the entry was the last one.
 			builder.Remove(start_, end_ - start_);
 			builder.Insert(start_, suggestion);
-			builder.Append(";");
+			if(end_ >= this.Text.Length)
+				builder.Append(";");
 			this.Text = builder.ToString();
 
 			this.Focus();
-			SelectionStart = start_ + builder.Length + 1;
+			SelectionStart = start_ + suggestion.Length + 1;
 			int pos = SelectionStart;
 			if(pos < this.Text.Length) {
 				if(this.Text[pos] == ';')
