@@ -268,7 +268,7 @@ namespace Velnelin.Core
 				prop = topics.Values[i + 1] as IProperty;
 				string typeName = (string)(prop.Values[0] as IProperty).Values[0];
 				IProperty data = prop.Values[1] as IProperty;
-				Type type = Type.GetType(typeName);
+				Type type = Type.GetType(typeName, true);
 				// A resolved type that does not implement ITopic is rejected before any instance
 				// is created.
 				if (type != null && !typeof(ITopic).IsAssignableFrom(type))
