@@ -437,6 +437,7 @@ namespace Velnelin.Core
 				{
 					// Stores a copy, so later changes to the caller's list do not reach the stored
 					// one.
+					if (blockedList_ == null) { LoadSendersLists(); }
 					InternalSafeList = value.Copy();
 
 					// Persist the values right away, so we don't lose the data
@@ -463,6 +464,7 @@ namespace Velnelin.Core
 
 				lock (listsGuard_)
 				{
+					if (safeList_ == null) { LoadSendersLists(); }
 					InternalBlockedList = value.Copy();
 					
 					// Persist the values right away, so we don't lose the data
@@ -531,7 +533,7 @@ namespace Velnelin.Core
 		private void SaveSendersLists()
 		{
 			PropertyCollection options = new PropertyCollection();
-			// A list that was never loaded is saved as an empty array.
+			// The setters load both lists first, so a stored list is never replaced by an empty one.
 			options.Add(new Property("SafeList",
 				safeList_ != null ? safeList_.ToArray() : new string[0]));
 
