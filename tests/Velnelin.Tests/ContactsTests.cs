@@ -179,6 +179,22 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void ContactMergedIntoTheLinkedOneFillsItAndIsLeftAsItWas()
+        {
+            // as the channel view merges a received contact into the one a topic links to
+            Contact linked = new Contact();
+            linked.PersonalInfo.FileNameAs = "King, Ada";
+            Contact incoming = FullContact();
+
+            Assert.True(linked.TryMergeInplace(incoming));
+
+            Assert.Equal("+44 20 1111", linked.Phones.Home.Number);
+            Assert.Equal("ada@example.org", linked.EmailAddresses.Personal.EmailAddress);
+            Assert.Equal("London", linked.Addresses.Home.City);
+            Assert.Equal("+44 20 1111", incoming.Phones.Home.Number);
+        }
+
+        [Fact]
         public void EditorViewWritesBackEveryFieldItShows()
         {
             Contact contact = FullContact();

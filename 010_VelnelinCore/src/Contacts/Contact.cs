@@ -42,8 +42,9 @@ namespace Velnelin.Core.Contacts
 			get 
 			{ 
 				// Reads through the indexer instead of Access. If the property does not exist or
-				// is of another type, the cast yields null and this throws.
-				return (this["contact.private"] as SimpleBooleanContactField).Value; 
+				// is of another type, the cast yields null and this returns false.
+				SimpleBooleanContactField field = this["contact.private"] as SimpleBooleanContactField;
+				return field != null && field.Value; 
 			}
 			set
 			{
@@ -307,7 +308,8 @@ namespace Velnelin.Core.Contacts
 				}
 			}
 
-			bool noname = result.Length > 0;
+			int nameLength = result.Length;
+			bool noname = nameLength > 0;
 
 			if ( noname )
 			{
@@ -344,7 +346,11 @@ namespace Velnelin.Core.Contacts
 				}
 			}
 
-			if ( noname )
+			if ( noname && result.Length == nameLength + 2 )
+			{
+				result.Length = nameLength;
+			}
+			else if ( noname )
 			{
 				result.Append(")");
 			}
@@ -515,7 +521,7 @@ namespace Velnelin.Core.Contacts
 				IPhoneCollection p = Phones;
 				// Only the Home, Business and Other slots are compared and merged; any other
 				// entries are ignored.
-				if ( !CanMerge( op.Home, p.Home ) || !CanMerge( op.Business, p.Business ) || !CanMerge( op.Other, p.Other ) )
+				if ( !CanMerge( p.Home, op.Home ) || !CanMerge( p.Business, op.Business ) || !CanMerge( p.Other, op.Other ) )
 				{ return false; }
 			}
 
@@ -523,7 +529,7 @@ namespace Velnelin.Core.Contacts
 			{
 				IAddressCollection oa = o.Addresses;
 				IAddressCollection a = Addresses;
-				if ( !CanMerge( oa.Home, a.Home ) || !CanMerge( oa.Business, a.Business ) || !CanMerge( oa.Other, a.Other ) )
+				if ( !CanMerge( a.Home, oa.Home ) || !CanMerge( a.Business, oa.Business ) || !CanMerge( a.Other, oa.Other ) )
 				{ return false; }
 			}
 
@@ -531,7 +537,7 @@ namespace Velnelin.Core.Contacts
 			{
 				IEmailAddressCollection oe = o.EmailAddresses;
 				IEmailAddressCollection e = EmailAddresses;
-				if ( !CanMerge( oe.Personal, e.Personal ) || !CanMerge( oe.Business, e.Business ) || !CanMerge( oe.Other, e.Other ) )
+				if ( !CanMerge( e.Personal, oe.Personal ) || !CanMerge( e.Business, oe.Business ) || !CanMerge( e.Other, oe.Other ) )
 				{ return false; }
 			}
 
@@ -539,9 +545,9 @@ namespace Velnelin.Core.Contacts
 			{
 				IImAddressCollection oi = o.InstantMessengerAddresses;
 				IImAddressCollection i = InstantMessengerAddresses;
-				if ( !CanMerge( oi.Skype, i.Skype ) || !CanMerge( oi.ICQ, i.ICQ ) ||
-					 !CanMerge( oi.Messenger, i.Messenger ) || !CanMerge( oi.Yahoo, i.Yahoo ) ||
-					 !CanMerge( oi.AOL, i.AOL ) || !CanMerge( oi.GTalk, i.GTalk ) )
+				if ( !CanMerge( i.Skype, oi.Skype ) || !CanMerge( i.ICQ, oi.ICQ ) ||
+					 !CanMerge( i.Messenger, oi.Messenger ) || !CanMerge( i.Yahoo, oi.Yahoo ) ||
+					 !CanMerge( i.AOL, oi.AOL ) || !CanMerge( i.GTalk, oi.GTalk ) )
 				{ return false; }
 			}
 
@@ -549,8 +555,8 @@ namespace Velnelin.Core.Contacts
 			{
 				IWebAddressCollection ow = o.WebAddresses;
 				IWebAddressCollection w = WebAddresses;
-				if ( !CanMerge( ow.Personal, w.Personal ) || !CanMerge( ow.Business, w.Business ) ||
-					!CanMerge( ow.Other, w.Other ) )
+				if ( !CanMerge( w.Personal, ow.Personal ) || !CanMerge( w.Business, ow.Business ) ||
+					!CanMerge( w.Other, ow.Other ) )
 				{ return false; }
 			}
 
@@ -683,55 +689,55 @@ namespace Velnelin.Core.Contacts
 			{
 				IPhoneCollection op = o.Phones;
 				IPhoneCollection p = Phones;
-				Merge( op.Home, p.Home );
-				Merge( op.Business, p.Business );
-				Merge( op.Other, p.Other );
+				Merge( p.Home, op.Home );
+				Merge( p.Business, op.Business );
+				Merge( p.Other, op.Other );
 			}
 
 			if ( o.HasAddresses )
 			{
 				IAddressCollection oa = o.Addresses;
 				IAddressCollection a = Addresses;
-				Merge( oa.Home, a.Home );
-				Merge( oa.Business, a.Business );
-				Merge( oa.Other, a.Other );
+				Merge( a.Home, oa.Home );
+				Merge( a.Business, oa.Business );
+				Merge( a.Other, oa.Other );
 			}
 
 			if ( o.HasEmails )
 			{
 				IEmailAddressCollection oe = o.EmailAddresses;
 				IEmailAddressCollection e = EmailAddresses;
-				Merge( oe.Personal, e.Personal );
-				Merge( oe.Business, e.Business );
-				Merge( oe.Other, e.Other );
+				Merge( e.Personal, oe.Personal );
+				Merge( e.Business, oe.Business );
+				Merge( e.Other, oe.Other );
 			}
 
 			if ( o.HasIMs )
 			{
 				IImAddressCollection oi = o.InstantMessengerAddresses;
 				IImAddressCollection i = InstantMessengerAddresses;
-				Merge( oi.Skype, i.Skype );
-				Merge( oi.ICQ, i.ICQ );
-				Merge( oi.Messenger, i.Messenger );
-				Merge( oi.Yahoo, i.Yahoo );
-				Merge( oi.AOL, i.AOL );
-				Merge( oi.GTalk, i.GTalk );
+				Merge( i.Skype, oi.Skype );
+				Merge( i.ICQ, oi.ICQ );
+				Merge( i.Messenger, oi.Messenger );
+				Merge( i.Yahoo, oi.Yahoo );
+				Merge( i.AOL, oi.AOL );
+				Merge( i.GTalk, oi.GTalk );
 			}
 
 			if ( o.HasLinks )
 			{
 				IWebAddressCollection ow = o.WebAddresses;
 				IWebAddressCollection w = WebAddresses;
-				Merge( ow.Personal, w.Personal );
-				Merge( ow.Business, w.Business );
-				Merge( ow.Other, w.Other );
+				Merge( w.Personal, ow.Personal );
+				Merge( w.Business, ow.Business );
+				Merge( w.Other, ow.Other );
 			}
 		}
 		 
 		/// <summary>
-		/// p1 is the source-side slot and p2 the target-side slot; p2's values are copied into p1.
-		/// The callers pass the other contact's slot as p1, so the copy runs from this contact's
-		/// slot into the other contact's slot.
+		/// p1 is the target-side slot and p2 the source-side slot; p2's values are copied into p1.
+		/// The callers pass this contact's slot as p1, so the copy runs from the other contact's
+		/// slot into this contact's slot.
 		/// </summary>
 		private static void Merge( IPhone p1, IPhone p2 )
 		{
