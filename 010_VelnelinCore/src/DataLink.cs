@@ -134,7 +134,7 @@ namespace Velnelin.Core
             Utility.EnsureNotNull(uri, "uri");
             char[] invalid_filename_chars = Path.GetInvalidFileNameChars();
             char[] invalid_path_chars = Path.GetInvalidPathChars();
-            if (uri.IndexOfAny(invalid_filename_chars) == -1 ||
+            if (uri.IndexOfAny(invalid_filename_chars) == -1 &&
                 uri.IndexOfAny(invalid_path_chars) == -1)
             {
                 // for valid file paths build a file uri
@@ -142,7 +142,7 @@ namespace Velnelin.Core
                 return new Uri(file_uri);
             }
 
-            // Reached only when the string holds both an invalid file name char and an invalid
+            // Reached when the string holds an invalid file name char or an invalid
             // path char; Uri throws on malformed input.
             return new Uri(uri);
         }
