@@ -72,9 +72,10 @@ namespace Velnelin.Core
 		/// <returns>String header value</returns>
 		protected override string HeaderValueToString( object headerValue )
 		{
-			// Formats the stored DateTime in the same "r" pattern, so values written and read as
-			// strings round-trip.
-			return ( (DateTime)headerValue ).ToString( "r", CultureInfo.InvariantCulture );
+			// Formats the stored DateTime in the same "r" pattern, which labels the time GMT, so a
+			// local value is converted to UTC first; a string read back keeps its GMT clock time.
+			DateTime date = (DateTime)headerValue;
+			return ( date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date ).ToString( "r", CultureInfo.InvariantCulture );
 		}
 	}
 }
