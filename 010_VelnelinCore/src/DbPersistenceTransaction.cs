@@ -45,6 +45,7 @@ namespace Velnelin.Core {
               connection.Open();
             }
             catch {
+              connection.Dispose();
               compactLock_.ReleaseReaderLock();
               throw;
             }
@@ -73,6 +74,7 @@ namespace Velnelin.Core {
         catch {
           // A failed Begin frees both locks itself, so the caller must not call Dispose
           // afterwards.
+          Interlocked.Decrement(ref nestingLevel_);
           Monitor.Exit(connectionGuard_);
           compactLock_.ReleaseReaderLock();
           throw;
