@@ -108,10 +108,10 @@ namespace Velnelin.Core
 		void ICollection<B>.CopyTo( B[] array, int arrayIndex )
 		{
 			// The temporary array matches the destination length so the copy lands at the same
-			// offsets, and only slots from arrayIndex on are written back.
+			// offsets, and only the Count slots from arrayIndex on are written back.
 			D[] temporaryArray = new D[array.Length];
 			this.CopyTo( temporaryArray, arrayIndex );
-			for( int i = arrayIndex; i < array.Length; i++ )
+			for( int i = arrayIndex; i < arrayIndex + this.Count; i++ )
 				array[i] = (B)(object)temporaryArray[i];
 		}
 
