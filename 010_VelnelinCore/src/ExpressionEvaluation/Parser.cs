@@ -139,13 +139,16 @@ namespace Velnelin.Core.ExpressionEvaluation {
             }
             break;
           default:
-            // The outer "(" keeps the stack non-empty here. Only one stacked operator of equal or
-            // higher precedence is moved per token before pushing.
+            // The outer "(" keeps the stack non-empty here. Stacked operators of higher precedence,
+            // or of equal precedence for binary operators, are moved before pushing.
             token = stack.Peek() as Token;
             if (token.Type == TokenType.Operator) {
-              if ((int) (token.AsOperator.OpCode) <= ArithmeticOperators
-                  && Precedence(token.AsOperator.OpCode) >= Precedence(code)) {
+              while ((int) (token.AsOperator.OpCode) <= ArithmeticOperators
+                  && (Precedence(token.AsOperator.OpCode) > Precedence(code)
+                      || ((int) code < UnaryOperatorsTop
+                          && Precedence(token.AsOperator.OpCode) == Precedence(code)))) {
                 postList.Add(stack.Pop());
+                token = stack.Peek() as Token;
               }
               stack.Push(t);
             }
@@ -259,12 +262,11 @@ namespace Velnelin.Core.ExpressionEvaluation {
           }
           break;
         case '=':
-          // Skips the character after '='; the check that follows tests c, which is always '=' in
-          // this case.
-          scanner_.Skip();
-          if (c != '=')
+          // Only "==" is accepted; the second '=' is skipped after it is checked.
+          if (scanner_.Peek() != '=')
             throw new ExpressionEvaluationException(
               "Expression contains a unexpected character");
+          scanner_.Skip();
           tokenList.Add(new Operator(OpCodes.Equal));
           break;
         case '&':
