@@ -55,45 +55,45 @@ namespace Velnelin.Core {
         private static readonly CultureInfo invariant_ = CultureInfo.InvariantCulture;
 
         /// <summary>
-        /// Uses a case-sensitive invariant comparison, so "from" is not well known while "From" is.
+        /// Uses a case-insensitive invariant comparison, so "from" and "From" are both well known.
         /// A null name is rejected by EnsureNotNull.
         /// </summary>
         public static bool IsWellKnown(string headerName) {
             Utility.EnsureNotNull(headerName, "headerName");
 
-            if (String.Compare(DateSent, headerName, false, invariant_) == 0) {
+            if (String.Compare(DateSent, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(DateReceived, headerName, false, invariant_) == 0) {
+            if (String.Compare(DateReceived, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(DateFirstSaved, headerName, false, invariant_) == 0) {
+            if (String.Compare(DateFirstSaved, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(From, headerName, false, invariant_) == 0) {
+            if (String.Compare(From, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(Sender, headerName, false, invariant_) == 0) {
+            if (String.Compare(Sender, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(To, headerName, false, invariant_) == 0) {
+            if (String.Compare(To, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(Cc, headerName, false, invariant_) == 0) {
+            if (String.Compare(Cc, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(Bcc, headerName, false, invariant_) == 0) {
+            if (String.Compare(Bcc, headerName, true, invariant_) == 0) {
                 return true;
             }
 
-            if (String.Compare(Subject, headerName, false, invariant_) == 0) {
+            if (String.Compare(Subject, headerName, true, invariant_) == 0) {
                 return true;
             }
 
