@@ -18,7 +18,7 @@ namespace Velnelin.Core {
     /// </summary>
     /// <param name="protocolSpecificId">The protocol specific id of the message.</param>
     public MessageProtocolSpecificIdProperty(string protocolSpecificId)
-      : base("message.account.id") {
+      : base("message.protocol.id") {
       // Routed through the property setter so a null id is rejected and the id always lands in the
       // first slot of Values.
       ProtocolSpecificId = protocolSpecificId;
