@@ -76,7 +76,7 @@ namespace Velnelin.Core
 			
 															if (smime.MessageSigned)
 															{
-																// Verification or decode failures here are ignored
+																// Verification or decode failures here are logged
 																// and the loop goes on.
 																try
 																{		
@@ -84,7 +84,10 @@ namespace Velnelin.Core
 																			
 																	Decode(message, smime.MessageHeaders, smime.Message);
 																}
-																catch {}
+																catch (Exception ex)
+																{
+																	BugTracker.Logger.ErrorFormat("Exception caught: {0}",ex.ToString());
+																}
 															}
 														}
 														else
@@ -201,7 +204,7 @@ namespace Velnelin.Core
 				args1 = x.Split(new string[] {"="}, StringSplitOptions.RemoveEmptyEntries);
 					
 				// check param
-				if (args1 != null && args1.Length == 2 && 0 == string.Compare(args1[0],"charset",true))
+				if (args1 != null && args1.Length == 2 && 0 == string.Compare(args1[0].Trim(),"charset",true))
 				{
 					// convert charset to encoding
 					try

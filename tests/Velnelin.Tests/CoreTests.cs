@@ -43,6 +43,17 @@ namespace Velnelin.Tests
             Assert.Equal("data.bin", message.Attachments[0].FileName);
             Assert.Equal(new byte[] { 0, 1, 2, 3, 255 }, message.Attachments[0].Data);
         }
+        [Fact]
+        public void TextWhoseCharsetFollowsAnotherParameterIsDecodedInThatCharset()
+        {
+            const string headers = "MIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"b2\"\r\n";
+            string body = "--b2\r\nContent-Type: text/plain; format=flowed; charset=iso-8859-1\r\nContent-Transfer-Encoding: base64\r\n\r\n"
+                + Convert.ToBase64String(Encoding.GetEncoding("iso-8859-1").GetBytes("Grüße aus Köln")) + "\r\n--b2--\r\n";
+            Message message = new Message();
+            MimeDecoder.Decode(message, headers, body);
+
+            Assert.Equal("Grüße aus Köln", message.Contents.GetContentByType("text/plain").Data.Trim());
+        }
     }
 
     public class TextMatcherTests
