@@ -6,7 +6,7 @@ namespace Velnelin.Core
 
 /// <summary>
 /// Dictionary of properties keyed by name; the indexer getter creates and stores a missing entry,
-/// so reading by key never returns null and grows the collection.
+/// so reading by key grows the collection, and returns null only when the container creates no property for it.
 /// </summary>
 public sealed class PropertyCollectionWrapper : IPropertyCollection
 {
@@ -75,7 +75,8 @@ public sealed class PropertyCollectionWrapper : IPropertyCollection
 				return property;
 
 			property = container_.CreatePropertyImpl(key);
-			Add(property);
+			if (property != null)
+				Add(property);
 			return property;
 		}
 		// The setter overwrites silently and does not check that value.Name matches key.
