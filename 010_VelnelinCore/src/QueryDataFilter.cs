@@ -1,8 +1,9 @@
 /*
  * Adds a boolean expression tree to the base filter. Text expressions go through the Parser, and
  * the resulting token tree is mapped node by node onto the matching expression-node types. The
- * AddFolder overloads each build a one-term equality expression as text, parse it, and OR it onto
- * the existing expression. Because they return this, calls can be chained to select several
+ * AddFolder overloads each build a one-term equality expression (parsed from text, or built directly
+ * for a folder name) and OR it onto the existing expression. Because they return this, calls can be
+ * chained to select several
  * folders.
  */
 using System;
@@ -79,13 +80,13 @@ namespace Velnelin.Core
 
 
 		/// <summary>
-		/// Matches by the folder's name as a quoted string literal against the FolderName property.
+		/// Matches by the folder's name as a string value against the FolderName property.
 		/// </summary>
 		public QueryDataFilter AddFolder(string folderName)
 		{
 			Utility.EnsureNotNull(folderName, "folderName");
 
-			IExpressionNode term = Parse(string.Format("{0} == '{1}'", "FolderName", folderName));
+			IExpressionNode term = new EqualNode(new PropertyNode("FolderName"), new ValueNode(folderName));
 			if(expression_ == null)
 			{
 				expression_ = term;
