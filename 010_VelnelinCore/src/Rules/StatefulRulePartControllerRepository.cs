@@ -10,7 +10,7 @@ namespace Velnelin.Core.Rules
 public sealed class StatefulRulePartControllerRepository : PluginBase, IStatefulRulePartControllerRepository
 {
 	public StatefulRulePartControllerRepository()
-		: base(new Guid("{807565bc-5ece-47dc-a292-1bd5b71db487}"), "RulePartProviderRepository", "Rule part controller repository")
+		: base(new Guid("{807565bc-5ece-47dc-a292-1bd5b71db487}"), "RulePartControllerRepository", "Rule part controller repository")
 	{
 		controllers_ = new Dictionary<Type, IStatefulRulePartController>();
 	}
