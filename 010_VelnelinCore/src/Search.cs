@@ -260,9 +260,9 @@ namespace Velnelin.Core
                     }
                     return builder.ToString();
                 }
-                // Null empties the list. Otherwise the parsed ids are appended to those already
-                // held. Empty entries from doubled commas are skipped, and each remaining entry
-                // loses its first and last character, so "{a},{b}" adds "a" and "b".
+                // Null empties the list. Otherwise the parsed ids replace those already held.
+                // Empty entries from doubled commas are skipped, and an entry wrapped in curly
+                // braces loses them, so "{a},{b}" gives "a" and "b".
                 set
                 {
                     if (value == null)
@@ -272,11 +272,19 @@ namespace Velnelin.Core
                     else
                     {
                         IList<string> list = List;
+                        list.Clear();
                         string[] split = value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (string s in split)
                         {
                             // remove curly braces
-                            list.Add(s.Substring(1, s.Length - 2));
+                            if (s.Length >= 2 && s[0] == '{' && s[s.Length - 1] == '}')
+                            {
+                                list.Add(s.Substring(1, s.Length - 2));
+                            }
+                            else
+                            {
+                                list.Add(s);
+                            }
                         }
                     }
                 }
