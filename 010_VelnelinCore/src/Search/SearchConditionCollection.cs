@@ -50,6 +50,15 @@ namespace Velnelin.Core.Search
 					ISearchCondition sc = (ISearchCondition)element;
 					byId_.Add(sc.Id, sc);
 					break;
+				case CollectionChangedAction.Remove:
+					byId_.Remove(((ISearchCondition)element).Id);
+					break;
+				default:
+					byId_.Clear();
+					foreach (ISearchCondition c in this)
+						if (!byId_.ContainsKey(c.Id))
+							byId_.Add(c.Id, c);
+					break;
 			}
 		}
 	}
