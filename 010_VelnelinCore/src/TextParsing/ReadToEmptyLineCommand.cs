@@ -28,7 +28,7 @@ namespace Velnelin.Core.TextParsing {
             while ((ch = sc.Peek()) != 0) {
                 if (ch == '\n') {
                     if (sc.Look(1) == '\n') {
-                        if (sc.Look(-1) == '\r') {
+                        if (sb.Length > 0 && sc.Look(-1) == '\r') {
                             // Removes the '\r' already appended ahead of this '\n', so a CRLF line
                             // end is not kept in the result.
                             sb.Length -= 1;
@@ -36,7 +36,7 @@ namespace Velnelin.Core.TextParsing {
                         sc.Skip(2);
                         break;
                     } else if (sc.Look(1) == '\r' && sc.Look(2) == '\n') {
-                        if (sc.Look(-1) == '\r') {
+                        if (sb.Length > 0 && sc.Look(-1) == '\r') {
                             sb.Length -= 1;
                         }
                         sc.Skip(3);
