@@ -36,7 +36,7 @@ namespace Velnelin.Core.TextParsing
             }
 
             // cut off CRLF!
-            if (scanner.Look(-1) == '\r')
+            if (sb.Length > 0 && scanner.Look(-1) == '\r')
             {
                 // Example: for "abc\r\ndef" the loop collects "abc\r", the check finds '\r' at
                 // offset -1, and this step trims it, so "abc" is pushed.
