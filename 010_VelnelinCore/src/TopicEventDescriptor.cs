@@ -87,7 +87,7 @@ namespace Velnelin.Core
 					image_ = value;
 					this.DirtyFlags |= TopicEventDescriptorDirtyFlags.Image;
 				}
-				else
+				else if (value != image_)
 				{
 					image_ = null;
 				}
@@ -299,9 +299,13 @@ namespace Velnelin.Core
 				// Clears the back reference of every item still in the sender collection.
 				case CollectionChangedAction.BeforeRefresh:
 					TopicEventItemDescriptorCollection tmp = (TopicEventItemDescriptorCollection)sender;
-					foreach (TopicEventItemDescriptor d in tmp)
+					foreach (object o in tmp)
 					{
-						d.EventDescriptor = null;
+						TopicEventItemDescriptor d = o as TopicEventItemDescriptor;
+						if (d != null)
+						{
+							d.EventDescriptor = null;
+						}
 					}
 					break;
 			}
