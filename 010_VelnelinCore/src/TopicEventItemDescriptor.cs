@@ -64,15 +64,13 @@ namespace Velnelin.Core
 			set
 			{
 				// The built-in message and note images are never stored, so only a custom image is
-				// saved and serialized. Assigning the image that is already held also clears it to
-				// null.
+				// saved and serialized. Assigning the image that is already held keeps it.
 				if (value == TopicEventMessageDescriptor.DefaultUnreadImage ||
 					value == TopicEventMessageDescriptor.DefaultReadImage ||
 					value == TopicEventMessageDescriptor.DefaultRepliedImage ||
 					value == TopicEventMessageDescriptor.DefaultForwardedImage ||
 					value == TopicEventMessageDescriptor.DefaultSentImage ||
-					value == RichTopic.NoteImage ||
-					value == image_)
+					value == RichTopic.NoteImage)
 				{
 					// A null image_ is serialized as an empty string and means no custom image.
 					image_ = null;
