@@ -83,7 +83,13 @@ namespace Velnelin.Core
 			// already added".
 			if (!values_.TryGetValue(fieldValue.Descriptor.DataId, out existing))
 			{
-				values_[fieldValue.Descriptor.DataId] = fieldValue as TopicEventItemField;
+				TopicEventItemField added = fieldValue as TopicEventItemField;
+				if (added == null)
+				{
+					added = new TopicEventItemField(fieldValue.Descriptor);
+					added.Value = fieldValue.Value;
+				}
+				values_[fieldValue.Descriptor.DataId] = added;
 			}
 			else
 			{
