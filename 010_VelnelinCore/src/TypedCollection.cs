@@ -102,10 +102,11 @@ namespace Velnelin.Core
 				}
 			}
 
-			// A handler removed by another thread between the check and the call can still leave
-			// this read racing; handlers run on the calling thread.
-			if( this.ChangedInternal != null )
-				this.ChangedInternal( this, new CollectionChangedEventArgs( action, element ) );
+			// The handler list is read once, so a handler removed by another thread cannot empty
+			// it between the check and the call; handlers run on the calling thread.
+			CollectionChangedEventHandler handler = this.ChangedInternal;
+			if( handler != null )
+				handler( this, new CollectionChangedEventArgs( action, element ) );
 		}
 
 		/// <summary>
