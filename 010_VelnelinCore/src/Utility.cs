@@ -560,9 +560,9 @@ namespace Velnelin.Core
 				rng_ = new RNGCryptoServiceProvider();
 
 			byte[] value = new byte[4];
-			// GetNonZeroBytes excludes zero bytes, so the result can be negative but its byte
-			// values are never 0; for example, 0 and 256 can never be returned.
-			rng_.GetNonZeroBytes(value);
+			// GetBytes fills all four bytes, so the result can be any int value, including
+			// negative values.
+			rng_.GetBytes(value);
 			return BitConverter.ToInt32(value, 0);
 		}
 		#endregion
@@ -1070,8 +1070,6 @@ namespace Velnelin.Core
 			string url = string.Format("http://www.portal.example/Viewer/view.php?nid={0}&uid={1}&id={2}&type={3}",
 				IdToString(configManager.Identity.Id), IdToString(configManager.CurrentUser.DataId), systemElementId.ToString("D"), type);
 
-            // EscapeUriString leaves '&', '=' and '?' as they are, so an ampersand inside phrase
-            // or actualUrl is read as a separate query parameter.
             return Uri.EscapeUriString(url);
         }
 
@@ -1084,9 +1082,9 @@ namespace Velnelin.Core
 
             string url =
                 string.Format("http://www.portal.example/Viewer/view.php?nid={0}&uid={1}&phrase={2}&type={3}",
-                IdToString(configManager.Identity.Id), IdToString(configManager.CurrentUser.DataId), phrase, type);
+                Uri.EscapeUriString(IdToString(configManager.Identity.Id)), Uri.EscapeUriString(IdToString(configManager.CurrentUser.DataId)), Uri.EscapeDataString(phrase), type);
 
-            return Uri.EscapeUriString(url);
+            return url;
         }
 
         public static string MakeUrl(Guid systemElementId, string actualUrl)
@@ -1095,9 +1093,9 @@ namespace Velnelin.Core
             IConfigurationManager configManager = ConfigurationManager.Instance;
 
             string url = string.Format("http://www.portal.example/Viewer/view.php?nid={0}&uid={1}&id={2}&url={3}",
-                IdToString(configManager.Identity.Id), IdToString(configManager.CurrentUser.DataId), systemElementId.ToString("D"), actualUrl);
+                Uri.EscapeUriString(IdToString(configManager.Identity.Id)), Uri.EscapeUriString(IdToString(configManager.CurrentUser.DataId)), systemElementId.ToString("D"), Uri.EscapeDataString(actualUrl));
 
-            return Uri.EscapeUriString(url);
+            return url;
         }
 
         public static string MakeUrl(string phrase, string actualUrl)
@@ -1108,9 +1106,9 @@ namespace Velnelin.Core
             IConfigurationManager configManager = ConfigurationManager.Instance;
 
             string url = string.Format("http://www.portal.example/Viewer/view.php?nid={0}&uid={1}&phrase={2}&url={3}",
-                IdToString(configManager.Identity.Id), IdToString(configManager.CurrentUser.DataId), phrase, actualUrl);
+                Uri.EscapeUriString(IdToString(configManager.Identity.Id)), Uri.EscapeUriString(IdToString(configManager.CurrentUser.DataId)), Uri.EscapeDataString(phrase), Uri.EscapeDataString(actualUrl));
 
-            return Uri.EscapeUriString(url);
+            return url;
         }
 
 		public static IList<string> GetDraggedFilesNames(DragEventArgs e)
@@ -1298,8 +1296,7 @@ namespace Velnelin.Core
 		{
 			NativeMethods.InternetGetConnectedStateFlags description = NativeMethods.InternetGetConnectedStateFlags.INTERNET_CONNECTION_OFFLINE;
 			// When the API reports not connected, any interface with status Up counts as online.
-			// Loopback and tunnel interfaces are included in that check, so this fallback can
-			// report true without real connectivity.
+			// Loopback and tunnel interfaces are skipped in that check.
 			bool online;
 			try
 			{
@@ -1317,7 +1314,9 @@ namespace Velnelin.Core
 				foreach (NetworkInterface n in NetworkInterface.GetAllNetworkInterfaces())
 				{
 					// good enough?
-					if (n.OperationalStatus == OperationalStatus.Up)
+					if (n.OperationalStatus == OperationalStatus.Up &&
+						n.NetworkInterfaceType != NetworkInterfaceType.Loopback &&
+						n.NetworkInterfaceType != NetworkInterfaceType.Tunnel)
 						return true;
 				}
 
