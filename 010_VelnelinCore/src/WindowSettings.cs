@@ -109,7 +109,7 @@ namespace Velnelin.Core {
 			if ( windowState_ == FormWindowState.Maximized )
 				return;
 
-			desktopLocation_ = form.Location;
+			desktopLocation_ = form.DesktopLocation;
 			size_ = form.Size;
 		}
 
