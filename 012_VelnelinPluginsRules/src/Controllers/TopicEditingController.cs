@@ -141,6 +141,7 @@ namespace Velnelin.Plugins.Rules.Controllers
 				{
 					// On Cancel the topic is left untouched and the forwarders stay subscribed to
 					// the view, since the removal further down is only reached after OK.
+					form.Dispose();
 					return false;
 				}
 
@@ -173,6 +174,7 @@ namespace Velnelin.Plugins.Rules.Controllers
 			topic.Description = topicView.TopicDescription;
 			topic.Image = topicView.Image;
 			topic.LinkedContact = topicView.Contact;
+			form.Dispose();
 
 			return true;
 		}
