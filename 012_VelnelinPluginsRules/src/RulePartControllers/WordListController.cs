@@ -29,6 +29,7 @@ namespace Velnelin.Plugins.Rules.RulePartControllers
             if (ret)
                 rulePart.State = dlgWords.WordList;
 
+            dlgWords.Dispose();
             return ret;
         }
 
