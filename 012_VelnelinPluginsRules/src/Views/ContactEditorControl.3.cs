@@ -378,10 +378,15 @@ namespace Velnelin.Plugins.Rules.Views
 				// exception from a self-assign leaves them set.
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = true;
 				SelfAssign(this.txtHomeAddrStreet);
+				currentAddressPart_ = ContactPartType.Home;
 				SelfAssign(this.txtHomeAddrCity);
+				currentAddressPart_ = ContactPartType.Home;
 				SelfAssign(this.txtHomeAddrState);
+				currentAddressPart_ = ContactPartType.Home;
 				SelfAssign(this.txtHomeAddrZip);
+				currentAddressPart_ = ContactPartType.Home;
 				SelfAssign(this.cboHomeAddrCountry);
+				currentAddressPart_ = ContactPartType.Home;
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = false;
 			}
 		}
@@ -435,10 +440,15 @@ namespace Velnelin.Plugins.Rules.Views
 				currentAddressPart_ = ContactPartType.Business;
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = true;
 				SelfAssign(this.txtBizAddrStreet);
+				currentAddressPart_ = ContactPartType.Business;
 				SelfAssign(this.txtBizAddrCity);
+				currentAddressPart_ = ContactPartType.Business;
 				SelfAssign(this.txtBizAddrState);
+				currentAddressPart_ = ContactPartType.Business;
 				SelfAssign(this.txtBizAddrZip);
+				currentAddressPart_ = ContactPartType.Business;
 				SelfAssign(this.cboBizAddrCountry);
+				currentAddressPart_ = ContactPartType.Business;
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = false;
 			}
 		}
@@ -492,10 +502,15 @@ namespace Velnelin.Plugins.Rules.Views
 				currentAddressPart_ = ContactPartType.Other;
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = true;
 				SelfAssign(this.txtOtherAddrStreet);
+				currentAddressPart_ = ContactPartType.Other;
 				SelfAssign(this.txtOtherAddrCity);
+				currentAddressPart_ = ContactPartType.Other;
 				SelfAssign(this.txtOtherAddrState);
+				currentAddressPart_ = ContactPartType.Other;
 				SelfAssign(this.txtOtherAddrZip);
+				currentAddressPart_ = ContactPartType.Other;
 				SelfAssign(this.cboOtherAddrCountry);
+				currentAddressPart_ = ContactPartType.Other;
 				this.changingAddrStreet_ = this.changingAddrCity_ = this.changingAddrState_ = this.changingAddrZip_ = this.changingAddrCountry_ = false;
 			}
 		}
