@@ -168,6 +168,7 @@ namespace Velnelin.Plugins.Rules.Views {
 		private void AssociateEmailAddressPopup(IEmailAddress eml, object speedButton) {
 			emailPopup.Tag = eml;
 
+			chkEmailPreferred.Checked = eml.IsPreferred;
 			cboEmailSendFormat.SelectedIndex = (int) eml.SendFormat;
 			txtEmailAddress.Text = eml.EmailAddress;
 			txtEmailDisplayName.Text = eml.DisplayName;
@@ -421,6 +422,10 @@ namespace Velnelin.Plugins.Rules.Views {
 			if (edit.Checked) {
 				foreach (CheckEdit other in rest)
 					other.Checked = false;
+
+				phoneHomeHelper_.IsPreferred = chkPhoneHomePreferred.Checked;
+				phoneBizHelper_.IsPreferred = chkPhoneBizPreferred.Checked;
+				phoneOthHelper_.IsPreferred = chkPhoneOthPreferred.Checked;
 
 				if (sender == chkPhoneHomePreferred) {
 					phones.Text = txtPhoneHome.Text;
