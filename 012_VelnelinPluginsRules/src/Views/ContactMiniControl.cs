@@ -365,9 +365,8 @@ namespace Velnelin.Plugins.Rules.Views
 			txtNameLast.Text	= name.LastName;
 			txtNameSuffix.Text	= name.Suffix;
 			txtNameFull.Text	= name.FullName;
-			// The File-as box shows the same ToString text as the title, not the FileNameAs
-			// property that FillPersonalInfo copies.
-			txtNameFileAs.Text	= name.ToString();
+			// The File-as box shows the FileNameAs property that FillPersonalInfo copies.
+			txtNameFileAs.Text	= name.FileNameAs;
             //
 			FillPersonalInfo();
 			// The empty-to-null check means a contact with no display text passes null, the same
