@@ -450,8 +450,8 @@ namespace Velnelin.Plugins.Rules.Views
          ImageSelectionController controller = new ImageSelectionController(this);
 
          controller.Title = title;
-         // Setting the minimum and maximum to the same value requests exactly 32×32.
-         controller.MinSize = new Size(32, 32);
+         // Setting the minimum and maximum to the same value requests exactly 16×16.
+         controller.MinSize = new Size(16, 16);
          controller.MaxSize = controller.MinSize;
 
          // DetachImage is called only when Execute returns true; otherwise the method returns
