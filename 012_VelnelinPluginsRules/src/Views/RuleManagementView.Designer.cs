@@ -28,13 +28,14 @@ namespace Velnelin.Plugins.Rules.Views
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.grid = new DevExpress.XtraGrid.GridControl();
             this.gridView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.gcEnabled = new DevExpress.XtraGrid.Columns.GridColumn();
             this.repositoryItemCheckEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
             this.gcName = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gcDesc = new DevExpress.XtraGrid.Columns.GridColumn();
-            this.barManager1 = new DevExpress.XtraBars.BarManager();
+            this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.menuBar = new DevExpress.XtraBars.Bar();
             this.btnNewRule = new DevExpress.XtraBars.BarButtonItem();
             this.btnChangeRule = new DevExpress.XtraBars.BarSubItem();
