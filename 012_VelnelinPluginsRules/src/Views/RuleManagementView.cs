@@ -95,6 +95,8 @@ namespace Velnelin.Plugins.Rules.Views
                     // Once the controller reports a change, the caption is rebuilt from the part's
                     // current state.
                     itemCaption = statfulPart.GetStatefulDescription(statfulPart.Description);
+                    if (this.Find(this.exceptions_, part) != -1)
+                        itemCaption = String.Format("except {0}", itemCaption);
                     if (prefix != null)
                         itemCaption = String.Format("{0}{1}", prefix, itemCaption);
                     item.Item.Caption = itemCaption;
@@ -210,7 +212,7 @@ namespace Velnelin.Plugins.Rules.Views
             }
             else if (culprit is IRuleCondition)
             {
-                collection = this.conditions_;
+                collection = this.Find(this.exceptions_, culprit) != -1 ? this.exceptions_ : this.conditions_;
             }
             Debug.Assert(collection != null);
             int index = this.Find(collection, culprit);
