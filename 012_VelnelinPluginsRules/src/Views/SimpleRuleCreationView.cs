@@ -518,7 +518,7 @@ namespace Velnelin.Plugins.Rules.Views
             // 
             // tooltip_
             // 
-            this.tooltip_.AutoPopDelay = 4;
+            this.tooltip_.AutoPopDelay = 5000;
             this.tooltip_.InitialDelay = 500;
             this.tooltip_.ReshowDelay = 100;
             this.tooltip_.StripAmpersands = true;
@@ -871,7 +871,10 @@ namespace Velnelin.Plugins.Rules.Views
 
             if (!chkSender.Checked && !chkTo.Checked && chkSubject.Checked)
             {
-                topicName = string.Format("{0}...", phrases_[0]);
+                // The same phrases as SubjectPhrases: typed edits of the box count.
+                StringCollection phrases = txtSubject.Text == JoinPhrases(phrases_) ? phrases_ : SplitPhrases(txtSubject.Text);
+                if (!phrases.Empty)
+                    topicName = string.Format("{0}...", phrases[0]);
             }
 
             if (topicName != null)
@@ -948,7 +951,12 @@ namespace Velnelin.Plugins.Rules.Views
 
 		public IStringCollection SubjectPhrases
 		{
-			get { return HasSubjectCondition ? phrases_ : null; }
+			get
+			{
+				if (!HasSubjectCondition) return null;
+				// An untouched box keeps the phrases as they are; only typed edits are parsed.
+				return txtSubject.Text == JoinPhrases(phrases_) ? phrases_ : SplitPhrases(txtSubject.Text);
+			}
 		}
 
 		public bool UseSenderInsteadOfFrom
@@ -1127,6 +1135,9 @@ namespace Velnelin.Plugins.Rules.Views
             {
                 category_.Topics.RemoveAt(category_.Topics.Count - 1);
 				BugTracker.Logger.ErrorFormat("Exception caught: {0}", ex.ToString());
+				XtraMessageBox.Show(this, "\r\nAn error occurred and Velnelin could not create the topic.\r\n",
+					string.Format("Velnelin - {0}", topicUI.Caption),
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             UpdateState();
         }
@@ -1466,6 +1477,33 @@ namespace Velnelin.Plugins.Rules.Views
             }
             result.Length -= 2; // Get rid of last comma and space
             return result.ToString();
+        }
+
+        private static StringCollection SplitPhrases(string text)
+        {
+            StringCollection phrases = new StringCollection();
+            StringBuilder phrase = new StringBuilder();
+            bool quoted = false;
+            foreach (char c in text)
+            {
+                if (c == '"')
+                {
+                    quoted = !quoted;
+                }
+                else if (c == ',' && !quoted)
+                {
+                    string s = phrase.ToString().Trim();
+                    if (s.Length > 0) phrases.Add(s);
+                    phrase.Length = 0;
+                }
+                else
+                {
+                    phrase.Append(c);
+                }
+            }
+            string last = phrase.ToString().Trim();
+            if (last.Length > 0) phrases.Add(last);
+            return phrases;
         }
 
         #region Member Access
