@@ -685,6 +685,7 @@ namespace Velnelin.Plugins.Rules.Views
                 // as it was.
                 tagSender.Text = JoinPhrases(wlv.WordList); 
             }
+            dlg.Dispose();
         }
 
 
@@ -700,6 +701,7 @@ namespace Velnelin.Plugins.Rules.Views
                 // leaves it as it was.
                 txtSubject.Text = JoinPhrases(wlv.WordList); 
             }
+            dlg.Dispose();
         }
 
 
