@@ -266,11 +266,11 @@ namespace Velnelin.Plugins.Rules.Views {
 			 				AddFileAs( c, TopicDescription );
 			 		}
 			 		if( !c.HasLinks ) {
-			 			// When the name fills the link display name, the description overwrites it
-			 			// if it is not empty; only when the name is empty can the description
-			 			// become the URL.
+			 			// When the name fills the link display name, the description can become
+			 			// the URL; when the name is empty the description can still become the
+			 			// URL.
 			 			if( AddLinkName( c, TopicName ) ) {
-			 				AddLinkName( c, TopicDescription );
+			 				AddLink( c, TopicDescription );
 			 			} else {
 			 				AddLink( c, TopicDescription );
 			 			}
@@ -443,7 +443,7 @@ namespace Velnelin.Plugins.Rules.Views {
 	 		}
 	 		if( !c.HasLinks ) {
 	 			if( AddLinkName( c, TopicName ) ) {
-	 				AddLinkName( c, TopicDescription );
+	 				AddLink( c, TopicDescription );
 	 			} else {
 	 				AddLink( c, TopicDescription );
 	 			}
