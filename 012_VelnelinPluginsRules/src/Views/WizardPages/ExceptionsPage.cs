@@ -77,11 +77,11 @@ namespace Velnelin.Plugins.Rules.Views.WizardPages {
 		public override bool AllowNext( out object culprit ) {
 			culprit = null;
 
-			// Every listed item is validated, checked or not, and the first one that fails
+			// Every checked item is validated, and the first one that fails
 			// validation is reported as the culprit.
 			foreach( CheckedListBoxItem item in lstExceptions.Items ) {
 				IStatefulRulePart rp = item.Value as IStatefulRulePart;
-				if( null != rp && false == rp.ValidateState() ) {
+				if( CheckState.Checked == item.CheckState && null != rp && false == rp.ValidateState() ) {
 					culprit = rp;
 					return false;
 				}
