@@ -70,11 +70,13 @@ namespace Velnelin.Providers.DataProviders
             catch
             {
                 // On failure the folder is restored to its old parent and the exception is
-                // swallowed, so callers cannot tell the move did not happen.
+                // rethrown to the caller.
                 if (null != parent)
                 {
                     parent.Items.Add(source);
                 }
+
+                throw;
             }
         }
 
@@ -88,10 +90,18 @@ namespace Velnelin.Providers.DataProviders
 
             if ((null != source) && (null != target))
             {
-                // Locks are always taken target first, then source, so concurrent moves between
+                // Locks are always taken in folder id order, so concurrent moves between
                 // the same two folders acquire them in one order.
-                using (new FolderMutex.ScopedUpdate(target.Mutex))
-                using (new FolderMutex.ScopedUpdate(source.Mutex))
+                IFolder first = target;
+                IFolder second = source;
+                if (source.DataId.CompareTo(target.DataId) < 0)
+                {
+                    first = source;
+                    second = target;
+                }
+
+                using (new FolderMutex.ScopedUpdate(first.Mutex))
+                using (new FolderMutex.ScopedUpdate(second.Mutex))
                 {
                     MoveImpl(source, target, dataItem);
                 }
