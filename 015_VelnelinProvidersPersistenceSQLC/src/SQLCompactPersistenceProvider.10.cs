@@ -21,13 +21,13 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			case MatchType.Exact:
 				return GetDateBetweenSQL(columnName, StartOfDay(data.Date1), EndOfDay(data.Date1));
 			case MatchType.Less:
-				// Less and Greater compare against Date1 truncated to midnight, while LessOrEqual
-				// and GreaterOrEqual use Date1 with its time of day.
+				// Less compares against Date1 truncated to midnight and Greater against the following
+				// midnight, while LessOrEqual and GreaterOrEqual use Date1 with its time of day.
 				return String.Format("{0} < {1}", columnName, DateTimeAsString(data.Date1.Date));
 			case MatchType.LessOrEqual:
 				return String.Format("{0} <= {1}", columnName, DateTimeAsString(data.Date1));
 			case MatchType.Greater:
-				return String.Format("{0} > {1}", columnName, DateTimeAsString(data.Date1.Date));
+				return String.Format("{0} >= {1}", columnName, DateTimeAsString(data.Date1.Date.AddDays(1)));
 			case MatchType.GreaterOrEqual:
 				return String.Format("{0} >= {1}", columnName, DateTimeAsString(data.Date1));
 			case MatchType.Between:
@@ -59,8 +59,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					// Day 28 exists in every month, so the constructor cannot throw; EndOfMonth
 					// below widens the range to the month's real last day.
 					DateTime last = new DateTime(today.Year, 3 * trimester, 28);
-					// EndOfMonth returns midnight of the last day, so that day's later times fall
-					// outside the BETWEEN range.
+					// EndOfMonth returns the end of the last day, so that day's later times fall
+					// inside the range.
 					return GetDateBetweenSQL(columnName, StartOfMonth(first), EndOfMonth(last));
 				}
 			case MatchType.ThisYear:
@@ -84,9 +84,9 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 						curWeekStart = today.AddDays(-dayi);
 					}
 					DateTime lastWeekStart = curWeekStart.AddDays(-7);
-					// The range ends at the end of this week's first day, so last week's range
-					// covers eight days, including this week's Sunday.
-					return GetDateBetweenSQL(columnName, StartOfDay(lastWeekStart), EndOfDay(curWeekStart));
+					// The range ends at the end of the day before this week's first day, so last
+					// week's range covers seven days.
+					return GetDateBetweenSQL(columnName, StartOfDay(lastWeekStart), EndOfDay(curWeekStart.AddDays(-1)));
 				}
 			case MatchType.LastMonth:
 				{
@@ -128,8 +128,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 		}
 
 		/// <summary>
-		/// The result stops at 23:59:59, so values with fractions of a second after that are
-		/// outside BETWEEN ranges built from it.
+		/// The result stops at 23:59:59; ranges built from it also take in the fractions of a
+		/// second after that.
 		/// </summary>
 		private DateTime EndOfDay(DateTime date)
 		{
@@ -147,7 +147,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 		private DateTime EndOfMonth(DateTime date)
 		{
-			return new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month));
+			return EndOfDay(new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)));
 		}
 
 		/// <summary>
@@ -160,11 +160,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 		}
 
 		/// <summary>
-		/// BETWEEN includes both ends.
+		/// The range includes both ends, taking in the whole final second of date2.
 		/// </summary>
 		private string GetDateBetweenSQL(string columnName, DateTime date1, DateTime date2)
 		{
-			return String.Format("({0} BETWEEN {1} AND {2})", columnName, DateTimeAsString(date1), DateTimeAsString(date2));
+			return String.Format("({0} >= {1} AND {0} < {2})", columnName, DateTimeAsString(date1), DateTimeAsString(date2.AddSeconds(1)));
 		}
 
 		private string GetBoolSearchSQL(string columnName, BooleanSearchConditionData data)
@@ -201,8 +201,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 		private string GetStringSearchSQL(string columnName, StringSearchConditionData data)
 		{
-			// Both the escaped text and its length are used below; EndOfString subtracts the
-			// escaped length, so escaping that adds characters changes the computed position.
+			// The escaped text is used below; EndOfString takes its length from the unescaped
+			// text, since escaping can add characters.
 			string escString = S(data.String);
 			switch (data.Options.Type)
 			{
@@ -213,10 +213,9 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				return String.Format("(CHARINDEX('{1}', {0}) = 1)", columnName, escString);
 
 			case MatchType.EndsWith:
-				// CHARINDEX finds the first occurrence only, so this matches only when that first
-				// occurrence ends at the last character. For a 10-character value and a
-				// 3-character pattern, the first hit must be at position 10 - 3 + 1 = 8.
-				return String.Format("(CHARINDEX('{1}', {0}) = Len({0}) - {2} + 1)", columnName, escString, escString.Length);
+				// The search starts where the value's tail begins, so the pattern must be found right
+				// there. For a 10-character value and a 3-character pattern, that is position 10 - 3 + 1 = 8.
+				return String.Format("(Len({0}) >= {2} AND CHARINDEX('{1}', {0}, Len({0}) - {2} + 1) = Len({0}) - {2} + 1)", columnName, escString, data.String.Length);
 
 			// With or without the MatchCase option the fragment is the same, so case handling rests
 			// on the column's collation.

@@ -60,14 +60,14 @@ namespace Velnelin.Tests
             return null;
         }
 
-        private Message SaveMessage(string subject, string body, MessageFlags flags = MessageFlags.None)
+        private Message SaveMessage(string subject, string body, MessageFlags flags = MessageFlags.None, DateTime? sent = null)
         {
             Message message = new Message();
             message.MessageFlags |= flags;
             message.Subject = subject;
             message.From = new MessageRecipient("carol@example.org", "Carol");
             message.To.Add(new MessageRecipient("dave@example.org", "Dave"));
-            message.DateSent = new DateTime(2024, 3, 4, 5, 6, 7);
+            message.DateSent = sent ?? new DateTime(2024, 3, 4, 5, 6, 7);
             message.Contents.Add(MessageContent.CreatePlainText(body));
             IFolder inbox = FolderManager.Instance.GetFolder(FolderKind.Inbox);
             context_.GetPlugin<IFolderDataProvider>().Move(null, inbox, message);
@@ -281,6 +281,31 @@ namespace Velnelin.Tests
             RelativeDateRangeSearchConditionData back = CompassPeriod(new SearchManager().CompassSearch);
             Assert.Equal(DateRangeUnitKind.Months, back.UnitKind);
             Assert.Equal(2, back.Units);
+        }
+
+        [Fact]
+        public void AfterADateSkipsThatWholeDayAndEndingWithMatchesTheTailAlone()
+        {
+            Message sameDay = SaveMessage("Heron notes.qzx.qzx", "Late on the day.");
+            Message nextDay = SaveMessage("Heron log", "The day after.", MessageFlags.None, new DateTime(2024, 3, 5, 9, 0, 0));
+            SaveMessage("qzx", "Shorter than the ending.");
+
+            ISearchTemplate template = Template(typeof(IMessage));
+            Velnelin.Core.Search.Search after = new Velnelin.Core.Search.Search(template, "Heron after the 4th");
+            after.SearchFlags = SearchFlags.MatchAll;
+            StringSearchConditionData subject = new StringSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.Subject), new SearchOptions(MatchType.Contains));
+            subject.String = "Heron";
+            after.Data[subject.Condition] = subject;
+            DateSearchConditionData sent = new DateSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.DateSent), new SearchOptions(MatchType.Greater));
+            sent.Date1 = new DateTime(2024, 3, 4);
+            after.Data[sent.Condition] = sent;
+            Assert.Equal(new Guid[] { nextDay.DataId }, Ids(template.Provider.Execute(after).FoundItems));
+
+            Velnelin.Core.Search.Search ending = new Velnelin.Core.Search.Search(template, "Ending in .qzx");
+            StringSearchConditionData tail = new StringSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.Subject), new SearchOptions(MatchType.EndsWith));
+            tail.String = ".QZX";
+            ending.Data[tail.Condition] = tail;
+            Assert.Equal(new Guid[] { sameDay.DataId }, Ids(template.Provider.Execute(ending).FoundItems));
         }
 
         [Fact]
