@@ -530,6 +530,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 idList.Add(id);
             }
 
+            if (idList.Count == 0)
+            {
+                return;
+            }
+
             string idString = BuildList<Guid>(idList, true).ToString();
             // Bit 1 of Messages.Flags is counted as read and its absence as unread. A message
             // counts once for each folder it is linked to.
@@ -694,6 +699,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 // maps empty rather than stale entries from an earlier load.
                 if (idsWhereClauseContains.Count == 0)
                 {
+                    sqlCmdRelation.Dispose();
                     folders.Clear();
                     childParent.Clear();
                     return; // no folders found that match our specified criteria...
@@ -751,6 +757,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 // children.
                 if (idsFolderHierarchyRelation.Count == 0)
                 {
+                    sqlCmdRelation.Dispose();
                     folders.Clear();
                     childParent.Clear();
                     return; // no folders found that match our specified criteria...
