@@ -238,8 +238,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 		private void DeleteContactImpl(IUser owner, IContact contact, IPersistenceTransaction transaction)
 		{
             // Each part table is cleared before "ContactDelete" removes the contact row itself, so
-            // the contact row always goes last. Because each step only logs its failure, a failed
-            // part deletion does not stop the later steps.
+            // the contact row always goes last. Each step logs and rethrows its failure, so a failed
+            // part deletion stops the later steps.
             ExecuteContactRelatedQuery(contact, transaction, "ContactDeleteAddresses");
             ExecuteContactRelatedQuery(contact, transaction, "ContactDeleteEmails");
             ExecuteContactRelatedQuery(contact, transaction, "ContactDeleteIMs");
@@ -251,7 +251,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 		/// <summary>
 		/// Runs one stored procedure keyed only by the contact's DataId. An exception from the
-		/// execution is logged and not rethrown, so the caller carries on with the next step.
+		/// execution is logged and rethrown to the caller.
 		/// </summary>
 		private void ExecuteContactRelatedQuery(IContact contact, IPersistenceTransaction transaction, string queryName)
 		{
@@ -266,6 +266,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				catch(Exception ex)
 				{
 					BugTracker.Logger.ErrorFormat("Exception caught: {0}", ex.ToString());
+					throw;
 				}
 			}
 		}
