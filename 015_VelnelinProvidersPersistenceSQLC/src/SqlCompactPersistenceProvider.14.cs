@@ -535,6 +535,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				{
 					parm.Value = Utility.IdToString( rule.DataId );
 					command.ExecuteNonQuery();
+
+					// existing rules are written back; new ones are inserted below
+					Rule existingRule = rule as Rule;
+					if( !existingRule.IsNew )
+						this.AddRuleImpl( owner, existingRule, transaction );
 				}
             }
 
