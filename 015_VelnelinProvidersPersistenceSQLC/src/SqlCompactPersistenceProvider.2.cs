@@ -641,8 +641,10 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
             try
             {
-                // The target's New flag is checked only in the overload below, after the
-                // transaction has already been opened here.
+                // The target's New flag is checked here as well, before the transaction is
+                // opened, so a rejected target leaves no open transaction behind.
+                if ((target.Flags & DataItemFlags.New) == DataItemFlags.New)
+                    throw new ArgumentException("Target folder should be saved, before trying to move another folder into it");
                 Move(owner, source, target, BeginTransaction());
             }
             catch (PersistenceException)
@@ -653,8 +655,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             }
             catch (Exception ex)
             {
-                // An ArgumentException raised by the overload below, before its try block, ends up
-                // here and is wrapped as a persistence exception.
+                // An ArgumentException raised for an unsaved target, here or by the overload below
+                // before its try block, ends up here and is wrapped as a persistence exception.
                 BugTracker.Logger.ErrorFormat("Exception caught: {0}", ex.ToString());
                 throw CreatePersistenceException(ex);
             }
