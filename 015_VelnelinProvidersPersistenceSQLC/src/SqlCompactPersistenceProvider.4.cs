@@ -241,8 +241,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			IDbCommand command = BuildDynamicSql(transaction, sql);
 			try
 			{
-				IDataReader reader = command.ExecuteReader();
-
+				using(IDataReader reader = command.ExecuteReader())
 				while(reader.Read())
 				{
 					Guid groupId = reader.GetGuid(0);
@@ -573,7 +572,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				string url = entry.Url;
 
 				urls.Add(url);
-				uniqueEntriesByUrl.Add(url, entry);
+				uniqueEntriesByUrl[url] = entry;
 			}
 
 			string allUrls = BuildList(urls, true).ToString();
