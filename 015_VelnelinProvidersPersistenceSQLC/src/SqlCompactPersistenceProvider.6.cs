@@ -544,7 +544,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 			// One command is built and its parameters reused for every condition; only their
 			// values change per row.
-			IDbCommand cmd = BuildProcedure(txn, "SearchDataInsert");
+			using (IDbCommand cmd = BuildProcedure(txn, "SearchDataInsert"))
+			{
 
 			IDataParameter idParam = AddParam(cmd, "argId", Utility.NewId());
 			IDataParameter searchIdParam = AddParam(cmd, "argSearchId", search.DataId);
@@ -627,13 +628,15 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 				cmd.ExecuteNonQuery();
 			}
+			}
 		}
 
 		private void UpdateSearchDataImpl(Velnelin.Core.Search.Search search, IPersistenceTransaction txn)
 		{
 			ISearchData data = search.Data;
 
-			IDbCommand cmd = BuildProcedure(txn, "SearchDataUpdate");
+			using (IDbCommand cmd = BuildProcedure(txn, "SearchDataUpdate"))
+			{
 
 			IDataParameter idParam = AddParam(cmd, "argId", Utility.NewId());
 			IDataParameter optionsParam = AddParam(cmd, "argOptions", 0);
@@ -700,6 +703,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				value2Param.Value = value2;
 
 				cmd.ExecuteNonQuery();
+			}
 			}
 		}
 
