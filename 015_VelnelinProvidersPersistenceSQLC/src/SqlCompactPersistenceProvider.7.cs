@@ -593,11 +593,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             {
                 // Recipients are rewritten by deleting all existing rows, then inserting one row
                 // per kind that is present.
+                ExecuteMessageRelatedQuery(message.DataId, transaction,
+                    "MessageDeleteRecipients");
+
                 if (message.HasTo || message.HasCc || message.HasBcc)
                 {
-                    ExecuteMessageRelatedQuery(message.DataId, transaction,
-                        "MessageDeleteRecipients");
-
                     using (IDbCommand queryInsertRecips =
                         BuildProcedure(transaction, "MessageInsertRecipients"))
                     {
@@ -614,7 +614,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                             argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
                             argKind.Value = (int)MessageRecipientKind.To;
-                            argRecips.Value = message.ToHeader.HeaderValue;
+                            string to = message.ToHeader.HeaderValue;
+                            argRecips.Value = to.Substring(0, Math.Min(to.Length, 4000));
                             queryInsertRecips.ExecuteNonQuery();
                         }
 
@@ -627,7 +628,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                             argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
                             argKind.Value = (int)MessageRecipientKind.Cc;
-                            argRecips.Value = message.CcHeader.HeaderValue;
+                            string cc = message.CcHeader.HeaderValue;
+                            argRecips.Value = cc.Substring(0, Math.Min(cc.Length, 4000));
                             queryInsertRecips.ExecuteNonQuery();
                         }
 
@@ -640,7 +642,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                             argMsgRecipId.Value = Utility.IdToString(Guid.NewGuid());
 
                             argKind.Value = (int)MessageRecipientKind.Bcc;
-                            argRecips.Value = message.BccHeader.HeaderValue;
+                            string bcc = message.BccHeader.HeaderValue;
+                            argRecips.Value = bcc.Substring(0, Math.Min(bcc.Length, 4000));
                             queryInsertRecips.ExecuteNonQuery();
                         }
 
@@ -653,12 +656,12 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 != 0)
             {
                 // Contents, attachments and headers follow the same delete-then-reinsert pattern,
-                // run only when the collection has items.
+                // reinserting only when the collection has items.
+                ExecuteMessageRelatedQuery(message.DataId, transaction,
+                    "MessageDeleteContents");
+
                 if (message.HasContents)
                 {
-                    ExecuteMessageRelatedQuery(message.DataId, transaction,
-                        "MessageDeleteContents");
-
                     using (IDbCommand queryInsertContent =
                         BuildProcedure(transaction, "MessageInsertContent"))
                     {
@@ -684,11 +687,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             if ((message.DirtyFlags & MessageDirtyFlags.Attachments)
                 != 0)
             {
+                ExecuteMessageRelatedQuery(message.DataId, transaction,
+                    "MessageDeleteAttachments");
+
                 if (message.HasAttachments)
                 {
-                    ExecuteMessageRelatedQuery(message.DataId, transaction,
-                        "MessageDeleteAttachments");
-
                     using (IDbCommand queryInsertAttachment =
                         BuildProcedure(transaction, "MessageInsertAttachment"))
                     {
@@ -726,11 +729,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             if ((message.DirtyFlags & MessageDirtyFlags.Headers)
                 != 0)
             {
+                ExecuteMessageRelatedQuery(message.DataId, transaction,
+                    "MessageDeleteHeaders");
+
                 if (message.HasHeaders)
                 {
-                    ExecuteMessageRelatedQuery(message.DataId, transaction,
-                        "MessageDeleteHeaders");
-
                     using (IDbCommand queryInsertHeader =
                         BuildProcedure(transaction, "MessageInsertHeader"))
                     {
@@ -792,7 +795,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
             IPersistenceTransaction transaction)
         {
             MessageState state = (message.MessageFlags & MessageFlags.Read) !=
-                0 ? MessageState.Unread : MessageState.Read;
+                0 ? MessageState.Read : MessageState.Unread;
             using (IDbCommand query = BuildProcedure(transaction, "ToggleTopicEventsReadStatus"))
             {
                 AddParam(query, "argMessageId", (message).DataId);

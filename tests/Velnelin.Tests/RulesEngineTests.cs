@@ -379,6 +379,9 @@ namespace Velnelin.Tests
             Assert.Equal("Your bread is ready", filed.Name);
             Assert.Equal(message.DataId, filed.SourceMessageId);
             Assert.True((message.MessageFlags & MessageFlags.Categorized) != 0);
+            // the user reads the mail, as the mail view marks it read
+            message.MessageFlags |= MessageFlags.Read;
+            ((ITypedDataProvider<IMessage, IMessageCollection>)context_.GetPlugin<IMessageDataProvider>()).Save(message);
 
             db_.Reopen();
 
@@ -389,6 +392,7 @@ namespace Velnelin.Tests
             Assert.Equal("Two more please", ordered.Name);
             Assert.Equal(MessageState.Sent, ordered.MessageState);
             Assert.Equal("Your bread is ready", loaded.Name);
+            Assert.Equal(MessageState.Read, loaded.MessageState);
             Assert.Equal("till@corner.test", Field(loaded, "From"));
             Assert.Equal("Two loaves." + Environment.NewLine + "See you soon." + Environment.NewLine + "Bye", Field(loaded, "Excerpt"));
         }
