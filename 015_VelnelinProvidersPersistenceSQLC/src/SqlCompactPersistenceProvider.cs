@@ -280,6 +280,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					catch
 					{
 						transaction.Rollback();
+						throw;
 					}
 				}
 			}
