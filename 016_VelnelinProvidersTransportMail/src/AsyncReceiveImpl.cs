@@ -306,7 +306,7 @@ namespace Velnelin.Providers.Transport.Mail
             }
             else
             {
-                lastHeaderValue_ += e.Value.Trim();
+                lastHeaderValue_ += " " + e.Value.Trim();
             }
         }
 
