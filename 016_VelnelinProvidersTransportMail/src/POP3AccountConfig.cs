@@ -148,9 +148,17 @@ namespace Velnelin.Providers.Transport.Mail
             account_.OutgoingServer.Address = txtSMTPServer.Text;
             account_.HumanReadableUserName = txtName.Text;
             // Convert.ToInt32 throws on text that is not numeric. The checks above only reject an
-            // empty field.
-            account_.IncomingServer.Port = Convert.ToInt32(txtPopPort.EditValue);
-            account_.OutgoingServer.Port = Convert.ToInt32(txtSmtpPort.EditValue);
+            // empty field, so such text is reported here and keeps the dialog open.
+            try
+            {
+                account_.IncomingServer.Port = Convert.ToInt32(txtPopPort.EditValue);
+                account_.OutgoingServer.Port = Convert.ToInt32(txtSmtpPort.EditValue);
+            }
+            catch (FormatException)
+            {
+                XtraMessageBox.Show(this, "Please enter a numeric server port.", "Velnelin - Information", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
             account_.IncomingServer.UseSSL = chkPopSSL.Checked;
             account_.OutgoingServer.UseSSL = chkSmtpSSL.Checked;
             account_.DeleteMessages = chkDeleteMessage.Checked;
@@ -211,10 +219,10 @@ namespace Velnelin.Providers.Transport.Mail
             chkSavePassword.Checked = account_.IncomingServer.AuthenticationInfo.SavePassword;
             txtSMTPServer.Text = account_.OutgoingServer.Address;
             this.txtName.Text = account_.HumanReadableUserName;
-            txtPopPort.EditValue = account_.IncomingServer.Port;
-            txtSmtpPort.EditValue = account_.OutgoingServer.Port;
             chkPopSSL.Checked = account_.IncomingServer.UseSSL;
             chkSmtpSSL.Checked = account_.OutgoingServer.UseSSL;
+            txtPopPort.EditValue = account_.IncomingServer.Port;
+            txtSmtpPort.EditValue = account_.OutgoingServer.Port;
             chkDeleteMessage.Checked = account_.DeleteMessages;
 
             // A new account is always included in 'Receive All'. When editing, the stored flag is
@@ -735,7 +743,8 @@ namespace Velnelin.Providers.Transport.Mail
             Velnelin.Core.IPredefinedTransportAccount predefAccount = account_ as Velnelin.Core.IPredefinedTransportAccount;
             string emailDomain = string.Format("@{0}", predefAccount.EmailSuffix);
 
-            if ((this.txtFastTrackUserName.Text.Length == 0) && txtFastTrackEmail.Text.EndsWith(emailDomain) && (txtFastTrackEmail.Text.Length > emailDomain.Length))
+            string previousLogin = (predefAccount.ProviderName == "Gmail") ? this.txtEmail.Text : this.txtEmail.Text.Replace(emailDomain, "");
+            if (((this.txtFastTrackUserName.Text.Length == 0) || (this.txtFastTrackUserName.Text == previousLogin)) && txtFastTrackEmail.Text.EndsWith(emailDomain) && (txtFastTrackEmail.Text.Length > emailDomain.Length))
             {
                 fastTrackValueChanged_ = true;
                 if (predefAccount.ProviderName == "Gmail")
