@@ -53,11 +53,11 @@ namespace Velnelin.Providers.Transport.Mail
 		}
 
 		/// <summary>
-		/// MessageSent is raised without a null check, so this throws if no handler is attached.
+		/// MessageSent is raised only when a handler is attached.
 		/// </summary>
 		private void send_MessageSent(object sender, MessageProcessedEventArgs args)
 		{
-			if(args.Message != null)
+			if(args.Message != null && MessageSent != null)
 			{
 			    MessageSent(this, args);
 			}
@@ -113,11 +113,11 @@ namespace Velnelin.Providers.Transport.Mail
 		}
 
 		/// <summary>
-		/// Same unguarded raise as send_MessageSent: MessageReceived must have a subscriber.
+		/// Same guarded raise as send_MessageSent: MessageReceived is raised only when it has a subscriber.
 		/// </summary>
 		private void recv_MessageReceived(object sender, MessageProcessedEventArgs args)
 		{
-			if(args.Message != null)
+			if(args.Message != null && MessageReceived != null)
 			{
 			    MessageReceived(this, args);
 			}
