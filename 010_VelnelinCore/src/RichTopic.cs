@@ -201,7 +201,7 @@ namespace Velnelin.Core {
                 // The type name is the assembly-qualified name Serialize writes, so the
                 // descriptor's assembly must be loadable here. A resolved type that does not
                 // implement ITopicEventDescriptor throws InvalidCastException.
-                Type type_ = Type.GetType(type);
+                Type type_ = Type.GetType(type, true);
                 if (type_ != null &&
                     !typeof(ITopicEventDescriptor).IsAssignableFrom(type_)) {
                     throw new InvalidCastException();

@@ -210,7 +210,7 @@ namespace Velnelin.Core
 				IProperty tid = item.Values[0] as IProperty;
 				IProperty stid = item.Values[1] as IProperty;
 				string tnam = (string)tid.Values[0];
-				Type typ = System.Type.GetType(tnam);
+				Type typ = System.Type.GetType(tnam, true);
 				// Rejects a resolved type that does not implement ITopicEventItemDescriptor before
 				// an instance is created.
 				if (typ != null && !typeof(ITopicEventItemDescriptor).IsAssignableFrom(typ))
