@@ -245,8 +245,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
 		bool DateIsBetween(DateTime test, DateTime date1, DateTime date2)
 		{
-			// Inclusive at both ends.
-			return date1 <= test && test <= date2;
+			// Inclusive at both ends, taking in the whole final second of date2.
+			return date1 <= test && test < date2.AddSeconds(1);
 		}
 
 		bool DateMatches(DateTime test, RelativeDateRangeSearchConditionData data)
@@ -286,7 +286,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				case MatchType.LessOrEqual:
 					return (test <= data.Date1);
 				case MatchType.Greater:
-					return (test > data.Date1.Date);
+					return (test >= data.Date1.Date.AddDays(1));
 				case MatchType.GreaterOrEqual:
 					return (test >= data.Date1);
 				case MatchType.Between:
@@ -329,10 +329,10 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					{
 						sunday = now.AddDays(-offset);
 					}
-					// The range runs from the Sunday a week earlier through the end of this week's
-					// Sunday, so both Sundays are included.
+					// The range runs from the Sunday a week earlier through the end of the Saturday
+					// before this week's Sunday, so it covers seven days.
 					DateTime sundayOfLastWeek = sunday.AddDays(-7);
-					return DateIsBetween(test, StartOfDay(sundayOfLastWeek), EndOfDay(sunday));
+					return DateIsBetween(test, StartOfDay(sundayOfLastWeek), EndOfDay(sunday.AddDays(-1)));
 				case MatchType.LastMonth:
 					// January wraps to December of the previous year; new DateTime would reject
 					// month 0.
