@@ -247,10 +247,11 @@ namespace Velnelin.Application.UI {
             pc.Title = "Running the new rules";
             pc.Icon = img;
 
-            Form frm = Utility.CreateDialog(pc, pc.Title, WindowFlags.None);
-            frm.Shown += new EventHandler(OnRuleProcessingFormShown);
-            frm.Tag = new TopicRuleRunState(null, folders, rules, pc, frm, img);
-            frm.ShowDialog(this);
+            using (Form frm = Utility.CreateDialog(pc, pc.Title, WindowFlags.None)) {
+                frm.Shown += new EventHandler(OnRuleProcessingFormShown);
+                frm.Tag = new TopicRuleRunState(null, folders, rules, pc, frm, img);
+                frm.ShowDialog(this);
+            }
         }
 
         /// <summary>

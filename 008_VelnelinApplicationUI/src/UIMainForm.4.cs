@@ -261,6 +261,7 @@ namespace Velnelin.Application.UI
                         }
                     }
                 }
+                form.Dispose();
                 originalPageBeforeDragging_ = null;
             }
             finally
@@ -293,6 +294,7 @@ namespace Velnelin.Application.UI
                 result = dlg.ShowDialog(FindForm());
                 if (result != DialogResult.OK)
                 {
+                    dlg.Dispose();
                     return;
                 }
                 string name = ui.TopicName;
@@ -322,6 +324,7 @@ namespace Velnelin.Application.UI
             topic.AccessNoteEventDescriptor();
 
             CreateContactAndProcessRssLinks(topic,cat,ui);
+            dlg.Dispose();
 
             cat.Topics.Add(topic);
             try

@@ -905,6 +905,7 @@ namespace Velnelin.Application.UI
 
             // Show the dialog.
             frm.ShowDialog(this);
+            frm.Dispose();
         }
     }
 }

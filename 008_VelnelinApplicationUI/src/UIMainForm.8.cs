@@ -554,6 +554,7 @@ namespace Velnelin.Application.UI
 
 				HandleCompassSettingsChange(frm);
 			}
+			frm.Dispose();
 		}
 
 		public void SendMessage(Velnelin.Core.IMessage message)

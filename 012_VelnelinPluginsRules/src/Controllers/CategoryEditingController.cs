@@ -75,17 +75,18 @@ namespace Velnelin.Plugins.Rules.Controllers {
 			view.CategoryDescription = creating ? preferedDescription_ : category_.Description;
 			view.Image = creating ? null : category_.Image;
 
-			Form dlg = Utility.CreateDialog( view.UserInterface, creating ? "New channel" : "Edit channel" );
-			if( DialogResult.OK != dlg.ShowDialog( Shell.MainWindow ) )
-				return false;
+			using( Form dlg = Utility.CreateDialog( view.UserInterface, creating ? "New channel" : "Edit channel" ) ) {
+				if( DialogResult.OK != dlg.ShowDialog( Shell.MainWindow ) )
+					return false;
 
-			if( creating )
-				category_ = new Category( view.CategoryName, view.CategoryDescription );
-			else {
-				category_.Name = view.CategoryName;
-				category_.Description = view.CategoryDescription;
+				if( creating )
+					category_ = new Category( view.CategoryName, view.CategoryDescription );
+				else {
+					category_.Name = view.CategoryName;
+					category_.Description = view.CategoryDescription;
+				}
+				category_.Image = view.Image;
 			}
-			category_.Image = view.Image;
 			Shell.Bus.ProcessInboundContent( category_, Shell.Bus.CreateContext( ContentDirection.Inbound ) );
 			return true;
 		} // Execute

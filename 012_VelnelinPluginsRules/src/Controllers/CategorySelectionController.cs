@@ -38,12 +38,13 @@ namespace Velnelin.Plugins.Rules.Controllers {
 			selectionView.Initialize( this );
 			selectionView.CreateCategoryRequested += new CreateCategoryRequestedEventHandler( OnCreateCategoryRequested );
 			
-			Form    dlg       = Utility.CreateDialog( selectionView.UserInterface, "Select channel", WindowFlags.None );
-			if( DialogResult.OK == dlg.ShowDialog() ) {
- 				// SelectedCategory stays null unless the dialog closes with OK; a cancel leaves
- 				// the earlier value in place.
- 				selected_ = selectionView.SelectedCategory;
-				return true;
+			using( Form dlg = Utility.CreateDialog( selectionView.UserInterface, "Select channel", WindowFlags.None ) ) {
+				if( DialogResult.OK == dlg.ShowDialog() ) {
+	 				// SelectedCategory stays null unless the dialog closes with OK; a cancel leaves
+	 				// the earlier value in place.
+	 				selected_ = selectionView.SelectedCategory;
+					return true;
+				}
 			}
 			return false;
 		} // Execute

@@ -362,6 +362,7 @@ namespace Velnelin.Plugins.Rules.Controllers
 			Control owner = sender as Control;
 			if( DialogResult.OK == dlg.ShowDialog( owner != null ? owner.FindForm() : null ) )
 				FixItemDescriptorRules( view );
+			dlg.Dispose();
 		}
 
 		/// <summary>

@@ -1063,6 +1063,7 @@ namespace Velnelin.Plugins.Rules.Views
 				box.Text = string.Join(", ", new List<string>(wordListView.WordList).ToArray());
 				UpdateState();
 			}
+			form.Dispose();
 		}
 
 		private static string GetEmailPart(string s)
@@ -1092,6 +1093,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        r = topicForm.ShowDialog(FindForm());
 		        if (r != DialogResult.OK)
 		        {
+			        topicForm.Dispose();
 			        return;
 		        }
 
@@ -1139,6 +1141,7 @@ namespace Velnelin.Plugins.Rules.Views
 					string.Format("Velnelin - {0}", topicUI.Caption),
 					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
+            topicForm.Dispose();
             UpdateState();
         }
 
@@ -1454,6 +1457,7 @@ namespace Velnelin.Plugins.Rules.Views
             {
                 txtSubject.Text = JoinPhrases(wordListView.WordList);
             }
+            form.Dispose();
         }
 
         private static string JoinPhrases(IStringCollection phrases)
