@@ -30,13 +30,13 @@ namespace Velnelin.Application.UI
 		{
 			// The handler unsubscribes itself so the rule run starts only once, on the first
 			// showing of the progress dialog.
-			TopicRuleRunState trrs = (sender as Form).Tag as TopicRuleRunState;
-			trrs.UI.Shown -= OnRuleProcessingFormShown;		
+			TopicRuleRunState runState = (sender as Form).Tag as TopicRuleRunState;
+			runState.UI.Shown -= OnRuleProcessingFormShown;		
 
-			Cursor kCursor = Cursor.Current;
+			Cursor previousCursor = Cursor.Current;
 
-			IShellShim iSelf = this;
-			iSelf.OperationInProgress = true;
+			IShellShim shell = this;
+			shell.OperationInProgress = true;
 			Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
 			// Folder events and the tree's key and selection handlers are detached for the whole
@@ -57,9 +57,9 @@ namespace Velnelin.Application.UI
 				Tupple<ICategory, IProviderContentView> tag = page.Tag as Tupple<ICategory, IProviderContentView>;
 				if (tag != null)
 				{
-					IProviderContentView ipcv = tag.Second;
-					if (ipcv != null)
-						ipcv.BatchBegin();
+					IProviderContentView contentView = tag.Second;
+					if (contentView != null)
+						contentView.BatchBegin();
 				}
 			}
 			
@@ -70,24 +70,24 @@ namespace Velnelin.Application.UI
 			try
 			{
 				// run rule-processors on all messages
-				IContentMetaDataRepository te = configManager_.PluginContext.GetPlugin<IContentMetaDataRepository>();
+				IContentMetaDataRepository metaDataRepository = configManager_.PluginContext.GetPlugin<IContentMetaDataRepository>();
 				DoNotFilterSpamAndDoNotDemultiplexMessageFilter filter = new DoNotFilterSpamAndDoNotDemultiplexMessageFilter();
 
-				foreach (IFolder folder in Velnelin.Core.Utility.Enumerate<IFolder>(trrs.Folders))
+				foreach (IFolder folder in Velnelin.Core.Utility.Enumerate<IFolder>(runState.Folders))
 				{
-					trrs.ProgressControl.AddMessage("Processing messages in folder {0}...", folder.Name);
+					runState.ProgressControl.AddMessage("Processing messages in folder {0}...", folder.Name);
 					
 					RunTopicRulesImpl(
-						trrs.Topic, 
+						runState.Topic, 
 						folder, 
-						te,
+						metaDataRepository,
 						filter, 
-						trrs.ModifiedRules, 
-						trrs.ProgressControl);
+						runState.ModifiedRules, 
+						runState.ProgressControl);
 					
 					// Cancel is checked between folders as well as inside each folder, so a cancel
 					// stops the remaining folders too.
-					if (trrs.ProgressControl.Canceled)
+					if (runState.ProgressControl.Canceled)
 					{
 						break;
 					}
@@ -102,9 +102,9 @@ namespace Velnelin.Application.UI
 					Tupple<ICategory, IProviderContentView> tag = page.Tag as Tupple<ICategory, IProviderContentView>;
 					if (tag != null)
 					{
-						IProviderContentView ipcv = tag.Second;
-						if (ipcv != null)
-							ipcv.BatchEnd();
+						IProviderContentView contentView = tag.Second;
+						if (contentView != null)
+							contentView.BatchEnd();
 					}
 				}
 
@@ -115,9 +115,8 @@ namespace Velnelin.Application.UI
 				uiFolderTree.KeyUp += uiFolderTree_KeyUp;
 				uiFolderTree.SelectionChanged += uiFolderTree_SelectionChanged;
 
-				IShellShim sself = this;
-				sself.OperationInProgress = false;
-				Cursor.Current = kCursor;
+				shell.OperationInProgress = false;
+				Cursor.Current = previousCursor;
 				System.Windows.Forms.Application.DoEvents( );
 
 				(sender as Form).DialogResult = DialogResult.OK;
@@ -265,9 +264,9 @@ namespace Velnelin.Application.UI
 								Tupple<ICategory, IProviderContentView> tag = page.Tag as Tupple<ICategory, IProviderContentView>;
 								if (tag != null)
 								{
-									IProviderContentView ipcv = tag.Second;
-									if (ipcv != null)
-										ipcv.BatchYield();
+									IProviderContentView contentView = tag.Second;
+									if (contentView != null)
+										contentView.BatchYield();
 								}
 							}
 						}
@@ -379,9 +378,9 @@ namespace Velnelin.Application.UI
 								Tupple<ICategory, IProviderContentView> tag = page.Tag as Tupple<ICategory, IProviderContentView>;
 								if (tag != null)
 								{
-									IProviderContentView ipcv = tag.Second;
-									if (ipcv != null)
-										ipcv.BatchYield();
+									IProviderContentView contentView = tag.Second;
+									if (contentView != null)
+										contentView.BatchYield();
 								}
 							}
 						}
@@ -466,11 +465,11 @@ namespace Velnelin.Application.UI
 
 			// Plain text is preferred for the preview. HTML is not rendered and only gets a hint
 			// line.
-			Velnelin.Core.IMessageContent iopooum = message.Contents.GetContentByType( "text/plain" );
-			if( iopooum == null )
+			Velnelin.Core.IMessageContent content = message.Contents.GetContentByType( "text/plain" );
+			if( content == null )
 			{
-				iopooum = message.Contents.GetContentByType( "text/html" );
-				if( iopooum == null )
+				content = message.Contents.GetContentByType( "text/html" );
+				if( content == null )
 				notifyWindow_.Text = "Cannot display message, click here to view it in Velnelin";
 				else
 					notifyWindow_.Text = "Click here to view the HTML e-mail message in Velnelin";
@@ -478,12 +477,12 @@ namespace Velnelin.Application.UI
 			else
 			{
 				string line;
-				int kount = 5;	// preview 5 lines of message
+				int linesLeft = 5;	// preview 5 lines of message
 				StringBuilder sb = new StringBuilder();
-				using (StringReader reader = new StringReader( iopooum.Data ) )
+				using (StringReader reader = new StringReader( content.Data ) )
 				{
 					// Up to five lines of the plain text are copied into the preview.
-					while (kount-- > 0 && (line = reader.ReadLine()) != null)
+					while (linesLeft-- > 0 && (line = reader.ReadLine()) != null)
 						sb.AppendLine( line );
 
 					if (reader.ReadLine() != null)
@@ -730,28 +729,28 @@ namespace Velnelin.Application.UI
 
 		private void btnCompactDatabase_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			IShellShim sself = this;
+			IShellShim shell = this;
 			
-			sself.OperationInProgress = true;
-			sself.ShowProgressMessage("Compacting Velnelin's database. This may take a few moments, please wait...");
+			shell.OperationInProgress = true;
+			shell.ShowProgressMessage("Compacting Velnelin's database. This may take a few moments, please wait...");
 
 			try
 			{	
-				IPluginContext iopooum = this.ConfigurationManager.PluginContext;
+				IPluginContext pluginContext = this.ConfigurationManager.PluginContext;
 				IPersistenceProvider persistenceProv =
-					iopooum.GetPlugin<IPersistenceProvider>();
+					pluginContext.GetPlugin<IPersistenceProvider>();
 				persistenceProv.CompactAndRepairDatabase();
 				// The progress message is hidden and the busy state cleared before the result box,
 				// on both the success and the failure path.
-				sself.HideProgressMessage();
-				sself.OperationInProgress = false;
+				shell.HideProgressMessage();
+				shell.OperationInProgress = false;
 
 				XtraMessageBox.Show( "Velnelin database compacted successfully", "Velnelin - Information", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information );
 			}
 			catch (Exception exc)
 			{
-				sself.HideProgressMessage();
-				sself.OperationInProgress = false;
+				shell.HideProgressMessage();
+				shell.OperationInProgress = false;
 
 				string text = string.Format( "Failed to compact Velnelin's database!\n\n{0}", exc.Message );
 				XtraMessageBox.Show( text, "Velnelin - Error occurred while compacting database", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning );
@@ -809,17 +808,17 @@ namespace Velnelin.Application.UI
 			// pseudocategories are not editable
 			else
 			{
-				IControllerRepository its_a_mystery = configManager_.PluginContext.GetPlugin<IControllerRepository>();
-				ICategoryEditingController editor = its_a_mystery.CreateController<ICategoryEditingController>();
+				IControllerRepository controllerRepository = configManager_.PluginContext.GetPlugin<IControllerRepository>();
+				ICategoryEditingController editor = controllerRepository.CreateController<ICategoryEditingController>();
 				editor.Initialize(source_category);
 				editor.Shell = this;
 			
 				if (editor.Execute())
 				{
-					IContentDataProvider te = configManager_.PluginContext.GetPlugin<IContentDataProvider>();
+					IContentDataProvider contentProvider = configManager_.PluginContext.GetPlugin<IContentDataProvider>();
 					// The tab image is rebuilt from fresh item counts because the edit may change
 					// what the channel holds.
-					page.Image = GetPageImage(source_category, te.GetItemCounts());
+					page.Image = GetPageImage(source_category, contentProvider.GetItemCounts());
 					// The name and description may have changed: the tooltip and header follow.
 					page.Tooltip = source_category.Name + " (double click to edit)" +
 						(String.IsNullOrEmpty(source_category.Description) ? "" : "\r\n" + source_category.Description);
@@ -878,10 +877,10 @@ namespace Velnelin.Application.UI
 			if (ConfirmationSettings.DeleteChannel.Value == 0)
 				return;
 
-			IContentDataProvider te = configManager_.PluginContext.GetPlugin<IContentDataProvider>();
+			IContentDataProvider contentProvider = configManager_.PluginContext.GetPlugin<IContentDataProvider>();
 			try
 			{
-				te.Delete (category);
+				contentProvider.Delete (category);
 
 				// The page is removed from every saved view as well as the tab strip, and the
 				// options are saved only after the data delete succeeds.

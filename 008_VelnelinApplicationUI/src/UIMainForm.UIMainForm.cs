@@ -790,13 +790,13 @@ namespace Velnelin.Application.UI {
                 return;
             }
 
-            IShellShim _this = this;
-            _this.OperationInProgress = true;
+            IShellShim shell = this;
+            shell.OperationInProgress = true;
             try {
                 OnTabViewSelectedPageChangedEx(sender,  e);
             }
             finally {
-                _this.OperationInProgress = false;
+                shell.OperationInProgress = false;
             }
         }
 

@@ -30,7 +30,7 @@ namespace Velnelin.Application.UI
 		/// Minimum spacing, in seconds, kept between tray notifications; compared against
 		/// lastNotificationTime_.
 		/// </summary>
-		private const double MinNoticationInterval = 3d;
+		private const double MinNotificationInterval = 3d;
 		//Instance variables
 		IFolderManager		folderManager_			= null;
 		ISearchManager		searchManager_			= null;	//Contains the search manager for managing saved searches

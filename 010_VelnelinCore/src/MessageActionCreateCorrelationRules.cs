@@ -133,11 +133,11 @@ namespace Velnelin.Core
             eventDescriptor.Image = image;
 
             // TID(ItemDescriptor) (e.g. replied with: msg->{subject} \n	from: {from} \n to:{to} 
-            string itemDescristorName = GetMetaDataName("TID", key, originalEventDescriptor, message);
-            string itemDescristorDesc = GetMetaDataDesc("TID", key, originalEventDescriptor, message);
+            string itemDescriptorName = GetMetaDataName("TID", key, originalEventDescriptor, message);
+            string itemDescriptorDesc = GetMetaDataDesc("TID", key, originalEventDescriptor, message);
             TopicEventItemDescriptor eventItemDescriptor = new TopicEventItemDescriptor(
-                itemDescristorName,
-                itemDescristorDesc);
+                itemDescriptorName,
+                itemDescriptorDesc);
             eventItemDescriptor.Image = image;
             // The field descriptors follow the original message descriptor's Fields bit flags, and
             // each set flag adds the matching named field. For example, Subject plus SentDate

@@ -38,9 +38,9 @@ namespace Velnelin.Plugins.StockImport {
 			// to start empty.
 			contactFolder_ = null;
 
-			Import.Thunderbird.Thunderbird kat = new Import.Thunderbird.Thunderbird();
+			Import.Thunderbird.Thunderbird thunderbird = new Import.Thunderbird.Thunderbird();
 
-			foreach(Import.Thunderbird.Profile profile in kat.Profiles.Values) {
+			foreach(Import.Thunderbird.Profile profile in thunderbird.Profiles.Values) {
 
 				IHierarchyNode profileNode = AppendNode(profile, rootNode);
 				profileNode.Tag = profile;
@@ -436,15 +436,15 @@ namespace Velnelin.Plugins.StockImport {
 
 			string udi = contact.ToString();
 
-			Contact wickedContact = null;
+			Contact importedContact = null;
 
 			// Check the cache, and if we don't find
 			// anything, we'll create a brand new contact.
-			if (!contactCache_.TryGetValue(udi, out wickedContact)) {
-				wickedContact = (Contact) contact;
+			if (!contactCache_.TryGetValue(udi, out importedContact)) {
+				importedContact = (Contact) contact;
 			}
 
-			ContactPersonalInfo contactInfo = (ContactPersonalInfo) wickedContact.PersonalInfo;
+			ContactPersonalInfo contactInfo = (ContactPersonalInfo) importedContact.PersonalInfo;
 
 			// Fallback order for the filing name: the existing value, then the full name, then the
 			// first display name whose address is also non-empty, then the first non-empty
@@ -453,7 +453,7 @@ namespace Velnelin.Plugins.StockImport {
 				contactInfo.FileNameAs = contactInfo.FullName;
 
 			if (contactInfo.FileNameAs.Length == 0) {
-				foreach(ContactEmailAddress email in wickedContact.EmailAddresses) {
+				foreach(ContactEmailAddress email in importedContact.EmailAddresses) {
 					if (email.DisplayName.Length > 0 && email.EmailAddress.Length > 0) {
 						contactInfo.FileNameAs = email.DisplayName;
 						break;
@@ -461,7 +461,7 @@ namespace Velnelin.Plugins.StockImport {
 				}
 			}
 			if (contactInfo.FileNameAs.Length == 0) {
-				foreach(ContactEmailAddress email in wickedContact.EmailAddresses) {
+				foreach(ContactEmailAddress email in importedContact.EmailAddresses) {
 					if (email.EmailAddress.Length > 0) {
 						contactInfo.FileNameAs = email.EmailAddress;
 						break;
@@ -476,7 +476,7 @@ namespace Velnelin.Plugins.StockImport {
 				// Each contact gets a fresh context, unlike messages, which share context_.
 				context.State["CreateTopicForContact"] = createRules_;
 				context.State["ContactCategoryMappings"] = contactMappings_;
-				ProcessInboundContent(wickedContact, context);
+				ProcessInboundContent(importedContact, context);
 			}
 			catch(Exception ex) {
 				BugTracker.Logger.ErrorFormat("Caught exception: {0}", ex.ToString());

@@ -724,9 +724,9 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 // stored level is at least zero.
                 int level = -1;
                 
-                using (IDbCommand sqlCmdLevedel = BuildDynamicSql(transaction, sqlString.ToString()))
+                using (IDbCommand sqlCmdLevel = BuildDynamicSql(transaction, sqlString.ToString()))
                 {
-                    using (IDataReader reader = sqlCmdLevedel.ExecuteReader())
+                    using (IDataReader reader = sqlCmdLevel.ExecuteReader())
                     {
                         while (reader.Read())
                         {

@@ -118,8 +118,8 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 		string ConnectionString {
 			get {
 				if (connectionString_ == null) {
-					string myDocs = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-					string jalrilix = Path.Combine(myDocs, "Jalrilix");
+					string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+					string jalrilix = Path.Combine(localAppData, "Jalrilix");
 
 					if (!Directory.Exists(jalrilix)) {
 						Directory.CreateDirectory(jalrilix);

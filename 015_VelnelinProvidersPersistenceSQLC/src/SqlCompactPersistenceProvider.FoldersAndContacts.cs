@@ -560,12 +560,12 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                 this.SaveContactPhones(contact, phonesProperty.Phones, txn);
 
                 // update addrerss
-                var addressesPropertu = contact.AddressesProperty;
-                this.SaveContactAddresses(contact, addressesPropertu.Addresses, txn);
+                var addressesProperty = contact.AddressesProperty;
+                this.SaveContactAddresses(contact, addressesProperty.Addresses, txn);
 
                 // update email addresses
-                var emailAddressesPropertu = contact.EmailAddressesProperty;
-                this.SaveContactEmails(contact, emailAddressesPropertu.Addresses, txn);
+                var emailAddressesProperty = contact.EmailAddressesProperty;
+                this.SaveContactEmails(contact, emailAddressesProperty.Addresses, txn);
 
                 // update Im
                 var imAddressesProperty = contact.ImAddressesProperty;

@@ -475,9 +475,9 @@ WHERE
 			int renameLst = newName.LastIndexOf(')');
 			if ((renameIdx != -1) && (renameLst == newName.Length - 1) && ((renameLst - renameIdx) > 1))
 			{
-				string substill = newName.Substring(renameIdx + 1, (renameLst - renameIdx - 1));
+				string counterText = newName.Substring(renameIdx + 1, (renameLst - renameIdx - 1));
 				int convert = -1;
-				if (Int32.TryParse(substill, out convert) && (convert > 0))
+				if (Int32.TryParse(counterText, out convert) && (convert > 0))
 				{
 					renameCnt = convert;
 				}

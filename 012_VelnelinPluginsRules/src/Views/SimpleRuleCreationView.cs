@@ -1183,7 +1183,7 @@ namespace Velnelin.Plugins.Rules.Views
 	        bool filterFoldersCreated = false;
 	        IFolder parentFolder = FolderManager.Instance.Folders.FindFolder(FolderKind.Inbox);
 
-	        IAccountManager ashell = shell_.AccountManager;
+	        IAccountManager accountManager = shell_.AccountManager;
 	        foreach (IWebAddress webAddr in contact.WebAddresses)
 	        {
 		        if (webAddr == null || 
@@ -1203,7 +1203,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        ITransportAccount ita = null;
 		        try
 		        {
-			        ita = ashell.CreateAccount(Core.TransportAccountId.RSS); // create a filter account:
+			        ita = accountManager.CreateAccount(Core.TransportAccountId.RSS); // create a filter account:
 		        }
 		        catch (Exception exc)
 		        {
@@ -1222,7 +1222,7 @@ namespace Velnelin.Plugins.Rules.Views
 		        filterAccount.Server = uri;
 		        try
 		        {
-			        ashell.SaveAccounts();
+			        accountManager.SaveAccounts();
 		        }
 		        catch (Exception exc)
 		        {
