@@ -116,20 +116,20 @@ namespace Velnelin.Application.UI {
             // The byte count is shown in the largest unit below its next threshold, using integer
             // division. For example, 1,572,864 bytes shows "1 MB" and 1023 shows "1023 bytes";
             // fractions are truncated.
-            if(bytesTransferred < 1024) {
+            if(bytesTransferred < Utility.KiloByte) {
                 units = "bytes";
             }
-            else if(bytesTransferred < 1024 * 1024) {
+            else if(bytesTransferred < Utility.MegaByte) {
                 units = "KB";
-                bytesTransferred /= 1024;
+                bytesTransferred /= Utility.KiloByte;
             }
-            else if(bytesTransferred < 1024 * 1024 * 1024) {
+            else if(bytesTransferred < Utility.KiloByte * Utility.MegaByte) {
                 units = "MB";
-                bytesTransferred /= 1024 * 1024;
+                bytesTransferred /= Utility.MegaByte;
             }
             else {
                 units = "GB";
-                bytesTransferred /= 1024 * 1024 * 1024;
+                bytesTransferred /= Utility.KiloByte * Utility.MegaByte;
             }
 
             string message = string.Format("Phishing scams synchronization: {0} {1} transfered...",

@@ -452,7 +452,7 @@ namespace Velnelin.Application.UI
 			// suppresses another at 12.5 s. The time is updated only when a pop-up is shown.
 			if (notifyWindow_.ClockState != Velnelin.UI.Controls.NotifyWindow.ClockStates.Closing)
 			{
-				if ((now - lastNotificationTime_).TotalSeconds < 3.0)
+				if ((now - lastNotificationTime_).TotalSeconds < MinNotificationInterval)
 				{
 					return;
 				}

@@ -50,13 +50,13 @@ namespace Velnelin.Application.UI.Controls
 			    sizeString_ = "";
 			    if (size > 102400 ) 	//If the file is over 100kbytes...
 			    {
-				    if (size > 1048576 )	//If the file is over 1Mbyte...
+				    if (size > Utility.MegaByte )	//If the file is over 1Mbyte...
 				    {
-					    sizeString_ = string.Format("({0} MB)", size / 1048576);
+					    sizeString_ = string.Format("({0} MB)", size / Utility.MegaByte);
 				    }
 				    else
 				    {
-					    sizeString_ = string.Format("({0} KB)", size / 1024);
+					    sizeString_ = string.Format("({0} KB)", size / Utility.KiloByte);
 				    }
 			    }
 			    else

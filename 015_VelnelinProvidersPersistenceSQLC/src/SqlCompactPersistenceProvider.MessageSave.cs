@@ -168,7 +168,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     else
                     {
                         // Truncate to max size of column
-                        from = from.Substring(0, Math.Min(4000, from.Length));
+                        from = from.Substring(0, Math.Min(MaxRecipientLen, from.Length));
                     }
                     AddParam(queryMessage, "argFrom", from);
 
@@ -180,12 +180,12 @@ namespace Velnelin.Providers.Persistence.SQLCompact
                     else
                     {
                         // Truncate to max size of column
-                        sender = sender.Substring(0, Math.Min(4000, sender.Length));
+                        sender = sender.Substring(0, Math.Min(MaxRecipientLen, sender.Length));
                     }
                     AddParam(queryMessage, "argSender", sender);
 
                     string subject = message.Subject;
-                    AddParam(queryMessage, "argSubject", subject.Substring(0, Math.Min(4000, subject.Length)));
+                    AddParam(queryMessage, "argSubject", subject.Substring(0, Math.Min(MaxSubjectLen, subject.Length)));
 
                     AddParam(queryMessage, "argFlags", (int)message.MessageFlags);
 
@@ -273,7 +273,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                         argKind.Value = (int)MessageRecipientKind.To;
                         string to = message.ToHeader.HeaderValue;
-                        argRecips.Value = to.Substring(0, Math.Min(to.Length, 4000));
+                        argRecips.Value = to.Substring(0, Math.Min(to.Length, MaxRecipientLen));
 
                         queryInsertRecips.ExecuteNonQuery();
                     }
@@ -288,7 +288,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                         argKind.Value = (int)MessageRecipientKind.Cc;
                         string cc = message.CcHeader.HeaderValue;
-                        argRecips.Value = cc.Substring(0, Math.Min(cc.Length, 4000));
+                        argRecips.Value = cc.Substring(0, Math.Min(cc.Length, MaxRecipientLen));
 
                         queryInsertRecips.ExecuteNonQuery();
                     }
@@ -303,7 +303,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                         argKind.Value = (int)MessageRecipientKind.Bcc;
                         string bcc = message.BccHeader.HeaderValue;
-                        argRecips.Value = bcc.Substring(0, Math.Min(bcc.Length, 4000));
+                        argRecips.Value = bcc.Substring(0, Math.Min(bcc.Length, MaxRecipientLen));
 
                         queryInsertRecips.ExecuteNonQuery();
                     }
@@ -615,7 +615,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                             argKind.Value = (int)MessageRecipientKind.To;
                             string to = message.ToHeader.HeaderValue;
-                            argRecips.Value = to.Substring(0, Math.Min(to.Length, 4000));
+                            argRecips.Value = to.Substring(0, Math.Min(to.Length, MaxRecipientLen));
                             queryInsertRecips.ExecuteNonQuery();
                         }
 
@@ -629,7 +629,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                             argKind.Value = (int)MessageRecipientKind.Cc;
                             string cc = message.CcHeader.HeaderValue;
-                            argRecips.Value = cc.Substring(0, Math.Min(cc.Length, 4000));
+                            argRecips.Value = cc.Substring(0, Math.Min(cc.Length, MaxRecipientLen));
                             queryInsertRecips.ExecuteNonQuery();
                         }
 
@@ -643,7 +643,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 
                             argKind.Value = (int)MessageRecipientKind.Bcc;
                             string bcc = message.BccHeader.HeaderValue;
-                            argRecips.Value = bcc.Substring(0, Math.Min(bcc.Length, 4000));
+                            argRecips.Value = bcc.Substring(0, Math.Min(bcc.Length, MaxRecipientLen));
                             queryInsertRecips.ExecuteNonQuery();
                         }
 
