@@ -19,9 +19,6 @@ using Velnelin.Application.UI.Controls;
 using Velnelin.Application.ObjectModel;
 
 using Velnelin.Core.Rules;
-using ThreadingTimer = System.Threading.Timer;
-using NoHookCallback = System.Threading.TimerCallback;
-using NoHookState = System.Object;
 using Message = Velnelin.Core.Message;
 using DevExpress.Utils.Menu;
 

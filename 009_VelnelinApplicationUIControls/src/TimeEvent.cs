@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Velnelin.Core;
-using DxCal = DevExpress.Utils.Drawing;
 
 namespace Velnelin.Application.UI.Controls
 {
