@@ -84,8 +84,7 @@ namespace Velnelin.Core
             IProperty property = message.PropertyExists(messagePropertyName_) ? message.Properties[messagePropertyName_] : null;
             // The state argument and CallbackState are the same object here, because both come
             // from the one SetCallback call.
-            bool retval = callback_(this, message, property, context, CallbackState);
-            return retval;
+            return callback_(this, message, property, context, CallbackState);
         }
 
 

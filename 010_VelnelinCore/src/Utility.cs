@@ -575,8 +575,7 @@ namespace Velnelin.Core
 		/// <param name="title">The title of the window.</param>
 		public static Form CreateDialog(Control ui, string title)
 		{
-			Form form = Utility.CreateDialog(ui, title, (string)null);
-			return form;
+			return Utility.CreateDialog(ui, title, (string)null);
 		}
 
 		/// <summary>
@@ -587,8 +586,7 @@ namespace Velnelin.Core
 		/// <param name="preferredButtonCaption">If not null this caption will be displayed on the accept button.</param>
 		public static Form CreateDialog(Control ui, string title, string preferredButtonCaption)
 		{
-			Form form = Utility.CreateDialog(ui, title, WindowFlags.None, preferredButtonCaption);
-			return form;
+			return Utility.CreateDialog(ui, title, WindowFlags.None, preferredButtonCaption);
 		}
 
 		/// <summary>
@@ -599,8 +597,7 @@ namespace Velnelin.Core
 		/// <param name="extraFlags">Extra styling flags for the window.</param>
 		public static Form CreateDialog(Control ui, string title, WindowFlags extraFlags)
 		{
-			Form form = Utility.CreateDialog(ui, title, extraFlags, null);
-			return form;
+			return Utility.CreateDialog(ui, title, extraFlags, null);
 		}
 
 		/// <summary>
@@ -1286,9 +1283,7 @@ namespace Velnelin.Core
 			if (name == null)
 				name = uri.Host;
 
-			WebScrap scrap = new WebScrap(uri.AbsoluteUri, name);
-
-			return scrap;
+			return new WebScrap(uri.AbsoluteUri, name);
 		}
 
 
@@ -1395,8 +1390,7 @@ namespace Velnelin.Core
 				// must already be set up before any load or save.
 				IConfigurationManager configurationManager = ConfigurationManager.Instance;
 				IPluginContext pluginContext = configurationManager.PluginContext;
-				IUserDefinedDataProvider plugin = pluginContext.GetPlugin<IUserDefinedDataProvider>();
-				return plugin;
+				return pluginContext.GetPlugin<IUserDefinedDataProvider>();
 			}
 		}
 
@@ -1480,9 +1474,7 @@ namespace Velnelin.Core
 			if (end - start + 1 < 0)
 				return null;
 
-			string template = text.Substring(start, end - start + 1);
-
-			return template;
+			return text.Substring(start, end - start + 1);
 		}
 
 		public static string ReplaceTemplateSection(string text, string sectionName, string replacement)
@@ -1500,8 +1492,7 @@ namespace Velnelin.Core
 			// index 10 and a footer "<!--$/t-->" at index 30, the text from 10 to 39 is replaced.
 			end += footer.Length;
 
-			string res = text.Substring(0, start) + replacement + text.Substring(end);
-			return res;
+			return text.Substring(0, start) + replacement + text.Substring(end);
 		}
 
 		public static string ReplaceInlineTemplateSection(string text, string sectionName, string replacement)
@@ -1513,8 +1504,7 @@ namespace Velnelin.Core
 			int end = start + header.Length;
 			// Reuses the first occurrence from above, so text beyond the first marker is kept
 			// unchanged.
-			string res = text.Substring(0, start) + replacement + text.Substring(end);
-			return res;
+			return text.Substring(0, start) + replacement + text.Substring(end);
 		}
 
 		#endregion

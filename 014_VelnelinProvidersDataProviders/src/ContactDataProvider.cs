@@ -77,9 +77,7 @@ namespace Velnelin.Providers.DataProviders
 		{
 			Utility.EnsureNotNull(filter, "filter");
 
-			IContactCollection result = this.Provider.Load(this.Context.CurrentUser, filter, collectionToUpdate);
-
-			return result;
+			return this.Provider.Load(this.Context.CurrentUser, filter, collectionToUpdate);
 		}
 
 		public override void Delete(IContact item)

@@ -84,14 +84,12 @@ namespace Velnelin.Providers.DataProviders
 		public ICategoryCollection LoadCategories(IDataFilter filter)
 		{
 			// The filter is not checked here and is passed on as given, null included.
-			ICategoryCollection result = provider_.LoadCategories(Context.CurrentUser, filter);
-			return result;
+			return provider_.LoadCategories(Context.CurrentUser, filter);
 		}
 
 		public IRuleCollection LoadRules(IDataFilter filter)
 		{
-			IRuleCollection result = provider_.LoadRules(Context.CurrentUser, filter);
-			return result;
+			return provider_.LoadRules(Context.CurrentUser, filter);
 		}
 
 		public void RefreshAllCategories(ICategoryCollection categories)
@@ -317,18 +315,14 @@ namespace Velnelin.Providers.DataProviders
 
 		public Velnelin.Core.Search.ISearchCollection LoadSearches()
 		{
-			Velnelin.Core.Search.ISearchCollection result = provider_.LoadSearches(Context.CurrentUser);
-
-			return result;
+			return provider_.LoadSearches(Context.CurrentUser);
 		}
 
 		public ITopicCollection Search(Velnelin.Core.Search.ISearch search)
 		{
 			Utility.EnsureNotNull(search, "search");
 
-			ITopicCollection result = provider_.SearchTopicEvents(Context.CurrentUser, search);
-
-			return result;
+			return provider_.SearchTopicEvents(Context.CurrentUser, search);
 		}
 
 		private ITransactionalPersistenceProvider provider_;

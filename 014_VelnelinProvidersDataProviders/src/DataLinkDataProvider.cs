@@ -39,9 +39,7 @@ namespace Velnelin.Providers.DataProviders
 
             // When collectionToUpdate is given the store may fill it rather than create a new
             // collection; a null value asks for a fresh one.
-            IDataLinkCollection messages = Provider.Load(Context.CurrentUser, filter, collectionToUpdate);
-
-            return messages;
+            return Provider.Load(Context.CurrentUser, filter, collectionToUpdate);
         }
 
         public override void Delete(IDataLink item)

@@ -42,9 +42,7 @@ namespace Velnelin.Providers.DataProviders
 		{
 			Utility.EnsureNotNull(filter, "filter");
 
-			IDocumentCollection result = this.Provider.Load(this.Context.CurrentUser, filter, collectionToUpdate);
-
-			return result;
+			return this.Provider.Load(this.Context.CurrentUser, filter, collectionToUpdate);
 		}
 
 		public override void Delete(IDocument item)

@@ -36,9 +36,7 @@ namespace Velnelin.Providers.DataProviders
         {
             Utility.EnsureNotNull(filter, "filter");
 
-            IFolderCollection folders = Provider.Load(Context.CurrentUser, filter, collectionToUpdate);
-
-            return folders;
+            return Provider.Load(Context.CurrentUser, filter, collectionToUpdate);
 
         }
 

@@ -93,9 +93,7 @@ namespace Velnelin.Providers.DataProviders
             string id = (string)((IValueNode)equalNode.Right).Value;
             // The folder may not be known to the folder manager, in which case null is returned
             // and the load proceeds unlocked.
-            IFolder folder = FolderManager.Instance.GetFolder(Utility.StringToId(id));
-
-            return folder;
+            return FolderManager.Instance.GetFolder(Utility.StringToId(id));
         }
 
         public IMessageCollection LoadFolderMessages(IFolder folder, bool loadContents)
@@ -115,9 +113,7 @@ namespace Velnelin.Providers.DataProviders
         {
             Utility.EnsureNotNull(search, "search");
 
-            IMessageCollection result = Provider.SearchMessages(Context.CurrentUser, search);
-
-            return result;
+            return Provider.SearchMessages(Context.CurrentUser, search);
         }
 
         public override void Delete(IMessage item)
@@ -168,9 +164,7 @@ namespace Velnelin.Providers.DataProviders
 
         public IMessage LoadMessage(Guid dataId)
         {
-            IMessage message = Provider.LoadMessage(dataId);
-
-            return message;
+            return Provider.LoadMessage(dataId);
         }
 
 		public void DeleteAttachments(IMessageAttachmentsCollection messagesAttachments)

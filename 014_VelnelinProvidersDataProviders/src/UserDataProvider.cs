@@ -34,16 +34,12 @@ namespace Velnelin.Providers.DataProviders
             Utility.EnsureNotNull(loginName, "loginName");
             Utility.EnsureNotNull(password, "password");
 
-            IUser user = provider_.LoadUser(loginName, password);
-
-            return user;
+            return provider_.LoadUser(loginName, password);
         }
 
         public IUserCollection LoadUsers()
         {
-            IUserCollection users = provider_.LoadUsers();
-
-            return users;
+            return provider_.LoadUsers();
         }
 
         //Data members

@@ -651,8 +651,7 @@ ON
 			}
 
 			string folderId = (string)((IValueNode)eq.Right).Value;
-			IFolder folder = FolderManager.Instance.GetFolder(Utility.StringToId(folderId));
-			return folder;
+			return FolderManager.Instance.GetFolder(Utility.StringToId(folderId));
 		}
 
 		void FlattenFolders(IFolder folder, List<IFolder> flattenedFolders)

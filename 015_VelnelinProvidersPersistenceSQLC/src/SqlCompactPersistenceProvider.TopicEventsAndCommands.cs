@@ -694,14 +694,12 @@ WHERE
 					throw new InvalidOperationException();
 				}
 			}
-			IDbCommand cmd = BuildCommand(transaction, CommandType.Text, sql);
-			return cmd;
+			return BuildCommand(transaction, CommandType.Text, sql);
 		}
 
 		private IDbCommand BuildDynamicSql(IPersistenceTransaction transaction, string sql)
 		{
-			IDbCommand cmd = BuildCommand(transaction, CommandType.Text, sql);
-			return cmd;
+			return BuildCommand(transaction, CommandType.Text, sql);
 		}
 
 		private IDbCommand BuildDynamicSql(IPersistenceTransaction transaction)

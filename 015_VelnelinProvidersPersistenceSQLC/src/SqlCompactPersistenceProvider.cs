@@ -739,8 +739,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			{
 				using (IPersistenceTransaction transaction = BeginReadonlyTransaction())
 				{
-					IMessageCollection messages = LoadFolderMessagesImpl(owner, folder, loadContents, transaction);
-					return messages;
+					return LoadFolderMessagesImpl(owner, folder, loadContents, transaction);
 				}
 			}
 			catch (Exception x)

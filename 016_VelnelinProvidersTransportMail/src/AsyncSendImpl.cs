@@ -32,9 +32,7 @@ namespace Velnelin.Providers.Transport.Mail
 			cookie_ = cookie;
 
 			IAbortableAsyncResult sendResult = Begin(new SyncOperationEventHandler<ITransportResult, SendArguments>(OnSend), args, callback, cookie);
-			TransportAsyncResult result = new TransportAsyncResult(sendResult, this);
-
-			return result;
+			return new TransportAsyncResult(sendResult, this);
 		}
 
 		public ITransportResult EndOperation(IAbortableAsyncResult result)

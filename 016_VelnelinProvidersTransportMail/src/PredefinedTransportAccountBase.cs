@@ -157,8 +157,7 @@ namespace Velnelin.Providers.Transport.Mail
 				return name.ToLowerInvariant();
 			}
 			
-			string result = string.Join(combiningSequence, parts).ToLowerInvariant();
-			return result;
+			return string.Join(combiningSequence, parts).ToLowerInvariant();
 		}
 	}
 
