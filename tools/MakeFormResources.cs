@@ -2,8 +2,8 @@
 // when asked, an image list of placeholder images (imageList1.ImageStream), drawn by Placeholder.cs.
 // Build and run under Mono (an X display is needed, e.g. xvfb-run -a):
 //   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeFormResources.cs tools/Placeholder.cs -out:/tmp/MakeFormResources.exe
-//   xvfb-run -a mono /tmp/MakeFormResources.exe 016_VelnelinProvidersTransportMail/resources/POP3AccountConfig.resources 5 24
-//   xvfb-run -a mono /tmp/MakeFormResources.exe 001_VelnelinProvidersTransportRSS/resources/RSSAccountConfig.resources 0 0
+//   xvfb-run -a mono /tmp/MakeFormResources.exe Velnelin.Providers.Transport.Mail/resources/POP3AccountConfig.resources 5 24
+//   xvfb-run -a mono /tmp/MakeFormResources.exe Velnelin.Providers.Transport.RSS/resources/RSSAccountConfig.resources 0 0
 using System;
 using System.Drawing;
 using System.Resources;

@@ -2,7 +2,7 @@
 // control whose art is missing (e.g. the TimeGrid's iconlist). Build and run under Mono (an X display
 // is needed):
 //   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeImageListResources.cs tools/Placeholder.cs -out:/tmp/MakeImageListResources.exe
-//   xvfb-run -a mono /tmp/MakeImageListResources.exe 009_VelnelinApplicationUIControls/resources/TimeGrid.resources iconlist.ImageStream 1 16
+//   xvfb-run -a mono /tmp/MakeImageListResources.exe Velnelin.Application.UI.Controls/resources/TimeGrid.resources iconlist.ImageStream 1 16
 using System;
 using System.Drawing;
 using System.Resources;

@@ -2,7 +2,7 @@
 // format; a JPEG or GIF, which Mono writes without transparency, gets a white ground. Build and run
 // under Mono:
 //   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakePlaceholderImages.cs tools/Placeholder.cs -out:/tmp/MakePlaceholderImages.exe
-//   mono /tmp/MakePlaceholderImages.exe 003_Velnelin/Resources/Images/*
+//   mono /tmp/MakePlaceholderImages.exe Velnelin/Resources/Images/*
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;

@@ -2,7 +2,7 @@
 // and icon keeps its count and size, only its value is written anew. Build and run under Mono (an X
 // display is needed, e.g. xvfb-run -a):
 //   mcs -r:System.Drawing -r:System.Windows.Forms tools/MakeResxPlaceholders.cs tools/Placeholder.cs -out:/tmp/MakeResxPlaceholders.exe
-//   xvfb-run -a mono /tmp/MakeResxPlaceholders.exe 008_VelnelinApplicationUI/src/*.resx 009_VelnelinApplicationUIControls/src/*.resx 012_VelnelinPluginsRules/src/Views/*.resx
+//   xvfb-run -a mono /tmp/MakeResxPlaceholders.exe Velnelin.Application.UI/src/*.resx Velnelin.Application.UI.Controls/src/*.resx Velnelin.Plugins.Rules/src/Views/*.resx
 using System;
 using System.Drawing;
 using System.IO;
