@@ -571,6 +571,7 @@ namespace Velnelin.Application.UI
                     view.AccessEvent(item);
                 }
             }
+            dlg.Dispose();
         }
 
         private void OnContentDoubleClick(object sender, ContentDoubleClickEventArgs e)

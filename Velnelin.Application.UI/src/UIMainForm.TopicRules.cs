@@ -624,6 +624,7 @@ namespace Velnelin.Application.UI
 			{
 				HandleOptionChanges(frm);
 			}
+			frm.Dispose();
 		}
 
 		private void ShowCompassOptions()
@@ -642,6 +643,7 @@ namespace Velnelin.Application.UI
 			{
 				HandleOptionChanges(frm);
 			}
+			frm.Dispose();
 		}
 
 		private void HandleOptionChanges(UIOptions frm)
