@@ -445,8 +445,8 @@ namespace Velnelin.Application.UI {
                 if (dialog.ShowDialog(this) != DialogResult.OK) {
                     return;
                 }
+                searchView.ApplyChanges();
             }
-            searchView.ApplyChanges();
             if (tabViews.SelectedTabPage != tpMail) {
                 tabViews.SelectedTabPage = tpMail;
             }

@@ -537,7 +537,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 					command.ExecuteNonQuery();
 
 					// existing rules are written back; new ones are inserted below
-					Rule existingRule = rule as Rule;
+					Rule existingRule = (Rule)rule;
 					if( !existingRule.IsNew )
 						this.AddRuleImpl( owner, existingRule, transaction );
 				}

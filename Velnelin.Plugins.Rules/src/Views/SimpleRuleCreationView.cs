@@ -871,8 +871,7 @@ namespace Velnelin.Plugins.Rules.Views
 
             if (!chkSender.Checked && !chkTo.Checked && chkSubject.Checked)
             {
-                // The same phrases as SubjectPhrases: typed edits of the box count.
-                StringCollection phrases = txtSubject.Text == JoinPhrases(phrases_) ? phrases_ : SplitPhrases(txtSubject.Text);
+                StringCollection phrases = ShownPhrases;
                 if (!phrases.Empty)
                     topicName = string.Format("{0}...", phrases[0]);
             }
@@ -951,12 +950,16 @@ namespace Velnelin.Plugins.Rules.Views
 
 		public IStringCollection SubjectPhrases
 		{
-			get
-			{
-				if (!HasSubjectCondition) return null;
-				// An untouched box keeps the phrases as they are; only typed edits are parsed.
-				return txtSubject.Text == JoinPhrases(phrases_) ? phrases_ : SplitPhrases(txtSubject.Text);
-			}
+			get { return HasSubjectCondition ? ShownPhrases : null; }
+		}
+
+		/// <summary>
+		/// The phrases the subject box shows: an untouched box keeps them as they are; only typed
+		/// edits are parsed.
+		/// </summary>
+		private StringCollection ShownPhrases
+		{
+			get { return txtSubject.Text == JoinPhrases(phrases_) ? phrases_ : SplitPhrases(txtSubject.Text); }
 		}
 
 		public bool UseSenderInsteadOfFrom
