@@ -365,13 +365,13 @@ namespace Velnelin.Application.UI.Controls {
 
 							if ( addedMenu != null ) {
 								BarItemLink l2 = null;
-								// A link matches by caption or by its item's AccessibleName. The
-								// loop does not stop at the first match, so every match is
+								// A link matches by caption or by its item's AccessibleName; a
+								// container command takes only a submenu. The loop does not stop at the first match, so every match is
 								// associated and item ends as the last one. commandWired records
 								// that a click handler was attached here.
 								foreach ( BarItemLink l1 in ( (BarCustomContainerItemLink)addedMenu ).Item.ItemLinks ) {
 									l2 = l1;
-									if ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) {
+									if ( ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) && ( !( cmd is ICommandContainer ) || l2.Item is BarSubItem ) ) {
 										item = l2.Item;
 										AssociateCommandWithItem( cmd, item, false );
 										if ( ( cmd.Flags & CommandFlags.Executable ) != 0 ) {
@@ -394,7 +394,7 @@ namespace Velnelin.Application.UI.Controls {
 						BarItemLink l2 = null;
 						foreach ( BarItemLink l2Temp in currentBar.ItemLinks ) {
 							l2 = l2Temp;
-							if ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) {
+							if ( ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) && ( !( cmd is ICommandContainer ) || l2.Item is BarSubItem ) ) {
 								item = l2.Item;
 								AssociateCommandWithItem( cmd, item, false );
 								if ( ( cmd.Flags & CommandFlags.Executable ) != 0 && commandWired == false ) {
@@ -452,8 +452,8 @@ namespace Velnelin.Application.UI.Controls {
 
 					// process child commands
 					if ( cmd is ICommandContainer ) {
-						// Children go under the container's item. The cast depends on
-						// CreateBarItem, which always makes a BarSubItem for containers.
+						// Children go under the container's item. The cast holds because a
+						// container adopts only a submenu, and CreateBarItem makes a BarSubItem.
 						ICommandContainer cContainer = (ICommandContainer)cmd;
 						foreach ( ICommand child in cContainer.Commands ) {
 							ProcessAddRequest( (BarSubItem)item, child );
@@ -812,7 +812,7 @@ namespace Velnelin.Application.UI.Controls {
 					item = CreateBarItem( cmd );
 					if ( ( cmd.Location & CommandLocation.ToolBar ) != 0 ) {
 						Bar bar = EnsureToolbar( cmd.ToolbarName );
-						bar.ItemLinks.Add( rootItem );
+						bar.ItemLinks.Add( item );
 					}
 					if ( ( cmd.Location & CommandLocation.Menu ) != 0 ) {
 						// The new item is appended at the end of the submenu, so entries appear in

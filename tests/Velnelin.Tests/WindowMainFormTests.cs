@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
+using Velnelin.Application.ObjectModel;
 using Velnelin.Application.UI;
 using Velnelin.Application.UI.Controls;
 using Velnelin.Core;
@@ -62,6 +64,35 @@ namespace Velnelin.Tests
                 typeof(BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<BarItem>(form, "btnSave"), new object[] { null });
 
                 Assert.Equal("Save Message", dialog);
+            }
+        }
+
+        [Fact]
+        public void CommandWithChildrenTakesAMenuOfItsOwnOnTheBarAndItsChildGoesOnTheBar()
+        {
+            using (UIMainForm form = new UIMainForm())
+            {
+                BarManager manager = Field<BarManager>(form, "barManager");
+                CommandProcessor processor = new CommandProcessor(manager);
+                Command button = new Command("Extras");
+                button.Location = CommandLocation.ToolBar;
+                button.ToolbarName = "Extras bar";
+                CompositeCommand menu = new CompositeCommand("Extras");
+                menu.Location = CommandLocation.ToolBar;
+                menu.ToolbarName = "Extras bar";
+                Command child = new Command("Run");
+                child.Location = CommandLocation.ToolBar;
+                child.ToolbarName = "Extras bar";
+                menu.Commands.Add(child);
+
+                processor.ProcessRequest(new CommandRequest(button, RequestKind.Add, RequestAction.None));
+                processor.ProcessRequest(new CommandRequest(menu, RequestKind.Add, RequestAction.None));
+
+                Bar bar = null;
+                foreach (Bar each in manager.Bars) { if (each.BarName == "Extras bar") bar = each; }
+                List<string> links = new List<string>();
+                foreach (BarItemLink link in bar.ItemLinks) { links.Add(link.Item.GetType().Name + " " + link.Caption); }
+                Assert.Equal(new[] { "BarLargeButtonItem Extras", "BarSubItem Extras", "BarLargeButtonItem Run" }, links);
             }
         }
 
