@@ -210,33 +210,35 @@ namespace Velnelin.Core
 			// second test stops a thread that waited on the lock from loading again.
 			if (!wordsLoaded_)
 			{
-				lock(guard_)
+				// The shell is told outside the lock: its Invoke waits for the UI thread, which
+				// may itself be waiting for the lock in AddMatch or FlushWordProbabilities.
+				ShowLoadingStatistics();
+
+				try
 				{
-					if (!wordsLoaded_)
+					lock(guard_)
 					{
-						// Fresh dictionaries are made on every attempt, so if a load throws,
-						// wordsLoaded_ stays false and the next call starts over from empty maps.
-						spamWords_ = new Dictionary<string, WordProbability>();
-						phishWords_ = new Dictionary<string, WordProbability>();
-
-                        Configuration.IConfigurationManager cm = Velnelin.Core.Configuration.ConfigurationManager.Instance;
-
-						ShowLoadingStatistics();
-
-						try
+						if (!wordsLoaded_)
 						{
+							// Fresh dictionaries are made on every attempt, so if a load throws,
+							// wordsLoaded_ stays false and the next call starts over from empty maps.
+							spamWords_ = new Dictionary<string, WordProbability>();
+							phishWords_ = new Dictionary<string, WordProbability>();
+
+							Configuration.IConfigurationManager cm = Velnelin.Core.Configuration.ConfigurationManager.Instance;
+
 							provider_.LoadCategoryWordProbabilites("spam", spamWords_);
 							provider_.LoadCategoryWordProbabilites("phish", phishWords_);
-						}
-						finally
-						{
-							// The progress message is hidden even when loading throws, so the
-							// shell is not left in the busy state.
-							HideLoadingStatistics();
-						}
 
-						wordsLoaded_ = true;
+							wordsLoaded_ = true;
+						}
 					}
+				}
+				finally
+				{
+					// The progress message is hidden even when loading throws, so the shell is
+					// not left in the busy state.
+					HideLoadingStatistics();
 				}
 			}
 		}

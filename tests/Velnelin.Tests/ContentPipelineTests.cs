@@ -191,5 +191,35 @@ namespace Velnelin.Tests
             Assert.True(restarted.IsSpam("winner of the casino offer"));
             Assert.False(restarted.IsSpam("minutes of the project meeting"));
         }
+
+        [Fact]
+        public void JunkWordsLoadedOffTheWindowThreadLetTheWindowTeachMeanwhile()
+        {
+            ClassificationManager filter = new ClassificationManager();
+            IPluginContext context = ConfigurationManager.Instance.PluginContext;
+            IShellShim window = context.Shell;
+            PersistenceFixture.QuietShell shell = new PersistenceFixture.QuietShell();
+            bool taught = true;
+            // the window's thread is busy teaching a mail as junk when the progress message reaches it
+            shell.WindowThread = delegate
+            {
+                shell.WindowThread = null;
+                System.Threading.Thread teach = new System.Threading.Thread(delegate() { filter.TeachSpam("cheap casino winner"); });
+                teach.Start();
+                taught &= teach.Join(5000);
+            };
+            context.Shell = shell;
+            try
+            {
+                System.Threading.Thread receive = new System.Threading.Thread(delegate() { filter.IsSpam("cheap offer"); });
+                receive.Start();
+                Assert.True(receive.Join(30000));
+            }
+            finally
+            {
+                context.Shell = window;
+            }
+            Assert.True(taught);
+        }
     }
 }

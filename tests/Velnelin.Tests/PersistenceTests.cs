@@ -98,9 +98,11 @@ namespace Velnelin.Tests
 
         /// <summary>
         /// Stands where the main window is in the program: the provider reports progress to it.
+        /// WindowThread, when set, is what the window's thread does before it takes an Invoke.
         /// </summary>
-        private sealed class QuietShell : IShellShim
+        internal sealed class QuietShell : IShellShim
         {
+            public System.Threading.ThreadStart WindowThread;
             public void RefreshFolder(IFolder folder) { }
             public void SelectFolder(IFolder folder) { }
             public void RefreshAccounts() { }
@@ -110,7 +112,7 @@ namespace Velnelin.Tests
             public void HideProgressMessage() { }
             public void TrimWorkingSet() { }
             public bool InvokeRequired { get { return false; } }
-            public void Invoke(Delegate del, params object[] args) { del.DynamicInvoke(args); }
+            public void Invoke(Delegate del, params object[] args) { if (WindowThread != null) WindowThread(); del.DynamicInvoke(args); }
         }
     }
 
