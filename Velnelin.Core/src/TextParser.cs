@@ -130,7 +130,7 @@ namespace Velnelin.Core
 
           case '}':
             // validate loop end
-            bracket = brackets.Peek();
+            bracket = brackets.Count > 0 ? brackets.Peek() : new Tupple<TokenType, IScannerPosition>(TokenType.LoopEnd, commandScanner_.Position);
             if (bracket != null && bracket.First != TokenType.LoopStart)
             {
               parseContext_.Logger.Log("Mismatched curly brackets @ {0}, expecting closing curly bracket", bracket.Second);
@@ -151,7 +151,7 @@ namespace Velnelin.Core
 
           case ']':
             // validate loop end
-            bracket = brackets.Peek();
+            bracket = brackets.Count > 0 ? brackets.Peek() : new Tupple<TokenType, IScannerPosition>(TokenType.OptionalSequenceEnd, commandScanner_.Position);
             if (bracket != null && bracket.First != TokenType.OptionalSequenceBegin)
             {
               parseContext_.Logger.Log("Mismatched square brackets @ {0}, expecting closing square bracket", bracket.Second);
@@ -172,7 +172,7 @@ namespace Velnelin.Core
 
           case ')':
             // validate loop end
-            bracket = brackets.Peek();
+            bracket = brackets.Count > 0 ? brackets.Peek() : new Tupple<TokenType, IScannerPosition>(TokenType.ExhaustiveLoopEnd, commandScanner_.Position);
             if (bracket != null && bracket.First != TokenType.ExhaustiveLoopStart)
             {
               parseContext_.Logger.Log("Mismatched braces @ {0}, expecting closing brace", bracket.Second);

@@ -429,6 +429,25 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void CommentIsTakenOffTheStackWhileTheLoggerIsOff()
+        {
+            ITextParseResults results = new TextParser().Parse("Seat: 12A", "'Seat:' skip ws read_word 'note' comment 'seat' assign");
+
+            Assert.Equal(new string[] { "12A" }, results.VariableValues["seat"]);
+        }
+
+        [Theory]
+        [InlineData("}")]
+        [InlineData("]")]
+        [InlineData(")")]
+        public void ClosingBracketWithNoOpenerEndsTheParseBeforeItsCommands(string closer)
+        {
+            ITextParseResults results = new TextParser().Parse("Seat: 12A", closer + " 'Seat:' skip ws read_word 'seat' assign");
+
+            Assert.False(results.VariableValues.ContainsKey("seat"));
+        }
+
+        [Fact]
         public void LoopEndsWhenARoundReadsNothing()
         {
             ITextParseResults results = new TextParser().Parse("Seat: 12A\nSeat: 40C\nBye",

@@ -18,17 +18,17 @@ namespace Velnelin.Core.TextParsing
         }
 
         /// <summary>
-        /// The comment is popped only while logging is enabled and the stack has a value; otherwise
-        /// the stack is left as it was. Every path returns true.
+        /// The comment is popped whenever the stack has a value, and logged only while logging is
+        /// enabled; an empty stack is left as it was. Every path returns true.
         /// </summary>
         protected override bool OnExecute(TextParserContext context)
         {
-            if (context.Logger.Enabled)
+            string comment = context.Stack.Peek();
+            if (comment != null)
             {
-                string comment = context.Stack.Peek();
-                if (comment != null)
+                context.Stack.Pop();
+                if (context.Logger.Enabled)
                 {
-                    context.Stack.Pop();
                     Log("Comment: {0}", comment);
                 }
             }
