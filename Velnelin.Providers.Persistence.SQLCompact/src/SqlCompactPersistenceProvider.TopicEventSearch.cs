@@ -113,7 +113,6 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			}
 
 			// Add the topics that we are searching for.
-			topicsData.List.Clear();
 			if (topicsData.List.Count == 0)
 			{	// nothing was selected, so add all topics.
 				foreach (ITopic t in contentRepository.Topics)

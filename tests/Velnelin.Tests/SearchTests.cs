@@ -256,6 +256,45 @@ namespace Velnelin.Tests
             Assert.Equal(3, period.Units);
         }
 
+        [Fact]
+        public void TopicEventSearchOverChosenTopicsFindsTheirEventsAlone()
+        {
+            Category clubs = new Category("Clubs", "");
+            foreach (string name in new string[] { "Chess club", "Darts club" })
+            {
+                RichTopic club = new RichTopic(name, "");
+                club.TopicFlags |= TopicFlags.ListPinned;
+                TopicEventDescriptor meeting = new TopicEventDescriptor(name + "/Meeting", "Meeting");
+                club.EventDescriptors.Add(meeting);
+                TopicEvent e = new TopicEvent(TopicEventFlags.None, name + " meets", "", "");
+                e.Descriptor = meeting;
+                e.Period = new Period(DateTime.Today.AddDays(1), DateTime.Today.AddDays(1));
+                club.Events.Add(e);
+                clubs.Topics.Add(club);
+            }
+            IContentBus bus = ConfigurationManager.Instance.PluginContext.GetPlugin<IContentBus>();
+            bus.ProcessInboundContent(clubs, bus.CreateContext(ContentDirection.Inbound));
+
+            // the Compass's template, over the topics the content bus has just stored
+            ISearchTemplate template = SearchManager.Instance.CompassSearch.Template;
+            Velnelin.Core.Search.Search search = new Velnelin.Core.Search.Search(template, "Chess club events");
+            ISearchCondition period = template.Conditions.GetBySearchField(TopicEventSearchFields.TimeDomain);
+            RelativeDateRangeSearchConditionData days = new RelativeDateRangeSearchConditionData(period, new SearchOptions(MatchType.Exact));
+            days.UnitKind = DateRangeUnitKind.Days;
+            days.Units = 7;
+            search.Data[period] = days;
+            ISearchCondition topics = template.Conditions.GetBySearchField(TopicEventSearchFields.Topics);
+            IdListSearchConditionData chosen = new IdListSearchConditionData(topics, new SearchOptions(MatchType.Exact, MatchOptions.None));
+            chosen.List.Add(Utility.IdToString(clubs.Topics[0].DataId));
+            search.Data[topics] = chosen;
+
+            List<string> names = new List<string>();
+            foreach (IRichTopic topic in Utility.Enumerate<ITopic>((ITopicCollection)template.Provider.Execute(search).FoundItems))
+                foreach (ITopicEvent e in topic.Events)
+                    names.Add(e.Name);
+            Assert.Equal(new string[] { "Chess club meets" }, names);
+        }
+
         private static RelativeDateRangeSearchConditionData CompassPeriod(ISearch compass)
         {
             return (RelativeDateRangeSearchConditionData)compass.Data[compass.Template.Conditions.GetBySearchField(TopicEventSearchFields.TimeDomain)];
