@@ -303,8 +303,8 @@ namespace Velnelin.Providers.Transport.Mail
 					}
 					else
 					{
-						// With no content only MessageText is cleared, so MessageHTML keeps
-						// whatever the previous message set.
+						// Both bodies are cleared, so nothing of the previous message is sent.
+						smtpSender.MessageHTML = String.Empty;
 						smtpSender.MessageText = String.Empty;
 					}
 

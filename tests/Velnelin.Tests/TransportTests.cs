@@ -291,9 +291,14 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			second.Subject = "Second " + tag;
 			second.InResponseTo = "<earlier@example.org>";
 			second.Contents.Add(MessageContent.CreateHtml("<p>Second body</p>"));
+			Velnelin.Core.Message empty = new Velnelin.Core.Message();
+			empty.From = new MessageRecipient("tester@localhost", "Tester");
+			empty.To.Add(new MessageRecipient("gina@example.org"));
+			empty.Subject = "Empty " + tag;
 			MessageCollection messages = new MessageCollection();
 			messages.Add(first);
 			messages.Add(second);
+			messages.Add(empty);
 
 			List<IMessage> sent = new List<IMessage>();
 			provider.MessageSent += delegate(object s, MessageProcessedEventArgs e) { sent.Add(e.Message); };
@@ -303,7 +308,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				provider.EndSend);
 
 			Assert.True(result == null, result == null ? "" : result.GeneralFailureReason);
-			Assert.Equal(2, sent.Count);
+			Assert.Equal(3, sent.Count);
 			Assert.NotEqual(first.MessageId, second.MessageId);
 
 			Dictionary<string, MimeKit.MimeMessage> delivered = new Dictionary<string, MimeKit.MimeMessage>();
@@ -312,7 +317,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				MimeKit.MimeMessage m = MimeKit.MimeMessage.Load(file);
 				delivered[m.Subject] = m;
 			}
-			Assert.Equal(2, delivered.Count);
+			Assert.Equal(3, delivered.Count);
 
 			MimeKit.MimeMessage one = delivered["Gr\u00fc\u00dfe " + tag];
 			Assert.Equal("<" + one.MessageId + ">", first.MessageId);
@@ -328,6 +333,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			Assert.Equal(new string[] { "gina@example.org" }, AddressesOf(two.To));
 			Assert.Equal("earlier@example.org", two.InReplyTo);
 			Assert.Contains("Second body", two.HtmlBody);
+			Assert.DoesNotContain("Second body", delivered["Empty " + tag].ToString());
 		}
 
 		[Fact]
