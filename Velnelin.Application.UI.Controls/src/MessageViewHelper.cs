@@ -426,7 +426,7 @@ namespace Velnelin.Application.UI.Controls
 
             html.Append(String.Format("<strong>{0}</strong><br />", EncodeText(message.Subject)));
 
-            IMessageRecipient sender = message.Sender;
+            IMessageRecipient sender = message.Sender ?? message.From;
             if (sender != null)
             {
                 AppendFormattedRecipient(html, sender, "From");

@@ -129,6 +129,17 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void QuotedHeaderOfAStoredMailWithNoSenderNamesItsFrom()
+        {
+            Message sent = new Message();
+            sent.Subject = "Sent one";
+            sent.From = new MessageRecipient("me@example.org", "Me");
+            sent.Sender = null;
+
+            Assert.Contains("<strong>From:</strong> <a href=\"mailto:me@example.org\">Me [me@example.org]</a>", MessageViewHelper.CreateHeader(sent));
+        }
+
+        [Fact]
         public void NewMailStaysUnreadUntilTheUserSelectsIt()
         {
             Folder inbox = new Folder("Inbox", FolderKind.Inbox);
