@@ -101,7 +101,7 @@ namespace Velnelin.Application.UI
                         r2.Direction = ContentDirection.Outbound;
                         r2.IsUserDefined = true;
                         r3.SupportedContentType = VelnelinContentTypes.Message;
-                        r3.Direction = ContentDirection.Outbound;
+                        r3.Direction = ContentDirection.Both;
                         r3.IsUserDefined = true;
 
                         Debug.Assert((view.HasSendersCondition || view.HasSubjectCondition || view.HasRecipientsCondition) &&
