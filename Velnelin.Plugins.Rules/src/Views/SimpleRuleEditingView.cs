@@ -93,9 +93,10 @@ namespace Velnelin.Plugins.Rules.Views
             }
 
             chkGenerateReverseEvent.Checked = false;
-            // The generate-event checkbox starts checked and enabled only when the edited rule
-            // already had that action. Otherwise it stays disabled.
-            chkGenerateEvent.Checked = chkGenerateEvent.Enabled = (orgGenEventsAction_ != null);
+            // The generate-event checkbox starts checked only when the edited rule already had
+            // that action; it can be ticked to add one.
+            chkGenerateEvent.Checked = (orgGenEventsAction_ != null);
+            chkGenerateEvent.Enabled = true;
             tagSender.Enabled = chkSender.Enabled = true;
             chkSender.Checked = (orgSenderCond_ != null);
             if (orgSenderCond_ != null) {
