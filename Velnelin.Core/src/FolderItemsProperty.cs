@@ -103,7 +103,7 @@ namespace Velnelin.Core {
             // Indexing reads and replaces the wrapped item in place, without replacing the
             // wrapper.
             get { return this[index].Item; }
-            set { this[index].Item = value; }
+            set { CheckAncestorOrSelf(value); this[index].Item = value; }
       }
 
     #endregion
@@ -203,7 +203,7 @@ namespace Velnelin.Core {
 
         object IList<object>.this[int index] {
             get { return this[index].Item; }
-            set { this[index].Item = value as IDataItem; }
+            set { CheckAncestorOrSelf(value); this[index].Item = value as IDataItem; }
       }
 
     #endregion

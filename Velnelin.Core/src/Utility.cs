@@ -813,7 +813,7 @@ namespace Velnelin.Core
 		/// <summary>
 		/// Performs an inline swap of data.		
 		/// </summary>
-		public static void Swap<T>(T left, T right)
+		public static void Swap<T>(ref T left, ref T right)
 		{
 			T c = left;
 			left = right;
