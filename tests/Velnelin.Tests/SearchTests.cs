@@ -263,7 +263,6 @@ namespace Velnelin.Tests
             foreach (string name in new string[] { "Chess club", "Darts club" })
             {
                 RichTopic club = new RichTopic(name, "");
-                club.TopicFlags |= TopicFlags.ListPinned;
                 TopicEventDescriptor meeting = new TopicEventDescriptor(name + "/Meeting", "Meeting");
                 club.EventDescriptors.Add(meeting);
                 TopicEvent e = new TopicEvent(TopicEventFlags.None, name + " meets", "", "");
