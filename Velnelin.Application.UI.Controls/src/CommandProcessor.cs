@@ -366,9 +366,10 @@ namespace Velnelin.Application.UI.Controls {
 							if ( addedMenu != null ) {
 								BarItemLink l2 = null;
 								// A link matches by caption or by its item's AccessibleName; a
-								// container command takes only a submenu. The loop does not stop at the first match, so every match is
-								// associated and item ends as the last one. commandWired records
-								// that a click handler was attached here.
+								// container command takes only a submenu. The loop does not stop at
+								// the first match, so every match is associated and item ends as the
+								// last one. commandWired records that a click handler was attached
+								// here.
 								foreach ( BarItemLink l1 in ( (BarCustomContainerItemLink)addedMenu ).Item.ItemLinks ) {
 									l2 = l1;
 									if ( ( string.Compare( ExtractName( l2.Caption ), ExtractName( cmd.Name ), true ) == 0 || string.Compare( ExtractName( l2.Item.AccessibleName ), ExtractName( cmd.Name ), true ) == 0 ) && ( !( cmd is ICommandContainer ) || l2.Item is BarSubItem ) ) {
