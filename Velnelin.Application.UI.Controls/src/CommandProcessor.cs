@@ -273,16 +273,17 @@ namespace Velnelin.Application.UI.Controls {
 						break;
 
 					case RequestAction.Show: {
-							// Show clears Disabled if it is set and attaches the click handler for
-							// dispatch commands. It does not touch item.Enabled, so an item
-							// disabled before hiding stays greyed until an Enable request.
+							// Show clears Disabled if it is set and then reattaches the click
+							// handler for dispatch commands, as Enable does. It does not touch
+							// item.Enabled, so an item disabled before hiding stays greyed until
+							// an Enable request.
 							item.Visibility = BarItemVisibility.Always;
 							// reactivate the command
 							if ( ( cr.Command.UIFlags & CommandUIFlags.Disabled ) != 0 ) {
 								cr.Command.UIFlags ^= CommandUIFlags.Disabled;
-							}
-							if ( ( cr.Command.Flags & CommandFlags.Executable ) != 0 ) {
-								item.ItemClick += new ItemClickEventHandler( CommandProcessor_ItemClick );
+								if ( ( cr.Command.Flags & CommandFlags.Executable ) != 0 ) {
+									item.ItemClick += new ItemClickEventHandler( CommandProcessor_ItemClick );
+								}
 							}
 						}
 						break;

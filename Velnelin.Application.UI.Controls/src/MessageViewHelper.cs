@@ -361,7 +361,7 @@ namespace Velnelin.Application.UI.Controls
             }
             else if ((content = message.Contents.GetContentByType("text/plain")) != null)
             {
-                wnd.Body = "<html><body>" + content.Data + "</body></html>";
+                wnd.Body = "<html><body>" + ConvertTextToHtml(EncodeText(content.Data)) + "</body></html>";
             }
 
         }

@@ -97,6 +97,50 @@ namespace Velnelin.Tests
         }
 
         [Fact]
+        public void CommandShownAgainRunsOnceAClick()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            {
+                BarManager manager = Field<BarManager>(form, "barManager");
+                CommandProcessor processor = new CommandProcessor(manager);
+                Command button = new Command("Refresh");
+                button.Location = CommandLocation.ToolBar;
+                button.ToolbarName = "Extras bar";
+                int runs = 0;
+                ExecutableCommand<object> refresh = new ExecutableCommand<object>(button, delegate { runs++; return null; }, null);
+
+                processor.ProcessRequest(new CommandRequest(refresh, RequestKind.Add, RequestAction.None));
+                foreach (RequestAction action in new[] { RequestAction.Show, RequestAction.Hide, RequestAction.Enable, RequestAction.Show })
+                    processor.ProcessRequest(new CommandRequest(refresh, RequestKind.Change, action));
+
+                Bar bar = null;
+                foreach (Bar each in manager.Bars) { if (each.BarName == "Extras bar") bar = each; }
+                typeof(BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar.ItemLinks[0].Item, new object[] { null });
+                Assert.Equal(1, runs);
+            }
+        }
+
+        [Fact]
+        public void PlainTextDraftOpensWithItsOwnSignsAndLines()
+        {
+            BugTracker.Hook();
+            using (UIMainForm form = new UIMainForm())
+            {
+                Velnelin.Core.Message draft = new Velnelin.Core.Message();
+                draft.Contents.Add(MessageContent.CreatePlainText("Write <b> for bold & more\r\nNext line"));
+                new MessageViewHelper(form).EditMessage(draft);
+
+                UIMailMessageEditor editor = null;
+                foreach (Form open in System.Windows.Forms.Application.OpenForms) { if (open is UIMailMessageEditor) editor = (UIMailMessageEditor)open; }
+                using (editor)
+                {
+                    Assert.Equal("Write <b> for bold & more\nNext line", Field<RichTextBox>(editor, "txtBody").Text.Replace("\r\n", "\n").Trim());
+                }
+            }
+        }
+
+        [Fact]
         public void PickedColourStaysAColourWhenTheEditorIsLeft()
         {
             BugTracker.Hook();
