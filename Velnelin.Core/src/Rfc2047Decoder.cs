@@ -21,6 +21,9 @@ namespace Velnelin.Core {
         string charset;
         string encoding;
         string token, token1, token2;
+        // The length of the result just after the last decoded word while only whitespace has
+        // followed it, else -1: whitespace between two encoded words is dropped.
+        int wordEnd = -1;
         len = text.Length;
         /* parse all characters and convert them if they are encoded */
         for (i = 0; i < len; i++) {
@@ -28,6 +31,7 @@ namespace Velnelin.Core {
           // copied character by character.
           if (text[i] == '=' && i < len - 1 && text[i + 1] == '?') { // encoded char
             int k = i + 2;
+            int start = result.Length;
             /* extract the character set */
             has_token = false;
             token = ExtractToken(text, len, ref k, ref has_token);
@@ -104,12 +108,22 @@ namespace Velnelin.Core {
             if (!has_token) {
               // Copies the original text from "=?" up to where scanning stopped.
               result.Append(text.Substring(i, k - i));
+              wordEnd = -1;
+            }
+            else {
+              if (wordEnd >= 0) {
+                result.Remove(wordEnd, start - wordEnd);
+              }
+              wordEnd = result.Length;
             }
             // Continues just past the consumed region; the loop's i++ moves to the next character.
             i = k;
           }
           else {
             result.Append(text[i]);
+            if (!Char.IsWhiteSpace(text[i])) {
+              wordEnd = -1;
+            }
           }
         }
         return result.ToString();
@@ -120,23 +134,19 @@ namespace Velnelin.Core {
     }
 
     /// <summary>
-    /// Reads up to the next '?' not inside single quotes and leaves j on that '?'. has_token is
-    /// false when the text ends first.
+    /// Reads up to the next '?' and leaves j on that '?'. has_token is false when the text ends
+    /// first.
     /// </summary>
     private static string ExtractToken(string text, int len,
       ref int j, ref bool has_token) {
       StringBuilder result = new StringBuilder();
-      bool inQuote = false;
       has_token = false;
       while (j < len) {
-        if (!inQuote && text[j] == '?') {
+        if (text[j] == '?') {
           has_token = true;
           break;
         }
         result.Append(text[j]);
-        if (text[j] == '\'') {
-          inQuote = !inQuote;
-        }
         j++;
       }
       return result.ToString();

@@ -9,7 +9,7 @@ namespace Velnelin.Tests
     {
         const string Headers =
             "From: =?utf-8?Q?J=C3=BCrgen?= <jurgen@example.org>\r\n" +
-            "Subject: =?utf-8?B?R3LDvMOfZSBhdXMgS8O2bG4=?=\r\n" +
+            "Subject: =?utf-8?B?R3LDvMOfZSBhdXM=?= =?utf-8?Q?_K=C3=B6ln's?=\r\n" +
             "MIME-Version: 1.0\r\n" +
             "Content-Type: multipart/mixed; boundary=\"b1\"\r\n";
 
@@ -35,7 +35,7 @@ namespace Velnelin.Tests
             }
             MimeDecoder.Decode(message, Headers, Body);
 
-            Assert.Equal("Grüße aus Köln", message.Subject);
+            Assert.Equal("Grüße aus Köln's", message.Subject);
             Assert.Equal("Jürgen", message.From.Name);
             Assert.Equal("jurgen@example.org", message.From.EmailAddress);
             Assert.Equal("See the file.", message.Contents.GetContentByType("text/plain").Data.Trim());
@@ -53,6 +53,18 @@ namespace Velnelin.Tests
             MimeDecoder.Decode(message, headers, body);
 
             Assert.Equal("Grüße aus Köln", message.Contents.GetContentByType("text/plain").Data.Trim());
+        }
+    }
+
+    public class QueryDataFilterTests
+    {
+        [Fact]
+        public void LikeTermJoinsTheOtherTermsOfItsExpression()
+        {
+            QueryDataFilter filter = new QueryDataFilter("Subject %% 'Heron%' && FolderKind == 5");
+            IBinaryNode and = Assert.IsType<AndNode>(filter.Expression);
+            Assert.IsType<LikeNode>(and.Left);
+            Assert.IsType<EqualNode>(and.Right);
         }
     }
 

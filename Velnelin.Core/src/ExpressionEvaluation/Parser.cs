@@ -416,6 +416,7 @@ namespace Velnelin.Core.ExpressionEvaluation {
       // equivalence
       case OpCodes.Equal:
       case OpCodes.NotEqual:
+      case OpCodes.Like:
         return 6;
       // bitwise 
       case OpCodes.BitAnd:
