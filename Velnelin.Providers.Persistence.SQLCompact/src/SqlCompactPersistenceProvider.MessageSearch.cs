@@ -172,6 +172,10 @@ namespace Velnelin.Providers.Persistence.SQLCompact {
                         GetNumericSearchSQL("MessageAttachments.[Size]", sizeNum));
                 }
                 sqlWHERE.Append (")");
+            } else if(sizeNum != null) {
+                sqlWHERE.AppendFormat ("{0}\n\t{1}\n",
+                    opCode,
+                    GetNumericSearchSQL("MessageAttachments.[Size]", sizeNum));
             }
 
             // unread

@@ -21,11 +21,11 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 			case MatchType.Exact:
 				return GetDateBetweenSQL(columnName, StartOfDay(data.Date1), EndOfDay(data.Date1));
 			case MatchType.Less:
-				// Less compares against Date1 truncated to midnight and Greater against the following
-				// midnight, while LessOrEqual and GreaterOrEqual use Date1 with its time of day.
+				// Less compares against Date1 truncated to midnight, LessOrEqual and Greater against
+				// the following midnight, while GreaterOrEqual uses Date1 with its time of day.
 				return String.Format("{0} < {1}", columnName, DateTimeAsString(data.Date1.Date));
 			case MatchType.LessOrEqual:
-				return String.Format("{0} <= {1}", columnName, DateTimeAsString(data.Date1));
+				return String.Format("{0} < {1}", columnName, DateTimeAsString(data.Date1.Date.AddDays(1)));
 			case MatchType.Greater:
 				return String.Format("{0} >= {1}", columnName, DateTimeAsString(data.Date1.Date.AddDays(1)));
 			case MatchType.GreaterOrEqual:

@@ -283,7 +283,7 @@ namespace Velnelin.Providers.Persistence.SQLCompact
 				case MatchType.Less:
 					return (test < data.Date1.Date);
 				case MatchType.LessOrEqual:
-					return (test <= data.Date1);
+					return (test < data.Date1.Date.AddDays(1));
 				case MatchType.Greater:
 					return (test >= data.Date1.Date.AddDays(1));
 				case MatchType.GreaterOrEqual:

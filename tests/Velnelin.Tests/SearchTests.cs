@@ -322,7 +322,7 @@ namespace Velnelin.Tests
         }
 
         [Fact]
-        public void AfterADateSkipsThatWholeDayAndEndingWithMatchesTheTailAlone()
+        public void AfterADateSkipsThatWholeDayOnOrBeforeTakesItAndEndingWithMatchesTheTailAlone()
         {
             Message sameDay = SaveMessage("Heron notes.qzx.qzx", "Late on the day.");
             Message nextDay = SaveMessage("Heron log", "The day after.", MessageFlags.None, new DateTime(2024, 3, 5, 9, 0, 0));
@@ -338,6 +338,10 @@ namespace Velnelin.Tests
             sent.Date1 = new DateTime(2024, 3, 4);
             after.Data[sent.Condition] = sent;
             Assert.Equal(new Guid[] { nextDay.DataId }, Ids(template.Provider.Execute(after).FoundItems));
+            DateSearchConditionData until = new DateSearchConditionData(sent.Condition, new SearchOptions(MatchType.LessOrEqual));
+            until.Date1 = new DateTime(2024, 3, 4);
+            after.Data[sent.Condition] = until;
+            Assert.Equal(new Guid[] { sameDay.DataId }, Ids(template.Provider.Execute(after).FoundItems));
 
             Velnelin.Core.Search.Search ending = new Velnelin.Core.Search.Search(template, "Ending in .qzx");
             StringSearchConditionData tail = new StringSearchConditionData(template.Conditions.GetBySearchField(MessageSearchFields.Subject), new SearchOptions(MatchType.EndsWith));
@@ -391,6 +395,8 @@ namespace Velnelin.Tests
             size.Number1 = 200 * 1024;
             search.Data[size.Condition] = size;
 
+            Assert.Equal(new Guid[] { large.DataId }, Ids(template.Provider.Execute(search).FoundItems));
+            search.Data.Remove(hasAttachments.Condition);
             Assert.Equal(new Guid[] { large.DataId }, Ids(template.Provider.Execute(search).FoundItems));
         }
     }
