@@ -165,12 +165,14 @@ namespace Velnelin.Providers.Transport.Mail
             account_.Active = chkSendReceive.Checked;
 
             // Only plain authentication carries a user and password. For the other schemes, or
-            // when authentication was cleared to null, the SMTP fields are ignored.
+            // when authentication was cleared to null, the SMTP fields are ignored. As for POP3,
+            // the password is stored only when it is to be remembered.
             if (account_.OutgoingServer.AuthenticationInfo is Velnelin.Core.IPlainAuthentication)
             {
                 Velnelin.Core.IPlainAuthentication outgoingServerAuthentication = (Velnelin.Core.IPlainAuthentication)account_.OutgoingServer.AuthenticationInfo;
                 outgoingServerAuthentication.User = txtSMTPUser.Text;
-                outgoingServerAuthentication.Pass = txtSMTPPass.Text;
+                outgoingServerAuthentication.SavePassword = chkSMTPSavePassword.Checked;
+                outgoingServerAuthentication.Pass = chkSMTPSavePassword.Checked ? txtSMTPPass.Text : "";
             }
 
             Velnelin.Core.IAccountConfigResult result = controller_.ValidateAccount(account_);
@@ -398,6 +400,7 @@ namespace Velnelin.Providers.Transport.Mail
                             Velnelin.Core.IPlainAuthentication plain = (Velnelin.Core.IPlainAuthentication)auth;
                             txtSMTPUser.Text = plain.User;
                             txtSMTPPass.Text = plain.Pass;
+                            chkSMTPSavePassword.Checked = plain.SavePassword;
                             return;
                         }
                         else if (desc.AuthenticationType == typeof(Velnelin.Core.IPBSAuthentication))

@@ -536,6 +536,7 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAuthentication")).Checked = true;
 				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPAccount")).Checked = true;
 				TransportServers.Field(f, "txtSMTPUser").Text = "smtp-user";
+				((DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPSavePassword")).Checked = true;
 				TransportServers.Field(f, "txtSMTPPass").Text = "smtp-pass";
 				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
 			});
@@ -548,6 +549,19 @@ Convert.ToBase64String(Encoding.UTF8.GetBytes("<p>\u0141\u00f3d\u017a \u20ac</p>
 			IPlainAuthentication smtpLogin = Assert.IsAssignableFrom<IPlainAuthentication>(edited.OutgoingServer.AuthenticationInfo);
 			Assert.Equal("smtp-user", smtpLogin.User);
 			Assert.Equal("smtp-pass", smtpLogin.Pass);
+
+			// the remembered password shows as such, and once it is not to be remembered it is not stored
+			bool shownSaved = false;
+			TransportServers.DriveDialog(delegate(Form f)
+			{
+				DevExpress.XtraEditors.CheckEdit save = (DevExpress.XtraEditors.CheckEdit)TransportServers.Field(f, "chkSMTPSavePassword");
+				shownSaved = save.Checked;
+				save.Checked = false;
+				((Button)TransportServers.Field(f, "btnOk")).PerformClick();
+			});
+			IPOP3TransportAccount forgotten = (IPOP3TransportAccount)provider.Configure(edited, controller, AccountConfigMode.Config);
+			Assert.True(shownSaved);
+			Assert.Equal("", ((IPlainAuthentication)forgotten.OutgoingServer.AuthenticationInfo).Pass);
 
 			// switched to reusing the POP3 login, the other radio choice goes off
 			bool accountStillChecked = true;
