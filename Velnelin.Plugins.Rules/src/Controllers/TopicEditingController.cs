@@ -440,9 +440,14 @@ namespace Velnelin.Plugins.Rules.Controllers
 				rule.Add( action );
 			}
 
-			// Nothing is removed first here, so every call with this option set adds one more
-			// correlation rule action.
-			if( view.CreateRelatedRules )
+			// The view starts with this option clear, so a rule that already holds a correlation
+			// action keeps that one and is not given a second.
+			bool																		hasCorrelation = false;
+			foreach( IRuleAction existing in rule.Actions )
+			{
+				hasCorrelation														|= existing is MessageActionCreateCorrelationRules;
+			}
+			if( view.CreateRelatedRules && false == hasCorrelation )
 			{
 				IRuleAction															action = new MessageActionCreateCorrelationRules( te );
 				rule.Add( action );
