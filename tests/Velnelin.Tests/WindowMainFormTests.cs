@@ -67,31 +67,37 @@ namespace Velnelin.Tests
             }
         }
 
+        /// <summary>The command, placed on the toolbar "Extras bar".</summary>
+        static T OnExtrasBar<T>(T command) where T : Command
+        {
+            command.Location = CommandLocation.ToolBar;
+            command.ToolbarName = "Extras bar";
+            return command;
+        }
+
+        static Bar ExtrasBar(BarManager manager)
+        {
+            foreach (Bar each in manager.Bars) { if (each.BarName == "Extras bar") return each; }
+            return null;
+        }
+
         [Fact]
         public void CommandWithChildrenTakesAMenuOfItsOwnOnTheBarAndItsChildGoesOnTheBar()
         {
+            BugTracker.Hook();
             using (UIMainForm form = new UIMainForm())
             {
                 BarManager manager = Field<BarManager>(form, "barManager");
                 CommandProcessor processor = new CommandProcessor(manager);
-                Command button = new Command("Extras");
-                button.Location = CommandLocation.ToolBar;
-                button.ToolbarName = "Extras bar";
-                CompositeCommand menu = new CompositeCommand("Extras");
-                menu.Location = CommandLocation.ToolBar;
-                menu.ToolbarName = "Extras bar";
-                Command child = new Command("Run");
-                child.Location = CommandLocation.ToolBar;
-                child.ToolbarName = "Extras bar";
-                menu.Commands.Add(child);
+                Command button = OnExtrasBar(new Command("Extras"));
+                CompositeCommand menu = OnExtrasBar(new CompositeCommand("Extras"));
+                menu.Commands.Add(OnExtrasBar(new Command("Run")));
 
                 processor.ProcessRequest(new CommandRequest(button, RequestKind.Add, RequestAction.None));
                 processor.ProcessRequest(new CommandRequest(menu, RequestKind.Add, RequestAction.None));
 
-                Bar bar = null;
-                foreach (Bar each in manager.Bars) { if (each.BarName == "Extras bar") bar = each; }
                 List<string> links = new List<string>();
-                foreach (BarItemLink link in bar.ItemLinks) { links.Add(link.Item.GetType().Name + " " + link.Caption); }
+                foreach (BarItemLink link in ExtrasBar(manager).ItemLinks) { links.Add(link.Item.GetType().Name + " " + link.Caption); }
                 Assert.Equal(new[] { "BarLargeButtonItem Extras", "BarSubItem Extras", "BarLargeButtonItem Run" }, links);
             }
         }
@@ -104,19 +110,14 @@ namespace Velnelin.Tests
             {
                 BarManager manager = Field<BarManager>(form, "barManager");
                 CommandProcessor processor = new CommandProcessor(manager);
-                Command button = new Command("Refresh");
-                button.Location = CommandLocation.ToolBar;
-                button.ToolbarName = "Extras bar";
                 int runs = 0;
-                ExecutableCommand<object> refresh = new ExecutableCommand<object>(button, delegate { runs++; return null; }, null);
+                ExecutableCommand<object> refresh = new ExecutableCommand<object>(OnExtrasBar(new Command("Refresh")), delegate { runs++; return null; }, null);
 
                 processor.ProcessRequest(new CommandRequest(refresh, RequestKind.Add, RequestAction.None));
                 foreach (RequestAction action in new[] { RequestAction.Show, RequestAction.Hide, RequestAction.Enable, RequestAction.Show })
                     processor.ProcessRequest(new CommandRequest(refresh, RequestKind.Change, action));
 
-                Bar bar = null;
-                foreach (Bar each in manager.Bars) { if (each.BarName == "Extras bar") bar = each; }
-                typeof(BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar.ItemLinks[0].Item, new object[] { null });
+                typeof(BarItem).GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ExtrasBar(manager).ItemLinks[0].Item, new object[] { null });
                 Assert.Equal(1, runs);
             }
         }
